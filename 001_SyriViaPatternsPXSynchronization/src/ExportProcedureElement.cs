@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+
+using Artech.Packages.Patterns.Objects;
+using Artech.Packages.Patterns;
+
+namespace SyriVia.Patterns.PXSynchronization
+{
+	public class ExportProcedureElement : IPXSynchronizationInstanceElement
+	{
+		///////////// Constructors /////////////////
+	
+		public ExportProcedureElement()
+		{
+			Initialize();
+		}
+		
+		///////////// Methods /////////////////
+	
+		public void Initialize()
+		{
+			m_ElementName = "<Unknown>";
+			
+		}
+		
+		public PXSynchronizationInstance Instance
+		{
+			get { return Parent.Instance; }
+		}
+	
+		ExportElement m_Parent;
+		/// <summary>
+		/// Gets the parent pattern instance element.
+		/// </summary>
+		public ExportElement Parent
+		{
+			get { return this.m_Parent; }
+			internal set { this.m_Parent = value; }
+		}
+	
+		/// <summary>
+		/// Gets the parent pattern instance element.
+		/// </summary>
+		IPXSynchronizationInstanceElement IPXSynchronizationInstanceElement.Parent
+		{
+			get { return this.Parent; }
+		}
+		
+		protected string m_ElementName;
+		internal string ElementName
+		{
+			get { return m_ElementName; }
+		}
+	
+		private string m_InternalPath;
+		public string InternalPath
+		{
+			get { return m_InternalPath; }
+			internal set { m_InternalPath = value; }
+		}
+		
+		internal void LoadFrom(PatternInstanceElement element)
+		{
+			InternalPath = element.InternalPath;
+
+			if (element == null)
+				throw new System.ArgumentNullException("element");
+	
+			if (element.Type != "ExportProcedure")
+				throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", GetType().FullName, "ExportProcedure"));
+			
+			Initialize();
+			
+			m_ElementName = element.Name;
+		}
+		
+		/// <summary>
+		/// Saves the element to a pattern instance element
+		/// </summary>
+		/// <param name="element">Element to save data to</param>
+		internal void SaveTo(PatternInstanceElement element)
+		{
+			if (element == null)
+				throw new System.ArgumentNullException("element");
+	
+			if (element.Type != "ExportProcedure")
+				throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be saved to elements of type '{1}'", GetType().FullName, "ExportProcedure"));
+			
+			element.Initialize();
+			
+			InternalPath = element.InternalPath;
+			element.Attributes.SilentResetProperty("PatternInstanceElementIsSerializing");
+		}
+		
+		private void SaveAttribute(PatternInstanceElement element, string attName, object attValue, bool isAttDefault)
+		{
+			if (!isAttDefault && attValue != null)
+				element.Attributes[attName] = attValue;
+		}
+		
+		public ExportProcedureElement Clone()
+		{
+			ExportProcedureElement clone = new ExportProcedureElement();
+			return clone;
+		}
+	
+		IPXSynchronizationInstanceElement IPXSynchronizationInstanceElement.Clone()
+		{
+			return this.Clone();
+		}
+	
+		internal object GetElement(List<string> path)
+		{
+			if (path.Count == 0)
+			{
+				return this;
+			}
+			string type = path[0];
+			throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", type, GetType()));
+		}
+	
+		public override string ToString()
+		{
+			return "Export Procedure";
+		}
+	
+	}
+	
+}

@@ -1,0 +1,44 @@
+using Artech.Common.Framework.Commands;
+using Guids = SyriVia.Packages.PXTools.InstallerManager.MenuPackage;
+
+namespace SyriVia.Packages.PXTools.InstallerManager
+{
+	/// <summary>
+	/// Each key pairs the menu package guid with a command name. The five keys are created once and
+	/// shared, and CommandManager binds a handler to each.
+	/// </summary>
+	public class CommandKeys
+	{
+		private static CommandKey saveReorg = new CommandKey(Guids.guid, "SaveReorg");
+		private static CommandKey generateInstallWithOnlyLastReorg = new CommandKey(Guids.guid, "GenerateInstallWithOnlyLastReorg");
+		private static CommandKey generateInstallWithPendingReorgs = new CommandKey(Guids.guid, "GenerateInstallWithPendingReorgs");
+		private static CommandKey generateAndCommitInstall = new CommandKey(Guids.guid, "GenerateAndCommitInstall");
+		private static CommandKey generateWithOutAnyReorg = new CommandKey(Guids.guid, "GenerateWithOutAnyReorg");
+
+
+		public static CommandKey SaveReorg
+		{
+			get { return saveReorg; }
+		}
+
+		public static CommandKey GenerateInstallWithOnlyLastReorg
+		{
+			get { return generateInstallWithOnlyLastReorg; }
+		}
+
+		public static CommandKey GenerateInstallWithPendingReorgs
+		{
+			get { return generateInstallWithPendingReorgs; }
+		}
+
+		public static CommandKey GenerateAndCommitInstall
+		{
+			get { return generateAndCommitInstall; }
+		}
+
+		public static CommandKey GenerateWithOutAnyReorg
+		{
+			get { return generateWithOutAnyReorg; }
+		}
+	}
+}

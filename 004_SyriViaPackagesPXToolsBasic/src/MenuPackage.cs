@@ -1,0 +1,395 @@
+using System;
+using System.Runtime.InteropServices;
+using Artech.Architecture.Common.Descriptors;
+using Artech.Architecture.Common.Collections;
+using Artech.Architecture.Common.Constants;
+using Artech.Architecture.Common.Services;
+using System.Collections;
+using System.Collections.Generic;
+using System.Xml;
+using Artech.Common.Framework.Commands;
+using Artech.Architecture.BL.Framework.Services;
+using Artech.Architecture.UI.Framework.Helper;
+using Artech.Architecture.UI.Framework.Packages;
+using Artech.Architecture.UI.Framework.Services;
+using Artech.Architecture.Common.Objects;
+using Artech.Architecture.Common.Locations;
+using Artech.Architecture.Common.Properties;
+using Artech.Architecture.Common.Types;
+using Artech.Architecture.UI.Framework;
+using Artech.Genexus.Common.Parts;
+using Artech.Genexus.Common.Objects;
+using Artech.Genexus.Common.CodeGenerator;
+using Artech.Udm.Framework;
+using Artech.Udm.Framework.References;
+using Artech.Udm.Framework.Expressions;
+using Artech.Common.Collections.CrossReferences;
+using Artech.Common.Helpers;
+using System.IO;
+using System.Text;
+using Artech.Common.Helpers.Templates.Generator;
+using SyriVia.Patterns.PXTools.Helper;
+using Artech.Packages.Patterns.Objects;
+using Artech.Packages.Patterns.Definition;
+using Artech.Packages.Patterns;
+
+namespace SyriVia.Packages.PXTools.Basic
+{
+	/// <summary>
+	/// This is the class that implements the package exposed by this assembly.
+	/// </summary>
+	[Guid("C122F122-4570-4cb8-9119-90000BBAEF42")]
+	public class MenuPackage : AbstractPackageUI
+	{
+		// Name of the Package...
+		public override string Name { get{return "PXToolsBasic"; } }
+
+		// When the Package is initialized, add the commands
+		public override void Initialize(IGxServiceProvider services) 
+		{
+			base.Initialize(services);
+			
+			LoadCommandTargets();
+		}
+		
+		// add commands comand target
+		private void LoadCommandTargets() 
+		{
+			// All three commands are registered by one CommandManager, so its constructor must add
+			// every key this package exposes.
+			AddCommandTarget(new CommandManager());
+		}
+		
+		/// <summary>
+		/// Read from the Guid attribute on this class; the command keys depend on it, so changing
+		/// that attribute changes the identity of every command.
+		/// </summary>
+		public static Guid guid = typeof(MenuPackage).GUID;
+	}
+
+	/// <summary>
+	/// keys of the commands exposed by this package
+	/// </summary>
+	public class CommandKeys
+	{		
+		/// <summary>
+		/// Each key pairs the package guid with a name matching its resource string, which links a
+		/// menu entry to its handler.
+		/// </summary>
+		private static CommandKey saveWebStartUpObject = new CommandKey(MenuPackage.guid, "SaveWebStartUpObject");
+		private static CommandKey saveSystemObjects = new CommandKey(MenuPackage.guid, "SaveSystemObjects");
+		private static CommandKey saveSystemModules = new CommandKey(MenuPackage.guid, "SaveSystemModules");
+		
+		public static CommandKey SaveWebStartUpObject
+		{
+			get { return saveWebStartUpObject; }
+		}
+		public static CommandKey SaveSystemObjects
+		{
+			get { return saveSystemObjects; }
+		}
+		public static CommandKey SaveSystemModules
+		{
+			get { return saveSystemModules; }
+		}
+	}
+
+	/// <summary>
+	/// Template class that defines the commands handled by this package
+	/// </summary>
+	internal class CommandManager : CommandDelegator
+	{
+		/// <summary>
+		/// Constructor: defines each command supported, and which handlers they
+		/// will use (in this same class for example)
+		/// </summary>
+		public CommandManager()
+		{
+			AddCommand(CommandKeys.SaveWebStartUpObject, new ExecHandler(ExecSaveWebStartUpObject));
+			AddCommand(CommandKeys.SaveSystemObjects, new ExecHandler(ExecSaveSystemObjects));
+			AddCommand(CommandKeys.SaveSystemModules, new ExecHandler(ExecSaveSystemModules));
+		}
+		#region "Commands"
+			public bool ExecSaveWebStartUpObject(CommandData commandData)
+			{
+				KBModel myKBModel = UIServices.KB.CurrentModel;
+				
+				OutputWindow.WriteLine("Updating WebPanel 'PXToolsWebStartUp'...");
+				// The panel is looked up under the PXTools qualified name, so it has to be
+				// imported under that name before this command can update it.
+				WebPanel myWebPanel = WebPanel.Get(myKBModel, SyriVia.Patterns.PXTools.Helper.Global.PXToolsQualifiedName("PXToolsWebStartUp"));
+				if (myWebPanel != null)
+				{
+					StringBuilder sb = new StringBuilder();
+					GeneratorParameters myGeneratorParameters = new GeneratorParameters();
+					
+					// ********************** Update Code
+					string Code = "";
+
+					Code += "Event Start\r\n";
+					Code += "	&PXToolsParametersSDT = LoadPXToolsParameters.Udp()\r\n";
+					Code += "	&Link = &PXToolsParametersSDT.MainMenuProgram\r\n";
+					Code += "	PPEXE_Link.Call(&Link)\r\n";
+					Code += "EndEvent\r\n";
+					Code += "\r\n";
+					Code += "Sub 'References'\r\n";
+					// Only main, non-component web panels generated by PXTools pattern instances
+					// are referenced; each Link() call gives the start-up page a reference to that
+					// panel, presumably so it is built along with it.
+					foreach(Guid pXTools in SyriVia.Patterns.PXTools.Helper.Global.GXType.PXToolsPatterns)
+					{
+						PatternDefinition pXToolsPatternDefinition = PatternEngine.GetPatternDefinition(pXTools);
+						IEnumerable pXToolsPatternInstances = PatternInstance.GetInstances(myKBModel,pXToolsPatternDefinition);
+						
+						foreach (PatternInstance myPatternInstance in pXToolsPatternInstances)
+						{
+							foreach(KBObject iKBObject in myPatternInstance.GeneratedObjects)
+							{
+								// The cast assumes IsMain is always a bool; a null value here
+								// would throw.
+								if (iKBObject is WebPanel && !iKBObject.IsComponent && (bool)iKBObject.GetPropertyValue("IsMain"))
+								{
+									Code += "	"+ iKBObject.Name +".Link()\r\n";
+								}
+							}
+						}
+					}
+					
+
+					Code += "EndSub\r\n";
+
+					// The events part is replaced by importing XML instead of assigning a Source
+					// property; the code sits in a CDATA section, so it must never contain "]]>".
+					foreach (KBObjectPart _code in myWebPanel.Parts)
+					{
+						if (_code.Type == Artech.Genexus.Common.PartType.Events)
+						{
+							string xml = "<Part type=\"" + Artech.Genexus.Common.PartType.Events + "\"><Source><![CDATA[" + Code + "]]></Source></Part>";
+							XmlReader reader = XmlReader.Create(new StringReader(xml));
+							BLServices.KnowledgeManager.ImportInPart(reader, _code);
+						}
+					}
+					
+					// ********************************************
+				
+					// save
+					try
+					{
+						// Validation failures are rethrown as a PatternInstanceException carrying
+						// the full validation message, so the user sees why the save was refused,
+						// not just that it failed.
+						myWebPanel.Save();
+						OutputWindow.WriteLine("Saving WebPanel 'PXToolsWebStartUp'... succeeded.");
+					}
+					catch (Exception ex)
+					{
+						OutputWindow.WriteLine("Saving WebPanel 'PXToolsWebStartUp'... fail.");
+						string ErrorMessage = null;
+						if (ex is Artech.Common.Diagnostics.ValidationException)
+						{
+							Artech.Common.Diagnostics.ValidationException Error = (Artech.Common.Diagnostics.ValidationException) ex;
+							ErrorMessage = Error.FullMessage;
+						}
+						else
+						{
+							ErrorMessage = ex.Message;
+						}
+						throw(new Artech.Packages.Patterns.PatternInstanceException(ErrorMessage));
+					}
+				}
+				else
+				{
+					// A missing start-up panel is reported rather than created; the command still
+					// returns true.
+					OutputWindow.WriteLine("WebPanel 'PXToolsWebStartUp' does not exist, you must import from PXTools's Personalized XPZ.");
+				}
+				return true;
+			}
+			public bool ExecSaveSystemObjects(CommandData commandData)
+			{
+				KBModel myKBModel = UIServices.KB.CurrentModel;
+				
+				OutputWindow.WriteLine("Updating Procedure 'SaveSystemObjects'...");
+				Procedure mySaveSystemObjectsProcedure = Procedure.Get(myKBModel, SyriVia.Patterns.PXTools.Helper.Global.PXToolsQualifiedName("SaveSystemObjects"));
+				if (mySaveSystemObjectsProcedure != null)
+				{
+					StringBuilder sb = new StringBuilder();
+					GeneratorParameters myGeneratorParameters = new GeneratorParameters();
+					
+					// ********************** Update Code
+					string Code = "";
+					// Every existing screen record is deleted first, so a screen that is no longer
+					// generated or was removed disappears from the catalogue on the next run.
+					Code += "For Each\r\n";
+					Code += "	Defined By SystemObjectDescription\r\n";
+					Code += "	Delete\r\n";
+					Code += "EndFor\r\n";
+					Code += "\r\n";
+					
+					// Web panels are emitted before transactions, and each group follows the order
+					// GetAll returns, which sets the insert order of the records.
+					foreach (Artech.Genexus.Common.Objects.WebPanel myWebPanel in Artech.Genexus.Common.Objects.WebPanel.GetAll(myKBModel))
+					{
+						if (IsValidWebPanel(myWebPanel))
+						{
+							OutputWindow.WriteLine("Generating new record for WebPanel... " + myWebPanel.Name);
+							Artech.Architecture.Common.Objects.Folder myFolder = SyriVia.Patterns.PXTools.Helper.Global.GetParentFolder(myWebPanel);
+							// Name, description and folder name are pasted between double quotes
+							// without escaping, so a description containing a quote produces
+							// source that will not compile.
+							Code += "&SystemObjectName           = \"" + myWebPanel.Name + "\"\r\n";
+							Code += "&SystemObjectDescription    = \"" + myWebPanel.Description + "\"\r\n";
+							Code += "&SystemModuleName           = \"" + myFolder.Name + "\"\r\n";
+							Code += "&SystemObjectType           = ObjectType.WebPanel\r\n";
+							Code += "&SystemObjectOAVDeclaration = False\r\n";
+							Code += "Do 'Add System Object'\r\n";
+							Code += "\r\n";
+						}
+					}
+					foreach (Artech.Genexus.Common.Objects.Transaction myTransaction in Artech.Genexus.Common.Objects.Transaction.GetAll(myKBModel))
+					{
+						if (IsValidTransaction(myTransaction))
+						{
+							OutputWindow.WriteLine("Generating new record for Transaction... " + myTransaction.Name);
+							Artech.Architecture.Common.Objects.Folder myFolder = SyriVia.Patterns.PXTools.Helper.Global.GetParentFolder(myTransaction);
+							Code += "&SystemObjectName           = \"" + myTransaction.Name + "\"\r\n";
+							Code += "&SystemObjectDescription    = \"" + myTransaction.Description + "\"\r\n";
+							Code += "&SystemModuleName           = \"" + myFolder.Name + "\"\r\n";
+							Code += "&SystemObjectType           = ObjectType.Transaction\r\n";
+							Code += "&SystemObjectOAVDeclaration = False\r\n";
+							Code += "Do 'Add System Object'\r\n";
+							Code += "\r\n";
+						}
+					}
+					
+					Code += "Sub 'Add System Object'\r\n";
+					Code += "	New\r\n";
+					Code += "		SystemObjectName           = &SystemObjectName\r\n";
+					Code += "		SystemObjectDescription    = &SystemObjectDescription\r\n";
+					Code += "		SystemObjectType           = &SystemObjectType\r\n";
+					Code += "		SystemModuleName           = &SystemModuleName\r\n";
+					Code += "		SystemObjectOAVDeclaration = &SystemObjectOAVDeclaration\r\n";
+					Code += "	EndNew\r\n";
+					Code += "EndSub\r\n";
+					
+					// The whole procedure source is replaced; any hand edits to the procedure are
+					// lost on each run.
+					mySaveSystemObjectsProcedure.ProcedurePart.Source = Code;
+					
+					// ********************************************
+					
+					mySaveSystemObjectsProcedure.Save();
+					OutputWindow.WriteLine("Saving Procedure 'SaveSystemObjects'... succeeded.");
+				}
+				else
+				{
+					OutputWindow.WriteLine("Procedure 'SaveSystemObjects' does not exist, you must import PXTools Basic APIs.");
+				}
+				return true;
+			}
+			public bool ExecSaveSystemModules(CommandData commandData)
+			{
+				KBModel myKBModel = UIServices.KB.CurrentModel;
+				
+				OutputWindow.WriteLine("Updating Procedure 'SaveSystemModules'...");
+				Procedure mySaveSystemModulesProcedure = Procedure.Get(myKBModel, SyriVia.Patterns.PXTools.Helper.Global.PXToolsQualifiedName("SaveSystemModules"));
+				if (mySaveSystemModulesProcedure != null)
+				{
+					StringBuilder sb = new StringBuilder();
+					GeneratorParameters myGeneratorParameters = new GeneratorParameters();
+					System.Collections.ArrayList myModuleCollection = new System.Collections.ArrayList();
+					
+					// ********************** Update Code
+					string Code = "";
+					// The generated procedure clears every existing module record before
+					// inserting, so running it replaces the catalogue rather than appending to it.
+					Code += "For Each\r\n";
+					Code += "	Defined By SystemModuleDescription\r\n";
+					Code += "	Delete\r\n";
+					Code += "EndFor\r\n";
+					Code += "\r\n";
+					
+					foreach (Artech.Genexus.Common.Objects.WebPanel myWebPanel in Artech.Genexus.Common.Objects.WebPanel.GetAll(myKBModel))
+					{
+						if (IsValidWebPanel(myWebPanel))
+						{
+							OutputWindow.WriteLine("Checking Folder for WebPanel... " + myWebPanel.Name);
+							AddFolder(myModuleCollection, SyriVia.Patterns.PXTools.Helper.Global.GetParentFolder(myWebPanel));
+						}
+					}
+					foreach (Artech.Genexus.Common.Objects.Transaction myTransaction in Artech.Genexus.Common.Objects.Transaction.GetAll(myKBModel))
+					{
+						if (IsValidTransaction(myTransaction))
+						{
+							OutputWindow.WriteLine("Checking Folder for Transaction... " + myTransaction.Name);
+							AddFolder(myModuleCollection, SyriVia.Patterns.PXTools.Helper.Global.GetParentFolder(myTransaction));
+						}
+					}
+					
+					// Runs after both scans so that a folder holding both web panels and
+					// transactions is written only once; if no object qualifies, the procedure
+					// only deletes and defines the subroutine.
+					foreach (Artech.Architecture.Common.Objects.Folder myFolder in myModuleCollection)
+					{
+						OutputWindow.WriteLine("Generating new record for Module... " + myFolder.Name);
+						Code += "&SystemModuleName        = \"" + myFolder.Name + "\"\r\n";
+						Code += "&SystemModuleDescription = \"" + myFolder.Description + "\"\r\n";
+						Code += "Do 'Add System Module'\r\n";
+						Code += "\r\n";
+					}
+					
+					Code += "Sub 'Add System Module'\r\n";
+					Code += "	New\r\n";
+					Code += "		SystemModuleName        = &SystemModuleName\r\n";
+					Code += "		SystemModuleDescription = &SystemModuleDescription\r\n";
+					Code += "	EndNew\r\n";
+					Code += "EndSub\r\n";
+					
+					mySaveSystemModulesProcedure.ProcedurePart.Source = Code;
+					
+					// ********************************************
+					
+					mySaveSystemModulesProcedure.Save();
+					OutputWindow.WriteLine("Saving Procedure 'SaveSystemModules'... succeeded.");
+				}
+				else
+				{
+					OutputWindow.WriteLine("Procedure 'SaveSystemModules' does not exist, you must import PXTools Basic APIs.");
+				}
+				return true;
+			}
+		#endregion "Commands"
+		#region "Private Methods"
+		/// <summary>
+		/// A web panel is listed only when it is not a master page, is set to be generated, and its
+		/// name does not start with HPEXE_; the prefix check ignores case.
+		/// </summary>
+		private bool IsValidWebPanel(Artech.Genexus.Common.Objects.WebPanel webPanel)
+		{
+			return (webPanel.GetPropertyValue<string>("WEB_COMP") != "Master"
+					&& webPanel.GetPropertyValue<bool>("GenerateObject")
+					&& !(webPanel.Name.ToUpper().StartsWith("HPEXE_")));
+		}
+		/// <summary>
+		/// Transactions are filtered only by GenerateObject, with no master or name check.
+		/// </summary>
+		private bool IsValidTransaction(Artech.Genexus.Common.Objects.Transaction transaction)
+		{
+			return (transaction.GetPropertyValue<bool>("GenerateObject"));
+		}
+		/// <summary>
+		/// Keeps folders as an ordered list without duplicates, so that SaveSystemModules emits one
+		/// 'Add System Module' call per module even when many objects share a folder.
+		/// </summary>
+		private void AddFolder(System.Collections.ArrayList folders, Artech.Architecture.Common.Objects.Folder folder)
+		{
+			foreach (Artech.Architecture.Common.Objects.Folder iFolder in folders)
+			{
+				if (iFolder == folder) { return; }
+			}
+			folders.Add(folder);
+			return;
+		}
+		#endregion "Private Methods"
+	}
+}

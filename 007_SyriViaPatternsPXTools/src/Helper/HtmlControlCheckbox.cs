@@ -1,0 +1,129 @@
+using System.Xml;
+using System.Collections.Generic;
+using Artech.Packages.Patterns;
+using Artech.Udm.Framework;
+using Artech.Common;
+using Artech.Common.Framework.References;
+using Artech.Common.Properties;
+using Artech.Common.Helpers;
+using Artech.Architecture.Common;
+using Artech.Architecture.Common.Objects;
+using Artech.Architecture.Common.Helpers;
+using Artech.Architecture.Common.Collections;
+using Artech.Architecture.Common.Descriptors;
+using Artech.Architecture.BL.Framework.Refactor;
+using Artech.Architecture.UI.Framework.Collections;
+using Artech.Architecture.UI.Framework.Controls;
+using Artech.Genexus.Common;
+using Artech.Genexus.Common.Helpers;
+using Artech.Genexus.Common.Objects;
+using Artech.Genexus.Common.Parts;
+using Artech.Genexus.Common.Parts.SDT;
+using Artech.Genexus.Common.Parts.Reports;
+using Artech.Genexus.Common.Layout;
+using Artech.Genexus.Common.Expressions;
+using Artech.Genexus.Common.Floats;
+using Artech.Genexus.Common.Variables;
+using Artech.Genexus.Common.Commands;
+using Artech.Genexus.Common.CustomTypes;
+using Artech.Genexus.Common.Services;
+using Artech.Architecture.BL.Framework.DocumentActions;
+using Artech.Amf.BL.Framework.Objects;
+using Artech.Amf.BL.Framework.Objects.IntermediateModel;
+using Artech.Generator.Core;
+using Artech.Common.Framework.Commands;
+using Artech.Udm.Framework.Feedback;
+
+
+namespace SyriVia.Patterns.PXTools.Helper
+{
+	/// <summary>
+	/// Check box with a title and the values stored when checked and unchecked. It writes
+	/// ControlType 3.
+	/// </summary>
+	public class HtmlControlCheckbox : HtmlControlInfo
+	{
+		private string m_CheckValue;
+		private string m_UncheckValue;
+		private string m_Title;
+		
+		public HtmlControlCheckbox()
+		{
+		}
+		
+		public HtmlControlCheckbox( XmlNode node ) : base( node )
+		{
+		}
+		
+		/// <summary>
+		/// No node is passed here, so base state comes from the parameterless base constructor.
+		/// </summary>
+		public HtmlControlCheckbox( string title , string checkValue , string uncheckValue )
+		{
+			m_CheckValue = checkValue;
+			m_UncheckValue = uncheckValue;
+			m_Title = title;
+		}
+		
+		public string CheckValue
+		{
+			get { return m_CheckValue ; }
+			set { m_CheckValue = value ; }
+		}
+		
+		public string Title
+		{
+			get { return m_Title ; }
+			set { m_Title = value ; }
+		}
+		
+		public string UncheckValue
+		{
+			get { return m_UncheckValue ; }
+			set { m_UncheckValue = value ; }
+		}
+		
+		public override void AddToDictionary( Dictionary< string , object > dictionary )
+		{
+			AddToDictionary( dictionary , Global.Platform.Web );
+		}
+
+		/// <summary>
+		/// Base settings go in first, so the keys set here replace any base entries.
+		/// </summary>
+		public override void AddToDictionary( Dictionary< string , object > dictionary , Global.Platform platform )
+		{
+			base.AddToDictionary( dictionary , platform );
+			
+			dictionary[ "ControlType" ] = 3;
+			dictionary[ "ControlType" ] = 3;
+			
+			// Title and check values are always written, even when null.
+			dictionary[ "ControlTitle" ] = m_Title ;
+			dictionary[ "ControlTitle" ] = m_Title ;
+			
+			dictionary[ "ControlCheckValue" ] = m_CheckValue ;
+			dictionary[ "ControlCheckValue" ] = m_CheckValue ;
+			
+			dictionary[ "ControlUnCheckValue" ] = m_UncheckValue ;
+			dictionary[ "ControlUnCheckValue" ] = m_UncheckValue ;
+			
+			// Only smart devices get the fixed ControlValues "1:1". Other platforms leave any
+			// ControlValues entry untouched.
+			if( platform == Global.Platform.SmartDevice ) {
+				dictionary[ "ControlValues" ] = "1:1";
+			}
+		}
+		
+		/// <summary>
+		/// Builds a new dictionary with web-platform settings, base keys included.
+		/// </summary>
+		public Dictionary< string , object > ToDictionary()
+		{
+			Dictionary< string , object > dictionary = new Dictionary< string , object >();
+			AddToDictionary( dictionary );
+			return dictionary;
+		}
+		
+	}
+}

@@ -1,0 +1,81 @@
+using System.Xml;
+using System.Collections.Generic;
+using Artech.Packages.Patterns;
+using Artech.Udm.Framework;
+using Artech.Common;
+using Artech.Common.Framework.References;
+using Artech.Common.Properties;
+using Artech.Common.Helpers;
+using Artech.Architecture.Common;
+using Artech.Architecture.Common.Objects;
+using Artech.Architecture.Common.Helpers;
+using Artech.Architecture.Common.Collections;
+using Artech.Architecture.Common.Descriptors;
+using Artech.Architecture.BL.Framework.Refactor;
+using Artech.Architecture.UI.Framework.Collections;
+using Artech.Architecture.UI.Framework.Controls;
+using Artech.Genexus.Common;
+using Artech.Genexus.Common.Helpers;
+using Artech.Genexus.Common.Objects;
+using Artech.Genexus.Common.Parts;
+using Artech.Genexus.Common.Parts.SDT;
+using Artech.Genexus.Common.Parts.Reports;
+using Artech.Genexus.Common.Layout;
+using Artech.Genexus.Common.Expressions;
+using Artech.Genexus.Common.Floats;
+using Artech.Genexus.Common.Variables;
+using Artech.Genexus.Common.Commands;
+using Artech.Genexus.Common.CustomTypes;
+using Artech.Genexus.Common.Services;
+using Artech.Architecture.BL.Framework.DocumentActions;
+using Artech.Amf.BL.Framework.Objects;
+using Artech.Amf.BL.Framework.Objects.IntermediateModel;
+using Artech.Generator.Core;
+using Artech.Common.Framework.Commands;
+using Artech.Udm.Framework.Feedback;
+
+
+namespace SyriVia.Patterns.PXTools.Helper
+{
+	/// <summary>
+	/// Data-driven combo box. The dynamic base writes ControlType 4 for it, because m_ControlType
+	/// is DynamicComboBox.
+	/// </summary>
+	public class HtmlControlDynamicCombobox : HtmlControlDynamicBase
+	{
+		public HtmlControlDynamicCombobox()
+		{
+			m_ControlType = ControlType.DynamicComboBox;
+		}
+		
+		public HtmlControlDynamicCombobox( XmlNode node ) : base( node )
+		{
+			m_ControlType = ControlType.DynamicComboBox;
+		}
+		
+		/// <summary>
+		/// This overload does not set m_ControlType, so it keeps whatever the base constructors
+		/// assign. The dynamic base writes ControlType 7 unless that value is DynamicComboBox.
+		/// </summary>
+		public HtmlControlDynamicCombobox( XmlNode node , string itemValue , string itemDescription ) : base( node , itemValue , itemDescription )
+		{
+		}
+		
+		/// <summary>
+		/// Without a platform argument, the settings are written for the web platform.
+		/// </summary>
+		public override void AddToDictionary( Dictionary< string , object > dictionary )
+		{
+			AddToDictionary( dictionary , Global.Platform.Web );
+		}
+
+		/// <summary>
+		/// Adds nothing of its own; every key comes from the dynamic base and its base.
+		/// </summary>
+		public override void AddToDictionary( Dictionary< string , object > dictionary , Global.Platform platform )
+		{
+			base.AddToDictionary( dictionary, platform );
+		}
+		
+	}
+}

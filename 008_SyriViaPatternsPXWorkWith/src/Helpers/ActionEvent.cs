@@ -1,0 +1,332 @@
+using System;
+
+using System.Xml;
+
+using Artech.Architecture.Common.Objects;
+using Artech.Architecture.Common.Entities;
+using Artech.Common.Properties;
+using Artech.Architecture.Common.Services;
+using Artech.Architecture.Common.Collections;
+using Artech.Architecture.Language.Parsing;
+using Artech.Genexus.Common.Objects;
+using Artech.Genexus.Common.Objects.Actions;
+using Artech.Genexus.Common.Parts;
+using Artech.Genexus.Common;
+
+using SyriVia.Patterns.PXTools.Helper;
+
+namespace SyriVia.Patterns.PXWorkWith.Helpers
+{
+	/// <summary>
+	/// Builds the GeneXus source of one action's event subroutine, plus the grid-saving code that
+	/// runs around it.
+	/// </summary>
+	public class ActionEvent : ActionGeneral
+	{
+        bool m_ForceGridLoad;
+        string m_ContainerName;
+
+		protected string m_PostCondition = "";
+        bool m_CheckRowSelected;
+		
+		public ActionEvent( string aName, string aEvent, string aCaption, string aTooltip, string condition, XmlNode aNode, KBModel model, Global.Platform platform)
+			: base( aName, ActionType.Event, aNode, model, platform )
+
+		{
+			m_Description = m_Caption;
+
+			if( m_Node != null )
+			{
+				m_PostCondition = Global.AttributeValue( m_Node, "conditionPostCode" );
+			}
+
+            // Matched case-insensitively, so "True" and "TRUE" also turn on the row-selected
+            // check.
+            m_CheckRowSelected = Global.AttributeValue(m_Node, "checkRowSelected").ToLower() == "true";
+		}
+
+        public string ContainerName
+        {
+            get
+            {
+                return m_ContainerName;
+            }
+            set
+            {
+                m_ContainerName = value;
+            }
+        }
+
+        public string GxObject
+		{
+			get { return m_GxObject; }
+		}
+
+		public string PreviousCode
+		{
+			get { return m_PreviousCode; }
+		}
+
+        public string Event
+		{
+			get { return m_EventName; }
+			set { m_EventName = value; }
+		}
+
+        public string Subroutine()
+        {
+            return Subroutine(false, true, false, false, false);
+        }
+
+        /// <summary>
+        /// The no-argument overload passes backLinkEnabled as true and every other flag as false,
+        /// so no row check and no grid saving are emitted.
+        /// </summary>
+        public string Subroutine(bool hasMultiRowActionsWithSelectionRow, bool backLinkEnabled, bool hasRowSelection, bool forceGridLoad, bool needGridState)
+		{
+            //Multi-Row PreviousCode
+            string multiRowPreviousCode = MultiRowPreviousCode(hasMultiRowActionsWithSelectionRow, forceGridLoad, needGridState);
+
+			// Body
+			string body = EventBody();
+
+            //Multi-Row PostCode
+            string multiRowPostCode = MultiRowPostCode(hasMultiRowActionsWithSelectionRow, forceGridLoad, needGridState);
+
+			string subroutine = "";
+
+			// A call type of "None" still gets a subroutine even with an empty body, so that
+			// previous code, conditions and confirmation are still emitted.
+			if( body != "" || m_CallType == "None" )
+			{
+				// The condition is wrapped into the subroutine only when evaluation includes the
+				// event and a condition is set; an empty condition never opens an If.
+				bool conditionEvaluated = ( m_EvaluateCondition == "Default" || m_EvaluateCondition == "Event" || m_EvaluateCondition == "Both" ) && m_Condition != String.Empty;
+
+				subroutine +=  "\r\nSub '" + m_EventName + "'\r\n";
+				string str = "";
+				int num = 1;
+
+                // Opens the outer If; the matching Else with the no-rows message is added after
+                // everything else, so num must return to its starting level by then.
+                if (hasRowSelection && m_CheckRowSelected)
+                {
+                    str += Global.Indent("If &RowSelected", num) + "\r\n";
+                    num++;
+                }
+
+				// Previous code and multi-row previous code sit inside the row check but before
+				// the condition, so they run even when the condition fails.
+				if( m_PreviousCode.Trim().Length != 0 )
+				{
+					str += m_PreviousCode.Indent( num ) + "\r\n";
+				}
+
+                if (multiRowPreviousCode != String.Empty)
+				{
+                    str += multiRowPreviousCode.Indent(num) + "\r\n";
+				}
+
+				if( conditionEvaluated  )
+				{
+					str += ("If " + m_Condition).Indent( num ) + "\r\n";
+					num++;
+				}
+
+				if( m_PostCondition != String.Empty )
+				{
+					str += m_PostCondition.Indent( num ) + "\r\n";
+				}
+
+				// On DotNet the body is wrapped in Composite so the confirmation and body run as
+				// one unit; the EndComposite below undoes this num increment.
+				if( m_Platform == Global.Platform.DotNet )
+				{
+					str += "Composite".Indent( num ) + "\r\n";
+					num++;
+
+					if( Global.AttributeValue( m_Node, "confirm" ) != String.Empty )
+						str += ("Confirm(\"" + Global.AttributeValue( m_Node, "confirm" ) + "\")").Indent( num ) + "\r\n";
+				}
+
+				if( body != String.Empty )
+				{
+					str += MultiRowEvent( body, forceGridLoad ).Indent( num ) + "\r\n";
+				}
+
+				if( m_Platform == Global.Platform.DotNet )
+				{
+					num --;
+					str += "EndComposite".Indent( num ) + "\r\n";
+				}
+
+				// Closes the condition If; an Else with the message is added only when
+				// errorMessage is set. "Constant" messages are quoted, anything else is emitted as
+				// an expression.
+				if( conditionEvaluated )
+				{
+					num --;
+					if( Global.AttributeValue( m_Node, "errorMessage" ) != String.Empty )
+					{
+						str += "Else".Indent( num ) + "\r\n";
+
+						if( Global.AttributeValue( m_Node, "messageType" ) == "Constant" )
+							str += String.Format("msg('{0}')",Global.AttributeValue( m_Node, "errorMessage" )).Indent( num + 1 ) + "\r\n";
+						else
+							str += String.Format("msg({0})",Global.AttributeValue( m_Node, "errorMessage" )).Indent( num + 1 ) + "\r\n";
+					}
+					str += "EndIf".Indent( num ) + "\r\n";
+				}
+
+                // Decrements num before writing Else/EndIf, which puts them level with the If
+                // &RowSelected above.
+                if (hasRowSelection && m_CheckRowSelected)
+                {
+                    num--;
+                    str += Global.Indent("Else", num) + "\r\n" +
+                        Global.Indent("Msg(\"" + GlobalWorkWithConfig.Config.Label("NoRowsSelectedError") + "\")", num + 1) + "\r\n" +
+                        Global.Indent("EndIf", num) + "\r\n";
+                }
+
+                if (multiRowPostCode != String.Empty)
+                {
+                    str += multiRowPostCode.Indent(num) + "\r\n";
+                }
+			
+				// The whole body is passed through the security control, so unauthorized users
+				// skip every step, the grid-saving post code included.
+				subroutine +=  ActionSecurity.SecurityControl(m_Node, str, "", "", ActionSecurity.Evaluate.Call);
+
+				subroutine +=  "EndSub" ;
+			}
+
+            // Saving grid rows is only needed when the grid is force-loaded; grid state alone wins
+            // over row saving. The result goes to PostCodeEvent even when no subroutine was
+            // written.
+            string preCodeEvent = "";
+            if (forceGridLoad)
+            {
+                if (needGridState)
+                {
+                    preCodeEvent = "Do 'SaveGridState'";
+                }
+                else
+                {
+                    preCodeEvent = "Do 'SaveGridRows'";
+                }
+            }
+            else if (needGridState)
+            {
+                preCodeEvent = "Do 'SaveGridState'";
+            }
+
+            subroutine += PostCodeEvent(preCodeEvent);
+			return subroutine;
+		}
+
+
+        public virtual string MultiRowPreviousCode(bool hasMultiRowActionsWithSelectionRow, bool forceGridLoad, bool needGridState)
+        {
+            return "";
+        }
+
+        /// <summary>
+        /// Base version: single-row actions save the grid after the event. The multi-row subclass
+        /// returns empty here and saves before instead.
+        /// </summary>
+        public virtual string MultiRowPostCode(bool hasMultiRowActionsWithSelectionRow, bool forceGridLoad, bool needGridState)
+        {
+            if (forceGridLoad)
+            {
+                if (Global.AttributeValue(m_Node, "previousCodeGridSave") != String.Empty)
+                {
+                    // Passes the field m_ForceGridLoad, not the forceGridLoad argument; the field
+                    // is never assigned in this file.
+                    return GlobalWW.SaveGridSubrutine(m_Node.SelectSingleNode("attributes"), m_ContainerName, hasMultiRowActionsWithSelectionRow, m_ForceGridLoad, Global.AttributeValue(m_Node, "previousCodeGridSave"), "");
+                }
+                else if (needGridState)
+                {
+                    return "Do 'SaveGridState'";
+                }
+                else
+                {
+                    return "Do 'SaveGridRows'";
+                }
+            }
+            else if(needGridState)
+            {
+                return "Do 'SaveGridState'";
+            }
+
+            return "";
+        }
+
+        public virtual string MultiRowEvent(string callString, bool forceGridLoad)
+        {
+            return callString;
+        }
+
+        public bool CheckRowSelected
+        {
+            get
+            {
+                return (Global.AttributeValue(m_Node, "checkRowSelected").ToLower() == "true");
+            }
+        }
+
+
+		#region "	Static	"
+
+		public static ActionEvents AllActions( XmlNode node, KBModel model, Global.Platform platform)
+		{
+			return AllActions( node, null, null, model, platform );
+		}
+
+		/// <summary>
+		/// Only actions whose controlType is Event are picked up. The container name is set after
+		/// creation so that Subroutine can use it when saving the grid.
+		/// </summary>
+		public static ActionEvents AllActions( XmlNode node, XmlNode attributesNode, string containerName, KBModel model, Global.Platform platform)
+		{
+			ActionEvents actions = new ActionEvents( model, platform);
+
+            ActionEvent subrutineAction;
+
+			foreach( XmlNode aux in node.SelectNodes( "actions/action[@controlType='Event']" ) )
+			{
+                subrutineAction = CreateAction(aux, attributesNode, containerName, model, platform);
+                subrutineAction.ContainerName = containerName;
+				actions.Add( subrutineAction );
+			}
+
+			return actions;
+		}
+
+        public static ActionEvent CreateAction(XmlNode node, XmlNode attributesNode, string containerName, KBModel model, Global.Platform platform)
+        {
+            
+			string name = Global.NodeName( node );
+
+			string caption = Global.AttributeValue( node, "caption" );
+			string condition = Global.AttributeValue( node, "condition" );
+
+            ActionEvent a = null;
+
+            // multiRowSelection="true", in any letter case, selects the multi-row subclass;
+            // anything else, empty included, gives a plain event.
+            if( Global.AttributeValue( node, "multiRowSelection" ).ToLower() == "true" )
+			{
+                a = new MultiRowActionEvent(name, name, caption, name, condition, node, attributesNode, model, platform);
+			}
+			else
+			{
+                a = new ActionEvent(name, name, caption, name, condition, node, model, platform);
+			}
+            return a;
+        }
+
+
+		#endregion
+
+	}
+}

@@ -1,0 +1,325 @@
+using System;
+
+using System.Xml;
+
+using Artech.Architecture.Common.Objects;
+using Artech.Architecture.Common.Entities;
+using Artech.Common.Properties;
+using Artech.Architecture.Common.Services;
+using Artech.Architecture.Common.Collections;
+using Artech.Architecture.Language.Parsing;
+using Artech.Genexus.Common.Objects;
+using Artech.Genexus.Common.Objects.Actions;
+using Artech.Genexus.Common.Parts;
+using Artech.Genexus.Common;
+
+using SyriVia.Patterns.PXTools.Helper;
+
+namespace SyriVia.Patterns.PXWorkWith.Helpers
+{
+    /// <summary>
+    /// Event action run over grid rows. Depending on saveRows, rows are passed as a first SDT
+    /// parameter, stored in the web session, or the call is repeated once per line.
+    /// </summary>
+    public class MultiRowActionEvent : ActionEvent
+    {
+        XmlNode m_AttributesNode;
+        string m_SaveRows;
+
+        internal MultiRowActionEvent(string aName, string aEvent, string aCaption, string aTooltip, string condition, XmlNode aNode, XmlNode attributesNode, KBModel model, Global.Platform platform)
+        : base(aName, aEvent, aCaption, aTooltip, condition, aNode, model, platform)
+        {
+            m_AttributesNode = attributesNode;
+            m_SaveRows = Global.AttributeValue(aNode, "saveRows");
+        }
+
+
+        /// <summary>
+        /// Only Genexus16 gets pre-code. Grid rows are saved before the event so &amp;GridRows,
+        /// &amp;SelectedRows and &amp;UnselectedRows are filled when the body reads them.
+        /// </summary>
+        public override string MultiRowPreviousCode(bool hasMultiRowActionsWithSelectionRow, bool forceGridLoad, bool needGridState)
+        {
+            string code = "";
+
+            if (m_Platform != Global.Platform.Genexus16)
+                return code;
+
+            if (forceGridLoad)
+            {
+                // A row-selection condition or custom save code needs the generated save
+                // subroutine; the fixed Do calls cannot apply those filters.
+                if (Global.AttributeValue(m_Node, "conditionRowSelection") != String.Empty || Global.AttributeValue(m_Node, "previousCodeGridSave") != String.Empty)
+                {
+                    code += GlobalWW.SaveGridSubrutine(m_AttributesNode, ContainerName, hasMultiRowActionsWithSelectionRow, forceGridLoad, Global.AttributeValue(m_Node, "previousCodeGridSave"), Global.AttributeValue(m_Node, "conditionRowSelection"));
+
+                }
+                else if (needGridState)
+                {
+                    code += "Do 'SaveGridState'\r\n\r\n";
+                }
+                else
+                {
+                    code += "Do 'SaveGridRows'\r\n\r\n";
+                }
+
+            }
+            else
+            {
+                if (needGridState)
+                {
+                    code += "Do 'SaveGridState'\r\n";
+                }
+
+                // Per-line execution reads each line directly, so no row collection is saved.
+                if (m_SaveRows != "Execute on Each Line")
+                {
+                    code += "Do 'SaveGridRows'\r\n\r\n";
+                }
+            }
+
+            // Any selectRows value other than "All Rows" and "Selected Rows", empty included,
+            // stores the unselected rows. The XML goes into the session under the program name
+            // with the key 'SelectedRows'.
+            if (m_SaveRows == "SDT in WebSession")
+            {
+                if (Global.AttributeValue(m_Node, "selectRows") == "All Rows")
+                {
+                    code += "&cSelectedRows = &GridRows.ToXML()\r\n";
+                }
+                else if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
+                {
+                    code += "&cSelectedRows = &SelectedRows.ToXML()\r\n";
+                }
+                else
+                {
+                    code += "&cSelectedRows = &UnselectedRows.ToXML()\r\n";
+                }
+
+                code += "PPEXE_AcSUV02.Call(&Pgmname ,'SelectedRows' ,&cSelectedRows )\r\n\r\n";
+            }
+            return code;
+        }
+
+
+        public override string MultiRowEvent(string callString, bool forceGridLoad)
+        {
+            int num = 0;
+            string str = "";
+
+            // Platforms other than Genexus16 use the built-in "For Each Selected Line" loop and
+            // ignore saveRows, selectRows and the empty-selection check.
+            if (m_Platform != Global.Platform.Genexus16)
+            {
+                str = str + Global.AttributeValue(m_Node, "multiRowPreviousCode") + "\r\n";
+                str += "For Each Selected Line\r\n";
+                num++;
+                str = str + callString.Indent(num) + "\r\n";
+                num--;
+                str += "EndFor\r\n";
+                str = str + Global.AttributeValue(m_Node, "multiRowPostCode") + "\r\n";
+                return str;
+            }
+
+            bool mustCheckIfNoWasSelected = false;
+
+            // An empty-selection check is meaningless for "All Rows". For the other modes,
+            // everything that follows is wrapped in If not &SelectedError, with the Else added at
+            // the end.
+            if (Global.AttributeValue(m_Node, "errorIfNoSelected").ToLower() == "true" &&
+                 Global.AttributeValue(m_Node, "selectRows") != "All Rows")
+            {
+                if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
+                {
+                    str += "Do 'Check Selected Rows'\r\n";
+                }
+                else
+                {
+                    str += "Do 'Check Unselected Rows'\r\n";
+                }
+
+                str += "If not &SelectedError\r\n";
+                num++;
+
+                mustCheckIfNoWasSelected = true;
+            }
+
+            // In the parameter and session modes the rows are already in the call or the session,
+            // so the body is emitted once.
+            if (m_SaveRows != "Execute on Each Line")
+            {
+                str += callString.Indent(num);
+            }
+            else
+            {
+                str = str + Global.AttributeValue(m_Node, "multiRowPreviousCode") + "\r\n";
+
+                // A force-loaded grid is iterated through the saved &GridRows collection;
+                // otherwise the grid's own lines are walked with &Selected.
+                if (forceGridLoad)
+                {
+                    str = str + "For &GridRow in &GridRows".Indent(num) + "\r\n";
+                    num++;
+                    if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
+                    {
+                        str = str + "If &GridRow.Selected = Boolean.True".Indent(num) + "\r\n";
+                        num++;
+                    }
+                    else if (Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
+                    {
+                        str = str + "If &GridRow.Selected = Boolean.False".Indent(num) + "\r\n";
+                        num++;
+                    }
+
+                    if (Global.AttributeValue(m_Node, "executeCondition") != String.Empty)
+                    {
+                        str = str + ("If " + Global.AttributeValue(m_Node, "executeCondition")).Indent(num) + "\r\n";
+                        num++;
+                    }
+
+                    str = str + callString.Indent(num) + "\r\n";
+
+                    if (Global.AttributeValue(m_Node, "executeCondition") != String.Empty)
+                    {
+                        num--;
+                        str = str + "EndIf".Indent(num) + "\r\n";
+                    }
+
+                    // Also true for an empty or unknown selectRows, where no If was opened. This
+                    // EndIf would then be unbalanced, so that value must be one of the three
+                    // modes.
+                    if (Global.AttributeValue(m_Node, "selectRows") != "All Rows")
+                    {
+                        num--;
+                        str = str + "EndIf".Indent(num) + "\r\n";
+                    }
+
+                    num--;
+                    str = str + "EndFor".Indent(num) + "\r\n";
+                }
+                else
+                {
+                    str = str + "For Each Line".Indent(num) + "\r\n";
+                    num++;
+                    if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
+                    {
+                        str = str + "If &Selected = Boolean.True".Indent(num) + "\r\n";
+                        num++;
+                    }
+                    else if (Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
+                    {
+                        str = str + "If &Selected = Boolean.False".Indent(num) + "\r\n";
+                        num++;
+
+                    }
+
+                    if (Global.AttributeValue(m_Node, "executeCondition") != String.Empty)
+                    {
+                        str = str + ("If " + Global.AttributeValue(m_Node, "executeCondition")).Indent(num) + "\r\n";
+                        num++;
+                    }
+
+                    str = str + callString.Indent(num) + "\r\n";
+
+                    if (Global.AttributeValue(m_Node, "executeCondition") != String.Empty)
+                    {
+                        num--;
+                        str = str + "EndIf".Indent(num) + "\r\n";
+                    }
+
+                    if (Global.AttributeValue(m_Node, "selectRows") != "All Rows")
+                    {
+                        num--;
+                        str = str + "EndIf".Indent(num) + "\r\n";
+                    }
+
+                    num--;
+                    str = str + "EndFor".Indent(num) + "\r\n";
+
+                }
+                str = str + Global.AttributeValue(m_Node, "multiRowPostCode") + "\r\n";
+            }
+
+            // The selection is cleared only for force-loaded grids, because ClearGridRows works on
+            // the saved collection.
+            if (forceGridLoad && Global.AttributeValue(m_Node, "clearRowSelectionAfterExecution").ToLower() == "true")
+            {
+                str += "Do 'ClearGridRows'\r\n";
+            }
+
+            if (mustCheckIfNoWasSelected)
+            {
+                str += "\r\n";
+                str += "Else\r\n";
+
+                if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
+                {
+                    // Indented by a fixed 1 because this Else is always at the top level of the
+                    // string returned here.
+                    str = str + ("Msg(\"" + GlobalWorkWithConfig.Config.Label("MultiRowNonSelectedError") + "\")").Indent(1) + "\r\n";
+                }
+                else
+                {
+                    str = str + ("Msg(\"" + GlobalWorkWithConfig.Config.Label("MultiRowNonUnselectedError") + "\")").Indent(1) + "\r\n";
+                }
+
+                str += "EndIf";
+            }
+
+            return str;
+        }
+
+        /// <summary>
+        /// Grid saving is done before the event for multi-row actions, so nothing is added after
+        /// it.
+        /// </summary>
+        public override string MultiRowPostCode(bool hasMultiRowActionsWithSelectionRow, bool forceGridLoad, bool needGridState)
+        {
+            return "";
+        }
+
+        public override string LinkString()
+        {
+            string str = m_LinkString;
+
+            if (str == String.Empty)
+            {
+                string parameters = "";
+
+                if (m_Node != null)
+                {
+                    if (m_CallType != "Event" &&
+                        m_CallType != "Subroutine")
+                    {
+                        parameters = Global.CommaList(m_Node, "parameters/parameter", "");
+
+                        string tableStr = "";
+                        // The chosen collection goes first, followed by " ," only when other
+                        // parameters exist. For example, "&A, &B" becomes "&SelectedRows ,&A, &B".
+                        if (m_SaveRows == "SDT as First Parameter")
+                        {
+                            if (Global.AttributeValue(m_Node, "selectRows") == "All Rows")
+                            {
+                                tableStr = "&GridRows";
+                            }
+                            else if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
+                            {
+                                tableStr = "&SelectedRows";
+                            }
+                            else
+                            {
+                                tableStr = "&UnselectedRows";
+                            }
+
+                            parameters = tableStr + ((parameters != String.Empty && tableStr != String.Empty) ? " ," : "") + parameters;
+                        }
+                    }
+                }
+
+                str = Global.LinkString(m_CallType, m_GxObject, m_ExternalObject, m_Subroutine, m_Event, parameters, m_Model);
+            }
+            return str;
+        }
+    }
+
+}
