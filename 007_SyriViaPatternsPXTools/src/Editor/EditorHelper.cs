@@ -4,32 +4,24 @@ using System.Windows.Forms;
 using Artech.Packages.Patterns;
 
 using Artech.Packages.Patterns.Custom;
-using Artech.Packages.Patterns.Logic;
-using Artech.Packages.Patterns.Options;
 using Artech.Packages.Patterns.Objects;
 
 using Artech.Common.Framework;
 using Artech.Common.Framework.Commands;
-using Artech.Common.Dialogs;
 
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Undo;
 
 using Artech.Common.Collections;
 using Artech.Common.Properties;
 
 using Artech.Architecture.Common.Services;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.BL.Framework.Helpers;
 using Artech.Architecture.BL.Framework.Services;
 using Artech.Architecture.UI.Framework.Packages;
-using Artech.Architecture.UI.Framework.Ribbon;
 using Artech.Architecture.UI.Framework.Services;
-using Artech.Architecture.UI.Framework.AddInList;
 
 using Artech.Genexus.Common.Services;
 
-using Action = Artech.Genexus.Common.Objects.Action;
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
 
 using UI = Artech.Architecture.UI.Framework.Services.UIServices;

@@ -1,16 +1,13 @@
 using System;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Logic;
 using Artech.Common.Helpers;
 using Artech.Genexus.Common;
 using Artech.Packages.Patterns.Custom;
 using Artech.Packages.Patterns.Objects;
-using Artech.Common.Dialogs;
 using Artech.Common.Framework.Commands;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.UI.Framework.Services;
 using Artech.Architecture.BL.Framework.Services;
-using Artech.Architecture.UI.Framework.AddInList;
 using Artech.Genexus.Common.Helpers;
 using Artech.Genexus.Common.Objects;
 

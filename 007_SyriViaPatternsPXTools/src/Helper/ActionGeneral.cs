@@ -2,11 +2,8 @@ using System;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
-using Artech.Architecture.Common.Events;
-using Artech.Architecture.Common.Helpers;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
-using Artech.Architecture.Common.Collections;
 using Artech.Architecture.UI.Framework.Services;
 using Artech.Architecture.BL.Framework.Services;
 using Artech.Common.Helpers.Structure;
@@ -15,11 +12,7 @@ using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts.SDT;
 using Artech.Packages.Patterns;
 
-using Artech.Genexus.Common.Parts.Properties;
-using Artech.Architecture.Common.Objects.Properties;
 using Artech.Genexus.Common.Helpers;
-using Artech.Packages.Patterns.Services;
-using SyriVia.Patterns.PXTools.Patterns;
 
 
 namespace SyriVia.Patterns.PXTools.Helper

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Artech.Genexus.Common.Objects;
+using Artech.Genexus.Common;
 using Artech.Genexus.Common.Parts;
 using System.Xml;
 

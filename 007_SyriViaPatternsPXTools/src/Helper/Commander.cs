@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using Artech.Common.Helpers.Text;
 using Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common;

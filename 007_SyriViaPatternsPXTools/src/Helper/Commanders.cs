@@ -5,7 +5,6 @@ using Artech.Genexus.Common.Objects;
 using SyriVia.Patterns.PXTools.Helper;
 using Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common;
-using Artech.Architecture.Common.Objects.Properties;
 using System.Xml;
 namespace SyriVia.Patterns.PXTools.Helper
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common.Objects;
-using Artech.Genexus.Common.Objects.Patterns;
 using Artech.Genexus.Common;
 
 

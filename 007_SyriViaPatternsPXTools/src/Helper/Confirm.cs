@@ -196,7 +196,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 			// The confirm is called as a subroutine named after the node; post code for responses
 			// follows.
 			confirmCode += "Sub '" + m_ConfirmName + "'" + "\r\n";
-			confirmCode += Global.Indent(m_ConfirmAction.EventBody(), 1);
+			confirmCode += TextFunctions.Indent(m_ConfirmAction.EventBody(), 1);
 			confirmCode += "EndSub" + "\r\n";
 			confirmCode += m_ConfirmAction.PostCodeEvent();
 

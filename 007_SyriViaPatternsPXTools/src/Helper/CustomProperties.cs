@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using Artech.Common.Properties;
 using Artech.Architecture.Common.Objects;
-using Artech.Genexus.Common.UserControls;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns.Specification;
 using Artech.Packages.Patterns.Custom;
 using Artech.Genexus.Common.Services;
-using Artech.Genexus.Common.Objects.Primitives;
 using Artech.Packages.Patterns;
-using Artech.Architecture.Common.Entities;
 using System.Windows.Forms;
-using Artech.Architecture.Common.Collections;
 using System.Reflection;
 
 

@@ -2,7 +2,6 @@ using System;
 using Artech.Packages.Patterns.Engine;
 using Artech.Architecture.BL.Framework.Services;
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Kmw;
 using Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common.Objects;
 using Artech.Packages.Patterns.Objects;

@@ -7,17 +7,13 @@ using System.Xml;
 using System.Security;
 using System.Security.Cryptography;
 using System.IO;
-using Artech.Architecture.Common.CaseValidations;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
 using Artech.Common.Framework;
-using Artech.Common.Framework.RuleEditor;
-using Artech.Common.Framework.Variables;
 using Artech.Common.Helpers.Templates.Generator;
 using Artech.Common.Properties;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Objects;
-using Artech.Genexus.Common.Parts.Layout;
 using Artech.Genexus.Common.Services;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
@@ -105,6 +101,7 @@ namespace SyriVia.Patterns.PXTools.Helper
             OAV,
             Synchronization,
             FlowController,
+            Transaction,
             None
         }
 

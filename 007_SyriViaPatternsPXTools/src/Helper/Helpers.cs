@@ -1,10 +1,5 @@
-using SyriVia.Common;
-using SyriVia.Common.Forms;
 using SyriVia.Patterns;
 using SyriVia.Patterns.PXTools;
-using SyriVia.Patterns.Parts.PXToolsLib;
-using SyriVia.Patterns.PXTools.Wizard;
-using SyriVia.Patterns.WinFormsUI;
 
 namespace SyriVia.Patterns.PXTools.Helper
 {

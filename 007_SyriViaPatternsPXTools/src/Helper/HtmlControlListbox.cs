@@ -3,36 +3,18 @@ using System.Collections.Generic;
 using Artech.Packages.Patterns;
 using Artech.Udm.Framework;
 using Artech.Common;
-using Artech.Common.Framework.References;
 using Artech.Common.Properties;
 using Artech.Common.Helpers;
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Helpers;
-using Artech.Architecture.Common.Collections;
 using Artech.Architecture.Common.Descriptors;
-using Artech.Architecture.BL.Framework.Refactor;
-using Artech.Architecture.UI.Framework.Collections;
-using Artech.Architecture.UI.Framework.Controls;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Helpers;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts;
 using Artech.Genexus.Common.Parts.SDT;
-using Artech.Genexus.Common.Parts.Reports;
-using Artech.Genexus.Common.Layout;
-using Artech.Genexus.Common.Expressions;
-using Artech.Genexus.Common.Floats;
-using Artech.Genexus.Common.Variables;
-using Artech.Genexus.Common.Commands;
-using Artech.Genexus.Common.CustomTypes;
 using Artech.Genexus.Common.Services;
-using Artech.Architecture.BL.Framework.DocumentActions;
-using Artech.Amf.BL.Framework.Objects;
-using Artech.Amf.BL.Framework.Objects.IntermediateModel;
-using Artech.Generator.Core;
 using Artech.Common.Framework.Commands;
-using Artech.Udm.Framework.Feedback;
 
 
 namespace SyriVia.Patterns.PXTools.Helper

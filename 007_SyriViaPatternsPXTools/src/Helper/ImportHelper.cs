@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common.Objects;
 
 namespace SyriVia.Patterns.PXTools.Helper

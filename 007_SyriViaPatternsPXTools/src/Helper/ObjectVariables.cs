@@ -3,11 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using Artech.Common.Framework.Services;
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.IO;
 using Artech.Common.Helpers.Structure;
-using Artech.Common.Helpers.Undo;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Helpers;
 using Artech.Genexus.Common.Objects;
@@ -15,12 +12,10 @@ using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
 using Artech.Architecture.UI.Framework.Services;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Logic;
 using Artech.Packages.Patterns.Objects;
 using Artech.Genexus.Common.Types;
 using Artech.Architecture.BL.Framework.Services;
 
-using Action = Artech.Genexus.Common.Objects.Action;
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
 
 namespace SyriVia.Patterns.PXTools.Helper

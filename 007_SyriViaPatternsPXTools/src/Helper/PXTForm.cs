@@ -5,14 +5,10 @@ using Artech.Udm.Framework;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Descriptors;
 using System.Windows.Forms;
-using Artech.Architecture.Common.Collections;
-using Artech.Common.Util;
-using Artech.Architecture.Common.Properties;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Helpers;
 using SyriVia.Patterns.PXTools;
 using Artech.Packages.Patterns.Objects;
-using Artech.Genexus.Common.Extensions;
 
 namespace SyriVia.Patterns.PXTools.Helper
 {
@@ -94,6 +90,10 @@ namespace SyriVia.Patterns.PXTools.Helper
         #endregion
 
         #region Table
+        public static string BeginTable()
+        {
+            return BeginTable("", "");
+        }
         public static string BeginTable(string name, string themeClass)
         {
             return BeginTable(name, themeClass, null, null, "", null);
@@ -457,11 +457,11 @@ namespace SyriVia.Patterns.PXTools.Helper
         {
             return GridVariable(name, themeClass, title, visible, null, null);
         }
-        public static string GridVariable(string name, string themeClass, string title, bool visible, Artech.Genexus.Common.Helpers.ControlInfo controlInfo)
+        public static string GridVariable(string name, string themeClass, string title, bool visible, ControlInfo controlInfo)
         {
             return GridVariable(name, themeClass, title, visible, controlInfo, null);
         }
-        public static string GridVariable(string name, string themeClass, string title, bool visible, Artech.Genexus.Common.Helpers.ControlInfo controlInfo, Dictionary<string, object> dictionary)
+        public static string GridVariable(string name, string themeClass, string title, bool visible, ControlInfo controlInfo, Dictionary<string, object> dictionary)
         {
             // Column settings are added only for the gxui.GridExtension renderer. With any other
             // renderer the dictionary goes through unchanged and may be null.
@@ -507,7 +507,7 @@ namespace SyriVia.Patterns.PXTools.Helper
                         // initial value above is overwritten here, so an empty title alone is not
                         // enough.
                         applyOnCheckbox = false;
-                        if (dictionary.ContainsKey("ControlType") && (int)dictionary["ControlType"] == (int)HtmlControlInfo.ControlTypeEnum.Select)
+                        if (dictionary.ContainsKey("ControlType") && (int)dictionary["ControlType"] == (int)Helper.ControlType.CheckBox)
                         {
                             if (dictionary.ContainsKey("ControlTitle"))
                             {
@@ -546,11 +546,11 @@ namespace SyriVia.Patterns.PXTools.Helper
         {
             return WebForm.GridAttribute(name, themeClass, title, visible, null, null);
         }
-        public static string GridAttribute(string name, string themeClass, string title, bool visible, Artech.Genexus.Common.Helpers.ControlInfo controlInfo)
+        public static string GridAttribute(string name, string themeClass, string title, bool visible, ControlInfo controlInfo)
         {
             return WebForm.GridAttribute(name, themeClass, title, visible, controlInfo, null);
         }
-        public static string GridAttribute(string name, string themeClass, string title, bool visible, Artech.Genexus.Common.Helpers.ControlInfo controlInfo, Dictionary<string, object> dictionary)
+        public static string GridAttribute(string name, string themeClass, string title, bool visible, ControlInfo controlInfo, Dictionary<string, object> dictionary)
         {
             if (GlobalConfigGeneral.GridCustomRender == "gxui.GridExtension")
             {

@@ -2,12 +2,10 @@ using System;
 using System.Xml;
 using System.Collections;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Collections;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Services;
 using Artech.Genexus.Common.Helpers;
-using Artech.Packages.Patterns.Objects.WebPanel;
 
 
 namespace SyriVia.Patterns.PXTools.Helper

@@ -5,10 +5,8 @@ using System.Xml;
 using System.IO;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Objects;
-using Artech.Common.Helpers.Kmw;
 using Artech.Architecture.BL.Framework.Services;
 using Artech.Packages.Patterns;
-using Artech.Architecture.UI.Framework.Controls;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
 
@@ -546,11 +544,11 @@ namespace SyriVia.Patterns.PXTools.Helper
                 ArrayList all = new ArrayList();
                 ArrayList counters = new ArrayList();
 
-                ArrayList platforms = PXTools.Global.GetValidPlatforms(templatePlatform);
+                ArrayList platforms = Global.GetValidPlatforms(templatePlatform);
                 all.Add(platforms);
                 counters.Add(0);
 
-                ArrayList orientations = PXTools.Global.GetValidOrientations(templateOrientation);
+                ArrayList orientations = Global.GetValidOrientations(templateOrientation);
                 all.Add(orientations);
                 counters.Add(0);
 

@@ -26,6 +26,11 @@ namespace SyriVia.Patterns.PXTools.Helper
             return identation + source.Replace("\r\n", "\r\n" + identation);
 		}
 
+		public static string Indent(string source)
+		{
+			return Indent(source, 1, 0);
+		}
+
 		/// <summary>
 		/// Indent the source with spaces and tabs
 		/// </summary>

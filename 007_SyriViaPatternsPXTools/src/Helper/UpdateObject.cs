@@ -54,9 +54,9 @@ namespace SyriVia.Patterns.PXTools.Helper
             eventBlock.AppendLine("Event " + string.Join(" ", eventName));
             if (parameters.CodePosition == CodePosition.First)
             {
-                eventBlock.AppendLine(Global.Indent(parameters.GeneratedMarkerStart,1));
-                eventBlock.AppendLine(Global.Indent(eventCode, 1));
-                eventBlock.AppendLine(Global.Indent(parameters.GeneratedMarkerEnd, 1));
+                eventBlock.AppendLine(TextFunctions.Indent(parameters.GeneratedMarkerStart, 1));
+                eventBlock.AppendLine(TextFunctions.Indent(eventCode, 1));
+                eventBlock.AppendLine(TextFunctions.Indent(parameters.GeneratedMarkerEnd, 1));
             }
 
             //Get existing event code if exists and add it
@@ -97,9 +97,9 @@ namespace SyriVia.Patterns.PXTools.Helper
 
             if (parameters.CodePosition == CodePosition.AtTheEnd)
             {
-                eventBlock.AppendLine(Global.Indent(parameters.GeneratedMarkerStart, 1));
-                eventBlock.AppendLine(Global.Indent(eventCode, 1));
-                eventBlock.AppendLine(Global.Indent(parameters.GeneratedMarkerEnd, 1));
+                eventBlock.AppendLine(TextFunctions.Indent(parameters.GeneratedMarkerStart, 1));
+                eventBlock.AppendLine(TextFunctions.Indent(eventCode, 1));
+                eventBlock.AppendLine(TextFunctions.Indent(parameters.GeneratedMarkerEnd, 1));
             }
 
             eventBlock.Append("EndEvent");

@@ -4,39 +4,26 @@ using System.Collections.Generic;
 
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
-using Artech.Common.Framework.Services;
 using Artech.Udm.Framework;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Custom;
-using Artech.Packages.Patterns.Logic;
 using Artech.Packages.Patterns.Objects;
 
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Encoding;
-using Artech.Common.Helpers.IO;
-using Artech.Common.Helpers.Undo;
 using Artech.Common.Helpers.Structure;
 
 using Artech.Common.Properties;
 using Artech.Architecture.BL.Framework;
 using Artech.Architecture.BL.Framework.Services;
-using Artech.Architecture.UI.Framework.AddInList;
-using Artech.Architecture.UI.Framework.Forms;
-using Artech.Architecture.UI.Framework.Items;
 using Artech.Architecture.UI.Framework.Services;
 using Artech.Common.Framework.Commands;
-using Artech.Common.Windows;
 using Artech.Genexus.Common;
-using Artech.Genexus.Common.Collections;
-using Artech.Genexus.Common.CustomTypes;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts;
-using Artech.Genexus.Common.Parts.Level;
 using Artech.Genexus.Common.Parts.SDT;
 using Artech.Genexus.Common.Types;
 using Artech.Genexus.Common.Helpers;
 
-using Action = Artech.Genexus.Common.Objects.Action;
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
 
 using UI = Artech.Architecture.UI.Framework.Services.UIServices;

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Xml;
 using Artech.Genexus.Common;
-using SyriVia.Common.Collections;
 using SyriVia.Patterns.PXTools.Editor;
 
 namespace SyriVia.Patterns.PXTools.Helper

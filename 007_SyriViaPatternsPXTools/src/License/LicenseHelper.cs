@@ -2,7 +2,6 @@ using DeployLX.Licensing.v3;
 using System.Windows.Forms;
 using Artech.Architecture.Common.Objects;
 using Artech.Common.Helpers;
-using Artech.Common.Framework.Preferences;
 using System.Security;
 
 namespace SyriVia.Patterns.PXTools.License

@@ -13,13 +13,8 @@ using Artech.Packages.Patterns.Custom;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns.Specification;
 
-using SyriVia.Common;
-using SyriVia.Common.Forms;
 using SyriVia.Patterns;
 using SyriVia.Patterns.PXTools;
-using SyriVia.Patterns.Parts.PXToolsLib;
-using SyriVia.Patterns.PXTools.Wizard;
-using SyriVia.Patterns.WinFormsUI;
 
 
 namespace SyriVia.Patterns.PXTools.Helper.CustomType

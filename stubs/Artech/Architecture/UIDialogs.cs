@@ -1,0 +1,69 @@
+// Stand-in for the host IDE's API: the IDE's tool windows, and the user at the modal forms a plug-in opens, who answers
+// them from the host's command line.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace Artech.Architecture.UI.Framework.Services
+{
+	/// <summary>Tool windows are the loaded classes that carry the window's Guid.</summary>
+	public partial class ToolWindowsService
+	{
+		/// <summary>The tool window focused last.</summary>
+		public Guid FocusedToolWindow { get; private set; }
+
+		public object CreateToolWindow(Guid id)
+		{
+			foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type[] types;
+				try { types = assembly.GetTypes(); } catch { continue; }
+				foreach (var type in types)
+					if (type.IsClass && !type.IsAbstract && type.IsDefined(typeof(GuidAttribute), false) && type.GUID == id)
+						return Activator.CreateInstance(type);
+			}
+			throw new ArgumentException("No tool window " + id);
+		}
+
+		public void FocusToolWindow(Guid id) => FocusedToolWindow = id;
+	}
+
+	/// <summary>
+	/// The user at a plug-in's own modal forms: once a form is shown, the next answer is typed into its first text box and the
+	/// form is accepted; with no answer left it is cancelled. The host starts it (under Xvfb) before a command that opens a form.
+	/// </summary>
+	public static class ModalFormAnswers
+	{
+		static Queue<string> s_Answers;
+
+		public static void AnswerFrom(Queue<string> answers)
+		{
+			if (s_Answers == null) Application.Idle += Answer;
+			s_Answers = answers;
+		}
+
+		static void Answer(object sender, EventArgs e)
+		{
+			foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+			{
+				if (!form.Modal || !form.Visible || form.DialogResult != DialogResult.None) continue;
+				if (s_Answers.Count == 0) { form.DialogResult = DialogResult.Cancel; continue; }
+				var answer = s_Answers.Dequeue();
+				var text = Controls(form).OfType<TextBox>().FirstOrDefault();
+				if (text != null) text.Text = answer;
+				if (form.AcceptButton != null) form.AcceptButton.PerformClick();
+				else form.DialogResult = DialogResult.OK;
+			}
+		}
+
+		static IEnumerable<Control> Controls(Control parent) =>
+			parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+	}
+
+	public static partial class UIServices
+	{
+		public static ToolWindowsService ToolWindows { get; } = new ToolWindowsService();
+	}
+}

@@ -1,0 +1,45 @@
+// Stand-in for the host IDE's API: a list that tells when an item is added.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace Artech.Common.Collections
+{
+	public class CollectionItemEventArgs<T> : EventArgs
+	{
+		public CollectionItemEventArgs(T data) { Data = data; }
+		public T Data { get; }
+	}
+
+	public interface IBaseCollection<T> : IList<T>
+	{
+		ReadOnlyCollection<T> AsReadOnly();
+		T Find(Predicate<T> match);
+		List<T> FindAll(Predicate<T> match);
+	}
+
+	public class BaseCollection<T> : List<T>, IBaseCollection<T>
+	{
+		public event EventHandler<CollectionItemEventArgs<T>> ItemAdded;
+
+		public new void Add(T item)
+		{
+			base.Add(item);
+			ItemAdded?.Invoke(this, new CollectionItemEventArgs<T>(item));
+		}
+
+		public new void AddRange(IEnumerable<T> items)
+		{
+			foreach (T item in items) Add(item);
+		}
+
+		public new void Insert(int index, T item)
+		{
+			base.Insert(index, item);
+			ItemAdded?.Invoke(this, new CollectionItemEventArgs<T>(item));
+		}
+
+		void ICollection<T>.Add(T item) => Add(item);
+		void IList<T>.Insert(int index, T item) => Insert(index, item);
+	}
+}

@@ -1,0 +1,27 @@
+// Stand-in for the host IDE's API: the objects one build of a pattern instance generates.
+using System.Collections.Generic;
+using System.Linq;
+using Artech.Architecture.Common.Objects;
+using Artech.Packages.Patterns.Definition;
+using Artech.Packages.Patterns.Objects;
+
+namespace Artech.Packages.Patterns.Engine
+{
+	/// <summary>One object to generate: the pattern object it is, the element it comes from, its name and the object made.</summary>
+	public partial class InstanceObject
+	{
+		public InstanceObject(PatternInstance instance, PatternObject obj, PatternInstanceElement element) { Instance = instance; Object = obj; Element = element; }
+		public PatternInstance Instance { get; }
+		public PatternObject Object { get; }
+		public PatternInstanceElement Element { get; }
+		public KBModel Model => Instance.Model;
+		public string Name { get; set; }
+		public string Description { get; set; }
+		public KBObject GeneratedObject { get; set; }
+	}
+
+	public partial class InstanceObjects : List<InstanceObject>
+	{
+		public IEnumerable<InstanceObject> GetGroup(PatternObject obj) => this.Where(io => io.Object == obj).ToList();
+	}
+}

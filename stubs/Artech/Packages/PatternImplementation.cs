@@ -1,0 +1,151 @@
+// Stand-in for the host IDE's API: the classes a pattern derives from, which the host calls in its own order.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Xml;
+using Artech.Architecture.Common.Descriptors;
+using Artech.Architecture.Common.Objects;
+using Artech.Common.Collections;
+using Artech.Common.Framework.Commands;
+using Artech.Packages.Patterns.Definition;
+using Artech.Packages.Patterns.Engine;
+using Artech.Packages.Patterns.Objects;
+using Artech.Packages.Patterns.Specification;
+
+namespace Artech.Packages.Patterns.Custom
+{
+	public interface IDefaultInstanceGenerator { void Generate(KBObject baseObject, PatternInstance instance); bool GetDependencies(IList<KBObjectDescriptor> dependencies); }
+	public interface IPatternBuildProcess
+	{
+		void BeforeStartBuild(PatternInstance instance);
+		void UpdateParentObject(KBObject parent, PatternInstance instance);
+		void BeforeGenerateObjects(PatternInstance instance, IBaseCollection<PatternObject> buildObjects);
+		void BeforeGenerateObject(PatternInstance instance, InstanceObject instanceObject);
+		void BeforeSaveObjects(PatternInstance instance, InstanceObjects instanceObjects);
+		void AfterSaveObjects(PatternInstance instance, InstanceObjects instanceObjects);
+	}
+	public interface IPatternDeleteProcess { void UpdateParentObject(KBObject parent, PatternInstance instance); }
+	public interface IPatternVersionAdapter
+	{
+		bool ConvertBeforeRead(PatternBaseData data, XmlDocument document, Version fromVersion, Version toVersion);
+		bool ConvertAfterRead(PatternInstance instance, XmlDocument rawData, Version fromVersion, Version toVersion);
+	}
+	public interface IPatternCustomTypeSupport { IPatternCustomTypeEditor GetTypeEditor(string typeId); }
+	public interface IPatternCustomTypeEditor
+	{
+		CustomTypeEditorKind EditorKind { get; }
+		void GetComboValues(PatternInstanceElement element, SpecificationAttribute attribute, List<object> values);
+		void GetDependencies(SpecificationType elementType, SpecificationAttribute attribute, List<SpecificationAttribute> dependsOn);
+	}
+	public interface IPatternEditorHelper
+	{
+		IEnumerable<IPatternEditorCommand> GetCommands(PatternInstanceElement onElement);
+		bool CustomShowElement(PatternInstanceElement element, ref string caption, ref Icon icon);
+		void InitializeElement(PatternInstanceElement element);
+	}
+	public interface IPatternEditorCommand
+	{
+		string Text { get; }
+		PatternInstanceElement BaseElement { get; set; }
+		void Query(CommandData cmdData, CommandStatus status);
+		void Exec(CommandData cmdData);
+	}
+	public interface IPatternImportHelper
+	{
+		void ConvertDocument(OldInstanceFile instanceFile);
+		KBObjectNameKey GetParentObject(KBModel model, OldInstanceFile instanceFile);
+		bool IsStandaloneInstance(KBModel model, OldInstanceFile instanceFile, out QualifiedName instanceName);
+		IEnumerable<KBObjectNameKey> GetObsoleteObjects(PatternInstance instance, OldInstanceFile instanceFile);
+		void AfterImportResources(PatternInstance instance);
+	}
+	public interface IPatternCustomProperties { void GetElementProperties(PatternBaseData patternObject, SpecificationType type, PatternElementCustomProperties properties); }
+
+	public enum CustomTypeEditorKind { ComboBox, Dialog, Text }
+
+	public abstract class PatternImplementation
+	{
+		public virtual IDefaultInstanceGenerator GetInstanceGenerator() => null;
+		public virtual IPatternBuildProcess GetBuildProcess() => null;
+		public virtual IPatternDeleteProcess GetDeleteProcess() => null;
+		public virtual IPatternVersionAdapter GetInstanceVersionAdapter() => null;
+		public virtual IPatternVersionAdapter GetSettingsVersionAdapter() => null;
+		public virtual IPatternCustomTypeSupport GetCustomTypeSupport() => null;
+		public virtual IPatternEditorHelper GetInstanceEditorHelper() => null;
+		public virtual IPatternEditorHelper GetSettingsEditorHelper() => null;
+		public virtual IPatternImportHelper GetImportHelper() => null;
+		public virtual IPatternCustomProperties GetCustomProperties() => null;
+	}
+
+	public abstract class DefaultInstanceGenerator : IDefaultInstanceGenerator
+	{
+		public abstract void Generate(KBObject baseObject, PatternInstance instance);
+		public virtual bool GetDependencies(IList<KBObjectDescriptor> dependencies) => false;
+	}
+
+	public abstract class PatternBuildProcess : IPatternBuildProcess
+	{
+		public virtual void BeforeStartBuild(PatternInstance instance) { }
+		public virtual void UpdateParentObject(KBObject parent, PatternInstance instance) { }
+		public virtual void BeforeGenerateObjects(PatternInstance instance, IBaseCollection<PatternObject> buildObjects) { }
+		public virtual void BeforeGenerateObject(PatternInstance instance, InstanceObject instanceObject) { }
+		public virtual void BeforeSaveObjects(PatternInstance instance, InstanceObjects instanceObjects) { }
+		public virtual void AfterSaveObjects(PatternInstance instance, InstanceObjects instanceObjects) { }
+	}
+
+	public abstract class PatternDeleteProcess : IPatternDeleteProcess
+	{
+		public virtual void UpdateParentObject(KBObject parent, PatternInstance instance) { }
+	}
+
+	public abstract class PatternVersionAdapter : IPatternVersionAdapter
+	{
+		protected virtual bool ConvertBeforeRead(PatternBaseData data, XmlDocument document, Version fromVersion, Version toVersion) => false;
+		protected virtual bool ConvertAfterRead(PatternInstance instance, XmlDocument rawData, Version fromVersion, Version toVersion) => false;
+		bool IPatternVersionAdapter.ConvertBeforeRead(PatternBaseData data, XmlDocument document, Version fromVersion, Version toVersion) => ConvertBeforeRead(data, document, fromVersion, toVersion);
+		bool IPatternVersionAdapter.ConvertAfterRead(PatternInstance instance, XmlDocument rawData, Version fromVersion, Version toVersion) => ConvertAfterRead(instance, rawData, fromVersion, toVersion);
+	}
+	public abstract class PatternInstanceVersionAdapter : PatternVersionAdapter { }
+	public abstract class PatternSettingsVersionAdapter : PatternVersionAdapter { }
+
+	public abstract class PatternCustomTypeSupport : IPatternCustomTypeSupport
+	{
+		public abstract IPatternCustomTypeEditor GetTypeEditor(string typeId);
+	}
+
+	public abstract class PatternCustomTypeEditor : IPatternCustomTypeEditor
+	{
+		public virtual CustomTypeEditorKind EditorKind => CustomTypeEditorKind.ComboBox;
+		public virtual void GetComboValues(PatternInstanceElement element, SpecificationAttribute attribute, List<object> values) { }
+		public virtual void GetDependencies(SpecificationType elementType, SpecificationAttribute attribute, List<SpecificationAttribute> dependsOn) { }
+	}
+
+	public abstract class PatternEditorHelper : IPatternEditorHelper
+	{
+		public virtual IEnumerable<IPatternEditorCommand> GetCommands(PatternInstanceElement onElement) => new IPatternEditorCommand[0];
+		public virtual bool CustomShowElement(PatternInstanceElement element, ref string caption, ref Icon icon) => false;
+		public virtual void InitializeElement(PatternInstanceElement element) { }
+	}
+
+	public abstract class PatternEditorCommand : IPatternEditorCommand
+	{
+		protected PatternEditorCommand(PatternInstanceElement onElement) { BaseElement = onElement; }
+		public abstract string Text { get; }
+		public PatternInstanceElement BaseElement { get; set; }
+		public virtual void Query(CommandData cmdData, CommandStatus status) { status.State = CommandState.Enabled; }
+		public abstract void Exec(CommandData cmdData);
+	}
+
+	public abstract class PatternImportHelper : IPatternImportHelper
+	{
+		public virtual void ConvertDocument(OldInstanceFile instanceFile) { }
+		public virtual KBObjectNameKey GetParentObject(KBModel model, OldInstanceFile instanceFile) => null;
+		public virtual bool IsStandaloneInstance(KBModel model, OldInstanceFile instanceFile, out QualifiedName instanceName) { instanceName = null; return false; }
+		public virtual IEnumerable<KBObjectNameKey> GetObsoleteObjects(PatternInstance instance, OldInstanceFile instanceFile) => new KBObjectNameKey[0];
+		public virtual void AfterImportResources(PatternInstance instance) { }
+	}
+
+	public abstract class PatternCustomProperties : IPatternCustomProperties
+	{
+		public abstract void GetElementProperties(PatternBaseData patternObject, SpecificationType type, PatternElementCustomProperties properties);
+	}
+}

@@ -1,0 +1,97 @@
+// Stand-in for the host IDE's API: a pattern instance (and the settings of a pattern) kept as a KB object holding an element tree.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using Artech.Architecture.Common.Objects;
+using Artech.Packages.Patterns.Definition;
+using Artech.Packages.Patterns.Specification;
+
+namespace Artech.Packages.Patterns.Objects
+{
+	public class InstanceChangedEventArgs : EventArgs
+	{
+		public InstanceChangedEventArgs(PatternInstance instance) { Instance = instance; }
+		public PatternInstance Instance { get; }
+	}
+
+	/// <summary>The part that holds the element tree of an instance or of the settings.</summary>
+	public partial class PatternInstancePart : KBObjectPart
+	{
+		public PatternInstancePart(KBObject owner, PatternSpecification specification) : base(owner)
+		{
+			Specification = specification;
+			RootElement = new PatternInstanceElement(this, null, specification?.RootElement ?? "instance");
+		}
+		public PatternSpecification Specification { get; }
+		public PatternInstanceElement RootElement { get; private set; }
+		public PatternInstance Instance => KBObject as PatternInstance;
+		public event EventHandler<InstanceChangedEventArgs> InstanceChanged;
+		public Action<PatternInstanceElement> ElementInitializer;
+
+		internal event Action Changed;
+		internal void OnChanged() { Changed?.Invoke(); if (Instance != null) InstanceChanged?.Invoke(this, new InstanceChangedEventArgs(Instance)); }
+		internal void OnInitializeElement(PatternInstanceElement element) => ElementInitializer?.Invoke(element);
+
+		public XmlDocument ToXmlDocument()
+		{
+			var doc = new XmlDocument();
+			doc.AppendChild(RootElement.ToXml(doc));
+			return doc;
+		}
+
+		public void LoadXml(XmlDocument doc)
+		{
+			RootElement = new PatternInstanceElement(this, null, doc.DocumentElement.Name);
+			RootElement.FromXml(doc.DocumentElement);
+			OnChanged();
+		}
+
+		public List<PatternInstanceElement> SelectElements(string xpath) => RootElement.SelectElements(xpath.StartsWith("/") ? xpath : "/" + RootElement.Type + "/" + xpath);
+	}
+
+	/// <summary>What instances and settings share: the pattern's definition and the element tree.</summary>
+	public abstract partial class PatternBaseData : KBObject
+	{
+		protected PatternBaseData(KBModel model, PatternDefinition definition, PatternSpecification specification) : base(model)
+		{
+			Definition = definition;
+			PatternPart = new PatternInstancePart(this, specification);
+			Parts.Add(PatternPart);
+		}
+		public PatternDefinition Definition { get; }
+		public PatternInstancePart PatternPart { get; }
+	}
+
+	/// <summary>A pattern applied to an object of the KB: its element tree and the objects it generated.</summary>
+	public partial class PatternInstance : PatternBaseData
+	{
+		public PatternInstance(KBModel model, PatternDefinition definition) : base(model, definition, definition.InstanceSpecification) { }
+		public override Guid Type => Definition.Id;
+		public KBObject KBObject { get => Parent; set => Parent = value; }
+		public List<KBObject> GeneratedObjects { get; } = new List<KBObject>();
+
+		public static IEnumerable<PatternInstance> GetInstances(KBModel model, Guid patternId) => model.Objects.GetAll<PatternInstance>().Where(i => i.Definition.Id == patternId).ToList();
+		public static IEnumerable<PatternInstance> GetInstances(KBModel model, PatternDefinition definition) => definition == null ? new PatternInstance[0] : GetInstances(model, definition.Id);
+		public static PatternInstance Get(KBModel model, Guid patternId, string name) => GetInstances(model, patternId).FirstOrDefault(i => string.Equals(i.Name, name, StringComparison.OrdinalIgnoreCase));
+	}
+
+	/// <summary>The settings of a pattern in a KB.</summary>
+	public partial class PatternSettings : PatternBaseData
+	{
+		public PatternSettings(KBModel model, PatternDefinition definition) : base(model, definition, definition.SettingsSpecification)
+		{
+			Name = definition.Name + "Settings";
+			PatternPart.Changed += () => VersionId++;
+			if (definition.DefaultSettings != null) PatternPart.LoadXml(definition.DefaultSettings);
+		}
+		public int VersionId { get; private set; } = 1;
+
+		public static PatternSettings Get(KBModel model, PatternDefinition definition)
+		{
+			var settings = model.Objects.GetAll<PatternSettings>().FirstOrDefault(s => s.Definition.Id == definition.Id);
+			if (settings == null) { settings = new PatternSettings(model, definition); model.Objects.Add(settings); }
+			return settings;
+		}
+	}
+}

@@ -1,0 +1,175 @@
+// Stand-in for the host IDE's API: one element of a pattern instance (or settings) tree, read from and written to XML.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using Artech.Architecture.Common.Objects;
+using Artech.Packages.Patterns.Specification;
+
+namespace Artech.Packages.Patterns.Objects
+{
+	/// <summary>An element: its Type (the XML element name), its attributes and its children.</summary>
+	public partial class PatternInstanceElement
+	{
+		public PatternInstanceElement(PatternInstancePart part, PatternInstanceElement parent, string type)
+		{
+			InstancePart = part; Parent = parent; Type = type;
+			Attributes = new PatternInstanceElementAttributes(this);
+			Children = new PatternInstanceElementChildren(this);
+		}
+		public PatternInstancePart InstancePart { get; }
+		public PatternInstance Instance => InstancePart?.Instance;
+		public PatternInstanceElement Parent { get; internal set; }
+		public string Type { get; }
+		public PatternInstanceElementAttributes Attributes { get; }
+		public PatternInstanceElementChildren Children { get; }
+		public SpecificationType Specification => InstancePart?.Specification?.GetType(Type);
+		public SpecificationType ElementType => Specification;
+		public string Name
+		{
+			get { var v = Attributes.GetPropertyValue<string>("name"); return string.IsNullOrEmpty(v) ? Type : v; }
+			set { Attributes.SetPropertyValue("name", value); }
+		}
+		public string InternalPath => Parent == null ? Type : Parent.InternalPath + "/" + Type + "[" + (Parent.Children.Where(c => c.Type == Type).ToList().IndexOf(this) + 1) + "]";
+
+		/// <summary>Sets the attributes to their defaults and adds the children the specification requires.</summary>
+		public void Initialize()
+		{
+			var type = ElementType;
+			if (type == null) return;
+			foreach (var child in type.RequiredChildren)
+				if (Children[child] == null) Children.AddNewElement(child);
+		}
+
+		public List<PatternInstanceElement> SelectElements(string xpath)
+		{
+			var map = new Dictionary<XmlNode, PatternInstanceElement>();
+			var doc = new XmlDocument();
+			doc.AppendChild(ToXml(doc, map));
+			var context = doc.DocumentElement;
+			var result = new List<PatternInstanceElement>();
+			foreach (XmlNode n in context.SelectNodes(xpath))
+				if (map.TryGetValue(n, out var e)) result.Add(e);
+			return result;
+		}
+
+		public PatternInstanceElement SelectSingleElement(string xpath) => SelectElements(xpath).FirstOrDefault();
+
+		public PatternInstanceElement GetNextElement()
+		{
+			if (Parent == null) return null;
+			var siblings = Parent.Children.ToList();
+			var i = siblings.IndexOf(this);
+			return i + 1 < siblings.Count ? siblings[i + 1] : null;
+		}
+
+		public XmlElement ToXml(XmlDocument doc, Dictionary<XmlNode, PatternInstanceElement> map = null)
+		{
+			var x = doc.CreateElement(Type);
+			map?.Add(x, this);
+			foreach (var name in Attributes.Names)
+			{
+				var value = Attributes.GetRawValue(name);
+				if (value is KBObject) value = new KBObjectReference((KBObject)value);
+				if (value != null && !(value is PatternInstanceElementAttributes.Transient)) x.SetAttribute(name, value is bool b ? (b ? "True" : "False") : value.ToString());
+			}
+			foreach (var child in Children)
+				x.AppendChild(child.ToXml(doc, map));
+			return x;
+		}
+
+		public void FromXml(XmlElement x)
+		{
+			foreach (XmlAttribute a in x.Attributes) Attributes.SetRaw(a.Name, a.Value);
+			foreach (XmlNode n in x.ChildNodes)
+				if (n is XmlElement c)
+				{
+					var child = new PatternInstanceElement(InstancePart, this, c.Name);
+					Children.AddRaw(child);
+					child.FromXml(c);
+				}
+		}
+
+		public override string ToString() => Name;
+	}
+
+	/// <summary>The attributes of an element; an attribute not set gives the specification's default.</summary>
+	public partial class PatternInstanceElementAttributes : Artech.Common.Properties.PropertiesObject, IEnumerable<string>
+	{
+		internal sealed class Transient { public object Value; }
+		readonly PatternInstanceElement m_Element;
+		readonly Dictionary<string, object> m_Values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+		readonly List<string> m_Order = new List<string>();
+		public PatternInstanceElementAttributes(PatternInstanceElement element) { m_Element = element; }
+
+		public IEnumerable<string> Names => m_Order.ToList();
+		public override IEnumerable<string> PropertyNames => Names;
+		public int Count => m_Order.Count;
+		internal object GetRawValue(string name) => m_Values.TryGetValue(name, out var v) ? v : null;
+		internal void SetRaw(string name, object value) { if (!m_Values.ContainsKey(name)) m_Order.Add(name); m_Values[name] = value; }
+
+		public override bool IsPropertyDefault(string name) => !m_Values.ContainsKey(name);
+
+		public override object GetPropertyValue(string name)
+		{
+			if (m_Values.TryGetValue(name, out var v)) return v is Transient t ? t.Value : v;
+			return m_Element.ElementType?.Attributes.FirstOrDefault(a => a.Name == name)?.DefaultValue;
+		}
+
+		public override T GetPropertyValue<T>(string name)
+		{
+			var v = GetPropertyValue(name);
+			if (typeof(T) == typeof(KBObjectReference) && v is string s) return (T)(object)KBObjectReference.Parse(s);
+			if (v is KBObject o && typeof(T) == typeof(KBObjectReference)) return (T)(object)new KBObjectReference(o);
+			return Artech.Common.Properties.PropertyValueConverter.Convert<T>(v);
+		}
+
+		public override void SetPropertyValue(string name, object value)
+		{
+			SetRaw(name, IsTransient(value) ? new Transient { Value = value } : value);
+			m_Element.InstancePart?.OnChanged();
+		}
+
+		public override void SilentSetPropertyValue(string name, object value) => SetRaw(name, IsTransient(value) ? new Transient { Value = value } : value);
+
+		public override void SilentResetProperty(string name) { m_Values.Remove(name); m_Order.RemoveAll(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)); }
+		public override void ResetProperty(string name) { SilentResetProperty(name); m_Element.InstancePart?.OnChanged(); }
+
+		static bool IsTransient(object value) => value != null && !(value is string) && !(value is KBObjectReference) && !(value is KBObject) && !value.GetType().IsPrimitive && !value.GetType().IsEnum && !(value is Guid) && !(value is DateTime) && !(value is decimal);
+
+		public IEnumerator<string> GetEnumerator() => Names.GetEnumerator();
+		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+	}
+
+	/// <summary>The children of an element, in order.</summary>
+	public partial class PatternInstanceElementChildren : IEnumerable<PatternInstanceElement>
+	{
+		readonly PatternInstanceElement m_Element;
+		readonly List<PatternInstanceElement> m_Children = new List<PatternInstanceElement>();
+		public PatternInstanceElementChildren(PatternInstanceElement element) { m_Element = element; }
+
+		public int Count => m_Children.Count;
+		public PatternInstanceElement this[int index] => m_Children[index];
+		public PatternInstanceElement this[string type] => m_Children.FirstOrDefault(c => c.Type == type);
+
+		internal void AddRaw(PatternInstanceElement child) { child.Parent = m_Element; m_Children.Add(child); }
+
+		public PatternInstanceElement AddNewElement(string type)
+		{
+			var child = new PatternInstanceElement(m_Element.InstancePart, m_Element, type);
+			m_Children.Add(child);
+			child.Initialize();
+			m_Element.InstancePart?.OnInitializeElement(child);
+			m_Element.InstancePart?.OnChanged();
+			return child;
+		}
+
+		public void Add(PatternInstanceElement child) { AddRaw(child); m_Element.InstancePart?.OnChanged(); }
+		public void RemoveElement(PatternInstanceElement child) { m_Children.Remove(child); m_Element.InstancePart?.OnChanged(); }
+		public void Clear() { m_Children.Clear(); m_Element.InstancePart?.OnChanged(); }
+
+		public IEnumerator<PatternInstanceElement> GetEnumerator() => m_Children.ToList().GetEnumerator();
+		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+	}
+}

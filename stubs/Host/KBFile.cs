@@ -1,0 +1,184 @@
+// The host's part: reads the knowledge base from KB.xml and writes it back.
+// <KB> holds one element per object, named by its type (Transaction, WebPanel, Procedure, Domain, Attribute, SDT, Folder,
+// PatternInstance, ...): Name, Description, Folder and Parent (Type:Name) as attributes; Property children; the parts as
+// Rules, Events, Source and WebForm text; a transaction's Level elements with their Attribute children; a pattern
+// instance's or settings' element tree as its one child element.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using Artech.Architecture.Common.Objects;
+using Artech.Genexus.Common;
+using Artech.Genexus.Common.Objects;
+using Artech.Genexus.Common.Parts;
+using Artech.Genexus.Common.Services;
+using Artech.Packages.Patterns;
+using Artech.Packages.Patterns.Objects;
+using Attribute = Artech.Genexus.Common.Objects.Attribute;
+
+namespace PXToolsHost
+{
+	public static class KBFile
+	{
+		static readonly string[] Skipped = { "Name", "Description", "Folder", "Parent", "Module", "Pattern" };
+
+		public static KBModel Load(string file)
+		{
+			var doc = new XmlDocument();
+			doc.Load(file);
+			var model = new KBModel();
+			model.KB.Location = System.IO.Path.GetFullPath(file);
+			var parents = new List<Tuple<KBObject, string>>();
+			foreach (XmlElement x in doc.DocumentElement.ChildNodes.OfType<XmlElement>().OrderBy(e => e.Name == "Transaction" ? 1 : e.Name == "PatternInstance" || e.Name == "PatternSettings" ? 2 : 0))
+			{
+				if (x.Name == "UserControl") { LoadUserControl(x); continue; }
+				var obj = Create(model, x);
+				obj.Name = x.GetAttribute("Name");
+				obj.Description = x.HasAttribute("Description") ? x.GetAttribute("Description") : obj.Name;
+				foreach (XmlElement p in x.SelectNodes("Property"))
+					obj.SetPropertyValue(p.GetAttribute("Name"), p.GetAttribute("Value"));
+				if (obj is Attribute att) LoadAttribute(att, x);
+				if (obj is Domain dom) LoadAttribute(dom, x);
+				if (x.HasAttribute("Module")) obj.Module = Module.Get(model, x.GetAttribute("Module")) ?? new Module(model) { Name = x.GetAttribute("Module") };
+				foreach (var part in obj.Parts.OfType<SourcePart>())
+					if (x.SelectSingleNode(PartName(part)) is XmlElement s) part.Source = s.InnerText;
+				if (obj is Transaction trn && x.SelectSingleNode("Level") is XmlElement level) LoadLevel(trn.Structure.Root, level);
+				if (obj is Transaction || obj is WebPanel || obj is Procedure || obj is WorkPanel)
+					foreach (XmlElement v in x.SelectNodes("Variable")) LoadVariable(model, obj, v);
+				model.Objects.Add(obj);
+				if (obj is PatternBaseData data && x.SelectSingleNode("*[not(self::Property)]") is XmlElement tree)
+				{
+					var d = new XmlDocument();
+					d.AppendChild(d.ImportNode(tree, true));
+					data.PatternPart.LoadXml(d);
+				}
+				parents.Add(Tuple.Create(obj, x.HasAttribute("Parent") ? x.GetAttribute("Parent") : x.HasAttribute("Folder") ? "Folder:" + x.GetAttribute("Folder") : null));
+			}
+			foreach (var p in parents)
+				p.Item1.Parent = p.Item2 == null ? (p.Item1 is Folder && p.Item1 == model.RootFolder ? null : model.RootFolder) : KBObjectReference.Parse(p.Item2).GetKBObject(model);
+			model.RootFolder.Parent = null;
+			return model;
+		}
+
+		static KBObject Create(KBModel model, XmlElement x)
+		{
+			if (x.Name == "PatternInstance" || x.Name == "PatternSettings")
+			{
+				var def = PatternEngine.GetPatternDefinition(x.GetAttribute("Pattern")) ?? throw new ApplicationException("Pattern not installed: " + x.GetAttribute("Pattern"));
+				return x.Name == "PatternInstance" ? (KBObject)new PatternInstance(model, def) : PatternSettings.Get(model, def);
+			}
+			if (x.Name == "Folder" && x.GetAttribute("Name") == "Root Folder") return model.RootFolder;
+			var type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
+				.FirstOrDefault(t => t.Name == x.Name && typeof(KBObject).IsAssignableFrom(t) && !t.IsAbstract) ?? throw new ApplicationException("Unknown object type: " + x.Name);
+			return (KBObject)Activator.CreateInstance(type, model);
+		}
+
+		static string PartName(SourcePart part) => part is RulesPart ? "Rules" : part is EventsPart ? "Events" : "Source";
+
+		static void LoadAttribute(KBObject obj, XmlElement x)
+		{
+			foreach (var a in new[] { "Type", "Length", "Decimals", "Domain" })
+				if (x.HasAttribute(a)) obj.SetPropertyValue(a, x.GetAttribute(a));
+		}
+
+		static void LoadLevel(TransactionLevel level, XmlElement x)
+		{
+			level.Name = x.GetAttribute("Name");
+			level.Description = x.HasAttribute("Description") ? x.GetAttribute("Description") : level.Name;
+			var model = level.Model;
+			foreach (XmlElement a in x.SelectNodes("Attribute"))
+			{
+				var att = Attribute.Get(model, a.GetAttribute("Name"));
+				if (att == null) { att = new Attribute(model) { Name = a.GetAttribute("Name"), Description = a.GetAttribute("Name") }; LoadAttribute(att, a); model.Objects.Add(att); }
+				var ta = level.AddAttribute(att, a.GetAttribute("Key") == "true");
+				ta.IsDescription = a.GetAttribute("IsDescription") == "true";
+				ta.IsInferred = a.GetAttribute("Inferred") == "true";
+				ta.IsForeignKey = a.GetAttribute("ForeignKey") == "true";
+			}
+			foreach (XmlElement l in x.SelectNodes("Level"))
+				LoadLevel(level.AddLevel(l.GetAttribute("Name")), l);
+		}
+
+		static void LoadVariable(KBModel model, KBObject obj, XmlElement x)
+		{
+			var part = obj.Parts.Get<VariablesPart>();
+			var v = new Variable(part) { Name = x.GetAttribute("Name"), Description = x.GetAttribute("Description") };
+			if (x.HasAttribute("Type")) v.Type = (eDBType)Enum.Parse(typeof(eDBType), x.GetAttribute("Type"), true);
+			if (x.HasAttribute("Length")) v.Length = int.Parse(x.GetAttribute("Length"));
+			if (x.HasAttribute("Domain")) v.DomainBasedOn = Domain.Get(model, x.GetAttribute("Domain"));
+			if (x.HasAttribute("BasedOn")) v.AttributeBasedOn = Attribute.Get(model, x.GetAttribute("BasedOn"));
+			part.Add(v);
+		}
+
+		static void LoadUserControl(XmlElement x)
+		{
+			var def = new ControlDefinition { Name = x.GetAttribute("Name"), Description = x.GetAttribute("Description"), ControlType = x.GetAttribute("ControlType"), IncludeInControlInfo = x.GetAttribute("IncludeInControlInfo") == "true" };
+			def.Platforms.AddRange(x.GetAttribute("Platforms").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+			foreach (XmlElement p in x.SelectNodes("Property"))
+				def.Properties.Add(new Artech.Common.Properties.PropDefinition { Name = p.GetAttribute("Name"), Category = "General" });
+			GenexusBLServices.UserControlsManager.ControlDefinitionCollection.Add(def);
+		}
+
+		public static void Save(KBModel model, string file)
+		{
+			var doc = new XmlDocument();
+			var root = doc.AppendChild(doc.CreateElement("KB"));
+			foreach (var def in GenexusBLServices.UserControlsManager.ControlDefinitionCollection)
+			{
+				var u = (XmlElement)root.AppendChild(doc.CreateElement("UserControl"));
+				u.SetAttribute("Name", def.Name); u.SetAttribute("Description", def.Description); u.SetAttribute("ControlType", def.ControlType);
+				u.SetAttribute("Platforms", string.Join(",", def.Platforms));
+				if (def.IncludeInControlInfo) u.SetAttribute("IncludeInControlInfo", "true");
+				foreach (var p in def.Properties) ((XmlElement)u.AppendChild(doc.CreateElement("Property"))).SetAttribute("Name", p.Name);
+			}
+			foreach (var obj in model.Objects.GetAll())
+			{
+				if (obj is Module) continue;
+				var x = (XmlElement)root.AppendChild(doc.CreateElement(obj is PatternSettings ? "PatternSettings" : obj is PatternInstance ? "PatternInstance" : obj.GetType().Name));
+				x.SetAttribute("Name", obj.Name);
+				if (obj.Description != obj.Name) x.SetAttribute("Description", obj.Description);
+				if (obj is PatternBaseData data) x.SetAttribute("Pattern", data.Definition.Name);
+				if (obj.Module != null && obj.Module.Name != "Root Module") x.SetAttribute("Module", obj.Module.Name);
+				if (obj.Parent != null && obj.Parent != model.RootFolder) x.SetAttribute("Parent", new KBObjectReference(obj.Parent).KeyString);
+				foreach (var name in obj.PropertyNames)
+				{
+					var value = obj.GetPropertyValue(name);
+					if (value == null || value.GetType().IsClass && !(value is string) && !(value is KBObjectReference)) continue;
+					var p = (XmlElement)x.AppendChild(doc.CreateElement("Property"));
+					p.SetAttribute("Name", name); p.SetAttribute("Value", value.ToString());
+				}
+				foreach (var part in obj.Parts.OfType<SourcePart>())
+					if (part.Source.Length > 0) x.AppendChild(doc.CreateElement(PartName(part))).AppendChild(doc.CreateCDataSection(part.Source));
+				if (obj is Transaction trn) x.AppendChild(SaveLevel(doc, trn.Structure.Root));
+				if (obj.Parts.Get<VariablesPart>() is VariablesPart vars)
+					foreach (var v in vars.Variables)
+					{
+						var e = (XmlElement)x.AppendChild(doc.CreateElement("Variable"));
+						e.SetAttribute("Name", v.Name); e.SetAttribute("Description", v.Description); e.SetAttribute("Type", v.Type.ToString()); e.SetAttribute("Length", v.Length.ToString());
+						if (v.DomainBasedOn != null) e.SetAttribute("Domain", v.DomainBasedOn.Name);
+						if (v.AttributeBasedOn != null) e.SetAttribute("BasedOn", v.AttributeBasedOn.Name);
+					}
+				if (obj is PatternBaseData pd) x.AppendChild(doc.ImportNode(pd.PatternPart.ToXmlDocument().DocumentElement, true));
+			}
+			doc.Save(file);
+		}
+
+		static XmlElement SaveLevel(XmlDocument doc, TransactionLevel level)
+		{
+			var x = doc.CreateElement("Level");
+			x.SetAttribute("Name", level.Name);
+			if (level.Description != level.Name) x.SetAttribute("Description", level.Description);
+			foreach (var ta in level.Attributes)
+			{
+				var a = (XmlElement)x.AppendChild(doc.CreateElement("Attribute"));
+				a.SetAttribute("Name", ta.Name);
+				if (ta.IsKey) a.SetAttribute("Key", "true");
+				if (ta.IsDescription) a.SetAttribute("IsDescription", "true");
+				if (ta.IsInferred) a.SetAttribute("Inferred", "true");
+				if (ta.IsForeignKey) a.SetAttribute("ForeignKey", "true");
+			}
+			foreach (var l in level.Levels) x.AppendChild(SaveLevel(doc, l));
+			return x;
+		}
+	}
+}
