@@ -230,6 +230,7 @@ namespace PXToolsHost
 			var helper = EditorHelper(data);
 			var element = data.PatternPart.RootElement.SelectSingleElement(args[2]) ?? throw new ArgumentException("no element " + args[2]);
 			foreach (var answer in args.Skip(4)) UIServices.SelectObjectDialog.Answers.Enqueue(answer);
+			if (args.Length > 4) ModalFormAnswers.AnswerFrom(UIServices.SelectObjectDialog.Answers);
 			if (args[3].StartsWith("add:"))
 			{
 				var added = element.Children.AddNewElement(args[3].Substring(4));
