@@ -4,6 +4,8 @@ using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
 using Artech.Architecture.UI.Framework.Services;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace PXTools.Tests
 {
 	/// <summary>Starts the host stand-in on a copy of a KB file and captures what the plug-ins print.</summary>

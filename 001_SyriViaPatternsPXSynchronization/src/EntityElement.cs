@@ -6,7 +6,6 @@ using Artech.Common.Collections;
 using Artech.Common.Diagnostics;
 using Artech.Common.Properties;
 using Artech.Architecture.Common;
-using Artech.Architecture.Common.Helpers;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
 using Artech.Genexus.Common.Objects;
@@ -15,9 +14,7 @@ using Artech.Genexus.Common;
 using Artech.Udm.Framework;
 
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Controls;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Forms.Adapters;
 
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
 

@@ -5,7 +5,6 @@ using Artech.Common.Collections;
 using Artech.Common.Diagnostics;
 using Artech.Common.Properties;
 using Artech.Architecture.Common;
-using Artech.Architecture.Common.Helpers;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
 using Artech.Genexus.Common.Objects;
@@ -14,9 +13,7 @@ using Artech.Genexus.Common;
 using Artech.Udm.Framework;
 
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Controls;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Forms.Adapters;
 
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
 

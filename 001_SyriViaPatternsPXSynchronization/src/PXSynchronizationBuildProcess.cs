@@ -12,7 +12,6 @@ using Artech.Packages.Patterns;
 using System.IO;
 using Artech.Common.Helpers.Structure;
 using Artech.Genexus.Common.Parts.SDT;
-using Artech.Packages.Patterns.Resources;
 using Artech.Udm.Framework;
 using Artech.Genexus.Common;
 using System;

@@ -85,7 +85,7 @@ namespace SyriVia.Patterns.PXSynchronization
 			string templateSource = System.IO.Path.Combine(templatePath, templateName);
 
 			System.Collections.Generic.List<string> parserErrors;
-			string templateData = Artech.Common.Helpers.Templates.Generator.GenerateToString(templateSource, parameters, out parserErrors);
+			string templateData = Artech.Common.Helpers.Templates.Generator.Generator.GenerateToString(templateSource, parameters, out parserErrors);
 
 			// Any parser error aborts with all messages joined together, and nothing is appended.
 			if (parserErrors.Count > 0)

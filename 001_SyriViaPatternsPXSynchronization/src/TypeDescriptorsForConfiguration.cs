@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Artech.Architecture.Common.PropertyGrid;
 using System.ComponentModel;
 using Artech.Architecture.Common.Descriptors;
 using Artech.Architecture.Common.Objects;

@@ -1,8 +1,6 @@
 using System;
 using Artech.Common.Collections;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Import;
-using Artech.Packages.Patterns.Export;
 
 namespace SyriVia.Patterns.PXFlowController
 {

@@ -593,10 +593,10 @@ namespace SyriVia.Patterns.PXFlowController
 			if (element == null)
 				throw new ArgumentNullException("element");
 
-			if (element.Type != ElementTypes.Confirm)
+			if (element.Type != InstanceElements.Confirm)
 				throw new PatternInstanceException(
 					string.Format("Objects of class '{0}' can only be loaded " +
-					              "from elements of type '{1}'", GetType().FullName, ElementTypes.Confirm)
+					              "from elements of type '{1}'", GetType().FullName, InstanceElements.Confirm)
 					);
 
 			Initialize();
@@ -703,10 +703,10 @@ namespace SyriVia.Patterns.PXFlowController
 			if (element == null)
 				throw new ArgumentNullException("element");
 
-			if (element.Type != ElementTypes.Confirm)
+			if (element.Type != InstanceElements.Confirm)
 				throw new PatternInstanceException(
 					string.Format("Objects of class '{0}' can only be saved " +
-					              "to elements of type '{1}'", GetType().FullName, ElementTypes.Confirm)
+					              "to elements of type '{1}'", GetType().FullName, InstanceElements.Confirm)
 					);
 
 			element.Initialize();

@@ -5,12 +5,10 @@ using Artech.Common;
 using Artech.Common.Helpers;
 using Artech.Common.Properties;
 using Artech.Common.Collections;
-using Artech.Common.Exceptions;
 using Artech.Common.Diagnostics;
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Packages;
-using Artech.Architecture.Common.Categories;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 

@@ -174,10 +174,10 @@ namespace SyriVia.Patterns.PXFlowController
 			if (element == null)
 				throw new ArgumentNullException("element");
 
-			if (element.Type != ElementTypes.ConfirmResponses)
+			if (element.Type != InstanceElements.ConfirmResponses)
 				throw new PatternInstanceException(
 					string.Format("Objects of class '{0}' can only be loaded " +
-					              "from elements of type '{1}'", GetType().FullName, ElementTypes.ConfirmResponses)
+					              "from elements of type '{1}'", GetType().FullName, InstanceElements.ConfirmResponses)
 					);
 
 			Initialize();
@@ -218,10 +218,10 @@ namespace SyriVia.Patterns.PXFlowController
 			if (element == null)
 				throw new ArgumentNullException("element");
 
-			if (element.Type != ElementTypes.ConfirmResponses)
+			if (element.Type != InstanceElements.ConfirmResponses)
 				throw new PatternInstanceException(
 					string.Format("Objects of class '{0}' can only be saved " +
-					              "to elements of type '{1}'", GetType().FullName, ElementTypes.ConfirmResponses)
+					              "to elements of type '{1}'", GetType().FullName, InstanceElements.ConfirmResponses)
 					);
 
 			element.Initialize();

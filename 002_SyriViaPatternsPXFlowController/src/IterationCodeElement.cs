@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Export;
-using Artech.Packages.Patterns.Import;
 using Artech.Common.Helpers.Structure;
 using Artech.Packages.Patterns.Objects;
 

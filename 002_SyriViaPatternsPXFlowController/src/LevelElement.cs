@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Collections.Generic;
 using Artech.Architecture.Common.Services;
-using Artech.Architecture.Common.Properties;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Xml.InstanceParser;
 using System.Globalization;
 using Artech.Architecture.Common;
 using Artech.Genexus.Common.Objects;

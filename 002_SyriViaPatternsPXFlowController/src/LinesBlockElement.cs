@@ -4,8 +4,6 @@ using System.Globalization;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Artech.Common.Helpers.Structure;
-using Artech.Packages.Patterns.Export;
-using Artech.Packages.Patterns.Import;
 
 namespace SyriVia.Patterns.PXFlowController
 {

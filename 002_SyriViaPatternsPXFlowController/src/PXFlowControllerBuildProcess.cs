@@ -9,7 +9,6 @@ using Artech.Packages.Patterns.Objects;
 using Artech.Genexus.Common.Objects;
 using SyriVia.Patterns.PXTools.Helper;
 using SyriVia.Patterns.PXTools.Helper.CustomType;
-using Artech.Genexus.Common.CustomTypes;
 using Artech.Architecture.Common.Descriptors;
 using Artech.Udm.Framework;
 using Artech.Packages.Patterns.Custom;
@@ -68,7 +67,7 @@ namespace SyriVia.Patterns.PXFlowController
 
             // The page name comes from the level element name and the flow-control web panel kind,
             // with no prefix.
-            Global.ObjType designObjType = Global.ObjType.FlowControlWebPanel;
+            Global.ObjType designObjType = Global.ObjType.FlowController;
             // GetElement is assumed to return a non-null element; a null would fail on the Name
             // read below.
             LevelElement element = fcInstance.GetElement<LevelElement>(instanceObject.Element);

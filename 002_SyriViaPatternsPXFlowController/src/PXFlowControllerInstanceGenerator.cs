@@ -10,7 +10,6 @@ using Artech.Genexus.Common;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Custom;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Properties;
 using Artech.Common.Properties;
 using SyriVia.Patterns.PXFlowController;
 

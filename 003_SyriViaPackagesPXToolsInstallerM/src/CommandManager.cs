@@ -1,15 +1,12 @@
 using System;
 using System.Collections;
 using Artech.Architecture.UI.Framework.Services;
-using Artech.Architecture.UI.Framework.Helper;
 using Artech.Common.Framework.Commands;
 using Artech.Genexus.Common;
 using Artech.Architecture.Common.Services;
-using Artech.Architecture.Common.Collections;
 using Artech.Architecture.Common.Objects;
 using Guids = SyriVia.Packages.PXTools.InstallerManager.MenuPackage;
 using SyriVia.Patterns.PXTools.Helper;
-using Artech.Genexus.Common.Entities;
 
 namespace SyriVia.Packages.PXTools.InstallerManager
 {
@@ -85,7 +82,7 @@ namespace SyriVia.Packages.PXTools.InstallerManager
 
 		public bool /*command*/ ExecGenerateInstallWithPendingReorgs(CommandData commandData)
 		{
-			GenerateInstall(GenerateInstallParameters.WithLastReorg);
+			GenerateInstall(GenerateInstallParameters.WithPendingReorgs);
 			return (true);
 		}
 

@@ -26,7 +26,10 @@ namespace SyriVia.Packages.PXTools.InstallerManager
 		{
 			base.Initialize(services);
 
-			// Initialize registers only the editor and the command target.
+			// Initialize registers the category, the object type, its part, the part's editor and the command target.
+			LoadCategories();
+			LoadObjectTypes();
+			LoadPartTypes();
 			LoadEditors();
 			LoadCommandTargets();
 		}

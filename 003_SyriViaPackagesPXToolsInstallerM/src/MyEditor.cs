@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.UI.Framework.Editors;
-using Artech.Architecture.Common.Helpers;
 using Artech.Common.Properties;
 
 namespace SyriVia.Packages.PXTools.InstallerManager

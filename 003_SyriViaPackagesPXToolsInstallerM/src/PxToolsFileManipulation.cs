@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Artech.Genexus.Common;
-using Artech.Genexus.Common.Entities;
 using SyriVia.Patterns.PXTools.Helper;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.UI.Framework.Services;
@@ -178,7 +177,7 @@ namespace SyriVia.Packages.PXTools.InstallerManager
         File.Copy(kbPath + "//Reor.exe", currentReorg + "//Reor.exe");
         File.Copy(kbPath + "//Reorganization.dll", currentReorg + "//Reorganization.dll");
         // The empty reorgpgm.gen file is created in the reorg folder along with the binaries.
-        File.Create(currentReorg + "//reorgpgm.gen");
+        File.Create(currentReorg + "//reorgpgm.gen").Close();
         return true;
       }
       catch (Exception e)
@@ -219,9 +218,9 @@ namespace SyriVia.Packages.PXTools.InstallerManager
 
         foreach (string file in Files)
         {
-          // The file name is the last backslash-separated segment of the full path that GetFiles
-          // returns.
-          string[] FileName = file.Split(@"\".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+          // The file name is the last segment of the full path that GetFiles returns, split at
+          // either separator.
+          string[] FileName = file.Split(@"\/".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
           string TrueFileName = FileName[FileName.Length - 1];
           string destFileName = currentSetup + TrueFileName;
 
@@ -441,7 +440,7 @@ namespace SyriVia.Packages.PXTools.InstallerManager
 
       foreach (string folder in Dirs)
       {
-        string carpeta = folder.Substring(folder.LastIndexOf("\\") + 1);
+        string carpeta = folder.Substring(folder.LastIndexOfAny(@"\/".ToCharArray()) + 1);
 
         if (carpeta.ToLower() != "bin")
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Objects.Properties;
 using Artech.Common.Helpers;
 using Artech.Common.Properties;
 using Artech.Architecture.Common.Descriptors;

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using Artech.Common.Collections;
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Types;
 using Artech.Packages.Patterns.Objects;
 using Artech.Udm.Framework;
-using Artech.Common.Framework.Storage;
-using Artech.Common.Exceptions;
 using Artech.Packages.Patterns;
 
 namespace SyriVia.Patterns.PXComposer

@@ -4,7 +4,6 @@ using Artech.Packages.Patterns.Objects;
 using Artech.Udm.Framework;
 using Artech.Common.Helpers;
 using System.Globalization;
-using Artech.Common.Helpers.Types;
 
 namespace SyriVia.Patterns.PXComposer
 {

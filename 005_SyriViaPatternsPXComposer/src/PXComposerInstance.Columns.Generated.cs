@@ -4,11 +4,9 @@ using System.Collections.Generic;
 using Artech.Common.Helpers;
 using Artech.Common.Collections;
 using Artech.Common.Properties;
-using Artech.Common.Caching;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 
-using SyriVia.Patterns.PXTools.XmlContent;
 
 namespace SyriVia.Patterns.PXComposer
 {

@@ -6,23 +6,14 @@ using System.Linq;
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Objects;
 using Artech.Common;
-using Artech.Common.Framework.Services;
 using Artech.Common.Helpers;
 using Artech.Common.Helpers.Structure;
 using Artech.Common.Properties;
-using Artech.Common.Services;
-using Artech.Common.Util;
-using Artech.Common.Util.Differences;
 using Artech.Genexus.Common;
-using Artech.Genexus.Common.Layout;
 using Artech.Genexus.Common.Objects;
-using Artech.Genexus.Common.Objects.ToolsDef;
-using Artech.Genexus.Common.Parts.WebForm;
 using Artech.Genexus.Common.Services;
-using Artech.Packages.Patterns.FunctionalComponents;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Types;
 using Artech.Udm.Framework;
 
 

@@ -3,21 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Artech.Common;
-using Artech.Common.Threading;
-using Artech.Common.Services;
 using Artech.Common.Helpers;
 using Artech.Common.Diagnostics;
-using Artech.Common.Helpers.Collections;
 using Artech.Common.Helpers.Structure;
-using Artech.Common.Helpers.Print;
-using Artech.Common.Helpers.JavaScript;
-using Artech.Common.Resources;
 
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Collections;
-using Artech.Architecture.Common.Collections.Objects;
 using Artech.Architecture.Common.Descriptors;
-using Artech.Architecture.Common.Printer;
 using Artech.Architecture.Common.Services;
 
 using Artech.Udm.Framework;

@@ -5,9 +5,7 @@ using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns;
 using Artech.Common.Collections;
 using Artech.Common.Properties;
-using Artech.Architecture.Common.Description;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Objects.Properties;
 
 namespace SyriVia.Patterns.PXComposer
 {

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Artech.Architecture.Common.Attributes;
 using Artech.Architecture.Common.Objects;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Attributes;
-using Artech.Packages.Patterns.Dynamic;
 using Artech.Packages.Patterns.Objects;
-using Artech.Common.Map;
 using Artech.Common.Helpers;
 using Artech.Common.Collections;
 

@@ -32,7 +32,7 @@ namespace SyriVia.Patterns.PXComposer
 		{
 			get
 			{
-				return Helpers.Variables.VariableName(Name);
+				return Artech.Genexus.Common.Helpers.Variables.VariableName(Name);
 			}
 		}
 		

@@ -12,9 +12,6 @@ using Artech.Genexus.Common.Objects;
 
 
 
-using Char = Artech.Architecture.Common.Types.Char;
-using UserDataType = Artech.Architecture.Common.Objects.UserDataType;
-using Text = Artech.Architecture.Common.Types.Text;
 using Artech.Architecture.Common.Objects;
 
 namespace SyriVia.Patterns.PXComposer

@@ -9,7 +9,6 @@ using Artech.Common.Properties;
 using Artech.Udm.Framework;
 using Artech.Genexus.Common;
 using Artech.Common;
-using Artech.Genexus.Common.Parts.Layout;
 using Artech.Genexus.Common.Parts;
 
 namespace SyriVia.Patterns.PXComposer

@@ -10,7 +10,6 @@ using Artech.Udm.Framework;
 using System.Drawing;
 using Artech.Genexus.Common;
 using Artech.Common;
-using Artech.Genexus.Common.Parts.Layout;
 using Artech.Genexus.Common.Parts;
 using System.Globalization;
 

@@ -4,12 +4,10 @@ using System.Xml.Serialization;
 using Artech.Architecture.Common;
 using Artech.Common;
 using Artech.Common.Properties;
-using Artech.Common.Util;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Objects;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Structure;
 using Artech.Udm.Framework;
 
 namespace SyriVia.Patterns.PXComposer

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using Artech.Common.Properties;
 using Artech.Genexus.Common.Objects;
-using Artech.Genexus.Common.CustomTypes;
 using Artech.Architecture.Common.Objects;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Custom;
 using Artech.Packages.Patterns.Engine;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Structure;
 using Artech.Udm.Framework;
 using Artech.Genexus.Common;
 using SyriVia.Patterns.PXComposer.Helpers;

@@ -1,4 +1,3 @@
-using SyriVia.Patterns.PXTools.Objects;
 using Artech.Common.Collections;
 using Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common.Objects;

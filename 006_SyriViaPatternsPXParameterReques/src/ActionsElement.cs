@@ -2,19 +2,13 @@ using System;
 using System.Collections.Generic;
 
 using Artech.Common;
-using Artech.Common.Text;
 using Artech.Common.Collections;
 using Artech.Common.Diagnostics;
 using Artech.Common.Helpers;
 using Artech.Common.Helpers.Structure;
-using Artech.Common.Helpers.Types;
-using Artech.Common.Library;
-using Artech.Common.ObjectModel;
 using Artech.Common.Properties;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.CodeGenerator;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Processes;
 
 namespace SyriVia.Patterns.PXParameterRequest
 {

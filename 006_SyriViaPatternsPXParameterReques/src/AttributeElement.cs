@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Artech.Common.Collections;
-using Artech.Common.Exceptions;
 using Artech.Common.Properties;
 using  Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common.Objects;

@@ -4,14 +4,11 @@ using Artech.Genexus;
 using Artech.Genexus.Common.Objects;
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Collections;
 using Artech.Common.Collections;
 using Artech.Common.Diagnostics;
-using Artech.Common.IO;
 using Artech.Common.Properties;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Properties;
 using Artech.Udm.Framework;
 
 namespace SyriVia.Patterns.PXParameterRequest

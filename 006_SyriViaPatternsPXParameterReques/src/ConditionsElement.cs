@@ -3,8 +3,6 @@ namespace SyriVia.Patterns.PXParameterRequest
 	using System;
 	using System.Collections.Generic;
 	using Artech.Common.Collections;
-	using Artech.Common.Helpers.Reflection;
-	using Artech.Common.Xml.Linq;
 	using Artech.Packages.Patterns;
 	using Artech.Packages.Patterns.Objects;
 	using Artech.Architecture.Common.Objects;

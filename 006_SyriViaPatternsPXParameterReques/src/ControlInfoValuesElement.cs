@@ -4,17 +4,13 @@ using System.Collections.Generic;
 using Artech.Common;
 using Artech.Common.Helpers;
 using Artech.Common.Helpers.Structure;
-using Artech.Common.Helpers.Errors;
 using Artech.Common.Collections;
 using Artech.Common.Properties;
 using Artech.Udm.Framework;
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Descriptors;
-using Artech.Architecture.Common.Collections;
-using Artech.Architecture.Common.Categories;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Resources;
 using Artech.Packages.Patterns.Objects;
 
 namespace SyriVia.Patterns.PXParameterRequest

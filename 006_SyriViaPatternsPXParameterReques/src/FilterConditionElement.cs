@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Artech.Common.Diagnostics;
-using Artech.Common.Helpers.IO;
 using Artech.Common.Helpers.Structure;
-using Artech.Common.Xml;
-using Artech.Common.Framework.Services;
 using Artech.Common.Collections;
 using Artech.Common.Properties;
-using Artech.Architecture.Common.Subscriptions;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns;
 

@@ -7,7 +7,6 @@ namespace SyriVia.Patterns.PXParameterRequest
     using System.Collections.Generic;
     using System.Globalization;
     using Artech.Packages.Patterns.Objects;
-    using Artech.Common.Util;
     using Artech.Common.Properties;
 
     /// <summary />

@@ -1,6 +1,5 @@
 using System;
 using Artech.Common.Diagnostics;
-using Artech.Common.Helpers.IO;
 using Artech.Common.Collections;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Artech.Common.Collections;
-using Artech.Common.Helpers.Patterns;
 using Artech.Common.Helpers.Structure;
 using Artech.Common.Properties;
 using Artech.Architecture.BL.Framework;

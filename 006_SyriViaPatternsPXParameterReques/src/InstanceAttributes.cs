@@ -1,7 +1,6 @@
 using System;
 using Artech.Common;
 using Artech.Common.Helpers;
-using Artech.Packages.Patterns.Events;
 
 namespace SyriVia.Patterns.PXParameterRequest
 {

@@ -1,6 +1,5 @@
 using System;
 using Artech.Genexus.Common;
-using Attribute=Artech.Genexus.Common.Attribute;
 using Artech.Genexus.Common.Objects;
 using Artech.Common.Framework;
 using System.Xml.XPath;

@@ -5,7 +5,6 @@ using SyriVia.Patterns.PXTools;
 using Artech.Common.Framework;
 using System.Xml.XPath;
 using Artech.Genexus.Common;
-using Attribute=Artech.Genexus.Common.Attribute;
 using Artech.Genexus.Common.Objects;
 
 namespace SyriVia.Patterns.PXParameterRequest

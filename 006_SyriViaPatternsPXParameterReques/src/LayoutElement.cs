@@ -2,14 +2,8 @@ using System;
 using System.Collections.Generic;
 using Artech.Packages.Patterns.Objects;
 using Artech.Genexus.Common.Parts;
-using Artech.Packages.Patterns.Attributes;
 using Artech.Packages.Patterns;
-using Artech.Common.Attributes;
-using Artech.Architecture.Common.Attributes;
 using Artech.Common.Collections;
-using Artech.Common.Helpers.Reflection;
-using Artech.Common.EventBus;
-using Artech.Common.Events;
 using Artech.Common.Properties;
 using Artech.Common.Helpers;
 using System.Globalization;
@@ -17,7 +11,6 @@ using System.Security.Cryptography;
 using Artech.Architecture.Common.Objects;
 using SyriVia.Patterns.PXTools;
 using SyriVia.Patterns.PXParameterRequest;
-using SyriVia.Patterns.PXParameterRequest.Search;
 namespace SyriVia.Patterns.PXParameterRequest
 {
 	/// <summary>

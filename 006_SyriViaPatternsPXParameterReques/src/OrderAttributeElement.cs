@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Generic;
-using Artech.Common.Classes;
 using Artech.Common.Diagnostics;
 using Artech.Common.Properties;
 using Artech.Common.Collections;
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Types;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Objects;
 using Artech.Architecture.Common.Objects;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Descriptions;
 using Artech.Packages.Patterns.Definition;
 
 

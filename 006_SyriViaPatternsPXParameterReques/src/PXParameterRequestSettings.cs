@@ -5,27 +5,14 @@ using System.Xml;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
 
-using Artech.Common.Helpers.Gx;
 using Artech.Common.Properties;
+using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns.Engine;
 using Artech.Udm.Framework;
-using Artech.Genexus.Common.Entities;
-using Artech.Patterns.WorkWithDevices.Objects;
 using Artech.Architecture.Common.Objects;
-using Artech.Packages.Patterns.UI.Nodes;
-using Artech.Common.Helpers.Patterns;
-using Artech.Architecture.Common.Helpers;
-using Artech.Packages.Patterns.Variables;
-using Artech.Architecture.Common.Objects.Properties;
 using Artech.Architecture.Common.Services;
-using Artech.Architecture.Common.Entities;
-using Artech.Architecture.BL.Framework.DataTypes;
-using Artech.Common.Exceptions;
-using Artech.Architecture.Common.Collections;
-using Artech.Architecture.Common.Categories;
 
-using SyriVia.Patterns.PXParameterRequest.Properties;
 using SyriVia.Patterns.PXTools;
 
 #endregion

@@ -6,24 +6,16 @@ using System.Windows.Forms;
 using Artech.Udm.Framework;
 using Artech.Architecture.Common.Descriptors;
 using Artech.Architecture.Common.Objects;
-using Artech.Common.Helpers.Test;
 using Artech.Architecture.Common;
 using Artech.Common.Properties;
 using Artech.Common.Helpers;
 using Artech.Common.Helpers.Structure;
-using Artech.Common.Helpers.KB;
 using Artech.Common.Collections;
-using Artech.Genexus.Common.Parts.WebForm;
 using Artech.Genexus.Common.Objects;
-using Artech.Genexus.Common.Parts.SDPanel;
-using Artech.Architecture.BL.WebForms;
 using Artech.Udm.Framework.References;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Parts;
-using Artech.Architecture.Common.Forms;
-using Artech.Patterns.WorkWithDevices.ActionGroup;
 using Artech.Architecture.UI.Framework.Packages;
-using Artech.Common.Extensions;
 
 namespace SyriVia.Patterns.PXParameterRequest
 {

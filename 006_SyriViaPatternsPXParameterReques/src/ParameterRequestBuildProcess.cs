@@ -2,29 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 
-using Artech.Architecture.Common.Entities;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Properties;
 using Artech.Common.Collections;
 using Artech.Common.Diagnostics;
 using Artech.Common.Properties;
-using Artech.Common.Services;
 using Artech.Genexus.Common;
-using Artech.Genexus.Common.CustomTypes;
-using Artech.Genexus.Common.Entities;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts.SDT;
-using Artech.Genexus.Common.Parts.WebForm;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Attributes;
 using Artech.Packages.Patterns.Custom;
 using Artech.Packages.Patterns.Engine;
-using Artech.Packages.Patterns.Diagnostics;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Wizard;
-using Artech.Patterns.WorkWithDevices.Common.Properties;
 using Artech.Patterns.WorkWithDevices.Objects;
-using SyriVia.Patterns.PXParameterRequest.Common.SDT;
 using SyriVia.Patterns.PXParameterRequest.Helpers;
 using Artech.Udm.Framework.References;
 using SyriVia.Patterns.PXTools.License;
@@ -284,7 +273,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 					panelUsed = false;
 					foreach (LevelElement level in wwinstance.Levels)
 					{
-						string opName = Global.PanelName("", level.Name, Global.ObjType.sdpanel);
+						string opName = Global.PanelName("", level.Name, Global.ObjType.PXPRSmartDevice);
 						if (obj.Name == opName && level.GenerateSD)
 						{
 							panelUsed = true;

@@ -1,15 +1,9 @@
-using Artech.Common.Helpers.Patterns;
-using Artech.Common.Helpers.Structures;
-using Artech.Common.Serialization.Xml;
 using Artech.Architecture.Common.Descriptors;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Wizards;
-using Artech.Packages.Patterns.Extensions;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns.Custom;
-using Artech.Packages.Patterns.Properties;
 using SyriVia.Patterns.PXTools.Helper;
 
 namespace SyriVia.Patterns.PXParameterRequest 

@@ -2,26 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Artech.Genexus.Common;
-using Artech.Genexus.Common.Collections;
 using Artech.Genexus.Common.Parts;
 using Artech.Genexus.Common.Helpers;
 using Artech.Genexus.Common.Objects;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Collections;
 using Artech.Common.Collections;
 using Artech.Udm.Framework;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Locations;
 using Artech.Common.Properties;
-using Artech.Common.Helpers.Types;
-using Artech.Architecture.Common.Properties;
 using Artech.Common.Helpers;
 using System.Xml;
 using System.IO;
-using Artech.Common.Helpers.IO;
-using Artech.Packages.Patterns.Objects.Common;
-using Artech.Packages.Patterns.Services.Model;
 
 namespace SyriVia.Patterns.PXParameterRequest
 {

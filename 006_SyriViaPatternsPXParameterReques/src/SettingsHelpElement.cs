@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Artech.Common.Framework.Diff;
 using Artech.Architecture.Common.Objects;
 using Artech.Common.Helpers;
 using Artech.Common.Properties;

@@ -1,7 +1,6 @@
 using System;
 
 using Artech.Packages.Patterns;
-using Artech.Common.Helpers.Structures;
 using Artech.Common.Collections;
 
 namespace SyriVia.Patterns.PXParameterRequest

@@ -6,31 +6,15 @@ using Artech.Common;
 using Artech.Common.Collections;
 using Artech.Common.Diagnostics;
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Enum;
-using Artech.Common.Helpers.OS;
-using Artech.Common.Helpers.Patterns;
 using Artech.Common.Helpers.Strings;
 using Artech.Common.Helpers.Structure;
 using Artech.Common.Helpers.Templates;
 using Artech.Common.Helpers.Templates.Generator;
-using Artech.Common.Io;
-using Artech.Common.Resources;
-using Artech.Common.Type;
  
 using Artech.Architecture.Common;
-using Artech.Architecture.Common.Collections;
-using Artech.Architecture.Common.Helpers.Resources;
-using Artech.Architecture.Common.Categories;
-using Artech.Architecture.Common.Properties;
-using Artech.Architecture.Common.RelationsEntities;
 using Artech.Architecture.Common.Services;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Parts;
-using Artech.Architecture.Common.SuggestionProviders;
-using Artech.Architecture.Common.Events;
-using Artech.Architecture.BL.Framework.Helpers;
 using Artech.Architecture.BL.Framework.Services;
-using Artech.Architecture.BL.Framework.Objects;
  
 using Artech.Udm.Framework;
  
@@ -38,20 +22,13 @@ using Artech.Genexus.Common;
 using Artech.Genexus.Common.Helpers;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts;
-using Artech.Genexus.Common.Parts.SD;
 
-using Artech.Patterns.MasterPages.Objects;
 using Artech.Patterns.WorkWithDevices.Objects;
-using Artech.Patterns.WorkWithDevices.Parts;
  
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
+using Artech.Packages.Patterns.Definition;
 
-using Artech.Packages.Patterns.Categories;
-using Artech.Packages.Patterns.SuggestionProviders;
-using Artech.Packages.Patterns.Panels;
-using Artech.Packages.Patterns.Panels.Actions;
-using Artech.Packages.Patterns.Events;
 using Artech.Packages.Patterns.Custom;
 
 using SyriVia.Patterns.PXTools.Helper;
@@ -73,8 +50,8 @@ namespace SyriVia.Patterns.PXParameterRequest
             PatternDefinition panelSDDef = PatternEngine.GetPatternDefinition(panelTypeGuid);
 
             // Apply and Delete must build this name the same way, or Delete will not find the
-            // panel. Enum.Parse throws if ObjType has no "PanelSD" member.
-            string panelSDName = Global.PanelName("", levelElement.Name, (Global.ObjType)Enum.Parse(typeof(Global.ObjType),"PanelSD"));
+            // panel.
+            string panelSDName = Global.PanelName("", levelElement.Name, (Global.ObjType)Enum.Parse(typeof(Global.ObjType),"PXPRSmartDevice"));
 
             KBObject panelSD = KBObject.Get(prInstance.Model, panelTypeGuid, Global.KBQualifiedName(prInstance.ParentFolder.Module, panelSDName));
 
@@ -122,7 +99,7 @@ namespace SyriVia.Patterns.PXParameterRequest
         {
             Guid panelTypeGuid = Global.GXType.SDPanel;
             // Must match the name built in Apply.
-            string panelSDName = Global.PanelName("", levelElement.Name, (Global.ObjType)Enum.Parse(typeof(Global.ObjType),"PanelSD"));
+            string panelSDName = Global.PanelName("", levelElement.Name, (Global.ObjType)Enum.Parse(typeof(Global.ObjType),"PXPRSmartDevice"));
             KBObject panelSD = KBObject.Get(prInstance.Model, panelTypeGuid, Global.KBQualifiedName(prInstance.ParentFolder.Module, panelSDName));
 
             if (panelSD != null)

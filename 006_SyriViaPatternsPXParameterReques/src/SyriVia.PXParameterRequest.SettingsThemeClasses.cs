@@ -8,7 +8,6 @@ namespace SyriVia.Patterns.PXParameterRequest
 	using Artech.Common.Helpers;
 	using Artech.Common.Properties;
 	using Artech.Genexus.Common.Types;
-	using Artech.Common.Messages;
 	using Artech.Packages.Patterns;
 	using Artech.Packages.Patterns.Objects;
 		

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Artech.Common.Properties;
 using Artech.Common.Diagnostics;
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Object;
 using Artech.Common.Collections;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-using Artech.Common.Attributes;
 
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
@@ -13,7 +12,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 	/// Holds one variable reference. Each setting is paired with an Is...Default flag, and only
 	/// settings whose flag is false are written back to the element tree.
 	/// </summary>
-	[TypeDescriptionProvider(typeof(Genexus.GxTypeDescriptionProvider))]
+	[TypeDescriptionProvider(typeof(Artech.Genexus.Common.GxTypeDescriptionProvider))]
 	public class VariableReferenceElement : IPXParameterRequestInstanceElement
 	{
         #region Fields

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-using Artech.Common.Attributes;
 using Artech.Common.Collections;
 
 using Artech.Packages.Patterns;
@@ -13,7 +12,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 	/// <summary>
 	/// Holds a level's variable list and its documentation. The parent is always a LevelElement.
 	/// </summary>
-	[TypeDescriptionProvider(typeof(Genexus.GxTypeDescriptionProvider))]
+	[TypeDescriptionProvider(typeof(Artech.Genexus.Common.GxTypeDescriptionProvider))]
 	public class VariablesElement : IPXParameterRequestInstanceElement
 	{
         #region Fields

@@ -11,14 +11,10 @@ using Artech.Genexus.Common.Objects;
 using Artech.Udm.Framework;
 using Artech.Common.Helpers;
 using Artech.Common.Properties;
-using Artech.Architecture.Common.Properties;
 using Artech.Packages.Patterns;
-using Artech.Architecture.Common.Helpers;
 using Artech.Architecture.UI.Framework.Services;
 
 using Artech.Packages.Patterns.Objects;
-using Artech.Architecture.Common.Connector;
-using SyriVia.Patterns.PXTools.Helpers;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

@@ -579,36 +579,36 @@ namespace SyriVia.Patterns.PXWorkWith
 
             if (element == null)
                 throw new System.ArgumentNullException("element");
-            if (element.Type != PXWorkWithInstance.ElementTypes.Attributes)
-                throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", GetType().FullName, PXWorkWithInstance.ElementTypes.Attributes));
+            if (element.Type != InstanceElements.Attributes)
+                throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", GetType().FullName, InstanceElements.Attributes));
 
             // Resets every field and replaces Items and Documentation, so loading into a used
             // instance discards its previous children instead of appending to them.
             Initialize();
 
             m_ElementName = element.Name;
-            m_RowColumnsDependant = element.Attributes.GetPropertyValue<string>(PropertyNames.Attributes_RowColumnsDependant);
-            m_IsRowColumnsDependantDefault = element.Attributes.IsPropertyDefault(PropertyNames.Attributes_RowColumnsDependant);
-            m_ColumnsStyle = element.Attributes.GetPropertyValue<string>(PropertyNames.Attributes_ColumnsStyle);
-            m_IsColumnsStyleDefault = element.Attributes.IsPropertyDefault(PropertyNames.Attributes_ColumnsStyle);
-            m_RowsStyle = element.Attributes.GetPropertyValue<string>(PropertyNames.Attributes_RowsStyle);
-            m_IsRowsStyleDefault = element.Attributes.IsPropertyDefault(PropertyNames.Attributes_RowsStyle);
-            m_ChildsAs = element.Attributes.GetPropertyValue<string>(PropertyNames.Attributes_ChildsAs);
-            m_IsChildsAsDefault = element.Attributes.IsPropertyDefault(PropertyNames.Attributes_ChildsAs);
-            m_ColumnsDescriptionsPosition = element.Attributes.GetPropertyValue<string>(PropertyNames.Attributes_ColumnsDescriptionsPosition);
-            m_IsColumnsDescriptionsPositionDefault = element.Attributes.IsPropertyDefault(PropertyNames.Attributes_ColumnsDescriptionsPosition);
-            m_ShowHorizontalRules = element.Attributes.GetPropertyValue<bool>(PropertyNames.Attributes_ShowHorizontalRules);
-            m_IsShowHorizontalRulesDefault = element.Attributes.IsPropertyDefault(PropertyNames.Attributes_ShowHorizontalRules);
-            m_Width = element.Attributes.GetPropertyValue<string>(PropertyNames.Attributes_Width);
-            m_IsWidthDefault = element.Attributes.IsPropertyDefault(PropertyNames.Attributes_Width);
-            m_Height = element.Attributes.GetPropertyValue<string>(PropertyNames.Attributes_Height);
-            m_IsHeightDefault = element.Attributes.IsPropertyDefault(PropertyNames.Attributes_Height);
-            m_Class = element.Attributes.GetPropertyValue<string>(PropertyNames.Attributes_Class);
-            m_IsClassDefault = element.Attributes.IsPropertyDefault(PropertyNames.Attributes_Class);
+            m_RowColumnsDependant = element.Attributes.GetPropertyValue<string>(InstanceAttributes.Attributes.RowColumnsDependant);
+            m_IsRowColumnsDependantDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Attributes.RowColumnsDependant);
+            m_ColumnsStyle = element.Attributes.GetPropertyValue<string>(InstanceAttributes.Attributes.ColumnsStyle);
+            m_IsColumnsStyleDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Attributes.ColumnsStyle);
+            m_RowsStyle = element.Attributes.GetPropertyValue<string>(InstanceAttributes.Attributes.RowsStyle);
+            m_IsRowsStyleDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Attributes.RowsStyle);
+            m_ChildsAs = element.Attributes.GetPropertyValue<string>(InstanceAttributes.Attributes.ChildsAs);
+            m_IsChildsAsDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Attributes.ChildsAs);
+            m_ColumnsDescriptionsPosition = element.Attributes.GetPropertyValue<string>(InstanceAttributes.Attributes.ColumnsDescriptionsPosition);
+            m_IsColumnsDescriptionsPositionDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Attributes.ColumnsDescriptionsPosition);
+            m_ShowHorizontalRules = element.Attributes.GetPropertyValue<bool>(InstanceAttributes.Attributes.ShowHorizontalRules);
+            m_IsShowHorizontalRulesDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Attributes.ShowHorizontalRules);
+            m_Width = element.Attributes.GetPropertyValue<string>(InstanceAttributes.Attributes.Width);
+            m_IsWidthDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Attributes.Width);
+            m_Height = element.Attributes.GetPropertyValue<string>(InstanceAttributes.Attributes.Height);
+            m_IsHeightDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Attributes.Height);
+            m_Class = element.Attributes.GetPropertyValue<string>(InstanceAttributes.Attributes.Class);
+            m_IsClassDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Attributes.Class);
 
             // Only the reference is loaded here. The image itself is resolved on the first read of
             // Background.
-            m_BackgroundReference = element.Attributes.GetPropertyValue<KBObjectReference>(PropertyNames.Attributes_BackgroundReference);
+            m_BackgroundReference = element.Attributes.GetPropertyValue<KBObjectReference>(InstanceAttributes.Attributes.BackgroundReference);
             m_IsBackgroundDefault = element.Attributes.IsPropertyDefault("background");
 
             // Children are added in stored order, which keeps the mixed order of kinds in Items.
@@ -617,54 +617,54 @@ namespace SyriVia.Patterns.PXWorkWith
             {
                 switch (childElement.Name)
                 {
-                    case PXWorkWithInstance.ElementNames.Attributes_Attribute:
+                    case InstanceChildren.Attributes.Attribute:
                         AttributeElement attributeElement = new AttributeElement();
                         attributeElement.LoadFrom(childElement);
                         // Going through Add rather than the field makes the event handler set the
                         // child's parent.
                         this.Add(attributeElement);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Variable:
+                    case InstanceChildren.Attributes.Variable:
                         VariableElement variableElement = new VariableElement();
                         variableElement.LoadFrom(childElement);
                         this.Add(variableElement);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_VariableReference:
+                    case InstanceChildren.Attributes.VariableReference:
                         VariableReferenceElement variableReferenceElement = new VariableReferenceElement();
                         variableReferenceElement.LoadFrom(childElement);
                         this.Add(variableReferenceElement);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Row:
+                    case InstanceChildren.Attributes.Row:
                         RowElement rowElement = new RowElement();
                         rowElement.LoadFrom(childElement);
                         this.Add(rowElement);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Label:
+                    case InstanceChildren.Attributes.Label:
                         LabelElement label = new LabelElement();
                         label.LoadFrom(childElement);
                         this.Add(label);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Action:
+                    case InstanceChildren.Attributes.Action:
                         ActionElement actionElement = new ActionElement();
                         actionElement.LoadFrom(childElement);
                         this.Add(actionElement);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_ActionReference:
+                    case InstanceChildren.Attributes.ActionReference:
                         ActionReferenceElement actionReferenceElement = new ActionReferenceElement();
                         actionReferenceElement.LoadFrom(childElement);
                         this.Add(actionReferenceElement);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Columns:
+                    case InstanceChildren.Attributes.Columns:
                         ColumnsElement columnsElement = new ColumnsElement();
                         columnsElement.LoadFrom(childElement);
                         this.Add(columnsElement);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Rectangle:
+                    case InstanceChildren.Attributes.Rectangle:
                         RectangleElement rectangle = new RectangleElement();
                         rectangle.LoadFrom(childElement);
                         this.Add(rectangle);
                         break;
-                    case PXWorkWithInstance.ElementNames.Documentation:
+                    case InstanceChildren.Attributes.Documentation:
                         foreach (PatternInstanceElement item in childElement.Children)
                         {
                             DocumentationContentElement documentationItem = new DocumentationContentElement();
@@ -684,8 +684,8 @@ namespace SyriVia.Patterns.PXWorkWith
         {
             if (element == null)
                 throw new System.ArgumentNullException("element");
-            if (element.Type != PXWorkWithInstance.ElementTypes.Attributes)
-                throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be saved to elements of type '{1}'", GetType().FullName, PXWorkWithInstance.ElementTypes.Attributes));
+            if (element.Type != InstanceElements.Attributes)
+                throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be saved to elements of type '{1}'", GetType().FullName, InstanceElements.Attributes));
 
             // Clears the target first, so the element ends up holding only what this object writes
             // now.
@@ -694,27 +694,27 @@ namespace SyriVia.Patterns.PXWorkWith
             // reset at the end of this method.
             element.Attributes.SilentSetPropertyValue(PatternInstanceElement.PATTERN_INSTANCE_ELEMENT_IS_SERIALIZING, true);
 
-            SaveAttribute(element, PropertyNames.Attributes_RowColumnsDependant, m_RowColumnsDependant, m_IsRowColumnsDependantDefault);
-            SaveAttribute(element, PropertyNames.Attributes_ColumnsStyle, m_ColumnsStyle, m_IsColumnsStyleDefault);
-            SaveAttribute(element, PropertyNames.Attributes_RowsStyle, m_RowsStyle, m_IsRowsStyleDefault);
-            SaveAttribute(element, PropertyNames.Attributes_ChildsAs, m_ChildsAs, m_IsChildsAsDefault);
-            SaveAttribute(element, PropertyNames.Attributes_ColumnsDescriptionsPosition, m_ColumnsDescriptionsPosition, m_IsColumnsDescriptionsPositionDefault);
-            SaveAttribute(element, PropertyNames.Attributes_ShowHorizontalRules, m_ShowHorizontalRules, m_IsShowHorizontalRulesDefault);
-            SaveAttribute(element, PropertyNames.Attributes_Width, m_Width, m_IsWidthDefault);
-            SaveAttribute(element, PropertyNames.Attributes_Height, m_Height, m_IsHeightDefault);
-            SaveAttribute(element, PropertyNames.Attributes_Class, m_Class, m_IsClassDefault);
+            SaveAttribute(element, InstanceAttributes.Attributes.RowColumnsDependant, m_RowColumnsDependant, m_IsRowColumnsDependantDefault);
+            SaveAttribute(element, InstanceAttributes.Attributes.ColumnsStyle, m_ColumnsStyle, m_IsColumnsStyleDefault);
+            SaveAttribute(element, InstanceAttributes.Attributes.RowsStyle, m_RowsStyle, m_IsRowsStyleDefault);
+            SaveAttribute(element, InstanceAttributes.Attributes.ChildsAs, m_ChildsAs, m_IsChildsAsDefault);
+            SaveAttribute(element, InstanceAttributes.Attributes.ColumnsDescriptionsPosition, m_ColumnsDescriptionsPosition, m_IsColumnsDescriptionsPositionDefault);
+            SaveAttribute(element, InstanceAttributes.Attributes.ShowHorizontalRules, m_ShowHorizontalRules, m_IsShowHorizontalRulesDefault);
+            SaveAttribute(element, InstanceAttributes.Attributes.Width, m_Width, m_IsWidthDefault);
+            SaveAttribute(element, InstanceAttributes.Attributes.Height, m_Height, m_IsHeightDefault);
+            SaveAttribute(element, InstanceAttributes.Attributes.Class, m_Class, m_IsClassDefault);
             // The reference, not the image, is what gets persisted.
-            SaveAttribute(element, PropertyNames.Attributes_BackgroundReference, m_BackgroundReference, m_IsBackgroundDefault);
+            SaveAttribute(element, InstanceAttributes.Attributes.BackgroundReference, m_BackgroundReference, m_IsBackgroundDefault);
 
             if (m_Documentation != null)
             {
                 // The documentation child is created only when there is content. The loop below
                 // runs only in that case, so the lookup by name always finds it.
                 if (m_Documentation.Count > 0)
-                    element.Children.AddNewElement(PXWorkWithInstance.ElementNames.Documentation);
+                    element.Children.AddNewElement(InstanceChildren.Attributes.Documentation);
                 foreach (DocumentationContentElement item in this.Documentation)
                 {
-                    PatternInstanceElement documentationElement = element.Children[PXWorkWithInstance.ElementNames.Documentation].Children.AddNewElement(PXWorkWithInstance.ElementNames.DocumentationContent);
+                    PatternInstanceElement documentationElement = element.Children[InstanceChildren.Attributes.Documentation].Children.AddNewElement(InstanceChildren.Documentation.Content);
                     item.SaveTo(documentationElement);
                 }
             }
@@ -725,47 +725,47 @@ namespace SyriVia.Patterns.PXWorkWith
             {
                 if (item is AttributeElement)
                 {
-                    PatternInstanceElement attributeElement = element.Children.AddNewElement(PXWorkWithInstance.ElementNames.Attributes_Attribute);
+                    PatternInstanceElement attributeElement = element.Children.AddNewElement(InstanceChildren.Attributes.Attribute);
                     ((AttributeElement)item).SaveTo(attributeElement);
                 }
                 else if (item is VariableElement)
                 {
-                    PatternInstanceElement variableElement = element.Children.AddNewElement(PXWorkWithInstance.ElementNames.Attributes_Variable);
+                    PatternInstanceElement variableElement = element.Children.AddNewElement(InstanceChildren.Attributes.Variable);
                     ((VariableElement)item).SaveTo(variableElement);
                 }
                 else if (item is VariableReferenceElement)
                 {
-                    PatternInstanceElement variableReferenceElement = element.Children.AddNewElement(PXWorkWithInstance.ElementNames.Attributes_VariableReference);
+                    PatternInstanceElement variableReferenceElement = element.Children.AddNewElement(InstanceChildren.Attributes.VariableReference);
                     ((VariableReferenceElement)item).SaveTo(variableReferenceElement);
                 }
                 else if (item is RowElement)
                 {
-                    PatternInstanceElement rowElement = element.Children.AddNewElement(PXWorkWithInstance.ElementNames.Attributes_Row);
+                    PatternInstanceElement rowElement = element.Children.AddNewElement(InstanceChildren.Attributes.Row);
                     ((RowElement)item).SaveTo(rowElement);
                 }
                 else if (item is LabelElement)
                 {
-                    PatternInstanceElement labelElement = element.Children.AddNewElement(PXWorkWithInstance.ElementNames.Attributes_Label);
+                    PatternInstanceElement labelElement = element.Children.AddNewElement(InstanceChildren.Attributes.Label);
                     ((LabelElement)item).SaveTo(labelElement);
                 }
                 else if (item is ActionElement)
                 {
-                    PatternInstanceElement actionElement = element.Children.AddNewElement(PXWorkWithInstance.ElementNames.Attributes_Action);
+                    PatternInstanceElement actionElement = element.Children.AddNewElement(InstanceChildren.Attributes.Action);
                     ((ActionElement)item).SaveTo(actionElement);
                 }
                 else if (item is ActionReferenceElement)
                 {
-                    PatternInstanceElement actionReferenceElement = element.Children.AddNewElement(PXWorkWithInstance.ElementNames.Attributes_ActionReference);
+                    PatternInstanceElement actionReferenceElement = element.Children.AddNewElement(InstanceChildren.Attributes.ActionReference);
                     ((ActionReferenceElement)item).SaveTo(actionReferenceElement);
                 }
                 else if (item is ColumnsElement)
                 {
-                    PatternInstanceElement columnsElement = element.Children.AddNewElement(PXWorkWithInstance.ElementNames.Attributes_Columns);
+                    PatternInstanceElement columnsElement = element.Children.AddNewElement(InstanceChildren.Attributes.Columns);
                     ((ColumnsElement)item).SaveTo(columnsElement);
                 }
                 else if (item is RectangleElement)
                 {
-                    PatternInstanceElement rectangle = element.Children.AddNewElement(PXWorkWithInstance.ElementNames.Attributes_Rectangle);
+                    PatternInstanceElement rectangle = element.Children.AddNewElement(InstanceChildren.Attributes.Rectangle);
                     ((RectangleElement)item).SaveTo(rectangle);
                 }
             }
@@ -846,43 +846,43 @@ namespace SyriVia.Patterns.PXWorkWith
                     // The index counts only items of this kind, in Items order. For example, with
                     // Items holding an attribute, a row and another attribute, attribute index 1
                     // is the third item of Items and row index 0 is the second.
-                    case PXWorkWithInstance.ElementNames.Attributes_Attribute:
+                    case InstanceChildren.Attributes.Attribute:
                         if ((this.Attributes != null) && ((elementIndex >= 0) && (elementIndex < this.Attributes.Count)))
                             return this.Attributes [elementIndex].GetElement(path);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Variable:
+                    case InstanceChildren.Attributes.Variable:
                         if ((this.Variables != null) && ((elementIndex >= 0) && (elementIndex < this.Variables.Count)))
                             return this.Variables [elementIndex].GetElement(path);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_VariableReference:
+                    case InstanceChildren.Attributes.VariableReference:
                         if ((this.VariableReferences != null) && ((elementIndex >= 0) && (elementIndex < this.VariableReferences.Count)))
                             return this.VariableReferences [elementIndex].GetElement(path);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Row:
+                    case InstanceChildren.Attributes.Row:
                         if ((this.Rows != null) && ((elementIndex >= 0) && (elementIndex < this.Rows.Count)))
                             return this.Rows [elementIndex].GetElement(path);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Label:
+                    case InstanceChildren.Attributes.Label:
                         if ((this.Labels != null) && ((elementIndex >= 0) && (elementIndex < this.Labels.Count)))
                             return this.Labels [elementIndex].GetElement(path);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Action:
+                    case InstanceChildren.Attributes.Action:
                         if ((this.Actions != null) && ((elementIndex >= 0) && (elementIndex < this.Actions.Count)))
                             return this.Actions [elementIndex].GetElement(path);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_ActionReference :
+                    case InstanceChildren.Attributes.ActionReference :
                         if ((this.ActionReferences != null) && ((elementIndex >= 0) && (elementIndex < this.ActionReferences.Count)))
                             return this.ActionReferences[elementIndex].GetElement(path);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Columns:
+                    case InstanceChildren.Attributes.Columns:
                         if ((this.Columns != null) && ((elementIndex >= 0) && (elementIndex < this.Columns.Count)))
                             return this.Columns[elementIndex].GetElement(path);
                         break;
-                    case PXWorkWithInstance.ElementNames.Attributes_Rectangle :
+                    case InstanceChildren.Attributes.Rectangle :
                         if ((this.Rectangles != null) && (elementIndex >= 0) && (elementIndex < this.Rectangles.Count))
                             return this.Rectangles[elementIndex].GetElement(path);
                         break;
-                    case PXWorkWithInstance.ElementNames.Documentation:
+                    case InstanceChildren.Attributes.Documentation:
                         // A path that ends at the documentation segment returns the whole
                         // DocumentationElement. Otherwise the next segment must name a
                         // documentation content entry, or the lookup throws.
@@ -895,7 +895,7 @@ namespace SyriVia.Patterns.PXWorkWith
                             PXWorkWithInstance.ParseChildPath(path[0], out internalElementName, out contentElementIndex);
                             // Only documentation content entries may follow the documentation
                             // segment.
-                            if (internalElementName != PXWorkWithInstance.ElementNames.DocumentationContent)
+                            if (internalElementName != InstanceChildren.Documentation.Content)
                                 throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", elementName + "/" + internalElementName, this.GetType()));
                             path.RemoveAt(0);
                             if ((this.Documentation != null) && ((contentElementIndex >= 0) && (contentElementIndex < this.Documentation.Count)))

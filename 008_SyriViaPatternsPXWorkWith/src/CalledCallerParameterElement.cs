@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Common.Helpers.Attributes;
-using Artech.Common.Helpers.Reflection;
 using Artech.Common.Collections;
 
 namespace SyriVia.Patterns.PXWorkWith

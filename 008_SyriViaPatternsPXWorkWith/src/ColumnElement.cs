@@ -3,15 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Collections;
 using Artech.Architecture.Common.Packages;
-using Artech.Architecture.Common.Properties;
 using Artech.Common.Collections;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Old;
-using Artech.Packages.Patterns.Wizards;
-using Artech.Packages.Patterns.WizardControls;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts;

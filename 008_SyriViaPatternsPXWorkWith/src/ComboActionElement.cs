@@ -10,7 +10,6 @@ namespace SyriVia.Patterns.PXWorkWith {
     using Artech.Packages.Patterns;
     using Artech.Packages.Patterns.Objects;
     using Artech.Architecture.Common.Objects;
-    using Artech.Architecture.Common.Collections;
 
     
     #endregion

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns;
 using Artech.Common.Collections;
-using Artech.Common.Framework.IO;
 using SyriVia.Patterns.PXTools;
 
 namespace SyriVia.Patterns.PXWorkWith

@@ -4,15 +4,7 @@ using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
 using Genexus = Artech.Genexus.Common;
 using Artech.Genexus.Common.Objects;
-using Artech.Architecture.Common.Helpers;
-using Artech.Architecture.Common.Collections;
-using Artech.Common.Drawing;
 using Artech.Common.Helpers.Structure;
-using SyriVia.Patterns.PXTools.Services.UI;
-using SyriVia.Patterns.PXTools.Services.Patterns;
-using SyriVia.Patterns.PXTools.Services.Common;
-using SyriVia.Patterns.PXTools.Services.GX;
-using SyriVia.Patterns.PXTools.Services.Helpers;
 using Artech.Genexus.Common;
 
 namespace SyriVia.Patterns.PXWorkWith

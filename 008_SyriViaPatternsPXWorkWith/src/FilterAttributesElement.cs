@@ -3,58 +3,25 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 using Artech.Common.Collections;
-using Artech.Common.Controls;
 using Artech.Common.Framework;
 using Artech.Common.Framework.Commands;
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Errors;
-using Artech.Common.Helpers.IO;
-using Artech.Common.Helpers.Reflection;
 using Artech.Common.Helpers.Strings;
 using Artech.Common.Properties;
-using Artech.Common.Resources;
 using Artech.Architecture.BL.Framework;
 using Artech.Architecture.Common;
-using Artech.Architecture.Common.Collections;
 using Artech.Architecture.Common.Descriptors;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.UI.Framework;
-using Artech.Architecture.UI.Framework.Designers;
 using Artech.Architecture.UI.Framework.Packages;
-using Artech.Architecture.UI.Framework.Selectors;
 using Artech.Architecture.UI.Framework.Services;
-using Artech.Architecture.UI.Framework.UIP;
-using Artech.Architecture.UI.Framework.UIParts.Explorer;
-using Artech.Architecture.UI.Framework.UIParts.Targets;
-using Artech.Patterns.WorkWithDevices.Framework;
-using Artech.Patterns.WorkWithDevices.Architecture;
-using Artech.Patterns.WorkWithDevices.Managers;
-using Artech.Patterns.WorkWithDevices.Factories.Attributes;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Extensions;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.ColorSchemes;
-using Artech.Packages.Patterns.UIFramework;
-using Artech.Packages.Patterns.UIFramework.TransactionNavigator;
 using Artech.Genexus.Common;
-using Artech.Genexus.Common.Expressions;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts;
-using Artech.Genexus.Common.Parts.Events;
-using Artech.Genexus.Common.Parts.Reorg;
-using Artech.Genexus.Webpanel.Designer;
-using Artech.Genexus.Webpanel.Compiler;
-using Artech.FrameworkBL.General;
-using Artech.PM.Extensions.SmoothLayouts.Factories;
-using Artech.PM.Extensions.SmoothLayouts.Framework;
-using Artech.PM.Extensions.SmoothLayouts.Framework.Rules;
 using SyriVia.Patterns.PXTools;
 using System.Collections;
-using Artech.Packages.Patterns.Framework;
-using Localized.Patterns;
-using Artech.Common.UIFramework;
-using Artech.Architecture.Common.UIFramework;
-using Artech.Common.Properties.Forms;
 
 namespace SyriVia.Patterns.PXWorkWith
 {
@@ -163,7 +130,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		[System.ComponentModel.Browsable(true)]
 		[System.ComponentModel.Description("rowColumnsDependant")]
 		[System.ComponentModel.DisplayName("Rows-Columns Dependent")]
-		[Attributes.XmlElementMetadata(Name="RowColumnsDependant", Description="", Usage=Attributes.XmlElementMetadataUsage.Optional, Type=Attributes.XmlElementMetadataType.Config, DefaultValue="<default>")]
 		public string RowColumnsDependant
 		{
 			get { return m_RowColumnsDependant; }
@@ -181,7 +147,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		[System.ComponentModel.Browsable(true)]
 		[System.ComponentModel.Description("maximized")]
 		[System.ComponentModel.DisplayName("Maximized")]
-		[Attributes.XmlElementMetadata(Name="Maximized", Description="Maximized", Usage=Attributes.XmlElementMetadataUsage.Optional, Type=Attributes.XmlElementMetadataType.Config, DefaultValue="true")]
 		public bool Maximized
 		{
 			get { return m_Maximized; }

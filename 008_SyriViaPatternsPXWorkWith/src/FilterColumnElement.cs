@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Artech.Architecture.API;
 using Artech.Architecture.Common.Objects;
-using Artech.Patterns.WorkWithDevices.NewWW;
 
 using Artech.Common.Collections;
 using Artech.Common.Diagnostics;

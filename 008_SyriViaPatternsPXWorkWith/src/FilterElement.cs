@@ -3,11 +3,9 @@ using System.Collections.Generic;
 
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Descriptors;
-using Artech.Architecture.Common.Collections;
 using Artech.Architecture.Common.Objects;
 using Artech.Common.Collections;
 using Artech.Genexus.Common;
-using Artech.Genexus.Common.Collections;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts;
 using Artech.Packages.Patterns.Objects;

@@ -1,5 +1,4 @@
 using Artech.Common.Collections;
-using Artech.Common.Controls.Help;
 using Artech.Common.Helpers;
 using Artech.Common.Properties;
 using Artech.Genexus.Common.Objects;

@@ -2,53 +2,28 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Artech.Packages.Patterns.Objects;
-using SyriVia.Patterns.PXTools.PatternsDisplay;
-using SyriVia.Patterns.PXTools.Transacciones;
 
 using Artech.Architecture.Common.Descriptors;
 
 using Artech.Common.Collections;
-using Artech.Common.Framework.Command;
 using Artech.Common.Helpers;
 using Artech.Common.Properties;
 using Artech.Architecture.UI.Framework.Services;
-using CWizards = Artech.Common.Wizards;
 using UI_Framework = Artech.Architecture.UI.Framework;
 using Common_Objects = Artech.Architecture.Common.Objects;
-using Common_Helpers = Artech.Architecture.Common.Helpers;
-using Artech.Architecture.Common.Wizards;
-using Artech.Architecture.Language.Services;
 using Artech.Packages.Patterns;
-using Artech.Patterns.Common.Textual;
-using Artech.Patterns.WorkWithWeb;
 using Artech.Genexus.Common.Objects;
 
-using Artech.Architecture.Common.Helpers;
-using Artech.Common.Framework.Selection;
-using Artech.Architecture.Language.Intrinsic;
-using Artech.Common.Wizards;
-using Artech.Architecture.Common.Framework;
 using Artech.Architecture.UI.Framework;
 using Artech.Architecture.Common.Packages;
 using Artech.Common.Framework.Commands;
-using Artech.Uda.SDTSchema;
-using Artech.Common.Controls.Wizards;
-using Artech.Common.CodeProviders;
 
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
 using Artech.Udm.Framework;
 using Artech.Genexus.Common;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Language.Parser;
-using Artech.Architecture.UI.Framework.Guidance;
 using Artech.Architecture.Common.Services;
-using Artech.Architecture.UI.Framework.Clients;
 using SyriVia.Patterns.PXTools;
-using SyriVia.Patterns.WorkWithDevices;
-using Artech.Common.Framework.Layout;
-using Artech.Architecture.Language.Source;
-using Artech.Architecture.BL.Framework.CodeGenerator;
-using Artech.Udm.Framework.Navigation;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

@@ -8,9 +8,7 @@ using Artech.Common;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns;
 using Artech.Genexus.Common.Objects;
-using Artech.Architecture.Common.Collections;
 using Artech.Architecture.Common.Objects;
-using Artech.Genexus.Common.Parts.WebForm;
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
 
 namespace SyriVia.Patterns.PXWorkWith

@@ -3,7 +3,6 @@ namespace SyriVia.Patterns.PXWorkWith
 using System;
 using System.Collections.Generic;
 using Artech.Packages.Patterns.Objects;
-using Artech.Architecture.UI.Framework.Designer;
 using Artech.Common.Collections;
 using Artech.Packages.Patterns;
 using Artech.Genexus.Common.Objects;

@@ -1,6 +1,5 @@
 using System;
 using Artech.Common.Collections;
-using Artech.Common.Localization;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using Artech.Common.Properties;
 using Artech.Architecture.UI.Framework.Services;
 using Artech.Genexus.Common.Objects;
 using Artech.Architecture.Common.Objects;
-using Artech.Common.Exceptions;
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
 
 namespace SyriVia.Patterns.PXWorkWith

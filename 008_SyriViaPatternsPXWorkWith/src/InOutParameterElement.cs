@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Artech.Common;
-using Artech.Common.Objects;
 using Artech.Common.Properties;
 using Artech.Genexus.Common;
 using Artech.Packages.Patterns;

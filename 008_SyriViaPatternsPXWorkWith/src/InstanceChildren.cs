@@ -1,6 +1,5 @@
 using System;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Objects.Properties;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

@@ -7,7 +7,6 @@ using Artech.Architecture.Common.Services;
 using Artech.Architecture.Common.Descriptors;
 using Artech.Architecture.UI.Framework.Services;
 using Artech.Architecture.UI.Framework.Packages;
-using Artech.Genexus.Common.Parts.WebForm;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts;
 namespace SyriVia.Patterns.PXWorkWith

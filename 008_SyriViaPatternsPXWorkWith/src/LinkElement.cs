@@ -5,18 +5,13 @@ using Artech.Udm.Framework;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Descriptors;
 using Artech.Packages.Patterns.Objects;
-using Artech.Common.Helpers.Serialization;
 using Artech.Architecture.Common;
-using Artech.Common.Helpers.Structures;
 using System.Globalization;
 using Artech.Common.Helpers;
 using Artech.Common;
-using Artech.Common.Framework.Selection;
 using Artech.Common.Framework;
 using Artech.Packages.Patterns;
-using Artech.Architecture.Common.Helpers.References;
 using Artech.Common.Collections;
-using Artech.Common.Extensions;
 using Artech.Common.Properties;
 
 namespace SyriVia.Patterns.PXWorkWith

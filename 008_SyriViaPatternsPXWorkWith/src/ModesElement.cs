@@ -4,29 +4,15 @@ namespace SyriVia.Patterns.PXWorkWith
 	using System.Globalization;
 	using System.Collections.Generic;
 	using Artech.Architecture.BL.Framework;
-	using Artech.Architecture.Common.Collections;
 	using Artech.Architecture.Common.Descriptors;
-	using Artech.Architecture.Common.Exceptions;
-	using Artech.Architecture.Common.Expressions;
 	using Artech.Architecture.Common.Objects;
-	using Artech.Architecture.Common.Properties;
 	using Artech.Architecture.Common.Services;
-	using Artech.Architecture.UI.Framework.Objects;
 	using Artech.Architecture.UI.Framework.Services;
 	using Artech.Genexus.Common;
-	using Artech.Genexus.Common.Collections;
-	using Artech.Genexus.Common.Expressions.WorkWithDevices;
-	using Artech.Genexus.Common.Layout;
 	using Artech.Genexus.Common.Objects;
-	using Artech.Genexus.Common.Parts.WebForm;
 	using Artech.Genexus.Common.Parts;
-	using Artech.Genexus.Common.Parts.WorkWithDevices;
-	using Artech.Genexus.Common.Resources;
 	using Artech.Packages.Patterns;
-	using Artech.Packages.Patterns.Expressions;
 	using Artech.Packages.Patterns.Objects;
-	using Artech.Packages.Patterns.QueryEditor;
-	using Artech.Genexus.Common.Entities;
 	using Artech.Common.Framework.Commands;
 
 	/// <summary>

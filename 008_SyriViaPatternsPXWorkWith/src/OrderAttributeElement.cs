@@ -10,10 +10,7 @@ using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common;
 using Artech.Architecture.Common.Services;
 using System.ComponentModel;
-using Artech.Common.Framework.Reference;
 using Artech.Common.Diagnostics;
-using Artech.Genexus.Common.Parts.Layout;
-using Artech.Packages.Patterns.Connected.Tasks;
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
 
 namespace SyriVia.Patterns.PXWorkWith

@@ -1,24 +1,16 @@
 using System;
 using System.Collections.Generic;
-using SyriVia.Patterns.PXWorkWith.Properties;
-using Artech.Architecture.Common.Exceptions;
-using Artech.Architecture.Common.Helpers;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Packages;
 using Artech.Architecture.Common.Services;
 using Artech.Common.Collections;
 using Artech.Common.Diagnostics;
-using Artech.Common.Framework.Expressions;
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Packages;
-using Artech.Common.Helpers.TypeConverter;
 using Artech.Common.Properties;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Objects;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Text;
-using Artech.Packages.Patterns.WebForms;
 using Artech.Udm.Framework;
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
 

@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Globalization;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Diagnostics;
 using Artech.Genexus.Common.Objects;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;

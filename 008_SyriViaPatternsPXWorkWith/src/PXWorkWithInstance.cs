@@ -2,24 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Resources;
 using Artech.Common.Collections;
-using Artech.Common.Framework.Resources;
-using Artech.Common.Helpers.Data;
-using Artech.Common.Helpers.Reflection;
-using Artech.Common.Util.Diagnostics;
-using Artech.Architecture.Common.Decorators;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Descriptors;
 using Artech.Genexus.Common.Objects;
-using Artech.Patterns.WorkWithDevices.Util;
-using Artech.Patterns.WorkWithDevices.Constants;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Artech.Udm.Framework;
-using SyriVia.Patterns.PXTools.Objects.Resources;
-using SyriVia.Patterns.PXTools.Patterns;
-using SyriVia.Patterns.PXTools.Objects;
 using SyriVia.Patterns.PXTools.Helper;
-using Artech.Genexus.Common.Objects.Workwith;
 using System.Text.RegularExpressions;
 
 namespace SyriVia.Patterns.PXWorkWith

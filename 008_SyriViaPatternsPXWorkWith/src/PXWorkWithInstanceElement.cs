@@ -11,7 +11,6 @@ using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns;
 
 using Artech.Common.Collections;
-using Artech.Common.Helpers.Types;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

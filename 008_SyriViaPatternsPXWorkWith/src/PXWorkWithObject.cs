@@ -7,8 +7,6 @@ using Artech.Udm.Framework;
 using Artech.Common.Diagnostics;
 using Artech.Architecture.Common.Services;
 using CommonHelper = Artech.Common.Helpers;
-using Artech.Architecture.Language.Services;
-using Artech.Architecture.Common.Collections;
 using Artech.Common;
 using Artech.Packages.Patterns.Definition;
 using Artech.Architecture.BL.Framework.Services;

@@ -2,6 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using Artech.Common.Collections;
+using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Artech.Common.Properties;
 using System.Xml;

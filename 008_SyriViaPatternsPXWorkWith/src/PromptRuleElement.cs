@@ -170,7 +170,7 @@ namespace SyriVia.Patterns.PXWorkWith
 
       m_Documentation = new DocumentationElement();
       m_Documentation.Parent = this;
-      m_Documentation.ElementName = XmlConst.Documentation;
+      m_Documentation.ElementName = InstanceChildren.PromptRule.Documentation;
     }
 
     #endregion
@@ -200,16 +200,16 @@ namespace SyriVia.Patterns.PXWorkWith
       if (element == null)
         throw new ArgumentNullException("element");
 
-      if (element.Type != XmlConst.PromptRule)
-        throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", this.GetType().FullName, XmlConst.PromptRule));
+      if (element.Type != InstanceElements.PromptRule)
+        throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", this.GetType().FullName, InstanceElements.PromptRule));
 
       Initialize();
 
       m_ElementName = element.Name;
-      m_GxObjectReference = element.Attributes.GetPropertyValue<KBObjectReference>(XmlConst.GxObjectReference);
-      m_IsGxObjectDefault = element.Attributes.IsPropertyDefault(XmlConst.GxObject);
-      m_CallType = element.Attributes.GetPropertyValue<string>(XmlConst.CallType);
-      m_IsCallTypeDefault = element.Attributes.IsPropertyDefault(XmlConst.CallType);
+      m_GxObjectReference = element.Attributes.GetPropertyValue<KBObjectReference>(InstanceAttributes.PromptRule.GxObjectReference);
+      m_IsGxObjectDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.PromptRule.GxObject);
+      m_CallType = element.Attributes.GetPropertyValue<string>(InstanceAttributes.PromptRule.CallType);
+      m_IsCallTypeDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.PromptRule.CallType);
 
       // Children elements
       foreach (PatternInstanceElement child in element.Children)
@@ -218,21 +218,21 @@ namespace SyriVia.Patterns.PXWorkWith
         // skipped.
         switch (child.Name)
         {
-          case XmlConst.Parameters:
+          case InstanceChildren.PromptRule.Parameters:
             {
               ParametersElement newParameters = new ParametersElement();
               newParameters.LoadFrom(child);
               Parameters = newParameters;
               break;
             }
-          case XmlConst.ConditionalCalls:
+          case InstanceChildren.PromptRule.ConditionalCalls:
             {
               PromptConditionalCallsElement newConditionalCallsParameters = new PromptConditionalCallsElement();
               newConditionalCallsParameters.LoadFrom(child);
               ConditionalCalls = newConditionalCallsParameters;
               break;
             }
-          case XmlConst.Documentation:
+          case InstanceChildren.PromptRule.Documentation:
             {
               foreach (PatternInstanceElement docChildren in child.Children)
               {
@@ -253,26 +253,26 @@ namespace SyriVia.Patterns.PXWorkWith
       if (element == null)
         throw new ArgumentNullException("element");
 
-      if (element.Type != XmlConst.PromptRule)
-        throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be saved to elements of type '{1}'", this.GetType().FullName, XmlConst.PromptRule));
+      if (element.Type != InstanceElements.PromptRule)
+        throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be saved to elements of type '{1}'", this.GetType().FullName, InstanceElements.PromptRule));
 
       element.Initialize();
       element.Attributes.SilentSetPropertyValue(PatternInstanceElement.SerializingObjectPropertyName, true);
 
       // Only the reference is written; the object is loaded from it lazily after a reload.
-      SaveAttribute(element, XmlConst.GxObjectReference, m_GxObjectReference, m_IsGxObjectDefault);
-      SaveAttribute(element, XmlConst.CallType, m_CallType, m_IsCallTypeDefault);
+      SaveAttribute(element, InstanceAttributes.PromptRule.GxObjectReference, m_GxObjectReference, m_IsGxObjectDefault);
+      SaveAttribute(element, InstanceAttributes.PromptRule.CallType, m_CallType, m_IsCallTypeDefault);
 
       // Children
       if (m_Parameters != null)
       {
-        PatternInstanceElement subElement = element.Children.AddNewElement(XmlConst.Parameters);
+        PatternInstanceElement subElement = element.Children.AddNewElement(InstanceChildren.PromptRule.Parameters);
         m_Parameters.SaveTo(subElement);
       }
       
       if (m_ConditionalCalls != null)
       {
-        PatternInstanceElement subElement = element.Children.AddNewElement(XmlConst.ConditionalCalls);
+        PatternInstanceElement subElement = element.Children.AddNewElement(InstanceChildren.PromptRule.ConditionalCalls);
         m_ConditionalCalls.SaveTo(subElement);
       }
       
@@ -280,12 +280,12 @@ namespace SyriVia.Patterns.PXWorkWith
       if (m_Documentation != null)
       {
         if (m_Documentation.Count > 0)
-          element.Children.AddNewElement(XmlConst.Documentation);
+          element.Children.AddNewElement(InstanceChildren.PromptRule.Documentation);
 
         PatternInstanceElement subElement;
         foreach (DocumentationContentElement content in m_Documentation)
         {
-          subElement = element.Children[XmlConst.Documentation].Children.AddNewElement(XmlConst.Content);
+          subElement = element.Children[InstanceChildren.PromptRule.Documentation].Children.AddNewElement(InstanceChildren.Documentation.Content);
           content.SaveTo(subElement);
         }
       }
@@ -363,7 +363,7 @@ namespace SyriVia.Patterns.PXWorkWith
 
       switch (childName)
       {
-        case XmlConst.Parameters:
+        case InstanceChildren.PromptRule.Parameters:
           {
             // These children are single, so the path carries no index for them, and the parsed
             // index is not used.
@@ -372,21 +372,21 @@ namespace SyriVia.Patterns.PXWorkWith
             else 
               return null;
           }
-        case XmlConst.ConditionalCalls:
+        case InstanceChildren.PromptRule.ConditionalCalls:
           {
             if (this.ConditionalCalls != null)
               return this.ConditionalCalls.GetElement(path);
             else
               return null;
           }
-        case XmlConst.Documentation:
+        case InstanceChildren.PromptRule.Documentation:
           {
             if (path.Count == 0)
               return Documentation;
             string contentName;
             int contentIndex;
             PXWorkWithInstance.ParseChildPath(path[0], out contentName, out contentIndex);
-            if (contentName != XmlConst.Content)
+            if (contentName != InstanceChildren.Documentation.Content)
               throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName + "/" + contentName, this.GetType()));
             // This element does not have children so we can remove the next child string now
             path.RemoveAt(0);

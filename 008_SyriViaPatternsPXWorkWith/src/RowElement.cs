@@ -222,7 +222,7 @@ namespace SyriVia.Patterns.PXWorkWith
 
       m_Documentation = new DocumentationElement();
       m_Documentation.Parent = this;
-      m_Documentation.ElementName = XmlConst.Documentation;
+      m_Documentation.ElementName = InstanceChildren.Row.Documentation;
 
       m_Items = new BaseCollection<IPXWorkWithInstanceElement>();
       // Every child added through Add, the AddX methods, LoadFrom or Clone gets its Parent set
@@ -445,22 +445,22 @@ namespace SyriVia.Patterns.PXWorkWith
       if (element == null)
         throw new ArgumentNullException("element");
 
-      if (element.Type != XmlConst.Row)
-        throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", this.GetType().FullName, XmlConst.Row));
+      if (element.Type != InstanceElements.Row)
+        throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", this.GetType().FullName, InstanceElements.Row));
 
       // Runs after the type check, so an element of the wrong type leaves the current values and
       // children as they were.
       Initialize();
 
       m_ElementName = element.Name;
-      m_Description = element.Attributes.GetPropertyValue<string>(XmlConst.Description);
+      m_Description = element.Attributes.GetPropertyValue<string>(InstanceAttributes.Row.Description);
       // The default flag is read from the settings alongside the value, so a property left at its
       // default there stays unwritten on the next SaveTo.
-      m_IsDescriptionDefault = element.Attributes.IsPropertyDefault(XmlConst.Description);
-      m_Name = element.Attributes.GetPropertyValue<string>(XmlConst.Name);
-      m_IsNameDefault = element.Attributes.IsPropertyDefault(XmlConst.Name);
-      m_ColumnsDependant = element.Attributes.GetPropertyValue<string>(XmlConst.ColumnsDependant);
-      m_IsColumnsDependantDefault = element.Attributes.IsPropertyDefault(XmlConst.ColumnsDependant);
+      m_IsDescriptionDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Row.Description);
+      m_Name = element.Attributes.GetPropertyValue<string>(InstanceAttributes.Row.Name);
+      m_IsNameDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Row.Name);
+      m_ColumnsDependant = element.Attributes.GetPropertyValue<string>(InstanceAttributes.Row.ColumnsDependant);
+      m_IsColumnsDependantDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Row.ColumnsDependant);
 
 
 
@@ -470,42 +470,42 @@ namespace SyriVia.Patterns.PXWorkWith
         // Child names not listed here are skipped without error.
         switch (child.Name)
         {
-          case XmlConst.Attribute:
+          case InstanceChildren.Row.Attribute:
             {
               AttributeElement newElement = new AttributeElement();
               newElement.LoadFrom(child);
               Add(newElement);
               break;
             }
-          case XmlConst.Variable:
+          case InstanceChildren.Row.Variable:
             {
               VariableElement newElement = new VariableElement();
               newElement.LoadFrom(child);
               Add(newElement);
               break;
             }
-          case XmlConst.VariableReference:
+          case InstanceChildren.Row.VariableReference:
             {
               VariableReferenceElement newElement = new VariableReferenceElement();
               newElement.LoadFrom(child);
               Add(newElement);
               break;
             }
-          case XmlConst.Action:
+          case InstanceChildren.Row.Action:
             {
               ActionElement newElement = new ActionElement();
               newElement.LoadFrom(child);
               Add(newElement);
               break;
             }
-          case XmlConst.ActionReference:
+          case InstanceChildren.Row.ActionReference:
             {
               ActionReferenceElement newElement = new ActionReferenceElement();
               newElement.LoadFrom(child);
               Add(newElement);
               break;
             }
-          case XmlConst.Label:
+          case InstanceChildren.Row.Label:
             {
               LabelElement newElement = new LabelElement();
               newElement.LoadFrom(child);
@@ -514,7 +514,7 @@ namespace SyriVia.Patterns.PXWorkWith
             }
           // Content goes into Documentation rather than m_Items, so it never appears in
           // enumeration or in the typed views.
-          case XmlConst.Documentation:
+          case InstanceChildren.Row.Documentation:
             {
               foreach (PatternInstanceElement docChildren in child.Children)
               {
@@ -534,16 +534,16 @@ namespace SyriVia.Patterns.PXWorkWith
       if (element == null)
         throw new ArgumentNullException("element");
 
-      if (element.Type != XmlConst.Row)
-        throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be saved to elements of type '{1}'", this.GetType().FullName, XmlConst.Row));
+      if (element.Type != InstanceElements.Row)
+        throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be saved to elements of type '{1}'", this.GetType().FullName, InstanceElements.Row));
 
       element.Initialize();
       // The serializing flag is set for the whole write and reset at the end of the method.
       element.Attributes.SilentSetPropertyValue(PatternInstanceElement.SerializingObjectPropertyName, true);
 
-      SaveAttribute(element, XmlConst.Description, m_Description, m_IsDescriptionDefault);
-      SaveAttribute(element, XmlConst.Name, m_Name, m_IsNameDefault);
-      SaveAttribute(element, XmlConst.ColumnsDependant, m_ColumnsDependant, m_IsColumnsDependantDefault);
+      SaveAttribute(element, InstanceAttributes.Row.Description, m_Description, m_IsDescriptionDefault);
+      SaveAttribute(element, InstanceAttributes.Row.Name, m_Name, m_IsNameDefault);
+      SaveAttribute(element, InstanceAttributes.Row.ColumnsDependant, m_ColumnsDependant, m_IsColumnsDependantDefault);
 
 
       // CHILDREN
@@ -554,11 +554,11 @@ namespace SyriVia.Patterns.PXWorkWith
       {
         // documentation
         if (m_Documentation.Count > 0)
-          element.Children.AddNewElement(XmlConst.Documentation);
+          element.Children.AddNewElement(InstanceChildren.Row.Documentation);
 
         foreach (DocumentationContentElement content in m_Documentation)
         {
-          subElement = element.Children[XmlConst.Documentation].Children.AddNewElement(XmlConst.Content);
+          subElement = element.Children[InstanceChildren.Row.Documentation].Children.AddNewElement(InstanceChildren.Documentation.Content);
           content.SaveTo(subElement);
         }
       }
@@ -569,32 +569,32 @@ namespace SyriVia.Patterns.PXWorkWith
 
         if (child is AttributeElement)
         {
-          subElement = element.Children.AddNewElement(XmlConst.Attribute);
+          subElement = element.Children.AddNewElement(InstanceChildren.Row.Attribute);
           ((AttributeElement)child).SaveTo(subElement);
         }
         else if (child is VariableElement)
         {
-          subElement = element.Children.AddNewElement(XmlConst.Variable);
+          subElement = element.Children.AddNewElement(InstanceChildren.Row.Variable);
           ((VariableElement)child).SaveTo(subElement);
         }
         else if (child is VariableReferenceElement)
         {
-          subElement = element.Children.AddNewElement(XmlConst.VariableReference);
+          subElement = element.Children.AddNewElement(InstanceChildren.Row.VariableReference);
           ((VariableReferenceElement)child).SaveTo(subElement);
         }
         else if (child is ActionElement)
         {
-          subElement = element.Children.AddNewElement(XmlConst.Action);
+          subElement = element.Children.AddNewElement(InstanceChildren.Row.Action);
           ((ActionElement)child).SaveTo(subElement);
         }
         else if (child is ActionReferenceElement)
         {
-          subElement = element.Children.AddNewElement(XmlConst.ActionReference);
+          subElement = element.Children.AddNewElement(InstanceChildren.Row.ActionReference);
           ((ActionReferenceElement)child).SaveTo(subElement);
         }
         else if (child is LabelElement)
         {
-          subElement = element.Children.AddNewElement(XmlConst.Label);
+          subElement = element.Children.AddNewElement(InstanceChildren.Row.Label);
           ((LabelElement)child).SaveTo(subElement);
         }
       }
@@ -689,49 +689,49 @@ namespace SyriVia.Patterns.PXWorkWith
 
       switch (childName)
       {
-        case XmlConst.Attribute:
+        case InstanceChildren.Row.Attribute:
           {
             if ((this.Attributes != null) && (childIndex >= 0) && (childIndex < this.Attributes.Count))
               return this.Attributes[childIndex].GetElement(path);
             else
               return null;
           }
-        case XmlConst.Variable:
+        case InstanceChildren.Row.Variable:
           {
             if ((this.Variables != null) && (childIndex >= 0) && (childIndex < this.Variables.Count))
               return this.Variables[childIndex].GetElement(path);
             else
               return null;
           }
-        case XmlConst.VariableReference:
+        case InstanceChildren.Row.VariableReference:
           {
             if ((this.VariableReferences != null) && (childIndex >= 0) && (childIndex < this.VariableReferences.Count))
               return this.VariableReferences[childIndex].GetElement(path);
             else
               return null;
           }
-        case XmlConst.Action:
+        case InstanceChildren.Row.Action:
           {
             if ((this.Actions != null) && (childIndex >= 0) && (childIndex < this.Actions.Count))
               return this.Actions[childIndex].GetElement(path);
             else
               return null;
           }
-        case XmlConst.ActionReference:
+        case InstanceChildren.Row.ActionReference:
           {
             if ((this.ActionReferences != null) && (childIndex >= 0) && (childIndex < this.ActionReferences.Count))
               return this.ActionReferences[childIndex].GetElement(path);
             else
               return null;
           }
-        case XmlConst.Label:
+        case InstanceChildren.Row.Label:
           {
             if ((this.Labels != null) && (childIndex >= 0) && (childIndex < this.Labels.Count))
               return this.Labels[childIndex].GetElement(path);
             else
               return null;
           }
-        case XmlConst.Documentation:
+        case InstanceChildren.Row.Documentation:
           {
             // A path that ends at Documentation returns the documentation element itself.
             if (path.Count == 0)
@@ -739,7 +739,7 @@ namespace SyriVia.Patterns.PXWorkWith
             string contentName;
             int contentIndex;
             PXWorkWithInstance.ParseChildPath(path[0], out contentName, out contentIndex);
-            if (contentName != XmlConst.Content)
+            if (contentName != InstanceChildren.Documentation.Content)
               throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName + "/" + contentName, this.GetType()));
             // This element does not have children so we can remove the next child string now
             path.RemoveAt(0);
@@ -759,7 +759,7 @@ namespace SyriVia.Patterns.PXWorkWith
     public override string ToString()
     {
       // Every row reports the same text; rows cannot be told apart from this.
-      return XmlConst.Row;
+      return InstanceElements.Row;
     }
 
     #endregion

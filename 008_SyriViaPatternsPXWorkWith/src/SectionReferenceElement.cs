@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns;
-using Artech.Common.Framework.IO;
 using SyriVia.Patterns.PXTools;
 
 namespace SyriVia.Patterns.PXWorkWith

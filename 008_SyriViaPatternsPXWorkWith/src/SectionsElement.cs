@@ -5,7 +5,6 @@ using System.Collections;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns;
 using Artech.Common.Collections;
-using Artech.Common.Framework.IO;
 using SyriVia.Patterns.PXTools;
 
 namespace SyriVia.Patterns.PXWorkWith

@@ -2,14 +2,11 @@ using System;
 using Artech.Common;
 using Artech.Common.Collections;
 using Artech.Common.Properties;
-using Artech.Common.Util;
-using Artech.Common.Conversions;
 using Artech.Common.Helpers;
 using Artech.Common.Framework.Commands;
 using Artech.Packages.Patterns;
 using Artech.Patterns.WorkWithDevices;
 using SyriVia.Patterns.PXTools;
-using Artech.Architecture.Common.Properties;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
-using SyriVia.Patterns.PXTools.GXSDPatternInstance;
-using SyriVia.Patterns.PXTools.GXSDPatternInstance.BuiltIn;
-using Artech.Core.Utilities;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Resources;
 using System.Globalization;
 
 namespace SyriVia.Patterns.PXWorkWith

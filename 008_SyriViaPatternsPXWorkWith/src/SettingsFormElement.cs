@@ -3,16 +3,8 @@ using System.Collections.Generic;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Artech.Common.Helpers.Structure;
-using Artech.Packages.Patterns.Documentation;
-using Artech.Packages.Patterns.Modeling;
-using Artech.Packages.Patterns.Diagrams;
 using Artech.Common.Diagnostics;
 using System.Windows.Forms;
-using Artech.Common.Helpers.Structure.Reverse;
-using Artech.Common.Diagnostics.Overview;
-using Artech.Common.Helpers.Types.BaseObject;
-using Artech.Common.Helpers.Types;
-using Artech.Common.Framework.Step;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Wizard;
 using Artech.Common.Properties;
-using Artech.Packages.Patterns.Wizard.Misc.PropertiesObjectUI;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Wizard.Layout;
 namespace SyriVia.Patterns.PXWorkWith
 {
     /// <summary>

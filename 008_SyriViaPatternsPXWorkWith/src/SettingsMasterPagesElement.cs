@@ -6,26 +6,17 @@ namespace SyriVia.Patterns.PXWorkWith
    using Artech.Udm.Framework.References;
    using Artech.Common.Framework;
    using Artech.Common.Helpers;
-   using Artech.Common.Helpers.Types;
-   using Artech.Common.Controls;
    using Artech.Common.Properties;
-   using Artech.Architecture.Common.Collections;
    using Artech.Architecture.Common.Objects;
    using Artech.Architecture.Common.Descriptors;
    using Artech.Patterns.WorkWithDevices;
    using Artech.Architecture.Common.Services;
-   using Artech.Architecture.Language.Parser;
    using Artech.Architecture.UI.Framework.Services;
-   using Artech.Architecture.UI.Framework.Helpers;
    using Artech.Architecture.BL.Framework;
    using Artech.Packages.Patterns;
    using Artech.Packages.Patterns.Objects;
-   using Artech.Genexus.Common.Collections;
-   using Artech.Genexus.Common.CollectionsSortOptions;
-   using Artech.Genexus.Common.Entities;
    using Artech.Genexus.Common.Objects;
    using Artech.Genexus.Common.Parts;
-   using Artech.Genexus.Common.Parts.WebForm;
    using Artech.Genexus.Common.Parts.SDT;
 
    /// <summary>

@@ -4,36 +4,24 @@ using System.Security.Cryptography;
 
 using Artech;
 using Artech.Common;
-using Artech.Common.Util;
 using Artech.Common.Properties;
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Reference;
 using Artech.Common.Helpers.Structure;
-using Artech.Common.Helpers.Errors;
 using Artech.Genexus;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Helpers;
 using Artech.Genexus.Common.Objects;
-using Artech.Genexus.Common.Collections;
-using Artech.Genexus.Common.Resources;
-using Artech.Genexus.Common.Strings;
 using Artech.Genexus.Common.Types;
 
 using Artech.Architecture.Common.Services;
-using Artech.Architecture.Common.Collections;
-using Artech.Architecture.Common.Entities;
-using Artech.Architecture.Common.Framework;
 using Artech.Architecture.Common.Objects;
 
-using Artech.Architecture.UI.Framework.Extensions;
 using Artech.Architecture.UI.Framework.Services;
 
 using Artech.Udm.Framework;
-using Artech.Udm.Framework.Extensions;
 
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Extensibility;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Artech.Common.Framework.SpecificationSkeleton;
 using Artech.Common.Properties;
 using Artech.Packages.Patterns;
-using Artech.Common.Framework.PropertiesSource;
 using Artech.Packages.Patterns.Objects;
 using Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common.Objects;
-using Artech.Packages.Patterns.UpdateReferences;
-using Artech.Packages.Patterns.RuleDefinition;
 using SyriVia.Patterns.PXTools;
-using Artech.Architecture.Common.Collections;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

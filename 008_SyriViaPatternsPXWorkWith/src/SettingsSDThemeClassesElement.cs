@@ -6,7 +6,6 @@ using Artech.Udm.Framework;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Artech.Architecture.UI.Framework.Services;
-using Artech.Common.Framework.Services;
 using Artech.Common.Framework.Commands;
 using Artech.Common.Helpers;
 using Artech.Common.Properties;

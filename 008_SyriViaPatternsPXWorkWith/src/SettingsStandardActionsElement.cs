@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Architecture.Common.Helpers;
-using Artech.Common.Helpers.Guid;
-using Artech.Common.Helpers.Structures;
 using Artech.Common.Helpers.Strings;
-using Artech.Common.Helpers.Logger;
 using Artech.Udm.Framework;
 using Artech.Common.Collections;
-using Artech.Common.Objects;
 using Artech.Common.Properties;
 
 namespace SyriVia.Patterns.PXWorkWith

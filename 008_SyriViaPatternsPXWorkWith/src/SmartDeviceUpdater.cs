@@ -8,8 +8,6 @@ using Artech.Udm.Framework;
 using Artech.Common.Diagnostics;
 using Artech.Architecture.Common.Services;
 using CommonHelper = Artech.Common.Helpers;
-using Artech.Architecture.Language.Services;
-using Artech.Architecture.Common.Collections;
 using Artech.Common;
 using Artech.Packages.Patterns.Definition;
 using Artech.Architecture.BL.Framework.Services;
@@ -37,7 +35,7 @@ namespace SyriVia.Patterns.PXWorkWith
       PatternEngine.GetPatternDefinition(objType);
 
       //get the name of the SDWorkWith object
-      string wwSDName = Global.PanelName("", wwInstance.SmartDeviceName, Global.ObjType.SmartDeviceWranching);
+      string wwSDName = Global.PanelName("", wwInstance.SmartDeviceName, Global.ObjType.PXWWSmartDevice);
 
       //find the SDWorkWith object if it exist
       PatternInstance wwSDInstance = PatternInstance.Get(wwInstance.Model, objType, Global.KBQualifiedName(wwInstance.ParentFolder.Module, wwSDName));
@@ -110,7 +108,7 @@ namespace SyriVia.Patterns.PXWorkWith
       PatternEngine.GetPatternDefinition(objType);
 
       //get the name of the SDWorkWith object
-      string wwSDName = Global.PanelName("", wwInstance.SmartDeviceName, Global.ObjType.SmartDeviceWranching);
+      string wwSDName = Global.PanelName("", wwInstance.SmartDeviceName, Global.ObjType.PXWWSmartDevice);
 
       //find the SDWorkWith object if it exist
       PatternInstance wwSDInstance = PatternInstance.Get(wwInstance.Model, objType, Global.KBQualifiedName(wwInstance.ParentFolder.Module, wwSDName));

@@ -1,7 +1,6 @@
 using System;
 using Artech.Common.Collections;
 using Artech.Common.Properties;
-using Artech.Genexus.Common.Parts.UserControl;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Artech.Genexus.Common.Objects;

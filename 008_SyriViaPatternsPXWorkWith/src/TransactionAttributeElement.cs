@@ -10,12 +10,9 @@ using Artech.Packages.Patterns.Objects;
 using Artech.Common.Properties;
 using Artech.Common.Framework.Commands;
 using Artech.Common.Framework;
-using Artech.Common.Services;
 using Artech.Common.Collections;
 
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Reflection;
-using Artech.Common.Helpers.Forms;
 
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common;
@@ -26,7 +23,6 @@ using Artech.Architecture.Common.Services;
 using Artech.Architecture.UI.Framework.Services;
 using Artech.Architecture.BL.Framework.Services;
 
-using Artech.Architecture.BL.Framework.ExtensionTool;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Artech.Common.Collections;
-using Artech.Common.Helpers.Types;
 using Artech.Common.Properties;
 using Artech.Packages.Patterns.Objects;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
-using Artech.Common.Helpers.Design;
 using Artech.Common.Collections;
 using Artech.Common.Properties;
 using Artech.Patterns.WorkWithDevices;

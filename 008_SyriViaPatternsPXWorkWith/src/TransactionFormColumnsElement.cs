@@ -6,7 +6,6 @@ using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Artech.Common.Collections;
 using Artech.Common.Properties;
-using Artech.Common.Framework.Language;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

@@ -1,14 +1,12 @@
 using System;
 using System.Collections;
 using Artech.Common.Collections;
-using Artech.Common.Xml.XPath;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Artech.Genexus.Common;
 using Artech.Udm.Framework;
 using Artech.Genexus.Common.Objects;
 using System.Collections.Generic;
-using Artech.Packages.Patterns.Exceptions;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

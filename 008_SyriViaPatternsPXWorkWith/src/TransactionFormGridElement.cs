@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Artech.Common.Datastore;
 using Artech.Common.Collections;
 using Artech.Common.Properties;
 using Artech.Packages.Patterns;

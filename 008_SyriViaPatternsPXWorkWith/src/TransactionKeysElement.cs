@@ -6,9 +6,7 @@ namespace SyriVia.Patterns.PXWorkWith
     using Artech.Packages.Patterns.Objects;
     using Artech.Packages.Patterns;
     using Artech.Common.Properties;
-    using Artech.Common.Helpers.Types;
     using Artech.Common.Collections;
-    using Artech.Common.Helpers.Reflection;
 
     /// <summary>
     /// Holds a transaction's key attribute and its documentation. It maps to a stored element of

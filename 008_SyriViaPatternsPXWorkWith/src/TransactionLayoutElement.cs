@@ -6,9 +6,7 @@ namespace SyriVia.Patterns.PXWorkWith
     using Artech.Packages.Patterns.Objects;
     using Artech.Packages.Patterns;
     using Artech.Common.Properties;
-    using Artech.Common.Helpers.Types;
     using Artech.Common.Collections;
-    using Artech.Common.Helpers.Reflection;
     using Artech.Genexus.Common.Properties;
 
     /// <summary>

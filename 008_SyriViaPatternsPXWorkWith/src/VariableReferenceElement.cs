@@ -6,19 +6,10 @@ using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Artech.Common.Collections;
 using Artech.Common.Framework;
-using Artech.Common.Framework.Definition;
-using Artech.Common.Framework.Services;
-using Artech.Common.Framework.Packages;
-using Artech.Common.Framework.References;
-using Artech.Common.Framework.Organizations;
-using Artech.Common.Framework.ReferenceManagement;
 using Artech.Common.Framework.Commands;
 using Artech.Common.Properties;
 using Artech.Common.Helpers;
-using Artech.Common.Helpers.Packages;
 using Artech.Common.Helpers.Structure;
-using Artech.Common.Helpers.Patterns;
-using Artech.Common.Helpers.IO;
 using SyriVia.Patterns.PXTools;
 
 namespace SyriVia.Patterns.PXWorkWith

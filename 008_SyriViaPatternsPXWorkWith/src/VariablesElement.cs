@@ -2,9 +2,7 @@ using System;
 using Artech.Common.Framework;
 
 using Artech.Common.Framework.Commands;
-using SyriVia.Patterns.PXWorkWith.Structure.WorkWithLanguage;
 using Artech.Packages.Patterns;
-using SyriVia.Patterns.PXWorkWith.Structure.XMLLanguage;
 using Artech.Common.Collections;
 
 namespace SyriVia.Patterns.PXWorkWith

@@ -4,11 +4,6 @@ namespace SyriVia.Patterns.PXWorkWith
 	using System.Collections.Generic;
 
 	using Artech.Common.Collections;
-	using Artech.Common.Helpers.Reflection;
-	using Artech.Common.Xml;
-	using Artech.Genexus.Common.Collections;
-	using Artech.Genexus.Common.Interfaces;
-	using Artech.Patterns.WorkWithDevices.Reader;
 	using Artech.Packages.Patterns.Objects;
 	using Artech.Packages.Patterns;
 

@@ -18,7 +18,6 @@ using Artech.Genexus.Common;
 using SyriVia.Patterns.PXTools;
 using SyriVia.Patterns.PXTools.Helper;
 using SyriVia.Patterns.PXWorkWith.Helpers;
-using SyriVia.Patterns.PXWorkWith.Generators;
 using SyriVia.Patterns.PXTools.License;
 
 namespace SyriVia.Patterns.PXWorkWith
@@ -132,7 +131,7 @@ namespace SyriVia.Patterns.PXWorkWith
 
 			Global.ObjType objType = GlobalWW.ObjectType(instanceObject);
 			bool isGenerate = true;
-			if (objType == Global.ObjType.WorkWithExcelB)
+			if (objType == Global.ObjType.ExportProc)
 			{
 				// Export is "true", "false" or "default", compared case-insensitively. Any value
 				// other than "false" or "default" keeps generation on.
@@ -158,7 +157,7 @@ namespace SyriVia.Patterns.PXWorkWith
 					}
 				}
 			}
-			else if (objType == Global.ObjType.WorkWithChartB)
+			else if (objType == Global.ObjType.ChartProc)
 			{
 				ModesElement element = wwInstance.GetElement<ModesElement>(instanceObject.Element);
 				if (element == null)
@@ -181,18 +180,18 @@ namespace SyriVia.Patterns.PXWorkWith
 					}
 				}
 			}
-			else if (objType == Global.ObjType.UpdateGridRowsWorkWithGridB ||
-				objType == Global.ObjType.UpdateGridRowsWorkWithGridC ||
-				objType == Global.ObjType.UpdateTabularRowsWorkWithTabularB ||
-				objType == Global.ObjType.UpdateTabularRowsWorkWithTabularC ||
-				objType == Global.ObjType.UpdateTabularRowsWorkWithTabularD ||
-				objType == Global.ObjType.UpdateTabularRowsWorkWithTabularE)
+			else if (objType == Global.ObjType.WorkWithMainUpdateGridRows ||
+				objType == Global.ObjType.WorkWithSubordinateUpdateGridRows ||
+				objType == Global.ObjType.PromptUpdateGridRows ||
+				objType == Global.ObjType.QueryUpdateGridRows ||
+				objType == Global.ObjType.ComponentUpdateGridRows ||
+				objType == Global.ObjType.PopupUpdateGridRows)
 			{
 				ModesElement element = wwInstance.GetElement<ModesElement>(instanceObject.Element);
 				TransactionElement transactionElement = null;
 				// For the C variant the transaction comes from the grid's section. Every other
 				// variant uses the instance's main transaction.
-				if (objType == Global.ObjType.UpdateGridRowsWorkWithGridC)
+				if (objType == Global.ObjType.WorkWithSubordinateUpdateGridRows)
 				{
 					transactionElement = ((SectionElement)element.Parent).Transaction;
 				}
@@ -213,12 +212,12 @@ namespace SyriVia.Patterns.PXWorkWith
 					isGenerate = false;
 				}
 			}
-			else if (objType == Global.ObjType.MultRowSelWorkWithGridB ||
-				objType == Global.ObjType.MultRowSelWorkWithGridC ||
-				objType == Global.ObjType.MultRowSelWorkWithGridD ||
-				objType == Global.ObjType.MultRowSelWorkWithGridE ||
-				objType == Global.ObjType.MultRowSelWorkWithGridF ||
-				objType == Global.ObjType.MultRowSelWorkWithGridG)
+			else if (objType == Global.ObjType.WorkWithMainSDT ||
+				objType == Global.ObjType.WorkWithSubordinateSDT ||
+				objType == Global.ObjType.PromptSDT ||
+				objType == Global.ObjType.QuerySDT ||
+				objType == Global.ObjType.ComponentSDT ||
+				objType == Global.ObjType.PopupSDT)
 			{
 				XmlDocument xml = instance.PatternPart.ToXmlDocument();
 				// Raw XML is read here because the forceGridLoad, useTwoPaneDialog and action
@@ -227,7 +226,7 @@ namespace SyriVia.Patterns.PXWorkWith
 				UGridElement gridElement = wwInstance.GetElement<UGridElement>(instanceObject.Element);
 				ModesElement element = gridElement.Modes;
 				TransactionElement transactionElement = null;
-				if (objType == Global.ObjType.MultRowSelWorkWithGridC)
+				if (objType == Global.ObjType.WorkWithSubordinateSDT)
 				{
 					// In the C variant the grid element is cast directly to SectionElement to
 					// reach its transaction.
@@ -267,7 +266,7 @@ namespace SyriVia.Patterns.PXWorkWith
 				}
 
 			}
-			else if (objType == Global.ObjType.TransactionWorkWithWebEmpty)
+			else if (objType == Global.ObjType.Controller)
 			{
 				// The level controller only needs a transaction. Other empty transaction objects
 				// also need an instance controller.
@@ -318,20 +317,20 @@ namespace SyriVia.Patterns.PXWorkWith
 				{
 					objDescription = "Controller";
 				}
-				else if (objType == Global.ObjType.WorkWithExcelB)
+				else if (objType == Global.ObjType.ExportProc)
 				{
 					objDescription = "Export Excel";
 				}
-				else if (objType == Global.ObjType.WorkWithChartB)
+				else if (objType == Global.ObjType.ChartProc)
 				{
 					objDescription = "Chart";
 				}
-				else if (objType == Global.ObjType.UpdateGridRowsWorkWithGridB ||
-					objType == Global.ObjType.UpdateGridRowsWorkWithGridC ||
-					objType == Global.ObjType.UpdateTabularRowsWorkWithTabularB ||
-					objType == Global.ObjType.UpdateTabularRowsWorkWithTabularC ||
-					objType == Global.ObjType.UpdateTabularRowsWorkWithTabularD ||
-					objType == Global.ObjType.UpdateTabularRowsWorkWithTabularE)
+				else if (objType == Global.ObjType.WorkWithMainUpdateGridRows ||
+					objType == Global.ObjType.WorkWithSubordinateUpdateGridRows ||
+					objType == Global.ObjType.PromptUpdateGridRows ||
+					objType == Global.ObjType.QueryUpdateGridRows ||
+					objType == Global.ObjType.ComponentUpdateGridRows ||
+					objType == Global.ObjType.PopupUpdateGridRows)
 				{
 					objDescription = "Update Grid Rows";
 				}
@@ -850,8 +849,8 @@ namespace SyriVia.Patterns.PXWorkWith
 					{
 						// The categories are copied to an array first, so the collection is not
 						// modified while it is being enumerated.
-						Artech.Udm.Framework.Entity[] categories = panel.Categories.ToArray();
-						foreach (Artech.Udm.Framework.Entity category in categories)
+						Artech.Architecture.Common.Objects.Entity[] categories = panel.Categories.ToArray();
+						foreach (Artech.Architecture.Common.Objects.Entity category in categories)
 						{
 							panel.RemoveCategory(category);
 						}

@@ -1,14 +1,10 @@
-using Artech.Common.Framework.Delete;
 using Artech.Packages.Patterns.Custom;
 using Artech.Architecture.Common.Objects;
 using Artech.Packages.Patterns.Objects;
-using Artech.Architecture.Common.Description;
 using SyriVia.Patterns.PXWorkWith.Helpers;
 using Artech.Genexus.Common.Objects;
 using SyriVia.Patterns.PXTools.Helper;
 using Artech.Architecture.Common.Services;
-using Artech.Common.Framework.Attributes;
-using SyriVia.Patterns.PXTools.Helper.Updater;
 
 namespace SyriVia.Patterns.PXWorkWith
 {

@@ -7,7 +7,6 @@ using System.Xml;
 using Artech.Architecture.Common.Objects;
 using Artech.Common.Collections;
 using Artech.Common.Framework.Commands;
-using Artech.Common.Helpers.Reflection;
 using Artech.Common.Properties;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.CustomTypes;
@@ -22,7 +21,6 @@ using SyriVia.Patterns.PXTools.Helper;
 using SyriVia.Patterns.PXWorkWith.Helpers;
 using Artech.Common.Helpers.Templates.Generator;
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
-using Artech.Common.HasMetadata;
 using Artech.Common.Diagnostics;
 using Artech.Common.Helpers;
 using Artech.Common.Helpers.Strings;
@@ -252,7 +250,7 @@ namespace SyriVia.Patterns.PXWorkWith
             }
 
             // Contexo variables
-            TemplateHelper h = new TemplateHelper(dktParameters.TemplateType, dktParameters.Instance.TemplatesGroup, dktParameters.TemplateObject, "", dktParameters.KBModel);
+            TemplateHelper h = new TemplateHelper(dktParameters.TemplateType, dktParameters.Instance.TemplatesGroup, (WebPanel)dktParameters.TemplateObject, "", dktParameters.KBModel);
             h.SetObjectVariables(transaction);
         }
 
@@ -271,8 +269,8 @@ namespace SyriVia.Patterns.PXWorkWith
             SyriVia.Patterns.PXTools.Helper.Global.AppendTemplateOutput(sb, PXWorkWithPattern.Definition.DefinitionBasePath, "WWTrnAuditLogRules", t);
 
             BasicParser parser = new BasicParser(transaction.Rules.Source);
-            // CodePosition.End places a new block after the existing rules.
-            UpdateObjectParameters parameters = new UpdateObjectParameters(k_AuditLogMarkerStart, k_AuditLogMarkerEnd, UpdateObject.CodePosition.End);
+            // CodePosition.AtTheEnd places a new block after the existing rules.
+            UpdateObjectParameters parameters = new UpdateObjectParameters(k_AuditLogMarkerStart, k_AuditLogMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
             UpdateObject.AppendRules(parser, sb.ToString(), parameters);
 
             transaction.Rules.Source = parser.Text;
@@ -293,7 +291,7 @@ namespace SyriVia.Patterns.PXWorkWith
             SyriVia.Patterns.PXTools.Helper.Global.AppendTemplateOutput(sb, PXWorkWithPattern.Definition.DefinitionBasePath, "WWTrnAuditRecordRules", t);
 
             BasicParser parser = new BasicParser(transaction.Rules.Source);
-            UpdateObjectParameters parameters = new UpdateObjectParameters(k_AuditRecordMarkerStart, k_AuditRecordMarkerEnd, UpdateObject.CodePosition.End);
+            UpdateObjectParameters parameters = new UpdateObjectParameters(k_AuditRecordMarkerStart, k_AuditRecordMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
             UpdateObject.AppendRules(parser, sb.ToString(), parameters);
 
             transaction.Rules.Source = parser.Text;
@@ -555,7 +553,7 @@ namespace SyriVia.Patterns.PXWorkWith
             if (SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(trnNode, "insertContext") == "Enable")
             {
                 TransactionVariables.AddSdtVariable(transaction, "TrnContext", "", "TransactionContext");
-                TransactionVariables.AddExtendedTypeVariable(transaction, "Session", "Session", ExtendedType.Session);
+                TransactionVariables.AddExtendedTypeVariable(transaction, "Session", "Session", ExtendedType.WebSession);
 
                 //Insert Context Attributes
                 if (HasContextAttributes(transaction))
@@ -572,7 +570,7 @@ namespace SyriVia.Patterns.PXWorkWith
             dktParameters.Confirms.DefineTransactionVariables(transaction);
 
             // Contexo variables
-            TemplateHelper h = new TemplateHelper(dktParameters.TemplateType, dktParameters.Instance.TemplatesGroup, dktParameters.TemplateObject, "", dktParameters.KBModel);
+            TemplateHelper h = new TemplateHelper(dktParameters.TemplateType, dktParameters.Instance.TemplatesGroup, (WebPanel)dktParameters.TemplateObject, "", dktParameters.KBModel);
             h.SetObjectVariables(transaction);
         }
 
@@ -633,7 +631,7 @@ namespace SyriVia.Patterns.PXWorkWith
             //Insert to Rules
             sb.Replace(sb.ToString(), "[Web]\r\n{\r\n" + sb.ToString() + "\r\n}");
 
-            UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.Start);
+            UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.First);
             UpdateObject.AppendRules(parser, sb.ToString(), parameters);
 
             transaction.Rules.Source = parser.Text;
@@ -642,7 +640,7 @@ namespace SyriVia.Patterns.PXWorkWith
         static void UpdateFormEvents(Transaction transaction, IBaseCollection<LevelElement> levels, DktTransactionParameters dktParameters, PXWorkWithSettings wwSettings)
         {
             BasicParser parser = new BasicParser(transaction.Events.Source);
-            UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.End);
+            UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
 
             // Remove Fixed Blocks
             UpdateObject.DeleteGeneratedBlocks(parser, parameters);
@@ -807,7 +805,7 @@ namespace SyriVia.Patterns.PXWorkWith
                 //Insert After Trn
                 code += "\r\n";
                 code = "[Web]\r\n{\r\n" + code + "\r\n}";
-                UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.End);
+                UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
                 UpdateObject.UpdateEventCode(parser, new string[] { "After", "Trn" }, SyriVia.Patterns.PXTools.Helper.TextFunctions.Indent(code, 1), parameters);
             }
         }
@@ -911,7 +909,7 @@ namespace SyriVia.Patterns.PXWorkWith
             if (sb.Length > 0)
             {
                 sb.Replace(sb.ToString(), "[Web]\r\n{\r\n" + sb.ToString() + "\r\n}");
-                UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.Start);
+                UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.First);
                 UpdateObject.UpdateEventCode(parser, new string[] { "Start" }, sb.ToString(), parameters);
             }
         }
@@ -953,7 +951,7 @@ namespace SyriVia.Patterns.PXWorkWith
 
             foreach ( XmlNode node in GlobalConfigGeneral.Config.CodeDelimiters() )
             {
-                UpdateObjectParameters parameters = new UpdateObjectParameters( node.SelectSingleNode( "StartDelimiter" ).InnerText, node.SelectSingleNode( "EndDelimiter" ).InnerText, UpdateObject.CodePosition.Start );
+                UpdateObjectParameters parameters = new UpdateObjectParameters( node.SelectSingleNode( "StartDelimiter" ).InnerText, node.SelectSingleNode( "EndDelimiter" ).InnerText, UpdateObject.CodePosition.First );
                 BasicParser parser = new BasicParser( transaction.Rules.Source );
                 UpdateObject.DeleteGeneratedBlocks( parser, parameters );
                 transaction.Rules.Source = parser.Text;
@@ -999,7 +997,7 @@ namespace SyriVia.Patterns.PXWorkWith
         /// </summary>
         static bool CanRedirectTo(UComponentElement component)
         {
-            if (component.ComponentParameters.IsOnlyAttributes)
+            if (((ParametersElement)component.ComponentParameters).IsOnlyAttributes)
             {
                 WebPanel webpanel = WebPanel.Get(component.Instance.Model, SyriVia.Patterns.PXTools.Helper.Global.KBQualifiedName(component.ObjectName));
 
@@ -1072,7 +1070,7 @@ namespace SyriVia.Patterns.PXWorkWith
         static void ClearFormRules(Transaction transaction)
         {
             BasicParser parser = new BasicParser(transaction.Rules.Source);
-            UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.End);
+            UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
 
             UpdateObject.DeleteGeneratedBlocks(parser, parameters);
             transaction.Rules.Source = parser.Text;
@@ -1081,7 +1079,7 @@ namespace SyriVia.Patterns.PXWorkWith
         static void ClearAuditLogRules(Transaction transaction)
         {
             BasicParser parser = new BasicParser(transaction.Rules.Source);
-            UpdateObjectParameters parameters = new UpdateObjectParameters(k_AuditLogMarkerStart, k_AuditLogMarkerEnd, UpdateObject.CodePosition.End);
+            UpdateObjectParameters parameters = new UpdateObjectParameters(k_AuditLogMarkerStart, k_AuditLogMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
 
             UpdateObject.DeleteGeneratedBlocks(parser, parameters);
             transaction.Rules.Source = parser.Text;
@@ -1090,7 +1088,7 @@ namespace SyriVia.Patterns.PXWorkWith
         static void ClearAuditRecordRules(Transaction transaction)
         {
             BasicParser parser = new BasicParser(transaction.Rules.Source);
-            UpdateObjectParameters parameters = new UpdateObjectParameters(k_AuditRecordMarkerStart, k_AuditRecordMarkerEnd, UpdateObject.CodePosition.End);
+            UpdateObjectParameters parameters = new UpdateObjectParameters(k_AuditRecordMarkerStart, k_AuditRecordMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
 
             UpdateObject.DeleteGeneratedBlocks(parser, parameters);
             transaction.Rules.Source = parser.Text;
@@ -1108,30 +1106,30 @@ namespace SyriVia.Patterns.PXWorkWith
 
             // Events
             parser = new BasicParser(transaction.Events.Source);
-            parameters = new UpdateObjectParameters(k_WorkWithOldMarkerStart, k_WorkWithOldMarkerEnd, UpdateObject.CodePosition.End);
+            parameters = new UpdateObjectParameters(k_WorkWithOldMarkerStart, k_WorkWithOldMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
 
             UpdateObject.DeleteGeneratedBlocks(parser, parameters);
             transaction.Events.Source = parser.Text;
 
             // Rules
             parser = new BasicParser(transaction.Rules.Source);
-            parameters = new UpdateObjectParameters(k_WorkWithOldMarkerStart, k_WorkWithOldMarkerEnd, UpdateObject.CodePosition.End);
+            parameters = new UpdateObjectParameters(k_WorkWithOldMarkerStart, k_WorkWithOldMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
 
             UpdateObject.DeleteGeneratedBlocks(parser, parameters);
 
-            parameters = new UpdateObjectParameters(k_AuditLogOldMarkerStart, k_AuditLogOldMarkerEnd, UpdateObject.CodePosition.End);
+            parameters = new UpdateObjectParameters(k_AuditLogOldMarkerStart, k_AuditLogOldMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
 
             UpdateObject.DeleteGeneratedBlocks(parser, parameters);
 
-            parameters = new UpdateObjectParameters(k_AuditLogOld2MarkerStart, k_AuditLogOld2MarkerEnd, UpdateObject.CodePosition.End);
+            parameters = new UpdateObjectParameters(k_AuditLogOld2MarkerStart, k_AuditLogOld2MarkerEnd, UpdateObject.CodePosition.AtTheEnd);
 
             UpdateObject.DeleteGeneratedBlocks(parser, parameters);
 
-            parameters = new UpdateObjectParameters(k_AuditLogOld3MarkerStart, k_AuditLogOld3MarkerEnd, UpdateObject.CodePosition.End);
+            parameters = new UpdateObjectParameters(k_AuditLogOld3MarkerStart, k_AuditLogOld3MarkerEnd, UpdateObject.CodePosition.AtTheEnd);
 
             UpdateObject.DeleteGeneratedBlocks(parser, parameters);
 
-            parameters = new UpdateObjectParameters(k_AuditRecordOldMarkerStart, k_AuditRecordOldMarkerEnd, UpdateObject.CodePosition.End);
+            parameters = new UpdateObjectParameters(k_AuditRecordOldMarkerStart, k_AuditRecordOldMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
 
             UpdateObject.DeleteGeneratedBlocks(parser, parameters);
             transaction.Rules.Source = parser.Text;
@@ -1140,7 +1138,7 @@ namespace SyriVia.Patterns.PXWorkWith
         static void ClearFormEvents(Transaction transaction)
         {
             BasicParser parser = new BasicParser(transaction.Events.Source);
-            UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.End);
+            UpdateObjectParameters parameters = new UpdateObjectParameters(k_WorkWithMarkerStart, k_WorkWithMarkerEnd, UpdateObject.CodePosition.AtTheEnd);
 
             UpdateObject.DeleteGeneratedBlocks(parser, parameters);
             transaction.Events.Source = parser.Text;

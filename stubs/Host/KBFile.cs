@@ -57,6 +57,7 @@ namespace PXToolsHost
 			foreach (var p in parents)
 				p.Item1.Parent = p.Item2 == null ? (p.Item1 is Folder && p.Item1 == model.RootFolder ? null : model.RootFolder) : KBObjectReference.Parse(p.Item2).GetKBObject(model);
 			model.RootFolder.Parent = null;
+			foreach (var trn in model.Objects.GetAll<Transaction>()) NormalizeLevel(model, trn.Structure.Root);
 			return model;
 		}
 
@@ -97,6 +98,19 @@ namespace PXToolsHost
 			}
 			foreach (XmlElement l in x.SelectNodes("Level"))
 				LoadLevel(level.AddLevel(l.GetAttribute("Name")), l);
+		}
+
+		/// <summary>The table of each level holds the keys of the levels above it and the level's own (not inferred) attributes, its key among them, as the IDE normalizes a transaction.</summary>
+		static void NormalizeLevel(KBModel model, TransactionLevel level)
+		{
+			var table = Table.Get(model, level.Name);
+			if (table == null) { table = new Table(model) { Name = level.Name, Description = level.Description }; model.Objects.Add(table); }
+			for (var parent = level.ParentLevel; parent != null; parent = parent.ParentLevel)
+				foreach (var key in parent.PrimaryKey)
+					if (!table.TableStructure.Attributes.Any(t => t.Attribute == key.Attribute)) table.TableStructure.Attributes.Add(new TableAttribute(key.Attribute, true));
+			foreach (var ta in level.Attributes.Where(a => !a.IsInferred))
+				if (!table.TableStructure.Attributes.Any(t => t.Attribute == ta.Attribute)) table.TableStructure.Attributes.Add(new TableAttribute(ta.Attribute, ta.IsKey));
+			foreach (var l in level.Levels) NormalizeLevel(model, l);
 		}
 
 		static void LoadVariable(KBModel model, KBObject obj, XmlElement x)

@@ -82,6 +82,8 @@ namespace PXToolsHost
 			["editor"] = Editor,
 			["types"] = Types,
 			["show"] = Show,
+			["properties"] = Properties,
+			["open"] = Open,
 		};
 
 		static void ListPackages(KBModel model, string[] args)
@@ -110,7 +112,7 @@ namespace PXToolsHost
 		public static void Apply(KBModel model, string[] args)
 		{
 			var def = Pattern(args[0]);
-			var baseObject = model.Objects.GetAll().FirstOrDefault(o => !(o is PatternBaseData) && string.Equals(o.Name, args[1], StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("no object " + args[1]);
+			var baseObject = model.Objects.GetAll().OrderBy(o => o is Artech.Genexus.Common.Objects.Table ? 1 : 0).FirstOrDefault(o => !(o is PatternBaseData) && string.Equals(o.Name, args[1], StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("no object " + args[1]);
 			var instance = new PatternInstance(model, def) { Name = baseObject.Name, Description = baseObject.Description, Parent = baseObject };
 			PatternEngine.GetImplementation(def).GetInstanceGenerator().Generate(baseObject, instance);
 			model.Objects.Add(instance);
@@ -191,9 +193,9 @@ namespace PXToolsHost
 			var def = Pattern(args[0]);
 			var helper = PatternEngine.GetImplementation(def).GetImportHelper();
 			var file = new OldInstanceFile(args[1]);
-			helper.ConvertDocument(file);
 			var parentKey = helper.GetParentObject(model, file);
 			helper.IsStandaloneInstance(model, file, out var name);
+			helper.ConvertDocument(file);
 			var parent = parentKey == null ? null : model.Objects.Get(parentKey.Type, parentKey.Name);
 			var instance = new PatternInstance(model, def) { Name = name?.ObjectName ?? parent?.Name ?? Path.GetFileNameWithoutExtension(args[1]), Parent = parent };
 			instance.PatternPart.LoadXml(file.Document);
@@ -268,6 +270,21 @@ namespace PXToolsHost
 			var helper = EditorHelper(data);
 			Console.WriteLine(data.PatternPart.ToXmlDocument().OuterXml);
 			ShowElement(helper, data.PatternPart.RootElement, 0);
+		}
+
+		/// <summary>properties PATTERN INSTANCE|settings PATH: the custom properties the pattern adds to an element, with whether each shows and applies.</summary>
+		public static void Properties(KBModel model, string[] args)
+		{
+			var data = Data(model, args[0], args[1]);
+			var element = data.PatternPart.RootElement.SelectSingleElement(args[2]) ?? throw new ArgumentException("no element " + args[2]);
+			var properties = new PatternElementCustomProperties();
+			PatternEngine.GetImplementation(data.Definition).GetCustomProperties().GetElementProperties(data, element.ElementType, properties);
+			foreach (var property in properties.Properties)
+			{
+				var visible = property.Resolvers.All.OfType<Artech.Common.Properties.IVisibleResolver>().All(r => r.IsVisible(element.Attributes));
+				var applies = property.Resolvers.All.OfType<Artech.Common.Properties.IApplyResolver>().All(r => r.IsApplicable(element.Attributes));
+				Console.WriteLine(property.Category + "\\" + property.Name + (visible ? "" : " (hidden)") + (applies ? "" : " (not applied)"));
+			}
 		}
 
 		static void ShowElement(IPatternEditorHelper helper, PatternInstanceElement element, int depth)

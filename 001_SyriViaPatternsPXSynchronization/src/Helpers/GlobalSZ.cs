@@ -35,26 +35,26 @@ namespace SyriVia.Patterns.PXSynchronization.Helpers
 
       // Conversions.        
       if (instanceObject.Object == PXSynchronizationObject.ExportIteration)
-        return Global.ObjType.PxExportIterationProcedure;
+        return Global.ObjType.SynchronizationExportIteration;
 
       // ExportRecord maps to the record procedure type, not to a separate export-record type.
       if (instanceObject.Object == PXSynchronizationObject.ExportRecord)
-        return Global.ObjType.PxSynchronizationRecordProcedure;
+        return Global.ObjType.SynchronizationExportRecord;
 
       if (instanceObject.Object == PXSynchronizationObject.EntitySDT)
-        return Global.ObjType.PxEntityStructure;
+        return Global.ObjType.SynchronizationEntitySDT;
 
       if (instanceObject.Object == PXSynchronizationObject.ImportRecords)
-        return Global.ObjType.PxImportRecordsProcedure;
+        return Global.ObjType.SynchronizationImportRecords;
 
       if (instanceObject.Object == PXSynchronizationObject.DeleteRecord)
-        return Global.ObjType.PxDeleteRecordProcedure;
+        return Global.ObjType.SynchronizationDeleteRecord;
 
       if (instanceObject.Object == PXSynchronizationObject.AddDeletedRecord)
-        return Global.ObjType.PxAddDeletedProcedure;
+        return Global.ObjType.SynchronizationAddDeletedRecord;
 
       if (instanceObject.Object == PXSynchronizationObject.ReturnPositionAttribute)
-        return Global.ObjType.PxReturnPositionAttribute;
+        return Global.ObjType.SynchronizationReturnPositionAttribute;
 
       return Global.ObjType.NoDefaultObject;
     }

@@ -1,7 +1,5 @@
 using System;
 using System.Xml;
-using Artech.Architecture.Common.Properties;
-using Artech.Architecture.Common.Events;
 using Artech.Architecture.Common.Objects;
 using Artech.Packages.Patterns.Custom;
 using Artech.Packages.Patterns.Objects;
@@ -141,10 +139,12 @@ namespace SyriVia.Patterns.PXFlowController.Custom
                             attrExternalObject.Value = knowledgeBaseObject.Type.ToString() + "-" + gxObject;
                         else
                             attrExternalObject.Value = gxObject;
+                        node.Attributes.Append(attrExternalObject);
                         break;
                     case "Subroutine":
                         XmlAttribute attrSubroutine = node.OwnerDocument.CreateAttribute("subroutine");
                         attrSubroutine.Value = gxObject;
+                        node.Attributes.Append(attrSubroutine);
                         break;
                 }
             }

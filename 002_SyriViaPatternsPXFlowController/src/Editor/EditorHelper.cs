@@ -3,17 +3,11 @@ using System.ComponentModel;
 using System.Collections.Generic;
 
 using Artech.Common;
-using Artech.Common.Forms;
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Categories;
 using Artech.Packages.Patterns;
-using Artech.Packages.Common.Exceptions;
 using Artech.Packages.Patterns.Custom;
-using Artech.Packages.Patterns.Editors;
-using Artech.Packages.Patterns.Forms;
 using Artech.Packages.Patterns.Objects;
-using Artech.Patterns.WorkWithDevices.Operations;
 
 using SyriVia.Patterns.PXFlowController;
 

@@ -4,7 +4,6 @@ using System.ComponentModel.Design;
 using Artech.Common;
 using Artech.Common.Collections;
 using Artech.Architecture.Common;
-using Artech.Architecture.Common.Categories;
 using Artech.Architecture.Common.Objects;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Custom;

@@ -32,7 +32,7 @@ namespace SyriVia.Patterns.PXFlowController.Helpers
         private CodesData m_CodesData;
 
         public DktFlowControllerParameters(PXFlowControllerInstance instance, LevelElement levelElement, XmlNode xmlMainNode)
-            : this(instance, levelElement, xmlMainNode, Global.Platform.Native)
+            : this(instance, levelElement, xmlMainNode, Global.Platform.Web)
         {
         }
 
@@ -58,11 +58,11 @@ namespace SyriVia.Patterns.PXFlowController.Helpers
             this.m_BlocksLevels = new BlocksLevels(levelElement, this.m_MainNode);
 
             //Controller Template
-            this.m_TemplateType = TemplateType.FlowControl;
+            this.m_TemplateType = TemplateType.FlowController;
             string panelPath = string.Empty;
-            // Native builds use the web template object and the "Web" panel path; every other
+            // Web builds use the web template object and the "Web" panel path; every other
             // platform uses the smart device ones.
-            if (this.m_Platform == Global.Platform.Native)
+            if (this.m_Platform == Global.Platform.Web)
             {
                 // An empty attribute means no template object, and TemplateHelper gets null.
                 this.m_TemplateObject = Global.AttributeValue(this.m_MainNode, "templateWebObject") != string.Empty ?

@@ -6,11 +6,8 @@ using Artech.Common.Properties;
 using Artech.Genexus.Common;
 using Artech.Packages.Patterns.Custom;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Properties;
-using Artech.Packages.Patterns.Services;
 using SyriVia.Patterns.PXTools.Helper;
 using System;
-using Artech.Packages.Patterns.Forms.GxMetadataPicker;
 using Artech.Genexus.Common.Objects;
 
 namespace SyriVia.Patterns.PXComposer.Custom

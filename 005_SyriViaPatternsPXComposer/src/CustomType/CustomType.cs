@@ -8,7 +8,6 @@ using Artech.Architecture.Common.Services;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.CustomTypes;
-using Artech.Genexus.Common.Parts.WebForm;
 using Artech.Architecture.Common.Objects;
 using SyriVia.Patterns.PXTools.Helper;
 using Artech.Common.Properties;
@@ -75,7 +74,7 @@ namespace SyriVia.Patterns.PXComposer.CustomType
         {
             get
             {
-                return CustomTypeEditorKind.Combo;
+                return CustomTypeEditorKind.ComboBox;
             }
         }
         

@@ -7,7 +7,6 @@ namespace SyriVia.Patterns.PXComposer.Editor
 
 	using Artech.Common.Helpers;
 	using Artech.Genexus.Common;
-	using Artech.Genexus.Common.CustomTypes;
 	using Artech.Genexus.Common.Parts;
 	using Artech.Genexus.Common.Objects;
 	using Artech.Architecture.Common.Objects;
@@ -15,14 +14,11 @@ namespace SyriVia.Patterns.PXComposer.Editor
 	using Artech.Common.Diagnostics;
 	using Packages = Artech.Packages.Patterns;
 	using SyriVia.Patterns.PXTools.Forms;
-	using SyriVia.Patterns.PXTools.Forms.ActionPicker;
 	using SyriVia.Patterns.PXTools.Editor;
 	using SyriVia.Patterns.PXTools.Helper;
 
 	using Artech.Common.Properties;
 	using Artech.Packages.Patterns.Objects;
-	using Artech.Packages.Patterns.Helpers;
-	using Artech.Packages.Patterns.DesigntimeApi;
 	using Artech.Packages.Patterns.Custom;
 
 

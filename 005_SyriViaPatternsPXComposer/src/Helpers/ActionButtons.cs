@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Artech.Common.Properties;
-using Artech.Packages.Patterns.Resources;
 using SyriVia.Patterns.PXTools.Helper;
 using Artech.Genexus.Common.Helpers;
 

@@ -15,7 +15,7 @@ namespace SyriVia.Patterns.PXComposer.Helpers
         private string m_Caption;
 
 		public ComboAction(string aName, XmlNode aNode, KBModel model)
-			: base(aName, ActionType.Combo, aNode, model)
+			: base(aName, ActionType.ComboAction, aNode, model)
 		{
 			m_PostCondition = Global.AttributeValue(m_Node, "conditionPostCode");
 			m_CheckRowSelected = Global.AttributeValue(m_Node, "checkRowSelected").ToLower() == "true";

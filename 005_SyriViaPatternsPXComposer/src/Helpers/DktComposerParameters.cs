@@ -51,12 +51,12 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 			// The XML is normalized before anything reads it, so the action and parameter parsing
 			// below sees the fixed-up nodes.
 			XmlFix.TypeReference(m_MainNode);
-			XmlFix.ReplaceStandardCommands(m_MainNode, Global.Platform.NET);
+			XmlFix.ReplaceStandardCommands(m_MainNode, Global.Platform.Web);
 
 			m_KBModel = instance.Model;
 			m_ActionButtons = new ActionButtons();
 
-			m_TemplateType = TemplateType.DefaultProgramming;
+			m_TemplateType = TemplateType.Composer;
 			// When templateObject is empty the template helper gets a null object.
 			m_TemplateObject = Global.AttributeValue(m_MainNode, "templateObject") != string.Empty ? WebPanel.Get(instance.Model, Global.KBQualifiedName(Global.AttributeValue(m_MainNode, "templateObject"))) : null;
 			m_TemplateHelper = new TemplateHelper(m_TemplateType, instance.TemplatesGroup, m_TemplateObject, "", instance.Model);
@@ -68,10 +68,10 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 					m_Type = Global.ObjType.WebPanel;
 					break;
 				case "Component":
-					m_Type = Global.ObjType.PanelWithComponent;
+					m_Type = Global.ObjType.Component;
 					break;
 				case "Popup":
-					m_Type = Global.ObjType.PopUp;
+					m_Type = Global.ObjType.Popup;
 					break;
 			}
 			m_PanelName = Global.PanelName("", Global.AttributeValue(m_MainNode, "name"), m_Type);
@@ -93,7 +93,7 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 
 			// A Cancel action is added for popups only when the configuration asks for one and the
 			// XML does not already supply one.
-			if (Type == Global.ObjType.PopUp && GlobalComposerConfig.Config.Form("GenerateCloseActionOnPopup").ToLower() == "true" && !m_ActionButtons.HasCancelAction())
+			if (Type == Global.ObjType.Popup && GlobalComposerConfig.Config.Form("GenerateCloseActionOnPopup").ToLower() == "true" && !m_ActionButtons.HasCancelAction())
 				m_ActionButtons.Add(new ActionButton("Cancel", m_KBModel));
 
 			// Computed after the Cancel action may be added; that action has no condition, so the

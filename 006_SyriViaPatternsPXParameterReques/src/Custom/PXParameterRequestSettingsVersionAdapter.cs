@@ -1,8 +1,6 @@
 using System;
 using System.Xml;
 using Artech.Architecture.Common.Objects;
-using Artech.Common.Structures;
-using Artech.Common.Helpers.XmlHelper;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns.Custom;
 

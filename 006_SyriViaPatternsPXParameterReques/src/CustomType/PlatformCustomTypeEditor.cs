@@ -7,10 +7,7 @@ using Artech.Packages.Patterns.Specification;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns.Custom;
 using Artech.Genexus.Common;
-using Artech.Genexus.Common.Executable;
 using Artech.Genexus.Common.Objects;
-using Artech.Genexus.Common.Objects.Procedural;
-using Artech.Genexus.Common.Parts.WebForm;
 using SyriVia.Patterns.PXTools.Helper;
 using SyriVia.Patterns.PXTools.Helper.CustomType;
 
@@ -24,7 +21,7 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
 	{
 		public override CustomTypeEditorKind EditorKind
 		{
-			get { return CustomTypeEditorKind.ComboValues; }
+			get { return CustomTypeEditorKind.ComboBox; }
 		}
 
 		public override void GetComboValues(PatternInstanceElement element, SpecificationAttribute attribute, List<object> values)

@@ -8,14 +8,9 @@ using Artech.Packages.Patterns.Specification;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns.Custom;
 using Artech.Genexus.Common;
-using Artech.Genexus.Common.Executable;
 using Artech.Genexus.Common.Objects;
-using Artech.Genexus.Common.Objects.Procedural;
-using Artech.Genexus.Common.Parts.WebForm;
-using Artech.Genexus.Common.Parts.SDPanel;
 using SyriVia.Patterns.PXTools.Helper;
 using SyriVia.Patterns.PXTools.Helper.CustomType;
-using Artech.Genexus.Common.CustomTypes;
 using System.Drawing;
 
 namespace SyriVia.Patterns.PXParameterRequest.CustomType
@@ -41,7 +36,7 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
 		{
 			get
 			{
-				return CustomTypeEditorKind.ComboValues;
+				return CustomTypeEditorKind.ComboBox;
 			}
 		}
 
@@ -258,10 +253,10 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
 			}
 			//Action
 			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification
-				&& element.Type == PXParameterRequestPattern.Definition.ActionElement.Name)
+				&& element.Type == "Action")
 			{
 				//Es Button
-				if (attribute.Name == PXParameterRequestPattern.Definition.ActionElement.Attributes.ButtonClass.Name)
+				if (attribute.Name == "buttonClass")
 				{
 					// Any controlType other than Text or Image falls through the later checks and
 					// usually ends as null.
@@ -276,7 +271,7 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
 				}
 			}
 			//Rectangle
-			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == PXParameterRequestPattern.Definition.Rectangle.Name && attribute.Name == PXParameterRequestPattern.Definition.Rectangle.Attributes.ThemeClass.Name)
+			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == "Rectangle" && attribute.Name == "themeClass")
 			{
 				String rectangleType = (String)element.Attributes["controlType"];
 				// "<default>" takes the control type from the form settings, so the list follows
@@ -297,9 +292,9 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
                  return null;
 			}
 			//Attribute-Variable
-			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && (element.Type == PXParameterRequestPattern.Definition.Attribute.Name || element.Type == PXParameterRequestPattern.Definition.Variable.Name))
+			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && (element.Type == "Attribute" || element.Type == "Variable"))
 			{
-				if (attribute.Name == PXParameterRequestPattern.Definition.Attribute.Attributes.ThemeClass.Name)
+				if (attribute.Name == "themeClass")
 				{
 					eDBType dataType = Global.NodeDataType(element);
 					// BLOB attributes and variables are shown as images, so they get Image classes
@@ -310,39 +305,39 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
 					}
 					return BaseClass.Attribute;
 				}
-				else if (attribute.Name == PXParameterRequestPattern.Definition.Attribute.Attributes.AttributeCellThemeClass.Name || attribute.Name == PXParameterRequestPattern.Definition.Attribute.Attributes.LabelCellThemeClass.Name)
+				else if (attribute.Name == "attributeCellThemeClass" || attribute.Name == "labelCellThemeClass")
 				{
 					return BaseClass.Table;
 				}
-				else if (attribute.Name == PXParameterRequestPattern.Definition.Attribute.Attributes.LabelThemeClass.Name)
+				else if (attribute.Name == "labelThemeClass")
 				{
 					return BaseClass.TextBlock;
 				}
 			}
 			//Label
-			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == PXParameterRequestPattern.Definition.Label.Name && attribute.Name == PXParameterRequestPattern.Definition.Label.Attributes.ThemeClass.Name)
+			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == "Label" && attribute.Name == "themeClass")
 			{
 				return BaseClass.TextBlock;
 			}
             //Layout-Rectangle
-			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && (element.Type == PXParameterRequestPattern.Definition.Layout.Name || element.Type == PXParameterRequestPattern.Definition.Rectangle.Name))
+			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && (element.Type == "Layout" || element.Type == "Rectangle"))
 			{
-				if (attribute.Name == PXParameterRequestPattern.Definition.Layout.Attributes.AttributeThemeClass.Name)
+				if (attribute.Name == "attributeThemeClass")
 				{
 					return BaseClass.Attribute;
 				}
-				else if (attribute.Name == PXParameterRequestPattern.Definition.Layout.Attributes.AttributeCellThemeClass.Name || attribute.Name == PXParameterRequestPattern.Definition.Layout.Attributes.LabelCellThemeClass.Name)
+				else if (attribute.Name == "attributeCellThemeClass" || attribute.Name == "labelCellThemeClass")
 				{
 					return BaseClass.Table;
 				}
-				else if (attribute.Name == PXParameterRequestPattern.Definition.Layout.Attributes.LabelThemeClass.Name)
+				else if (attribute.Name == "labelThemeClass")
 				{
 					return BaseClass.TextBlock;
 				}
 			}
 			// The Attributes container element always uses Table classes, whichever of its
 			// attributes is edited.
-			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == PXParameterRequestPattern.Definition.Attributes.Name)
+			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == "Attributes")
 			{
 				return BaseClass.Table;
 			}

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using Artech.Genexus.Common;
-using Artech.Common.Framework.Languages;
 using Artech.Genexus.Common.Objects;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Descriptors;

@@ -25,7 +25,7 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 		private string m_GridPrefix;
 		private string m_ShowProgramName;
 		private string m_PanelDescription;
-		private ObjType m_Type = ObjType.WorkPanel;
+		private ObjType m_Type = ObjType.WebPanel;
 		private ParameterList m_ParameterList;
 		private PromptList m_PromptList;
 		private SecurityContext m_SecurityContext;
@@ -101,7 +101,7 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 			if (m_Platform == Platform.Android)
 				XmlFix.ReplaceSubroutines(m_MainNode);
 
-			m_TemplateType = TemplateType.Panel;
+			m_TemplateType = TemplateType.ParameterRequest;
 			string mobiletarget = "";
 			if (m_Platform == Platform.Web)
 			{
@@ -119,11 +119,11 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 
 			if (m_Platform == Platform.Web)
 			{
-				// A type value not listed here keeps the field's initial WorkPanel.
+				// A type value not listed here keeps the field's initial WebPanel.
 				switch (Global.AttributeValue(m_MainNode, "type"))
 				{
 					case "Web Panel":
-						m_Type = ObjType.WorkPanel;
+						m_Type = ObjType.WebPanel;
 						break;
 
 					case "Component":
@@ -153,7 +153,7 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 			}
 			else
 			{
-				m_Type = ObjType.AndroidPanel;
+				m_Type = ObjType.PXPRSmartDevice;
 			}
 			m_PanelName = Global.PanelName("", Global.AttributeValue(m_MainNode, "name"), m_Type);
 			// Grid controls are prefixed with the panel name, so a panel Orders gives Orders_.
@@ -173,12 +173,12 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 			// Prompt lists stay empty when the platform has no layout node.
 			if (m_LayoutNode != null)
 			{
-				m_PromptLists.Add(m_LayoutNode, "attributes", PromptList.Type.Layout);
-				m_PromptLists.Add(m_LayoutNode, "tabs/tab", PromptList.Type.Layout);
+				m_PromptLists.Add(m_LayoutNode, "attributes", PromptList.Type.Tabular);
+				m_PromptLists.Add(m_LayoutNode, "tabs/tab", PromptList.Type.Tabular);
 				m_PromptLists.Add(m_LayoutNode, "grid", PromptList.Type.Grid);
 			}
 
-			m_SecurityContext = new SecurityContext(m_MainNode, m_Type, instance.ParentFolder, SecurityContext.SecurityType.Panel);
+			m_SecurityContext = new SecurityContext(m_MainNode, m_Type, instance.ParentFolder, SecurityContext.SecurityType.WebPanel);
 			// This needs the ParameterList built just above, so these two lines must stay in this
 			// order.
 			XmlFix.AttributeParameters(m_MainNode, m_ParameterList);

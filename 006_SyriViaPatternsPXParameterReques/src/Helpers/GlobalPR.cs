@@ -8,8 +8,6 @@ using SyriVia.Patterns.PXParameterRequest.Helpers;
 using Artech.Architecture.Common.Objects;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Engine;
-using Artech.Packages.Patterns.Dependencies;
-using Artech.Packages.Patterns.Events;
 
 namespace SyriVia.Patterns.PXParameterRequest.Helpers
 {
@@ -50,13 +48,11 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 					case "Popup":
 						result = Global.ObjType.Popup;
 						break;
-					// A "Process" level maps to Transaction and a "Prompt" level to Procedure, not
-					// to kinds of the same name.
 					case "Process":
-						result = Global.ObjType.Transaction;
+						result = Global.ObjType.Process;
 						break;
 					case "Prompt":
-						result = Global.ObjType.Procedure;
+						result = Global.ObjType.Prompt;
 						break;
 					case "Report":
 						result = Global.ObjType.Report;

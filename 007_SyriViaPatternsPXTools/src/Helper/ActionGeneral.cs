@@ -32,7 +32,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 		/// Confirm as Text, and the node constructor recomputes the type from controlType and
 		/// inGrid.
 		/// </summary>
-		public enum ActionType { Image, Text, ImageGrid, TextGrid, Confirm, ConfirmResponse, Event }
+		public enum ActionType { Image, Text, ImageGrid, TextGrid, Confirm, ConfirmResponse, Event, Button, ComboAction, Normal, LinkOrEvent, BitmapVariable, TextVariable }
 
 		#endregion
 
@@ -54,13 +54,13 @@ namespace SyriVia.Patterns.PXTools.Helper
 
 		#region ButtonType Enum
 
-		public enum ButtonType { Text, Image, ImageText };
+		public enum ButtonType { Text, Image, ImageText, LeftButton };
 
 		#endregion
 
 		#region ButtonTypeRelation Enum
 
-		public enum ButtonTypeRelation { Overlay, ImageAboveText, TextAboveImage, ImageBeforeText, TextBeforeImage };
+		public enum ButtonTypeRelation { Overlay, ImageAboveText, TextAboveImage, ImageBeforeText, TextBeforeImage, im_quicksearch };
 
 		#endregion
 
@@ -72,7 +72,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 
 		#region Actions Cancel Type Enum
 
-		public enum ActionCancelType { Cancel, Return }
+		public enum ActionCancelType { Cancel, Return, NotSaveIfSpecified }
 
 		#endregion
 
@@ -80,6 +80,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 		/****************************/
 		/*   Variables por propiedad   */
 		/**************************/
+		public const string CodeNewLine = "\r\n";
 		public string m_EventName = "";
 		public string m_Name = "";
 		public string m_Caption = "";

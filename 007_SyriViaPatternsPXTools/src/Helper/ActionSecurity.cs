@@ -12,9 +12,19 @@ namespace SyriVia.Patterns.PXTools.Helper
 		{
 			Start,
 			Load,
-			Event
+			Event,
+			Execute,
+			AfterCheckConditions,
+			BeforeCheckConditions,
+			PreCall,
+			Yes,
+			No,
+			Always,
+			Call,
+			Event_Default,
+			ReturnIf
 		}
-		private static string[] EvaluateString = new string [] {"Start", "Load", "Event"};
+		private static string[] EvaluateString = new string [] {"Start", "Load", "Event", "Execute", "AfterCheckConditions", "BeforeCheckConditions", "PreCall", "Yes", "No", "Always", "Call", "Event_Default", "ReturnIf"};
 
 
 		private ActionSecurity()
@@ -63,6 +73,16 @@ namespace SyriVia.Patterns.PXTools.Helper
 				}
 			}
 			return text;
+		}
+
+		public static string SecurityControl(XmlNode node, bool isStandardAction, string standardGxObject, string standardFunctionCode, string enabledCode, string disabledCode)
+		{
+			return SecurityControl(node, isStandardAction, standardGxObject, standardFunctionCode, enabledCode, disabledCode, "", Evaluate.Load);
+		}
+
+		public static string SecurityControl(XmlNode node, string enabledCode, string disabledCode)
+		{
+			return SecurityControl(node, enabledCode, disabledCode, "", Evaluate.Load);
 		}
 
 		/// <summary>

@@ -32,7 +32,9 @@ namespace SyriVia.Patterns.PXTools.Helper
 		Properties,
 		QueueMessage,
 		Queue,
-		Expression
+		Expression,
+		Blob,
+		IGxAutentication
 
 	}
 
@@ -135,7 +137,10 @@ namespace SyriVia.Patterns.PXTools.Helper
         BusinessComponent,
         Help,
         Documentation,
-        FlowController
+        FlowController,
+        MultiRowsObj,
+        MultiRowsSection,
+        MultiRowsPrompt
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 
         /// <summary>
         /// Indexed by (int)ObjType, so the order and count of these keys must match the ObjType
-        /// enum exactly: 42 entries for values 0 to 41. For example, ObjType.Query is 8 and maps to
+        /// enum exactly: 49 entries for values 0 to 48. For example, ObjType.Query is 8 and maps to
         /// "Query", and TrnWebForm is 6 and maps to the empty key. Inserting an enum member without
         /// inserting a key here shifts every name that follows.
         /// </summary>
@@ -44,7 +44,7 @@ namespace SyriVia.Patterns.PXTools.Helper
             "WebPanel", "Component", "Popup", "List", "Process", "Report", "Selection", "Tabular", "Prompt", "Query",
             "Component", "Popup", "Selection", "Tabular", "Prompt", "Query", "Component", "Popup", "ExportIteration", "EntitySDT",
             "ExportRecord", "ImportRecords", "DeleteRecord", "AddDeletedRecord", "ReturnPositionAttribute", "Controller",
-            "PXWWSmartDevice", "PXPRSmartDevice", "PXFCSmartDevice", "PXWorkWith", "PXParameterRequest", "PXFlowController"
+            "PXWWSmartDevice", "PXPRSmartDevice", "PXFCSmartDevice", "PXWorkWith", "PXParameterRequest", "PXFlowController", "", "EntitySDT", "", "", "", "", ""
         };
 
         #region GXTypes
@@ -148,13 +148,31 @@ namespace SyriVia.Patterns.PXTools.Helper
             PXFCSmartDevice,            //38
             PXWorkWith,                 //39
             PXParameterRequest,         //40
-            PXFlowController            //41
+            PXFlowController,           //41
+            NoDefaultObject,            //42
+            SDT,                        //43
+            Transaction,                //44
+            ExitPopup,                  //45
+            SDComponent,                //46
+            Grid,                       //47
+            Panel                       //48
         }
 
         public enum Platform
         {
             Web,
-            SmartDevice
+            SmartDevice,
+            WinCE,
+            None,
+            Android,
+            DotNet,
+            Java,
+            Windows,
+            GX,
+            GeneXus,
+            Genexus7,
+            Genexus13Java,
+            Genexus16
         }
         #endregion
 
@@ -253,6 +271,12 @@ namespace SyriVia.Patterns.PXTools.Helper
         public static String PanelName(String name, String levelName, ObjType objType)
         {
             String ret = "";
+            // A transaction's own structure type is named by the transaction, and an object with
+            // no default type by its level, with no prefix.
+            if (name == "" && (objType == ObjType.Transaction || objType == ObjType.NoDefaultObject))
+            {
+                return levelName;
+            }
             if (name == "")
             {
                 switch (GlobalConfigGeneral.Config.Prefix("NamingConvention").ToLower())
@@ -3886,7 +3910,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         /// <param name="node">XmlNode.</param>
         /// <param name="attribute">Attribute Name.</param>
         /// <returns></returns>
-        public static string AttributeValue(XmlNode node,
+        public static string AttributeValue(this XmlNode node,
             string attribute)
         {
             if (node != null)
@@ -4017,7 +4041,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         /// </summary>
         /// <param name="node">XmlNode.</param>
         /// <returns>Returns an string with the name of the node.</returns>
-        public static String NodeName(XmlNode node)
+        public static String NodeName(this XmlNode node)
         {
             return AttributeValue(node, "name");
         }

@@ -36,7 +36,7 @@ public sealed class ObjectVariables : IEnumerable
     "MailMessage", "XmlWriter", "XmlReader", "HttpClient", "HttpResponse", "HttpRequest",
     "MailRecipient", "SmtpSession", "Pop3Session", "OutlookSession", "MapiSession",
     "WordDocument", "ExcelDocument", "WebSession", "WebWrapper", "Window", "DbConnection",
-    "Location", "File", "Directory", "LdapClient", "Properties", "QueueMessage", "Queue", "Expression"
+    "Location", "File", "Directory", "LdapClient", "Properties", "QueueMessage", "Queue", "Expression", "Blob", "IGxAutentication"
   };
 
   public ObjectVariables ()
@@ -85,6 +85,11 @@ public sealed class ObjectVariables : IEnumerable
   public VariableDefinition AddCommon (string name, string title, eDBType type)
   {
     return AddCommon (name, title, type, 0, 0, false, "");
+  }
+
+  public VariableDefinition AddCommon (string name, string title, eDBType type, int length)
+  {
+    return AddCommon (name, title, type, length, 0, false, "");
   }
 
   public VariableDefinition AddCommon (string name, string title, eDBType type, int length, int decimals)

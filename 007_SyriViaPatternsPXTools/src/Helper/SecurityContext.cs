@@ -17,7 +17,8 @@ namespace SyriVia.Patterns.PXTools.Helper
         {
             Transaction,
             WebPanel,
-            DataBase
+            DataBase,
+            CheckAuthorizationFunction
         }
 
         /// <summary>
@@ -25,7 +26,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         /// order; adding an enum member without adding its string here would throw
         /// IndexOutOfRangeException.
         /// </summary>
-        private static string[] SecurityTypeString = { "Transaction", "WebPanel", "DataBase" };
+        private static string[] SecurityTypeString = { "Transaction", "WebPanel", "DataBase", "CheckAuthorizationFunction" };
 
         private bool m_SecurityContext;
         private global::SyriVia.Patterns.PXTools.Helper.Global.ObjType m_Type;

@@ -2,7 +2,7 @@ using System;
 
 namespace SyriVia.Patterns.PXTools.Helper
 {
-	public class TextFunctions
+	public static class TextFunctions
 	{
 		/// <summary>
 		/// Indent the source with spaces and tabs
@@ -37,7 +37,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 		/// <param name="source">The source text to indent</param>
 		/// <param name="tabs">The ammount of tabs (\t) to indent</param>
 		/// <returns>The new source identated</returns>
-		public static string Indent(string source, int tabs)
+		public static string Indent(this string source, int tabs)
 		{
 			return Indent(source, tabs, 0);
 		}

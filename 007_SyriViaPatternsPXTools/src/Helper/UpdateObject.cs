@@ -9,7 +9,9 @@ namespace SyriVia.Patterns.PXTools.Helper
         public enum CodePosition
         {
             First,
-            AtTheEnd
+            AtTheEnd,
+            // Rules have no primary key load to follow: AppendRules writes them at the end.
+            EndOfPrimaryKeyLoad
         }
 
         /// <summary>

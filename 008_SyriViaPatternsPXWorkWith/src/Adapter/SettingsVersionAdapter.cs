@@ -1,5 +1,4 @@
 using System;
-using SyriVia.Patterns.PXTools.Helper.Adapter;
 using System.Xml;
 using Artech.Packages.Patterns.Custom;
 using SyriVia.Patterns.PXTools.Helper;

@@ -8,7 +8,6 @@ using Artech.Packages.Patterns.Custom;
 using SyriVia.Patterns.PXTools.Helper;
 using Artech.Common.Properties;
 using Artech.Patterns.WorkWithDevices.Objects;
-using Artech.Patterns.WorkWithDevices.Objects.WorkWith;
 using SyriVia.Patterns.PXWorkWith.Helpers;
 
 namespace SyriVia.Patterns.PXWorkWith.CustomType
@@ -22,7 +21,7 @@ namespace SyriVia.Patterns.PXWorkWith.CustomType
 
 		public override CustomTypeEditorKind EditorKind
 		{
-			get { return CustomTypeEditorKind.Combo; }
+			get { return CustomTypeEditorKind.ComboBox; }
 		}
 
 

@@ -11,7 +11,6 @@ using Artech.Common.Properties;
 using Artech.Packages.Patterns;
 using Artech.Genexus.Common;
 using Artech.Patterns.WorkWithDevices.Objects;
-using Artech.Patterns.WorkWithDevices.Objects.WorkWith;
 
 namespace SyriVia.Patterns.PXWorkWith.CustomType
 {
@@ -27,7 +26,7 @@ namespace SyriVia.Patterns.PXWorkWith.CustomType
 
 		public override CustomTypeEditorKind EditorKind
 		{
-			get { return CustomTypeEditorKind.Combo; }
+			get { return CustomTypeEditorKind.ComboBox; }
 		}
 
 

@@ -3,19 +3,12 @@ using System.Collections.Generic;
 using Artech.Packages.Patterns.Custom;
 using SyriVia.Patterns.PXTools.Helper;
 using System.ComponentModel;
-using Artech.Packages.Patterns.Forms;
 using Artech.Architecture.UI.Framework.Services;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Attributes;
 using Artech.Common.Diagnostics;
-using Artech.Architecture.UI.Framework.UIServices;
 using Artech.Architecture.Common.Objects;
 using System.Drawing;
-using Artech.Common.Controls;
-using Artech.Packages.Patterns.Converters;
-using Artech.Packages.Patterns.Controls.ListBuilder;
-using Artech.Common.Helpers.Reflection;
 using Artech.Patterns.WorkWithDevices.Objects;
 
 namespace SyriVia.Patterns.PXWorkWith.Editor

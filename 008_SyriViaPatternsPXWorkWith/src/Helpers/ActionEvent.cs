@@ -3,13 +3,9 @@ using System;
 using System.Xml;
 
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Entities;
 using Artech.Common.Properties;
 using Artech.Architecture.Common.Services;
-using Artech.Architecture.Common.Collections;
-using Artech.Architecture.Language.Parsing;
 using Artech.Genexus.Common.Objects;
-using Artech.Genexus.Common.Objects.Actions;
 using Artech.Genexus.Common.Parts;
 using Artech.Genexus.Common;
 
@@ -111,7 +107,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                 // everything else, so num must return to its starting level by then.
                 if (hasRowSelection && m_CheckRowSelected)
                 {
-                    str += Global.Indent("If &RowSelected", num) + "\r\n";
+                    str += TextFunctions.Indent("If &RowSelected", num) + "\r\n";
                     num++;
                 }
 
@@ -183,9 +179,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                 if (hasRowSelection && m_CheckRowSelected)
                 {
                     num--;
-                    str += Global.Indent("Else", num) + "\r\n" +
-                        Global.Indent("Msg(\"" + GlobalWorkWithConfig.Config.Label("NoRowsSelectedError") + "\")", num + 1) + "\r\n" +
-                        Global.Indent("EndIf", num) + "\r\n";
+                    str += TextFunctions.Indent("Else", num) + "\r\n" +
+                        TextFunctions.Indent("Msg(\"" + GlobalWorkWithConfig.Config.Label("NoRowsSelectedError") + "\")", num + 1) + "\r\n" +
+                        TextFunctions.Indent("EndIf", num) + "\r\n";
                 }
 
                 if (multiRowPostCode != String.Empty)

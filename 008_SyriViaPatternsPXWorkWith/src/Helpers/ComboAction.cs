@@ -120,7 +120,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                 // action asks for it; it closes with the no-rows message.
                 if (hasRowSelection && m_CheckRowSelected)
                 {
-                    condition += Global.Indent("If &RowSelected", indent ) + CodeNewLine;
+                    condition += TextFunctions.Indent("If &RowSelected", indent) + CodeNewLine;
                     indent++;
                 }
                 if(m_PreviousCode.Trim().Length != 0){
@@ -167,9 +167,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                 if (hasRowSelection && m_CheckRowSelected)
                 {
                     indent--;
-                    condition += Global.Indent("Else",indent)+CodeNewLine+
-                        Global.Indent("Msg(\""+GlobalWorkWithConfig.Config.Label("NoRowsSelectedError")+"\")",indent+1)+CodeNewLine+
-                        Global.Indent("EndIf",indent)+CodeNewLine;
+                    condition += TextFunctions.Indent("Else", indent)+CodeNewLine+
+                        TextFunctions.Indent("Msg(\""+GlobalWorkWithConfig.Config.Label("NoRowsSelectedError")+"\")",indent+1)+CodeNewLine+
+                        TextFunctions.Indent("EndIf", indent)+CodeNewLine;
                 }
 
                 if (postMultiRow != string.Empty)

@@ -8,10 +8,8 @@ using Artech.Genexus.Common;
 using Artech.Genexus.Common.Helpers;
 using Artech.Udm.Framework;
 using SyriVia.Patterns.PXTools;
-using SyriVia.Patterns.PXWorkWith.Commands;
 using SyriVia.Patterns.PXTools.Helper;
 using SyriVia.Patterns.PXWorkWith.Helpers;
-using SyriVia.Patterns.PXWorkWith.Model;
 
 namespace SyriVia.Patterns.PXWorkWith.Helpers
 {

@@ -4,7 +4,6 @@ using System.Xml;
 
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.UI.Framework.Objects.List;
 using Artech.Architecture.UI.Framework.Services;
 using Artech.Packages.Patterns;
 using Artech.Genexus.Common;

@@ -78,12 +78,12 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             m_LevelName = Global.NodeName(xmlLevelNode);
             m_ObjName = m_LevelName;
 
-            m_PanelName = Global.PanelName(m_SpecificName, m_ObjName, Global.ObjType.Dockable);
+            m_PanelName = Global.PanelName(m_SpecificName, m_ObjName, Global.ObjType.Controller);
             m_PanelDescription = m_ObjName + " Controller";
 
             // These standard variables are added before the custom ones, so custom definitions are
             // applied on top of them.
-            m_Vars.AddExtendedType("Session", "Session", ExtendedType.Session);
+            m_Vars.AddExtendedType("Session", "Session", ExtendedType.WebSession);
             m_Vars.AddSDT(m_SessionKeyTrnContext, "Trn Context", "TransactionContext");
             m_Vars.AddBasedOnDomain("ReturnLink", "Return Link", "Url");
             m_Vars.AddBasedOnDomain("Destination", "Destination", "Url");

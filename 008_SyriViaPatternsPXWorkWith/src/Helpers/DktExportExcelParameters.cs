@@ -52,7 +52,7 @@ namespace  SyriVia.Patterns.PXWorkWith.Helpers
 			// node, so they all read the adjusted type references.
 			XmlFix.TypeReference(m_GridNode);
 
-			m_TemplateType   = TemplateType.ExportExcel;
+			m_TemplateType   = TemplateType.EportExcel;
 			m_TemplateHelper = new TemplateHelper(m_TemplateType, instance.TemplatesGroup, null, "", instance.Model);
 			m_ParameterList  = DktGlobalParameters.ParameterList(DktGlobalParameters.ObjType(gridElement), m_GridNode);
 			m_ObjectName     = DktGlobalParameters.ObjectName(gridElement);

@@ -22,14 +22,14 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
         {
             // Main is the fallback for any element that is not a section, selection or prompt, and
             // for a selection whose level type matches none of the cases below.
-            SyriVia.Patterns.PXTools.Helper.Global.ObjType ret = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Main;
+            SyriVia.Patterns.PXTools.Helper.Global.ObjType ret = SyriVia.Patterns.PXTools.Helper.Global.ObjType.WorkWithMain;
             if (gridElement is SectionElement)
             {
-                ret = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Section;
+                ret = SyriVia.Patterns.PXTools.Helper.Global.ObjType.WorkWithSubordinate;
             }
             else if (gridElement is SelectionElement)
             {
-                ret = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Main;
+                ret = SyriVia.Patterns.PXTools.Helper.Global.ObjType.WorkWithMain;
                 SelectionElement selectionElement = (SelectionElement)gridElement;
                 LevelElement parenLevelElement = selectionElement.Parent;
                 // Level types are compared as exact, case-sensitive strings; an unlisted type
@@ -40,7 +40,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                         ret = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Query;
                         break;
                     case "Work With":
-                        ret = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Main;
+                        ret = SyriVia.Patterns.PXTools.Helper.Global.ObjType.WorkWithMain;
                         break;
                     case "Component":
                         ret = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Component;
@@ -157,7 +157,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             SyriVia.Patterns.PXTools.Helper.ParameterList parameterList = new SyriVia.Patterns.PXTools.Helper.ParameterList(mainNode);
             // Only sections may borrow parameters: if the section node has none, those two levels
             // up are used instead.
-            if (type == SyriVia.Patterns.PXTools.Helper.Global.ObjType.Section)
+            if (type == SyriVia.Patterns.PXTools.Helper.Global.ObjType.WorkWithSubordinate)
             {
                 if (!parameterList.HasParametersNode())
                     parameterList = new SyriVia.Patterns.PXTools.Helper.ParameterList(mainNode.ParentNode.ParentNode);
@@ -201,7 +201,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             // Every type except Section and Prompt uses the multi-row object template.
             switch (objType)
             {
-                case SyriVia.Patterns.PXTools.Helper.Global.ObjType.Main:
+                case SyriVia.Patterns.PXTools.Helper.Global.ObjType.WorkWithMain:
                     return SyriVia.Patterns.PXTools.Helper.TemplateType.MultiRowsObj;
                 case SyriVia.Patterns.PXTools.Helper.Global.ObjType.Component:
                     return SyriVia.Patterns.PXTools.Helper.TemplateType.MultiRowsObj;
@@ -209,7 +209,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                     return SyriVia.Patterns.PXTools.Helper.TemplateType.MultiRowsObj;
                 case SyriVia.Patterns.PXTools.Helper.Global.ObjType.Popup:
                     return SyriVia.Patterns.PXTools.Helper.TemplateType.MultiRowsObj;
-                case SyriVia.Patterns.PXTools.Helper.Global.ObjType.Section:
+                case SyriVia.Patterns.PXTools.Helper.Global.ObjType.WorkWithSubordinate:
                     return SyriVia.Patterns.PXTools.Helper.TemplateType.MultiRowsSection;
                 case SyriVia.Patterns.PXTools.Helper.Global.ObjType.Prompt:
                     return SyriVia.Patterns.PXTools.Helper.TemplateType.MultiRowsPrompt;

@@ -199,7 +199,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			m_KBModel = instance.Model;
 			//server code
 			XmlFix.TypeReference(m_MainNode);
-			if (m_Platform == Global.Platform.Mobile)
+			if (m_Platform == Global.Platform.SmartDevice)
 				XmlFix.ReplaceSubroutines(m_MainNode);
 			XmlFix.ReplaceStandardCommands(m_MainNode, platform);
 
@@ -311,7 +311,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				XmlFix.AttributesToGridRow(m_MainNode, m_LayoutNode);
 
 			//titles
-			if ((m_Platform == Global.Platform.Mobile) && (m_LayoutNode != null))
+			if ((m_Platform == Global.Platform.SmartDevice) && (m_LayoutNode != null))
 			{
 				XmlNode attsNode = m_LayoutNode.SelectSingleNode("attributes");
 				// Titles are considered only when the attribute children can be laid out as
@@ -374,7 +374,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				else
 					m_ShowRowSelector = GlobalConfigGeneral.Config.Grid("ShowRowSelector");
 			}
-			m_SecurityContext = new SecurityContext(m_MainNode, m_Type, instance.ParentFolder, SecurityContext.SecurityType.Grid);
+			m_SecurityContext = new SecurityContext(m_MainNode, m_Type, instance.ParentFolder, SecurityContext.SecurityType.WebPanel);
 
 			// The two-pane dialog always uses the "PXTools" paging style and ignores the node and
 			// config values.
@@ -484,7 +484,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			}
 
 			//mobile bad title workaround
-			if (m_Platform == Global.Platform.Mobile)
+			if (m_Platform == Global.Platform.SmartDevice)
 			{
 				if (m_LayoutNode != null)
 				{
@@ -521,13 +521,13 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			m_PromptLists = new PromptLists(false, m_KBModel);
 			if (m_LayoutNode != null)
 			{
-				m_PromptLists.Add(m_LayoutNode, "filter/attributes", PromptList.Type.Attribute);
-				m_PromptLists.Add(m_LayoutNode, "filter/tabs/tab", PromptList.Type.Attribute);
-				m_PromptLists.Add(m_LayoutNode, "fixedData", PromptList.Type.Attribute);				
-				m_PromptLists.Add(m_LayoutNode, "attributes", PromptList.Type.Variable);
+				m_PromptLists.Add(m_LayoutNode, "filter/attributes", PromptList.Type.Tabular);
+				m_PromptLists.Add(m_LayoutNode, "filter/tabs/tab", PromptList.Type.Tabular);
+				m_PromptLists.Add(m_LayoutNode, "fixedData", PromptList.Type.Tabular);				
+				m_PromptLists.Add(m_LayoutNode, "attributes", PromptList.Type.Grid);
 			}
 			if (m_InsertVariablesWithCategory != null)
-				m_PromptLists.Add(m_InsertVariablesWithCategory, "*", PromptList.Type.Attribute);
+				m_PromptLists.Add(m_InsertVariablesWithCategory, "*", PromptList.Type.Tabular);
 
 			m_Commanders = new Commanders(m_MainNode, m_PanelName, m_KBModel);
 
@@ -628,7 +628,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				}
 			}
 
-			if (m_Platform == Global.Platform.Mobile)
+			if (m_Platform == Global.Platform.SmartDevice)
 			{
 				// The default action and nested actions are left off the action bar; the insert
 				// button, if any, goes in front.
@@ -733,7 +733,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			if (m_MainNode.SelectNodes("layouts//filter").Count > 0 || CodesData.HasCodeData("Search"))
 			{
 				m_GenerateSearch = true;
-				if (m_Platform == Global.Platform.Mobile)
+				if (m_Platform == Global.Platform.SmartDevice)
 				{
 					ActionButton searchAction = ActionButtons.SearchAction(m_KBModel, m_Platform);
 					m_AllActionButtons.AddFirst(searchAction);
@@ -748,7 +748,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			// On mobile, each input variable reference in Load code and filter conditions is
 			// replaced by a procedure call with its 1-based position, e.g. the second input gets
 			// index 2.
-			if (m_Platform == Global.Platform.Mobile && m_FormState.InputVariables.Count > 0)
+			if (m_Platform == Global.Platform.SmartDevice && m_FormState.InputVariables.Count > 0)
 			{
 				ArrayList cmds = new ArrayList();
 				for (int i = 0; i < m_FormState.InputVariables.Count; i++)
@@ -953,7 +953,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			//support variables for grid state change
 			if (m_NeedGridState || m_HasGridSelection || !m_TrnAsBC && m_UseTrnContext)
 			{
-				m_Vars.AddExtendedType("HTTPRequest", "HTTP Request", ExtendedType.HTTPRequest);
+				m_Vars.AddExtendedType("HTTPRequest", "HTTP Request", ExtendedType.HttpRequest);
 				m_Vars.AddExtendedType("Session", "Session", ExtendedType.IGxAutentication);
 				if (!m_TrnAsBC && m_UseTrnContext)
 				{
@@ -971,7 +971,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				foreach (XmlNode inputNode in m_MainNode.SelectNodes("inOutParameters/inOutParameter"))
 				{
 					ParameterType pType = Global.ParseParameterType(Global.AttributeValue(inputNode, "type"));
-					if (pType == ParameterType.ParameterIn || pType == ParameterType.ParameterInOut)
+					if (pType == ParameterType.In || pType == ParameterType.InOut)
 						if (!Global.NodeName(inputNode).StartsWith("&"))
 							m_Vars.AddBasedOnAttribute(parmPrefix.Substring(1) + Global.NodeName(inputNode), "", Global.NodeName(inputNode));
 				}

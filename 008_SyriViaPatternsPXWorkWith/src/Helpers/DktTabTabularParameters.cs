@@ -4,16 +4,12 @@ using System.Windows.Forms;
 
 using Artech.Common;
 using Artech.Common.Framework;
-using Artech.Common.Framework.Selection;
 using Artech.Common.Helpers;
-using Artech.Common.Controls;
 
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
-using Artech.Architecture.Common.Mappings;
 using Artech.Architecture.UI.Framework.Services;
-using Artech.Architecture.BL.Framework.Helpers;
 
 using Artech.Udm.Framework;
 
@@ -102,7 +98,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             else
                 m_TrnNode = m_TabNode.OwnerDocument.FirstChild.SelectSingleNode("transaction");
             m_TransactionElement = instance.Transaction;
-            m_TemplateType = TemplateType.Tabular;
+            m_TemplateType = TemplateType.TabTabular;
 
             String templateElementName = "";
             if (m_Platform == Global.Platform.Web)
@@ -112,7 +108,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             }
             else
             {
-                m_TemplateObject = (Global.AttributeValue(m_TabNode, "templateSDObject") != string.Empty) ? KBObject.Get(instance.Model, GXType.SDPanel, Global.KBQualifiedName(Global.AttributeValue(m_TabNode, "templateSDObject"))) : null;
+                m_TemplateObject = (Global.AttributeValue(m_TabNode, "templateSDObject") != string.Empty) ? KBObject.Get(instance.Model, Global.GXType.SDPanel, Global.KBQualifiedName(Global.AttributeValue(m_TabNode, "templateSDObject"))) : null;
                 templateElementName = "SmartDevice";
             }
             m_TemplateHelper = new TemplateHelper(m_Platform, m_TemplateType, instance.TemplatesGroup, m_TemplateObject, templateElementName, "", instance.Model);
@@ -120,7 +116,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             m_Type = Global.ObjType.Panel;
 
             SectionsElement hostOfSections = GlobalWW.SectionParentSections(sectionElement);
-            LevelElement hostOfAllSections = hostOfSections.Parent;
+            ViewElement hostOfAllSections = hostOfSections.Parent;
             Int32 sectionIndex = GlobalWW.SectionIndex(sectionElement);
             m_LevelName = hostOfAllSections.Parent.Name;
             // The XML fix-ups run before names, parameters and actions are read, so those readers
@@ -161,7 +157,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             // Repeats the earlier lookup; it only overwrites m_TrnNode when the tab itself has a
             // transaction node.
             if (m_TabNode.SelectSingleNode("transaction") != null) m_TrnNode = m_TabNode.SelectSingleNode("transaction");
-            m_SecurityContext = new SecurityContext(m_TabNode, Global.ObjType.WebPanel, instance.ParentFolder, SecurityContext.SecurityType.CheckAccess);
+            m_SecurityContext = new SecurityContext(m_TabNode, Global.ObjType.WebPanel, instance.ParentFolder, SecurityContext.SecurityType.WebPanel);
 
             // Runs after the parameter list is final, including the fallback to the view's
             // parameters, so attributes are matched against the list actually used.
@@ -183,7 +179,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             if (m_UseTrnContext)
             {
                 m_Vars.AddExtendedType("HTTPRequest", "HTTP Request", ExtendedType.HttpRequest);
-                m_Vars.AddExtendedType("Session", "Session", ExtendedType.Session);
+                m_Vars.AddExtendedType("Session", "Session", ExtendedType.WebSession);
                 m_Vars.AddSDT("TrnContext", "Transaction Context", "TransactionContext");
                 m_Vars.AddSDT("TrnContextAtt", "Transaction Context Attribute", "TransactionContext.Attribute");
             }

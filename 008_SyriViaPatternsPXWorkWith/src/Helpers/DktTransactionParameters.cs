@@ -177,7 +177,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             }
             else
             {
-                m_TemplateObject = (SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "templateSDObject") != string.Empty ? KBObject.Get(instance.Model, GXType.SDPanel, SyriVia.Patterns.PXTools.Helper.Global.KBQualifiedName(SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "templateSDObject"))) : null);
+                m_TemplateObject = (SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "templateSDObject") != string.Empty ? KBObject.Get(instance.Model, Global.GXType.SDPanel, SyriVia.Patterns.PXTools.Helper.Global.KBQualifiedName(SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "templateSDObject"))) : null);
                 objectType = "SmartDevice";
             }
 
@@ -191,9 +191,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             if (SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "type") == "Transaction")
                 m_Type = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Transaction;
             if (SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "type") == "Component")
-                m_Type = SyriVia.Patterns.PXTools.Helper.Global.ObjType.WebComponent;
+                m_Type = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Component;
             if (SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "type") == "Popup")
-                m_Type = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Procedure;
+                m_Type = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Process;
             // The comparison is case-insensitive, so "True" or "TRUE" also mark a workflow task.
             m_IsGXFlowTask = SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "isGXFlowTask").ToLower() == "true";
 
@@ -223,11 +223,11 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             // excluded so they are registered once as inline grid prompts.
             if (m_LayoutNode != null)
             {
-                m_PromptLists.Add(m_LayoutNode, "attributes", new string[] { "grid" }, PromptList.Type.Detail);
-                m_PromptLists.Add(m_LayoutNode, "attributes//grid", PromptList.Type.GridInline);
-                m_PromptLists.Add(m_LayoutNode, "tabs/tab", new string[] { "grid" }, PromptList.Type.Detail);
-                m_PromptLists.Add(m_LayoutNode, "tabs/tab//grid", PromptList.Type.GridInline);
-                m_PromptLists.Add(m_LayoutNode, "grid", PromptList.Type.GridInline);
+                m_PromptLists.Add(m_LayoutNode, "attributes", new string[] { "grid" }, PromptList.Type.Tabular);
+                m_PromptLists.Add(m_LayoutNode, "attributes//grid", PromptList.Type.Grid);
+                m_PromptLists.Add(m_LayoutNode, "tabs/tab", new string[] { "grid" }, PromptList.Type.Tabular);
+                m_PromptLists.Add(m_LayoutNode, "tabs/tab//grid", PromptList.Type.Grid);
+                m_PromptLists.Add(m_LayoutNode, "grid", PromptList.Type.Grid);
             }
 
             if (m_TransactionNode != null)
@@ -295,7 +295,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                         m_BottomActionButtons.Add(btn_cancel);
                         m_TopActionButtons.Remove(btn_cancel);
                     }
-                    else if ((m_Type != SyriVia.Patterns.PXTools.Helper.Global.ObjType.WebComponent && m_Type != SyriVia.Patterns.PXTools.Helper.Global.ObjType.Procedure) || (m_Type == SyriVia.Patterns.PXTools.Helper.Global.ObjType.Procedure && GlobalWorkWithConfig.Config.Form("GenerateCloseActionOnPopup").ToLower() == "true"))
+                    else if ((m_Type != SyriVia.Patterns.PXTools.Helper.Global.ObjType.Component && m_Type != SyriVia.Patterns.PXTools.Helper.Global.ObjType.Process) || (m_Type == SyriVia.Patterns.PXTools.Helper.Global.ObjType.Process && GlobalWorkWithConfig.Config.Form("GenerateCloseActionOnPopup").ToLower() == "true"))
                     {
                         string caption = GlobalWorkWithConfig.Config.Label("ButtonCancel");
                         if (caption == string.Empty) caption = " ";

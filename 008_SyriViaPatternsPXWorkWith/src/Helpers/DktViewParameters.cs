@@ -4,16 +4,12 @@ using System.Windows.Forms;
 
 using Artech.Common;
 using Artech.Common.Framework;
-using Artech.Common.Framework.Selection;
 using Artech.Common.Helpers;
-using Artech.Common.Controls;
 
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
-using Artech.Architecture.Common.Mappings;
 using Artech.Architecture.UI.Framework.Services;
-using Artech.Architecture.BL.Framework.Helpers;
 
 using Artech.Udm.Framework;
 
@@ -123,7 +119,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             }
             else
             {
-                m_TemplateObject = (Global.AttributeValue(m_ViewNode, "templateSDObject") != string.Empty) ? KBObject.Get(instance.Model, GXType.SDPanel, Global.KBQualifiedName(Global.AttributeValue(m_ViewNode, "templateSDObject"))) : null;
+                m_TemplateObject = (Global.AttributeValue(m_ViewNode, "templateSDObject") != string.Empty) ? KBObject.Get(instance.Model, Global.GXType.SDPanel, Global.KBQualifiedName(Global.AttributeValue(m_ViewNode, "templateSDObject"))) : null;
                 templateElementName = "SmartDevice";
                 // SmartDevice views whose layouts contain fixed data use a separate template
                 // element, "SmartDeviceFixedData".
@@ -138,7 +134,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             // also get the RedirectLink and ScriptPath variables.
             m_EnterOnSwitchTab = Global.AttributeValue(m_ViewNode, "enterOnSwitchTab").ToLower() == "true";
 
-            m_SecurityContext = new SecurityContext(m_ViewNode, Global.ObjType.WebView, instance.ParentFolder, SecurityContext.SecurityType.CheckAccess);
+            m_SecurityContext = new SecurityContext(m_ViewNode, Global.ObjType.View, instance.ParentFolder, SecurityContext.SecurityType.WebPanel);
             m_ParameterList = new ParameterList(m_ViewNode);
             m_Vars = Variables.StandardVariables(m_ParameterList, viewElement.IsGXFlowTask, m_Platform);
             // Tab bookkeeping variables are declared only for Web, where tabs are built by the
@@ -214,7 +210,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
             m_PromptLists = new PromptLists(false, m_KBModel);
             if (m_LayoutNode != null)
-                m_PromptLists.Add(m_LayoutNode, "fixedData", PromptList.Type.InputVariables);
+                m_PromptLists.Add(m_LayoutNode, "fixedData", PromptList.Type.Tabular);
 
             String[] promptListsXPath = { "sections" };
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Xml;
 
 using SyriVia.Patterns.PXTools;
-using SyriVia.Patterns.PXTools.Configuration;
 using SyriVia.Patterns.PXTools.Helper;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns;
@@ -33,19 +32,19 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			}
 			if (instanceObject.Object == PXWorkWithObject.TabGrid)
 			{
-				return Global.ObjType.TabGrid;
+				return Global.ObjType.WorkWithSubordinate;
 			}
 			else if (instanceObject.Object == PXWorkWithObject.TabGridSDT)
 			{
-				return Global.ObjType.TabGridSDT;
+				return Global.ObjType.WorkWithSubordinateSDT;
 			}
 			else if (instanceObject.Object == PXWorkWithObject.TabTabular)
 			{
-				return Global.ObjType.TabTabular;
+				return Global.ObjType.Tabular;
 			}
 			else if (instanceObject.Object == PXWorkWithObject.Selection)
 			{
-				Global.ObjType ret = Global.ObjType.Selection;
+				Global.ObjType ret = Global.ObjType.WorkWithMain;
 				// instance is null when instanceObject.Instance is null. These branches then
 				// throw, so they require a loaded instance.
 				SelectionElement grid = instance.GetElement<SelectionElement>(instanceObject.Element);
@@ -53,38 +52,38 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				switch (parent.Type)
 				{
 					case "Query":
-						ret = Global.ObjType.QSelection;
+						ret = Global.ObjType.Query;
 						break;
 					case "Work With":
-						ret = Global.ObjType.Selection;
+						ret = Global.ObjType.WorkWithMain;
 						break;
 					case "Component":
-						ret = Global.ObjType.CSelection;
+						ret = Global.ObjType.Component;
 						break;
 					case "Popup":
-						ret = Global.ObjType.PSelection;
+						ret = Global.ObjType.Popup;
 						break;
 				}
 				return ret;
 			}
 			else if (instanceObject.Object == PXWorkWithObject.SelectionSDT)
 			{
-				Global.ObjType ret = Global.ObjType.Selection;
+				Global.ObjType ret = Global.ObjType.WorkWithMain;
 				SelectionElement grid = instance.GetElement<SelectionElement>(instanceObject.Element);
 				LevelElement parent = grid.Parent;
 				switch (parent.Type)
 				{
 					case "Query":
-						ret = Global.ObjType.QSelectionSDT;
+						ret = Global.ObjType.QuerySDT;
 						break;
 					case "Work With":
-						ret = Global.ObjType.SelectionSDT;
+						ret = Global.ObjType.WorkWithMainSDT;
 						break;
 					case "Component":
-						ret = Global.ObjType.CSelectionSDT;
+						ret = Global.ObjType.ComponentSDT;
 						break;
 					case "Popup":
-						ret = Global.ObjType.PSelectionSDT;
+						ret = Global.ObjType.PopupSDT;
 						break;
 				}
 				return ret;
@@ -103,19 +102,19 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			}
 			else if (instanceObject.Object == PXWorkWithObject.LevelController || instanceObject.Object == PXWorkWithObject.InstanceController)
 			{
-				return Global.ObjType.Event;
+				return Global.ObjType.Controller;
 			}
 			else if (instanceObject.Object == PXWorkWithObject.SelectionExportExcel || instanceObject.Object == PXWorkWithObject.TabGridExportExcel || instanceObject.Object == PXWorkWithObject.PromptExportExcel)
 			{
-				return Global.ObjType.ExportExcelProcedure;
+				return Global.ObjType.ExportProc;
 			}
 			else if (instanceObject.Object == PXWorkWithObject.SelectionChart || instanceObject.Object == PXWorkWithObject.TabGridChart || instanceObject.Object == PXWorkWithObject.PromptChart)
 			{
-				return Global.ObjType.ChartProcedure;
+				return Global.ObjType.ChartProc;
 			}
 			else if (instanceObject.Object == PXWorkWithObject.SelectionUpdateGridRowsProcedure )
 			{
-				Global.ObjType ret = Global.ObjType.Selection;
+				Global.ObjType ret = Global.ObjType.WorkWithMain;
 				ModesElement grid = instance.GetElement<ModesElement>(instanceObject.Element);
 				// For the row-update procedure, the element is the modes node of a selection. The
 				// level sits two parents up.
@@ -123,31 +122,31 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				switch (parent.Type)
 				{
 					case "Query":
-						ret = Global.ObjType.QSelectionUpdateGridRowsProcedure;
+						ret = Global.ObjType.QueryUpdateGridRows;
 						break;
 					case "Work With":
-						ret = Global.ObjType.SelectionUpdateGridRowsProcedure;
+						ret = Global.ObjType.WorkWithMainUpdateGridRows;
 						break;
 					case "Component":
-						ret = Global.ObjType.CSelectionUpdateGridRowsProcedure;
+						ret = Global.ObjType.ComponentUpdateGridRows;
 						break;
 					case "Popup":
-						ret = Global.ObjType.PSelectionUpdateGridRowsProcedure;
+						ret = Global.ObjType.PopupUpdateGridRows;
 						break;
 				}
 				return ret;
 			}
 			else if (instanceObject.Object == PXWorkWithObject.TabGridUpdateGridRowsProcedure)
 			{
-				return Global.ObjType.TabGridUpdateGridRowsProcedure;
+				return Global.ObjType.WorkWithSubordinateUpdateGridRows;
 			}
 			else if (instanceObject.Object == PXWorkWithObject.PromptUpdateGridRowsProcedure)
 			{
-				return Global.ObjType.PromptUpdateGridRowsProcedure;
+				return Global.ObjType.PromptUpdateGridRows;
 			}
 			else
 			{
-				return Global.ObjType.NotType;
+				return Global.ObjType.NoDefaultObject;
 			}
 		}
 
@@ -243,7 +242,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				}
 				else
 				{
-					return instance.Transaction.Name;
+					return instance.Transaction.Name.Name;
 				}
 			}
 			else

@@ -7,7 +7,6 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
     using Artech.Common.Helpers.Structure;
     using Artech.Common.Properties;
-    using Artech.Genexus.Common.Collections;
     using Artech.Genexus.Common.Objects;
     using Artech.Genexus.Common.Parts;
     using Artech.Genexus.Common.Parts.SDT;

@@ -3,13 +3,9 @@ using System;
 using System.Xml;
 
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Entities;
 using Artech.Common.Properties;
 using Artech.Architecture.Common.Services;
-using Artech.Architecture.Common.Collections;
-using Artech.Architecture.Language.Parsing;
 using Artech.Genexus.Common.Objects;
-using Artech.Genexus.Common.Objects.Actions;
 using Artech.Genexus.Common.Parts;
 using Artech.Genexus.Common;
 

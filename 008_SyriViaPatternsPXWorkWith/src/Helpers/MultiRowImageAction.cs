@@ -4,7 +4,6 @@ using Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common.Objects;
 using Artech.Udm.Framework;
 using SyriVia.Patterns.PXTools.Helper;
-using SyriVia.Patterns.PXWorkWith.Model;
 
 namespace SyriVia.Patterns.PXWorkWith.Helpers
 {

@@ -1,10 +1,6 @@
-using SyriVia.Patterns.PXTools.Services.GX;
-using SyriVia.Patterns.PXTools.Services.Patterns;
-using SyriVia.Patterns.PXTools.Services.Common;
 using SyriVia.Patterns.PXWorkWith.Helpers;
 using SyriVia.Patterns.PXTools;
 using Artech.Architecture.Common.Objects;
-using SyriVia.Patterns.PXTools.Services.Helpers;
 using Artech.Common.Framework;
 
 namespace SyriVia.Patterns.PXWorkWith.Helpers

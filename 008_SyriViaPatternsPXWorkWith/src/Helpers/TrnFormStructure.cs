@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 
-using Artech.Architecture.Common.Collections;
 using Artech.Architecture.Common.Objects;
-using Artech.Architecture.Common.Properties;
 using Artech.Common.Framework;
 using Artech.Common.Properties;
 using Artech.Genexus.Common;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Artech.Common.Properties
 {
-	public partial class PropertiesObject
+	public partial class PropertiesObject : IPropertyBag
 	{
 		protected readonly Dictionary<string, object> m_Properties = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 

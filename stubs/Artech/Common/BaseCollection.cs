@@ -13,12 +13,12 @@ namespace Artech.Common.Collections
 
 	public interface IBaseCollection<T> : IList<T>
 	{
-		ReadOnlyCollection<T> AsReadOnly();
+		IBaseCollection<T> AsReadOnly();
 		T Find(Predicate<T> match);
 		List<T> FindAll(Predicate<T> match);
 	}
 
-	public class BaseCollection<T> : List<T>, IBaseCollection<T>
+	public partial class BaseCollection<T> : List<T>, IBaseCollection<T>
 	{
 		public event EventHandler<CollectionItemEventArgs<T>> ItemAdded;
 

@@ -153,7 +153,7 @@ namespace Artech.Genexus.Common.Objects
 	{
 		public Attribute(KBModel model) : base(model) { }
 		public new eDBType Type { get => GetPropertyValue<eDBType>("Type"); set => SetPropertyValue("Type", value); }
-		public Domain DomainBasedOn => Domain.Get(Model, GetPropertyValue<string>("Domain"));
+		public Domain DomainBasedOn { get => Domain.Get(Model, GetPropertyValue<string>("Domain")); set => SetPropertyValue("Domain", value?.Name); }
 		public Attribute SuperType { get; set; }
 		public bool ReadOnly { get; set; }
 		public static Attribute Get(KBModel model, string name) => GxObjectLookup.Get<Attribute>(model, new QualifiedName(name));

@@ -8,7 +8,7 @@ using Artech.Genexus.Common.Objects;
 namespace Artech.Genexus.Common.Helpers
 {
 	/// <summary>Writes a variable definition as text: "&amp;Name: kind type; property=value; ...".</summary>
-	public static class Variables
+	public static partial class Variables
 	{
 		static string Text(string name, string kind, string type, Dictionary<string, object> properties) =>
 			"&" + name + ": " + kind + " " + type + (properties == null ? "" : string.Concat(properties.Select(p => "; " + p.Key + "=" + p.Value))) + "\r\n";
@@ -30,7 +30,7 @@ namespace Artech.Genexus.Common.Helpers
 
 namespace Artech.Genexus.Common.Types
 {
-	public static class DataType
+	public static partial class DataType
 	{
 		/// <summary>Sets a variable's type from a type name: a domain, an attribute, an SDT (or one of its levels) or a basic type.</summary>
 		public static void ParseInto(KBModel model, string typeName, Variable variable)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common.Objects;
+using Artech.Genexus.Common.Parts;
 
 namespace Artech.Genexus.Common.Parts
 {
@@ -30,7 +31,7 @@ namespace Artech.Genexus.Common.Objects
 		public bool IsRoot => ParentLevel == null;
 		public List<TransactionAttribute> Attributes { get; } = new List<TransactionAttribute>();
 		public List<TransactionLevel> Levels { get; } = new List<TransactionLevel>();
-		public IEnumerable<TransactionAttribute> PrimaryKey => Attributes.Where(a => a.IsKey).ToList();
+		public List<TransactionAttribute> PrimaryKey => Attributes.Where(a => a.IsKey).ToList();
 		public TransactionAttribute DescriptionAttribute => Attributes.FirstOrDefault(a => a.IsDescription) ?? Attributes.FirstOrDefault(a => !a.IsKey);
 		public Table AssociatedTable => Table.Get(Model, new QualifiedName(Name));
 
@@ -47,6 +48,12 @@ namespace Artech.Genexus.Common.Objects
 			return level;
 		}
 	}
+
+}
+
+namespace Artech.Genexus.Common.Parts
+{
+	using Attribute = Artech.Genexus.Common.Objects.Attribute;
 
 	/// <summary>An attribute as it stands in a transaction level.</summary>
 	public partial class TransactionAttribute
@@ -65,6 +72,10 @@ namespace Artech.Genexus.Common.Objects
 		public bool IsLocal => !IsInferred;
 	}
 
+}
+
+namespace Artech.Genexus.Common.Objects
+{
 	/// <summary>A table's structure: its key and attributes.</summary>
 	public partial class TableStructure
 	{
@@ -73,6 +84,12 @@ namespace Artech.Genexus.Common.Objects
 		public List<TableAttribute> Attributes { get; } = new List<TableAttribute>();
 		public IEnumerable<TableAttribute> PrimaryKey => Attributes.Where(a => a.IsKey).ToList();
 	}
+
+}
+
+namespace Artech.Genexus.Common.Parts
+{
+	using Attribute = Artech.Genexus.Common.Objects.Attribute;
 
 	public partial class TableAttribute
 	{

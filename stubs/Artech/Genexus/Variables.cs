@@ -11,7 +11,7 @@ namespace Artech.Genexus.Common.Parts
 	[System.Runtime.InteropServices.Guid("e4c4ade7-53f0-4a56-bdfd-843735b66f47")]
 	public partial class VariablesPart : KBObjectPart
 	{
-		public List<Variable> Variables { get; } = new List<Variable>();
+		public Artech.Common.Collections.BaseCollection<Variable> Variables { get; } = new Artech.Common.Collections.BaseCollection<Variable>();
 		public int Count => Variables.Count;
 		public void Add(Variable variable) { variable.Part = this; Variables.Add(variable); }
 		public void Remove(Variable variable) => Variables.Remove(variable);
@@ -48,6 +48,6 @@ namespace Artech.Genexus.Common
 {
 	public enum eDBType
 	{
-		NUMERIC, CHARACTER, VARCHAR, LONGVARCHAR, DATE, DATETIME, BOOLEAN, BITMAP, BINARY, GUID, GX_SDT, GX_BUSCOMP, GX_BUSCOMP_LEVEL, GX_EXTERNAL_OBJECT, INT, TINYINT, Boolean, NONE, BLOB, GEOGRAPHY, GEOPOINT, GEOLINE, GEOPOLYGON, AUDIO, VIDEO, BITSTR, DOUBLE, IMAGE, GX_USRDEFTYP, GX_TYPE_UNDEFINED, UNKNOWN, GX_EF_VARCHAR, GX_EF_LONGVARCHAR, GX_EF_DATETIME, GX_EF_DATE, GX_EF_CHARACTER, GX_EF_BOOLEAN, GX_DOMAIN, LONGVARBINARY, EXTERNAL_OBJECT, DATATYPE_OBJECT, BINARYFILE
+		NUMERIC, CHARACTER, VARCHAR, LONGVARCHAR, DATE, DATETIME, BOOLEAN, BITMAP, BINARY, GUID, GX_SDT, GX_BUSCOMP, GX_BUSCOMP_LEVEL, GX_EXTERNAL_OBJECT, INT, TINYINT, Boolean, NONE, BLOB, GEOGRAPHY, GEOPOINT, GEOLINE, GEOPOLYGON, AUDIO, VIDEO, BITSTR, DOUBLE, IMAGE, GX_USRDEFTYP, GX_TYPE_UNDEFINED, UNKNOWN, GX_EF_VARCHAR, GX_EF_LONGVARCHAR, GX_EF_DATETIME, GX_EF_DATE, GX_EF_CHARACTER, GX_EF_BOOLEAN, GX_DOMAIN, LONGVARBINARY, EXTERNAL_OBJECT, DATATYPE_OBJECT, BINARYFILE, SMALLINT, BLOB_VARCHAR, BLOB_EXTERNAL, SIMPLE_GRID
 	}
 }

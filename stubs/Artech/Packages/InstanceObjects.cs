@@ -22,6 +22,6 @@ namespace Artech.Packages.Patterns.Engine
 
 	public partial class InstanceObjects : List<InstanceObject>
 	{
-		public IEnumerable<InstanceObject> GetGroup(PatternObject obj) => this.Where(io => io.Object == obj).ToList();
+		public InstanceObjectsGroup GetGroup(PatternObject obj) => new InstanceObjectsGroup(this.Where(io => io.Object == obj));
 	}
 }

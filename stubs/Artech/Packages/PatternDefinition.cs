@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Artech.Packages.Patterns.Definition;
+using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns.Specification;
 
 namespace Artech.Packages.Patterns.Definition
@@ -21,7 +22,7 @@ namespace Artech.Packages.Patterns.Definition
 
 	/// <summary>
 	/// &lt;Pattern Id Name Version Implementation&gt; with &lt;Object Name ObjectType Element/&gt;, &lt;Instance Root&gt; and &lt;Settings Root&gt; specifications
-	/// (&lt;Type Name&gt; with &lt;Attribute Name Type Default/&gt; and &lt;Child Type/&gt;) and the default settings in &lt;DefaultSettings&gt;.
+	/// (&lt;Element Name Type/&gt;, the type of each element name; &lt;Type Name&gt; with &lt;Attribute Name Type Default/&gt; and &lt;Child Type/&gt;) and the default settings in &lt;DefaultSettings&gt;.
 	/// </summary>
 	public partial class PatternDefinition
 	{
@@ -73,7 +74,11 @@ namespace Artech.Packages.Patterns.Specification
 		public PatternDefinition PatternDefinition { get; set; }
 		public string RootElement { get; set; }
 		public List<SpecificationType> Types { get; } = new List<SpecificationType>();
-		public SpecificationType FindType(string name) => Types.FirstOrDefault(t => t.Name == name);
+		/// <summary>Element name (or "parent/name", the parent by its name or its type) → type, from &lt;Element Name Type/&gt;; a name not listed is its own type.</summary>
+		public Dictionary<string, string> ElementTypes { get; } = new Dictionary<string, string>();
+		public string TypeOf(PatternInstanceElement parent, string name) =>
+			parent != null && (ElementTypes.TryGetValue(parent.Name + "/" + name, out var t) || ElementTypes.TryGetValue(parent.Type + "/" + name, out t)) ? t : ElementTypes.TryGetValue(name, out t) ? t : name;
+		public SpecificationType FindType(string name) => Types.FirstOrDefault(t => string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase));
 		/// <summary>The type of an element; one the definition does not describe gets an empty type.</summary>
 		public SpecificationType GetType(string name)
 		{
@@ -86,6 +91,8 @@ namespace Artech.Packages.Patterns.Specification
 		{
 			var spec = new PatternSpecification { PatternDefinition = def, RootElement = x?.GetAttribute("Root") is string r && r.Length > 0 ? r : root };
 			if (x == null) return spec;
+			foreach (XmlElement e in x.SelectNodes("Element"))
+				spec.ElementTypes[e.GetAttribute("Name")] = e.GetAttribute("Type");
 			foreach (XmlElement t in x.SelectNodes("Type"))
 			{
 				var type = new SpecificationType { Specification = spec, Name = t.GetAttribute("Name") };

@@ -82,7 +82,7 @@ namespace Artech.Packages.Patterns.Custom
 		public virtual bool GetDependencies(IList<KBObjectDescriptor> dependencies) => false;
 	}
 
-	public abstract class PatternBuildProcess : IPatternBuildProcess
+	public abstract partial class PatternBuildProcess : IPatternBuildProcess
 	{
 		public virtual void BeforeStartBuild(PatternInstance instance) { }
 		public virtual void UpdateParentObject(KBObject parent, PatternInstance instance) { }
@@ -135,7 +135,7 @@ namespace Artech.Packages.Patterns.Custom
 		public abstract void Exec(CommandData cmdData);
 	}
 
-	public abstract class PatternImportHelper : IPatternImportHelper
+	public abstract partial class PatternImportHelper : IPatternImportHelper
 	{
 		public virtual void ConvertDocument(OldInstanceFile instanceFile) { }
 		public virtual KBObjectNameKey GetParentObject(KBModel model, OldInstanceFile instanceFile) => null;

@@ -47,7 +47,7 @@ namespace Artech.Packages.Patterns.Objects
 			OnChanged();
 		}
 
-		public List<PatternInstanceElement> SelectElements(string xpath) => RootElement.SelectElements(xpath.StartsWith("/") ? xpath : "/" + RootElement.Type + "/" + xpath);
+		public List<PatternInstanceElement> SelectElements(string xpath) => RootElement.SelectElements(xpath.StartsWith("/") ? xpath : "/" + RootElement.Name + "/" + xpath);
 	}
 
 	/// <summary>What instances and settings share: the pattern's definition and the element tree.</summary>
@@ -82,6 +82,7 @@ namespace Artech.Packages.Patterns.Objects
 		public PatternSettings(KBModel model, PatternDefinition definition) : base(model, definition, definition.SettingsSpecification)
 		{
 			Name = definition.Name + "Settings";
+			PatternPart.AttributesAsElements = true;
 			PatternPart.Changed += () => VersionId++;
 			if (definition.DefaultSettings != null) PatternPart.LoadXml(definition.DefaultSettings);
 		}

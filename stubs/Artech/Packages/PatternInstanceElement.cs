@@ -12,9 +12,10 @@ namespace Artech.Packages.Patterns.Objects
 	/// <summary>An element: its Type (the XML element name), its attributes and its children.</summary>
 	public partial class PatternInstanceElement
 	{
-		public PatternInstanceElement(PatternInstancePart part, PatternInstanceElement parent, string type)
+		/// <summary>An element named <paramref name="name"/> (its XML element name); its Type is the one the specification gives that name.</summary>
+		public PatternInstanceElement(PatternInstancePart part, PatternInstanceElement parent, string name)
 		{
-			InstancePart = part; Parent = parent; Type = type;
+			InstancePart = part; Parent = parent; Name = name; Type = part?.Specification?.TypeOf(parent, name) ?? name;
 			Attributes = new PatternInstanceElementAttributes(this);
 			Children = new PatternInstanceElementChildren(this);
 		}
@@ -26,12 +27,8 @@ namespace Artech.Packages.Patterns.Objects
 		public PatternInstanceElementChildren Children { get; }
 		public SpecificationType Specification => InstancePart?.Specification?.GetType(Type);
 		public SpecificationType ElementType => Specification;
-		public string Name
-		{
-			get { var v = Attributes.GetPropertyValue<string>("name"); return string.IsNullOrEmpty(v) ? Type : v; }
-			set { Attributes.SetPropertyValue("name", value); }
-		}
-		public string InternalPath => Parent == null ? Type : Parent.InternalPath + "/" + Type + "[" + (Parent.Children.Where(c => c.Type == Type).ToList().IndexOf(this) + 1) + "]";
+		public string Name { get; }
+		public string InternalPath => Parent == null ? Name : Parent.InternalPath + "/" + Name + "[" + (Parent.Children.Where(c => c.Name == Name).ToList().IndexOf(this) + 1) + "]";
 
 		/// <summary>Sets the attributes to their defaults and adds the children the specification requires.</summary>
 		public void Initialize()
@@ -66,13 +63,16 @@ namespace Artech.Packages.Patterns.Objects
 
 		public XmlElement ToXml(XmlDocument doc, Dictionary<XmlNode, PatternInstanceElement> map = null)
 		{
-			var x = doc.CreateElement(Type);
+			var x = doc.CreateElement(Name);
 			map?.Add(x, this);
 			foreach (var name in Attributes.Names)
 			{
 				var value = Attributes.GetRawValue(name);
 				if (value is KBObject) value = new KBObjectReference((KBObject)value);
-				if (value != null && !(value is PatternInstanceElementAttributes.Transient)) x.SetAttribute(name, value is bool b ? (b ? "True" : "False") : value.ToString());
+				if (value == null || value is PatternInstanceElementAttributes.Transient) continue;
+				var text = value is bool b ? (b ? "True" : "False") : value.ToString();
+				if (InstancePart?.AttributesAsElements == true) x.AppendChild(doc.CreateElement(name)).InnerText = text;
+				else x.SetAttribute(name, text);
 			}
 			foreach (var child in Children)
 				x.AppendChild(child.ToXml(doc, map));
@@ -85,11 +85,16 @@ namespace Artech.Packages.Patterns.Objects
 			foreach (XmlNode n in x.ChildNodes)
 				if (n is XmlElement c)
 				{
+					if (InstancePart?.AttributesAsElements == true && IsAttributeElement(c)) { Attributes.SetRaw(c.Name, c.InnerText); continue; }
 					var child = new PatternInstanceElement(InstancePart, this, c.Name);
 					Children.AddRaw(child);
 					child.FromXml(c);
 				}
 		}
+
+		/// <summary>In the element form, an attribute is a child holding only text, or an empty child the specification names as an attribute.</summary>
+		bool IsAttributeElement(XmlElement c) =>
+			c.HasChildNodes ? c.ChildNodes.Cast<XmlNode>().All(n => n is XmlText || n is XmlCDataSection) : ElementType?.Attributes.Any(a => a.Name == c.Name) == true;
 
 		public override string ToString() => Name;
 	}
@@ -109,12 +114,13 @@ namespace Artech.Packages.Patterns.Objects
 		internal object GetRawValue(string name) => m_Values.TryGetValue(name, out var v) ? v : null;
 		internal void SetRaw(string name, object value) { if (!m_Values.ContainsKey(name)) m_Order.Add(name); m_Values[name] = value; }
 
-		public override bool IsPropertyDefault(string name) => !m_Values.ContainsKey(name);
+		public override bool IsPropertyDefault(string name) => !m_Values.ContainsKey(name) && !TryGetAliased(name, out _);
 
 		public override object GetPropertyValue(string name)
 		{
-			if (m_Values.TryGetValue(name, out var v)) return v is Transient t ? t.Value : v;
-			return m_Element.ElementType?.Attributes.FirstOrDefault(a => a.Name == name)?.DefaultValue;
+			if (m_Values.TryGetValue(name, out var v)) return ObjectOf(name, Typed(name, v is Transient t ? t.Value : v));
+			if (TryGetAliased(name, out v)) return v;
+			return Typed(name, m_Element.ElementType?.Attributes.FirstOrDefault(a => a.Name == name)?.DefaultValue);
 		}
 
 		public override T GetPropertyValue<T>(string name)
@@ -151,13 +157,13 @@ namespace Artech.Packages.Patterns.Objects
 
 		public int Count => m_Children.Count;
 		public PatternInstanceElement this[int index] => m_Children[index];
-		public PatternInstanceElement this[string type] => m_Children.FirstOrDefault(c => c.Type == type);
+		public PatternInstanceElement this[string name] => m_Children.FirstOrDefault(c => c.Name == name);
 
 		internal void AddRaw(PatternInstanceElement child) { child.Parent = m_Element; m_Children.Add(child); }
 
-		public PatternInstanceElement AddNewElement(string type)
+		public PatternInstanceElement AddNewElement(string name)
 		{
-			var child = new PatternInstanceElement(m_Element.InstancePart, m_Element, type);
+			var child = new PatternInstanceElement(m_Element.InstancePart, m_Element, name);
 			m_Children.Add(child);
 			child.Initialize();
 			m_Element.InstancePart?.OnInitializeElement(child);

@@ -1,0 +1,59 @@
+// Stand-in for the host IDE's API: the attributes that describe an object type and a part type, and a category's
+// descriptor. An icon is named "RESOURCES-BASE-NAME, RESOURCE-NAME", read from the package's own resources.
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Resources;
+
+namespace Artech.Architecture.Common.Descriptors
+{
+	public abstract partial class IconDescriptorAttribute : System.Attribute
+	{
+		protected IconDescriptorAttribute(string icon) { IconName = icon; }
+		public string IconName { get; }
+
+		public Icon GetIcon(Assembly assembly)
+		{
+			var names = IconName.Split(',');
+			return (Icon)new ResourceManager(names[0].Trim(), assembly).GetObject(names[1].Trim());
+		}
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public partial class KBObjectDescriptorAttribute : IconDescriptorAttribute
+	{
+		public KBObjectDescriptorAttribute(string id, string name, string description, string icon) : base(icon) { Id = id; Name = name; Description = description; }
+		public string Id { get; }
+		public string Name { get; }
+		public string Description { get; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public partial class KBObjectPartDescriptorAttribute : IconDescriptorAttribute
+	{
+		public KBObjectPartDescriptorAttribute(string name, string icon) : base(icon) { Name = name; }
+		public string Name { get; }
+	}
+
+	/// <summary>The parts an object type is made of, created with each object.</summary>
+	[AttributeUsage(AttributeTargets.Class)]
+	public partial class KBObjectCompositionAttribute : System.Attribute
+	{
+		public KBObjectCompositionAttribute(bool hasDocumentation, params Type[] parts) { HasDocumentation = hasDocumentation; Parts = parts; }
+		public bool HasDocumentation { get; }
+		public Type[] Parts { get; }
+	}
+
+	public partial class KBObjectCategoryDescriptor
+	{
+		public KBObjectCategoryDescriptor(Guid id, string name, Icon icon) { Id = id; Name = name; Icon = icon; }
+		public Guid Id { get; }
+		public string Name { get; }
+		public Icon Icon { get; }
+	}
+
+	public partial class KBObjectDescriptor
+	{
+		public Icon Icon { get; set; }
+	}
+}

@@ -1,0 +1,53 @@
+// Stand-in for the host IDE's API: a panel for smart devices, whose layout part is imported as XML.
+using System;
+using System.Runtime.InteropServices;
+using System.Xml;
+using Artech.Architecture.Common.Objects;
+
+namespace Artech.Architecture.Common.Objects
+{
+	/// <summary>A part of an object of type T.</summary>
+	public abstract partial class KBPart<T> : KBObjectPart where T : KBObject { }
+
+	public partial class KBObjectParts
+	{
+		public KBObjectPart this[Guid type] => Get(type);
+	}
+}
+
+namespace Artech.Architecture.BL.Framework.Services
+{
+	public partial class KnowledgeManagerService
+	{
+		/// <summary>Reads an XML part (a smart device panel's layout) as a whole into the part.</summary>
+		public void ImportInPart(XmlReader reader, KBPart<KBObject> part)
+		{
+			if (part is Artech.Patterns.WorkWithDevices.Parts.SDPanelPart sd)
+			{
+				sd.Document = new XmlDocument();
+				sd.Document.Load(reader);
+				part.SetModeModified();
+			}
+			else ImportInPart(reader, (KBObjectPart)part);
+		}
+	}
+}
+
+namespace Artech.Patterns.WorkWithDevices.Parts
+{
+	[Guid("b4378a97-f9b2-4e05-b2f8-c610de258402")]
+	public partial class SDPanelPart : KBPart<KBObject>
+	{
+		public XmlDocument Document { get; set; }
+	}
+}
+
+namespace Artech.Patterns.WorkWithDevices.Objects
+{
+	/// <summary>A panel for smart devices; its layout is the XML of its SD part.</summary>
+	[Guid("d82625fd-5892-40b0-99c9-5c8559c197fc")]
+	public partial class SDPanel : KBObject
+	{
+		public SDPanel(KBModel model) : base(model) { Parts.Add(new Artech.Patterns.WorkWithDevices.Parts.SDPanelPart()); }
+	}
+}

@@ -1,0 +1,1 @@
+Placeholder for customer.js, as the KB's build leaves it.

@@ -1,0 +1,1 @@
+Placeholder for gxgral.js, as the KB's build leaves it.

@@ -1,0 +1,1 @@
+Placeholder for prgs.xsl, as the KB's build leaves it.
