@@ -29,6 +29,7 @@ namespace PXToolsHost
 			var model = new KBModel();
 			model.KB.Location = System.IO.Path.GetFullPath(file);
 			var parents = new List<Tuple<KBObject, string>>();
+			GenexusBLServices.UserControlsManager.ControlDefinitionCollection.Clear();
 			foreach (XmlElement x in doc.DocumentElement.ChildNodes.OfType<XmlElement>().OrderBy(e => e.Name == "Transaction" ? 1 : e.Name == "PatternInstance" || e.Name == "PatternSettings" ? 2 : 0))
 			{
 				if (x.Name == "UserControl") { LoadUserControl(x); continue; }

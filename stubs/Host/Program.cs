@@ -185,6 +185,7 @@ namespace PXToolsHost
 			doc.Save(args[2]);
 			Console.WriteLine((changed ? "upgraded" : "unchanged") + " " + args[2]);
 			Console.WriteLine(doc.OuterXml);
+			if (data is PatternInstance read) Console.WriteLine("read " + read.PatternPart.ToXmlDocument().OuterXml);
 		}
 
 		/// <summary>import PATTERN FILE: the import helper turns an old instance file into an instance of the KB.</summary>

@@ -180,10 +180,12 @@ namespace SyriVia.Patterns.PXComposer.Custom
 							typeAttr.Value = gxObject.Type.ToString() + "-" + gxObjectName;
 						else
 							typeAttr.Value = gxObjectName;
+						node.Attributes.Append(typeAttr);
 						break;
 					case "Subroutine":
 						XmlAttribute subroutineAttr = node.OwnerDocument.CreateAttribute("subroutine");
 						subroutineAttr.Value = gxObjectName;
+						node.Attributes.Append(subroutineAttr);
 						break;
 				}
 			}

@@ -31,8 +31,8 @@ namespace Artech.Architecture.UI.Framework.Services
 	}
 
 	/// <summary>
-	/// The user at a plug-in's own modal forms: once a form is shown, the next answer is typed into its first text box and the
-	/// form is accepted; with no answer left it is cancelled. The host starts it (under Xvfb) before a command that opens a form.
+	/// The user at a plug-in's own modal forms: once a form is shown, the next answer is typed into its first text box (or picks
+	/// the row of its list that reads so) and the form is accepted; with no answer left it is cancelled. The host starts it (under Xvfb) before a command that opens a form.
 	/// </summary>
 	public static class ModalFormAnswers
 	{
@@ -53,6 +53,8 @@ namespace Artech.Architecture.UI.Framework.Services
 				var answer = s_Answers.Dequeue();
 				var text = Controls(form).OfType<TextBox>().FirstOrDefault();
 				if (text != null) text.Text = answer;
+				var list = Controls(form).OfType<ListView>().FirstOrDefault();
+				if (list != null) foreach (ListViewItem item in list.Items) item.Selected = item.Text == answer;
 				if (form.AcceptButton != null) form.AcceptButton.PerformClick();
 				else form.DialogResult = DialogResult.OK;
 			}

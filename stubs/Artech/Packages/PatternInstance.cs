@@ -83,10 +83,12 @@ namespace Artech.Packages.Patterns.Objects
 		{
 			Name = definition.Name + "Settings";
 			PatternPart.AttributesAsElements = true;
-			PatternPart.Changed += () => VersionId++;
+			PatternPart.Changed += () => VersionId = ++s_LastVersion;
 			if (definition.DefaultSettings != null) PatternPart.LoadXml(definition.DefaultSettings);
 		}
-		public int VersionId { get; private set; } = 1;
+		static int s_LastVersion;
+		/// <summary>Unique in the process, so settings cached by version are never taken from another KB's.</summary>
+		public int VersionId { get; private set; } = ++s_LastVersion;
 
 		public static PatternSettings Get(KBModel model, PatternDefinition definition)
 		{

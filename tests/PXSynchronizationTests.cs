@@ -1,0 +1,157 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Xml;
+using Artech.Architecture.Common.Objects;
+using Artech.Common.Helpers.Templates.Generator;
+using Artech.Genexus.Common.Objects;
+using Artech.Packages.Patterns;
+using Artech.Packages.Patterns.Engine;
+using Artech.Packages.Patterns.Objects;
+using PXToolsHost;
+using SyriVia.Patterns.PXSynchronization;
+using SyriVia.Patterns.PXSynchronization.Helpers;
+using SyriVia.Patterns.PXTools.Helper;
+using SyriVia.Patterns.PXTools.License;
+using Xunit;
+
+namespace PXTools.Tests
+{
+	public class PXSynchronizationTests
+	{
+		const string Pattern = "PXSynchronization";
+
+		// One KB for the class: the pattern keeps its loaded settings until their version changes, and that of a KB loaded again is the same.
+		static readonly Lazy<KBModel> s_Model = new Lazy<KBModel>(() =>
+		{
+			var model = Host.Load("Data/PXSynchronization/KB.xml");
+			foreach (var transaction in new[] { "Customer", "Note", "Region", "Country" }) Host.Run(model, Program.Apply, Pattern, transaction);
+			return model;
+		});
+
+		static KBModel Applied() => s_Model.Value;
+
+		static XmlDocument Instance(KBModel model, string name) => Program.Instance(model, Pattern, name).PatternPart.ToXmlDocument();
+
+		[Fact]
+		public void ApplyMakesTheDefaultInstanceOfATransaction()
+		{
+			var doc = Instance(Applied(), "Customer");
+			var root = doc.DocumentElement;
+			Assert.Equal("Main", root.GetAttribute("hierarchy"));
+			Assert.Equal("Customer", root.GetAttribute("attributesPrefix"));
+			Assert.Equal("CustomerName", root.SelectSingleNode("recordDescription/@value").Value);
+			Assert.Equal(new[] { "Attribute:CustomerName", "Attribute:CountryId" }, root.SelectNodes("attributes/attribute/@nameReference").Cast<XmlNode>().Select(n => n.Value));
+			Assert.Equal("Attribute:CustomerId", root.SelectSingleNode("tableKeys/entityKeys/attribute/@nameReference").Value);
+			Assert.NotNull(root.SelectSingleNode("subordinatedEntities/entity[@tableReference='Table:CustomerAddress']/keys/attribute[@nameReference='Attribute:AddressId']"));
+			Assert.NotNull(root.SelectSingleNode("foreignEntities/entity[@tableReference='Table:Country']/keys/attribute[@nameReference='Attribute:CountryId']"));
+			Assert.NotNull(root.SelectSingleNode("export/iterationProcedures/iterationProcedure"));
+		}
+
+		[Fact]
+		public void ApplyRulesForHierarchyGlobalKeysAndOtherObjects()
+		{
+			var model = Applied();
+			var note = Instance(model, "Note").DocumentElement;
+			Assert.Equal("Subordinated", note.GetAttribute("hierarchy"));
+			Assert.Equal("Attribute:CustomerId", note.SelectSingleNode("tableKeys/parentKeys/attribute/@nameReference").Value);
+			Assert.Equal("Attribute:NoteId", note.SelectSingleNode("tableKeys/entityKeys/attribute/@nameReference").Value);
+			Assert.Null(note.SelectSingleNode("foreignEntities/entity"));
+			Assert.Equal("False", note.SelectSingleNode("export/iterationProcedures/iterationProcedure/@dateRangeFilter").Value);
+			var region = Instance(model, "Region").DocumentElement;
+			Assert.Equal("Attribute:CountryId", region.SelectSingleNode("tableKeys/globalKeys/attribute/@nameReference").Value);
+			Assert.Null(region.SelectSingleNode("tableKeys/parentKeys"));
+			var country = Instance(model, "Country").DocumentElement;
+			Assert.Equal("Main", country.GetAttribute("hierarchy"));
+			Assert.Equal("Attribute:CountryId", country.SelectSingleNode("tableKeys/globalKeys/attribute/@nameReference").Value);
+			var ex = Assert.Throws<PatternException>(() => Host.Run(model, Program.Apply, Pattern, "Home"));
+			Assert.Equal(SyriVia.Patterns.PXSynchronization.Resources.Messages.ParentMustBeTransaction, ex.Message);
+		}
+
+		[Fact]
+		public void BuildEndsInTheLicenceRefusal()
+		{
+			var model = Applied();
+			Assert.Throws<PXToolsLicenseException>(() => Host.Run(model, Program.Build, Pattern, "Customer"));
+		}
+
+		[Fact]
+		public void BuildMakesTheParentTransactionABusinessComponentWithTheGeneratedRules()
+		{
+			var model = Applied();
+			var instance = Program.Instance(model, Pattern, "Customer");
+			var transaction = (Transaction)instance.KBObject;
+			SynchronizationTransactionUpdater.Apply(instance, new PXSynchronizationInstance(instance), transaction);
+			SynchronizationTransactionUpdater.Apply(instance, new PXSynchronizationInstance(instance), transaction);
+			Assert.True(transaction.GetPropertyValue<bool>("idISBUSINESSCOMPONENT"));
+			var rules = transaction.Rules.Source;
+			Assert.StartsWith("error('Name is required') if CustomerName.IsEmpty();", rules);
+			Assert.Single(rules.Split(new[] { "Generated code start by PXSynchronization" }, StringSplitOptions.None).Skip(1));
+			Assert.Contains("[Web]", rules);
+			Assert.Contains("&SynchronizationRecordDescription = CustomerName.ToString();", rules);
+			Assert.Contains("CustomerUpdDT = ServerNow() on BeforeInsert, BeforeUpdate;", rules);
+			Assert.Contains("CustomerUpdNode = &SynchronizationRemoteNodeId if not &SynchronizationRemoteNodeId.IsEmpty() on BeforeInsert, BeforeUpdate;", rules);
+			Assert.Contains("CustomerUpdNode = GetNodeId() if &SynchronizationRemoteNodeId.IsEmpty() on BeforeInsert, BeforeUpdate;", rules);
+			Assert.Equal("MaxStr", transaction.Variables.GetVariable("SynchronizationRecordDescription").DomainBasedOn.Name);
+			Assert.Equal("SynchronizationNodeId", transaction.Variables.GetVariable("SynchronizationRemoteNodeId").AttributeBasedOn.Name);
+		}
+
+		[Fact]
+		public void BuildNamesTheGeneratedObjectsFromTheSettingsPrefixes()
+		{
+			var model = Applied();
+			PXSynchronizationSettings.Load(model);
+			var definition = PXSynchronizationPattern.Definition;
+			var names = definition.Objects.Select(o => Global.PanelName("", "Customer", GlobalSZ.ObjectType(new InstanceObject(null, o, null))));
+			Assert.Equal(new[] { "ExpCustomerIteration", "SynchronizationCustomerSDT", "ExpCustomerRecord", "ImpCustomerRecords", "DelCustomerRecord", "AddCustomerDeletedRecord", "ReturnCustomerPositionAttribute" }, names);
+		}
+
+		[Fact]
+		public void BuildTurnsCommitOnExitOffForTheImportProcedures()
+		{
+			var model = Applied();
+			var instance = Program.Instance(model, Pattern, "Customer");
+			var objects = new InstanceObjects();
+			foreach (var o in instance.Definition.Objects)
+				objects.Add(new InstanceObject(instance, o, instance.PatternPart.RootElement) { GeneratedObject = o.ObjectType == "SDT" ? (KBObject)new SDT(model) : new Procedure(model) });
+			new PXSynchronizationBuildProcess().BeforeSaveObjects(instance, objects);
+			Assert.Equal(new[] { "ImportRecords", "DeleteRecord", "AddDeletedRecord" }, objects.Where(io => io.GeneratedObject.GetPropertyValue<string>("CommitOnExit") == "No").Select(io => io.Object.Name));
+		}
+
+		[Fact]
+		public void BuildWritesTheEntitiesPositionAttributeSourceForMainEntities()
+		{
+			var model = Applied();
+			PXSynchronizationSettings.Load(model);
+			var parameters = new GeneratorParameters();
+			parameters.Properties["instance"] = Program.Instance(model, Pattern, "Customer");
+			var source = new StringBuilder();
+			typeof(PXSynchronizationBuildProcess).GetMethod("AppendTemplateOutput", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { source, "ReturnEntitiesPositionAttributeSource", parameters });
+			Assert.Contains("Case &EntityName = \"Customer\"", source.ToString());
+			Assert.Contains("&PositionAttribute = ReturnCustomerPositionAttribute.Udp(&AttributeName)", source.ToString());
+			Assert.DoesNotContain("Note", source.ToString());
+		}
+
+		[Fact]
+		public void UpgradeMovesTheCodeIntoCDataAndRenamesSubrutine()
+		{
+			var file = Path.Combine(Path.GetTempPath(), "PXSynchronizationOldInstance.xml");
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data/PXSynchronization/OldInstance.xml"), file, true);
+			var output = Host.Run(Host.Load("Data/PXSynchronization/KB.xml"), Program.Upgrade, Pattern, "instance", file);
+			Assert.StartsWith("upgraded", output);
+			var code = (XmlElement)new XmlDocument { InnerXml = File.ReadAllText(file) }.SelectSingleNode("//code");
+			Assert.Equal("Subroutine", code.GetAttribute("type"));
+			Assert.Equal("&Count = 0", ((XmlCDataSection)code.FirstChild).Value);
+		}
+
+		[Fact]
+		public void SdtTypeOffersTheKBsSdtsSorted()
+		{
+			var model = Applied();
+			var output = Host.Run(model, Program.Types, Pattern, "SDT", "Customer");
+			Assert.Equal(new[] { "CustomerData", "SynchronizationEntityLog" }, output.Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries));
+		}
+	}
+}
