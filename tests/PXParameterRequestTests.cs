@@ -201,6 +201,7 @@ namespace PXTools.Tests
 		{
 			var model = Load();
 			Assert.Contains("opened WebPanel ShowReport", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/actions/action", "Open Object"));
+			Assert.Contains("Open Instance...: Hidden", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/actions/action", "Open Instance"));
 			Assert.Contains("opened WebPanel PuPickCustomer", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/variables/variable[3]/prompt", "Open Object"));
 			Assert.Contains("opened PatternInstance AskDates", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/variables/variable[3]/prompt", "Open Instance"));
 		}

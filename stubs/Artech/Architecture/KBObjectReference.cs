@@ -16,7 +16,7 @@ namespace Artech.Architecture.Common.Objects
 		{
 			if (string.IsNullOrEmpty(s)) return null;
 			var i = s.IndexOf(':');
-			return i < 0 ? new KBObjectReference("", s) : new KBObjectReference(s.Substring(0, i), s.Substring(i + 1));
+			return i < 0 ? FromTypeGuid(s) ?? new KBObjectReference("", s) : new KBObjectReference(s.Substring(0, i), s.Substring(i + 1));
 		}
 
 		public KBObject GetKBObject(KBModel model)

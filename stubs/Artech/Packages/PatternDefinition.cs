@@ -22,7 +22,7 @@ namespace Artech.Packages.Patterns.Definition
 
 	/// <summary>
 	/// &lt;Pattern Id Name Version Implementation&gt; with &lt;Object Name ObjectType Element/&gt;, &lt;Instance Root&gt; and &lt;Settings Root&gt; specifications
-	/// (&lt;Element Name Type/&gt;, the type of each element name; &lt;Type Name&gt; with &lt;Attribute Name Type Default/&gt; and &lt;Child Type/&gt;) and the default settings in &lt;DefaultSettings&gt;.
+	/// (&lt;Element Name Type/&gt;, the type of each element name; &lt;Type Name&gt; with &lt;Attribute Name Type Default Text/&gt; and &lt;Child Type/&gt;) and the default settings in &lt;DefaultSettings&gt;.
 	/// </summary>
 	public partial class PatternDefinition
 	{
@@ -97,7 +97,7 @@ namespace Artech.Packages.Patterns.Specification
 			{
 				var type = new SpecificationType { Specification = spec, Name = t.GetAttribute("Name") };
 				foreach (XmlElement a in t.SelectNodes("Attribute"))
-					type.Attributes.Add(new SpecificationAttribute { Specification = spec, Name = a.GetAttribute("Name"), Type = a.GetAttribute("Type"), DisplayName = a.GetAttribute("DisplayName"), DefaultValue = a.HasAttribute("Default") ? a.GetAttribute("Default") : null });
+					type.Attributes.Add(new SpecificationAttribute { Specification = spec, Name = a.GetAttribute("Name"), Type = a.GetAttribute("Type"), DisplayName = a.GetAttribute("DisplayName"), IsText = a.GetAttribute("Text") == "true", DefaultValue = a.HasAttribute("Default") ? a.GetAttribute("Default") : null });
 				foreach (XmlElement c in t.SelectNodes("Child"))
 					type.RequiredChildren.Add(c.GetAttribute("Type"));
 				spec.Types.Add(type);
@@ -122,6 +122,8 @@ namespace Artech.Packages.Patterns.Specification
 		public string Name { get; set; }
 		public string Type { get; set; }
 		public string DisplayName { get; set; } = "";
+		/// <summary>Kept as the element's text (CDATA) rather than as an XML attribute.</summary>
+		public bool IsText { get; set; }
 		public object DefaultValue { get; set; }
 	}
 }

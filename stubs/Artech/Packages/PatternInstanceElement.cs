@@ -71,7 +71,8 @@ namespace Artech.Packages.Patterns.Objects
 				if (value is KBObject) value = new KBObjectReference((KBObject)value);
 				if (value == null || value is PatternInstanceElementAttributes.Transient) continue;
 				var text = value is bool b ? (b ? "True" : "False") : value.ToString();
-				if (InstancePart?.AttributesAsElements == true) x.AppendChild(doc.CreateElement(name)).InnerText = text;
+				if (name == TextAttribute) x.AppendChild(doc.CreateCDataSection(text));
+				else if (InstancePart?.AttributesAsElements == true) x.AppendChild(doc.CreateElement(name)).InnerText = text;
 				else x.SetAttribute(name, text);
 			}
 			foreach (var child in Children)
@@ -82,6 +83,8 @@ namespace Artech.Packages.Patterns.Objects
 		public void FromXml(XmlElement x)
 		{
 			foreach (XmlAttribute a in x.Attributes) Attributes.SetRaw(a.Name, a.Value);
+			var content = string.Concat(x.ChildNodes.OfType<XmlCharacterData>().Where(n => n is XmlText || n is XmlCDataSection).Select(n => n.Value));
+			if (content.Trim().Length > 0 && !(InstancePart?.AttributesAsElements == true && Parent != null && IsAttributeElement(x))) Attributes.SetRaw(TextAttribute, content);
 			foreach (XmlNode n in x.ChildNodes)
 				if (n is XmlElement c)
 				{
@@ -91,6 +94,9 @@ namespace Artech.Packages.Patterns.Objects
 					child.FromXml(c);
 				}
 		}
+
+		/// <summary>The attribute the element's text (code in CDATA) is kept in: the one the specification marks Text="true", else "#text".</summary>
+		string TextAttribute => ElementType?.Attributes.FirstOrDefault(a => a.IsText)?.Name ?? "#text";
 
 		/// <summary>In the element form, an attribute is a child holding only text, or an empty child the specification names as an attribute.</summary>
 		bool IsAttributeElement(XmlElement c) =>

@@ -23,7 +23,7 @@ namespace Artech.Packages.Patterns.Objects
 			const string suffix = "Reference";
 			if (name.EndsWith(suffix) && name.Length > suffix.Length)
 			{
-				if (!m_Values.TryGetValue(name.Substring(0, name.Length - suffix.Length), out var o) || !(o is KBObject || o is KBObjectReference || o is string s && s.IndexOf(':') > 0)) return false;
+				if (!m_Values.TryGetValue(name.Substring(0, name.Length - suffix.Length), out var o) || !(o is KBObject || o is KBObjectReference || o is string s && s.Length > 0 && KBObjectReference.Parse(s).Name != s)) return false;
 				value = o;
 				return true;
 			}
