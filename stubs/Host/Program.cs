@@ -208,6 +208,7 @@ namespace PXToolsHost
 				obsolete?.Delete();
 			}
 			helper.AfterImportResources(instance);
+			(PatternEngine.GetImplementation(def).GetBuildProcess() as PatternBuildProcess)?.AfterImportResources(instance);
 			Console.WriteLine("imported " + instance.Name + (parent != null ? " on " + parent.Name : ""));
 			Console.WriteLine(instance.PatternPart.ToXmlDocument().OuterXml);
 		}
