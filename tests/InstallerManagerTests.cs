@@ -14,13 +14,8 @@ namespace PXTools.Tests
 	/// <summary>
 	/// The InstallerManager package's commands on a copy of the sample: its KB, the target environment a KB build leaves
 	/// (CSharpModel/web) and the master installer files. The machine's registry names the master installer folder
-	/// and NSIS, whose makensisw.exe stand-in is built beside the tests. The commands read the host's current model,
-	/// which other tests set, so these run alone.
+	/// and NSIS, whose makensisw.exe stand-in is built beside the tests.
 	/// </summary>
-	[CollectionDefinition(nameof(InstallerManagerTests), DisableParallelization = true)]
-	public class InstallerManagerCollection { }
-
-	[Collection(nameof(InstallerManagerTests))]
 	public class InstallerManagerTests : IDisposable
 	{
 		readonly string m_Folder = Path.Combine(Path.GetTempPath(), "InstallerManager" + Guid.NewGuid().ToString("N"));

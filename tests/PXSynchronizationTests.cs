@@ -23,15 +23,12 @@ namespace PXTools.Tests
 	{
 		const string Pattern = "PXSynchronization";
 
-		// One KB for the class: the pattern keeps its loaded settings until their version changes, and that of a KB loaded again is the same.
-		static readonly Lazy<KBModel> s_Model = new Lazy<KBModel>(() =>
+		static KBModel Applied()
 		{
 			var model = Host.Load("Data/PXSynchronization/KB.xml");
 			foreach (var transaction in new[] { "Customer", "Note", "Region", "Country" }) Host.Run(model, Program.Apply, Pattern, transaction);
 			return model;
-		});
-
-		static KBModel Applied() => s_Model.Value;
+		}
 
 		static XmlDocument Instance(KBModel model, string name) => Program.Instance(model, Pattern, name).PatternPart.ToXmlDocument();
 

@@ -1,7 +1,7 @@
 // The host's part: reads the knowledge base from KB.xml and writes it back.
 // <KB> holds one element per object, named by its type (Transaction, WebPanel, Procedure, Domain, Attribute, SDT, Folder,
 // PatternInstance, ...): Name, Description, Folder and Parent (Type:Name) as attributes; Property children; the parts as
-// Rules, Events, Source and WebForm text; a transaction's Level elements with their Attribute children; a pattern
+// Rules, Events, Conditions, Source and WebForm text; a transaction's Level elements with their Attribute children; a pattern
 // instance's or settings' element tree as its one child element.
 using System;
 using System.Collections.Generic;
@@ -43,6 +43,7 @@ namespace PXToolsHost
 				if (x.HasAttribute("Module")) obj.Module = Module.Get(model, x.GetAttribute("Module")) ?? new Module(model) { Name = x.GetAttribute("Module") };
 				foreach (var part in obj.Parts.OfType<SourcePart>())
 					if (x.SelectSingleNode(PartName(part)) is XmlElement s) part.Source = s.InnerText;
+				if (obj.Parts.Get<WebFormPart>() is WebFormPart form && x.SelectSingleNode("WebForm") is XmlElement f) form.EditableContent = f.InnerText;
 				if (obj is Transaction trn && x.SelectSingleNode("Level") is XmlElement level) LoadLevel(trn.Structure.Root, level);
 				if (obj is Transaction || obj is WebPanel || obj is Procedure || obj is WorkPanel)
 					foreach (XmlElement v in x.SelectNodes("Variable")) LoadVariable(model, obj, v);
@@ -75,7 +76,7 @@ namespace PXToolsHost
 			return (KBObject)Activator.CreateInstance(type, model);
 		}
 
-		static string PartName(SourcePart part) => part is RulesPart ? "Rules" : part is EventsPart ? "Events" : "Source";
+		static string PartName(SourcePart part) => part is RulesPart ? "Rules" : part is EventsPart ? "Events" : part is ConditionsPart ? "Conditions" : "Source";
 
 		static void LoadAttribute(KBObject obj, XmlElement x)
 		{
@@ -164,6 +165,7 @@ namespace PXToolsHost
 				}
 				foreach (var part in obj.Parts.OfType<SourcePart>())
 					if (part.Source.Length > 0) x.AppendChild(doc.CreateElement(PartName(part))).AppendChild(doc.CreateCDataSection(part.Source));
+				if (obj.Parts.Get<WebFormPart>() is WebFormPart webForm && webForm.EditableContent.Length > 0) x.AppendChild(doc.CreateElement("WebForm")).AppendChild(doc.CreateCDataSection(webForm.EditableContent));
 				if (obj is Transaction trn) x.AppendChild(SaveLevel(doc, trn.Structure.Root));
 				if (obj.Parts.Get<VariablesPart>() is VariablesPart vars)
 					foreach (var v in vars.Variables)

@@ -114,7 +114,9 @@ namespace PXToolsHost
 			var def = Pattern(args[0]);
 			var baseObject = model.Objects.GetAll().OrderBy(o => o is Artech.Genexus.Common.Objects.Table ? 1 : 0).FirstOrDefault(o => !(o is PatternBaseData) && string.Equals(o.Name, args[1], StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("no object " + args[1]);
 			var instance = new PatternInstance(model, def) { Name = baseObject.Name, Description = baseObject.Description, Parent = baseObject };
-			PatternEngine.GetImplementation(def).GetInstanceGenerator().Generate(baseObject, instance);
+			ApplyPatternContext.Current = new ApplyPatternContext();
+			try { PatternEngine.GetImplementation(def).GetInstanceGenerator().Generate(baseObject, instance); }
+			finally { ApplyPatternContext.Current = null; }
 			model.Objects.Add(instance);
 			Console.WriteLine(instance.PatternPart.ToXmlDocument().OuterXml);
 		}
@@ -122,7 +124,14 @@ namespace PXToolsHost
 		/// <summary>build PATTERN INSTANCE: the build process hooks in the host's order, and the objects they name.</summary>
 		public static void Build(KBModel model, string[] args)
 		{
-			var instance = Instance(model, args[0], args[1]);
+			ApplyPatternContext.Current = new ApplyPatternContext();
+			try { BuildInstance(Instance(model, args[0], args[1])); }
+			finally { ApplyPatternContext.Current = null; }
+		}
+
+		static void BuildInstance(PatternInstance instance)
+		{
+			var model = instance.Model;
 			var process = PatternEngine.GetImplementation(instance.Definition).GetBuildProcess();
 			process.BeforeStartBuild(instance);
 			var parent = instance.KBObject;
@@ -233,6 +242,7 @@ namespace PXToolsHost
 			var data = Data(model, args[0], args[1]);
 			var helper = EditorHelper(data);
 			var element = data.PatternPart.RootElement.SelectSingleElement(args[2]) ?? throw new ArgumentException("no element " + args[2]);
+			UIServices.SelectObjectDialog.Answers.Clear();
 			foreach (var answer in args.Skip(4)) UIServices.SelectObjectDialog.Answers.Enqueue(answer);
 			if (args.Length > 4) ModalFormAnswers.AnswerFrom(UIServices.SelectObjectDialog.Answers);
 			if (args[3].StartsWith("add:"))
