@@ -188,7 +188,7 @@ namespace SyriVia.Patterns.PXSynchronization
 						SDTItem sdtItem = new SDTItem(sdtEntities.SDTStructure);
 						sdtItem.Name = tableName;
 						sdtItem.IsCollection = true;
-						DataType.ParseInto(instance.Model, Global.PanelName("", sdtItem.Name, Global.ObjType.SDT), sdtItem);
+						DataType.ParseInto(instance.Model, Global.PanelName("", sdtItem.Name, Global.ObjType.SynchronizationEntitySDT), sdtItem);
 						sdtEntities.SDTStructure.Root.AddItem(sdtItem);
 					}
 				}

@@ -189,7 +189,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			{
 				ModesElement element = wwInstance.GetElement<ModesElement>(instanceObject.Element);
 				TransactionElement transactionElement = null;
-				// For the C variant the transaction comes from the grid's section. Every other
+				// For WorkWithSubordinate the transaction comes from the grid's section. Every other
 				// variant uses the instance's main transaction.
 				if (objType == Global.ObjType.WorkWithSubordinateUpdateGridRows)
 				{
@@ -228,7 +228,7 @@ namespace SyriVia.Patterns.PXWorkWith
 				TransactionElement transactionElement = null;
 				if (objType == Global.ObjType.WorkWithSubordinateSDT)
 				{
-					// In the C variant the grid element is cast directly to SectionElement to
+					// For WorkWithSubordinate the grid element is cast directly to SectionElement to
 					// reach its transaction.
 					transactionElement = ((SectionElement)gridElement).Transaction;
 				}

@@ -250,7 +250,7 @@ namespace SyriVia.Patterns.PXWorkWith
             }
 
             // Contexo variables
-            TemplateHelper h = new TemplateHelper(dktParameters.TemplateType, dktParameters.Instance.TemplatesGroup, (WebPanel)dktParameters.TemplateObject, "", dktParameters.KBModel);
+            TemplateHelper h = new TemplateHelper(dktParameters.TemplateType, dktParameters.Instance.TemplatesGroup, dktParameters.TemplateObject, "", dktParameters.KBModel);
             h.SetObjectVariables(transaction);
         }
 
@@ -570,7 +570,7 @@ namespace SyriVia.Patterns.PXWorkWith
             dktParameters.Confirms.DefineTransactionVariables(transaction);
 
             // Contexo variables
-            TemplateHelper h = new TemplateHelper(dktParameters.TemplateType, dktParameters.Instance.TemplatesGroup, (WebPanel)dktParameters.TemplateObject, "", dktParameters.KBModel);
+            TemplateHelper h = new TemplateHelper(dktParameters.TemplateType, dktParameters.Instance.TemplatesGroup, dktParameters.TemplateObject, "", dktParameters.KBModel);
             h.SetObjectVariables(transaction);
         }
 
@@ -733,7 +733,7 @@ namespace SyriVia.Patterns.PXWorkWith
                                     {
                                         program = "HPEXE_Return";
                                     }
-                                    call += Global.PanelName(program, l.Name, Global.ObjType.Panel);
+                                    call += Global.PanelName(program, l.Name, Global.ObjType.Controller);
                                     if (program != "HPEXE_Return")
                                     {
                                         code += SyriVia.Patterns.PXTools.Helper.TextFunctions.Indent(string.Format("{0}.Call(", call), tabs);
@@ -816,7 +816,7 @@ namespace SyriVia.Patterns.PXWorkWith
             // The controller name falls back to the transaction node's name when the controller
             // node's name is "<default>".
             string cname = ((Global.NodeName(dktParameters.InstanceControllerNode) != "<default>") ? Global.NodeName(dktParameters.InstanceControllerNode) : Global.NodeName(dktParameters.TransactionNode));
-            string call = SyriVia.Patterns.PXTools.Helper.Global.PanelName("", cname, Global.ObjType.Panel);
+            string call = SyriVia.Patterns.PXTools.Helper.Global.PanelName("", cname, Global.ObjType.Controller);
             code += string.Format("{0}.Call(", call);
             code += ControllerParameters(dktParameters.Instance.Controller, dktParameters);
             code += ")\r\n";

@@ -37,7 +37,7 @@ namespace SyriVia.Patterns.PXSynchronization.Helpers
       if (instanceObject.Object == PXSynchronizationObject.ExportIteration)
         return Global.ObjType.SynchronizationExportIteration;
 
-      // ExportRecord maps to the record procedure type, not to a separate export-record type.
+      // ExportRecord maps to its own export-record type, SynchronizationExportRecord.
       if (instanceObject.Object == PXSynchronizationObject.ExportRecord)
         return Global.ObjType.SynchronizationExportRecord;
 

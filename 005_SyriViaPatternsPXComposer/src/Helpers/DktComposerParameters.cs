@@ -82,7 +82,7 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 				m_ShowProgramName = GlobalComposerConfig.Config.Form("showProgramName").ToLower();
 			m_PanelDescription = Global.PanelDescription(Global.NodeDescription(m_MainNode), m_PanelName);
 			m_ParameterList = new ParameterList(m_MainNode);
-			m_SecurityContext = new SecurityContext(m_MainNode, m_Type, instance.ParentFolder, SecurityContext.SecurityType.CheckAuthorizationFunction);
+			m_SecurityContext = new SecurityContext(m_MainNode, m_Type, instance.ParentFolder, SecurityContext.SecurityType.WebPanel);
 
 			// Runs after the ParameterList is built from the node, because it rewrites attributes
 			// using that list.

@@ -253,10 +253,10 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
 			}
 			//Action
 			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification
-				&& element.Type == "Action")
+				&& element.Type == InstanceElements.Action)
 			{
 				//Es Button
-				if (attribute.Name == "buttonClass")
+				if (attribute.Name == InstanceAttributes.Action.ButtonClass)
 				{
 					// Any controlType other than Text or Image falls through the later checks and
 					// usually ends as null.
@@ -271,7 +271,7 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
 				}
 			}
 			//Rectangle
-			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == "Rectangle" && attribute.Name == "themeClass")
+			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == InstanceElements.Rectangle && attribute.Name == InstanceAttributes.Rectangle.ThemeClass)
 			{
 				String rectangleType = (String)element.Attributes["controlType"];
 				// "<default>" takes the control type from the form settings, so the list follows
@@ -292,9 +292,9 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
                  return null;
 			}
 			//Attribute-Variable
-			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && (element.Type == "Attribute" || element.Type == "Variable"))
+			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && (element.Type == InstanceElements.Attribute || element.Type == InstanceElements.Variable))
 			{
-				if (attribute.Name == "themeClass")
+				if (attribute.Name == InstanceAttributes.Attribute.ThemeClass)
 				{
 					eDBType dataType = Global.NodeDataType(element);
 					// BLOB attributes and variables are shown as images, so they get Image classes
@@ -305,39 +305,39 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
 					}
 					return BaseClass.Attribute;
 				}
-				else if (attribute.Name == "attributeCellThemeClass" || attribute.Name == "labelCellThemeClass")
+				else if (attribute.Name == InstanceAttributes.Attribute.AttributeCellThemeClass || attribute.Name == InstanceAttributes.Attribute.LabelCellThemeClass)
 				{
 					return BaseClass.Table;
 				}
-				else if (attribute.Name == "labelThemeClass")
+				else if (attribute.Name == InstanceAttributes.Attribute.LabelThemeClass)
 				{
 					return BaseClass.TextBlock;
 				}
 			}
 			//Label
-			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == "Label" && attribute.Name == "themeClass")
+			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == InstanceElements.Label && attribute.Name == InstanceAttributes.Label.ThemeClass)
 			{
 				return BaseClass.TextBlock;
 			}
             //Layout-Rectangle
-			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && (element.Type == "Layout" || element.Type == "Rectangle"))
+			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && (element.Type == InstanceElements.Layout || element.Type == InstanceElements.Rectangle))
 			{
-				if (attribute.Name == "attributeThemeClass")
+				if (attribute.Name == InstanceAttributes.Layout.AttributeThemeClass)
 				{
 					return BaseClass.Attribute;
 				}
-				else if (attribute.Name == "attributeCellThemeClass" || attribute.Name == "labelCellThemeClass")
+				else if (attribute.Name == InstanceAttributes.Layout.AttributeCellThemeClass || attribute.Name == InstanceAttributes.Layout.LabelCellThemeClass)
 				{
 					return BaseClass.Table;
 				}
-				else if (attribute.Name == "labelThemeClass")
+				else if (attribute.Name == InstanceAttributes.Layout.LabelThemeClass)
 				{
 					return BaseClass.TextBlock;
 				}
 			}
 			// The Attributes container element always uses Table classes, whichever of its
 			// attributes is edited.
-			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == "Attributes")
+			if (attribute.Specification == PXParameterRequestPattern.Definition.InstanceSpecification && element.Type == InstanceElements.Attributes)
 			{
 				return BaseClass.Table;
 			}

@@ -161,8 +161,8 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 			{
 				int quantity = 1; 
 
-				// WinCE bodies are wrapped in Composite/EndComposite, which adds one indent level.
-				if (m_Platform == Global.Platform.WinCE) 
+				// SmartDevice bodies are wrapped in Composite/EndComposite, which adds one indent level.
+				if (m_Platform == Global.Platform.SmartDevice) 
 				{
 					coder += TextFunctions.Indent("Composite", quantity) + "\r\n";
 					quantity++;
@@ -239,7 +239,7 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 				}
 
 				// Hace el confirm si es CE y está lleno el confirm.
-				if (m_Platform == Global.Platform.WinCE && Global.AttributeValue(m_Node, "confirm") != string.Empty)
+				if (m_Platform == Global.Platform.SmartDevice && Global.AttributeValue(m_Node, "confirm") != string.Empty)
 					coder += TextFunctions.Indent("Confirm(\"" + Global.AttributeValue(m_Node, "confirm") + "\")", quantity) + "\r\n";
 
 				// A general call first runs 'Condition Control' and goes on only when
@@ -309,7 +309,7 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 					}
 				}
 
-				if (m_Platform == Global.Platform.WinCE) 
+				if (m_Platform == Global.Platform.SmartDevice) 
 				{				         
 					quantity--;
 					coder += TextFunctions.Indent("EndComposite", quantity) + "\r\n";

@@ -82,7 +82,7 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 			// Normalise the XML before anything reads it. The caption, type, name and action lists
 			// below all read the rewritten nodes.
 			XmlFix.TypeReference(m_MainNode);
-			if (m_Platform == Platform.Android)
+			if (m_Platform == Platform.SmartDevice)
 				XmlFix.ReplaceSubroutines(m_MainNode);
 			XmlFix.ReplaceStandardCommands(m_MainNode,platform);
 			m_KBModel = instance.Model;
@@ -98,7 +98,7 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 			// as it stood before this rewrite.
 			XmlFix.DescriptionTop(m_MainNode);
 
-			if (m_Platform == Platform.Android)
+			if (m_Platform == Platform.SmartDevice)
 				XmlFix.ReplaceSubroutines(m_MainNode);
 
 			m_TemplateType = TemplateType.ParameterRequest;
@@ -219,13 +219,13 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 
 			m_AllImageActions = ImageAction.AllActions(m_MainNode, "*//action", m_KBModel);
 			m_AllCombosActions = CombosActions.AllCombosActions(m_MainNode, "*//comboActions", m_KBModel);
-			// On Android no save subroutine name is passed to the actions.
-			m_AllActionButtons = ActionButton.AllActions(m_MainNode, "*//action", m_Platform == Platform.Android ? "" : m_FormState.SaveSubrutineName, m_KBModel, m_Platform);
+			// On SmartDevice no save subroutine name is passed to the actions.
+			m_AllActionButtons = ActionButton.AllActions(m_MainNode, "*//action", m_Platform == Platform.SmartDevice ? "" : m_FormState.SaveSubrutineName, m_KBModel, m_Platform);
 			m_AllActionEvents = ActionEvent.AllActions(m_MainNode, m_KBModel, m_Platform);
 
-			// The Android action bar holds only actions declared directly under the actions
+			// The SmartDevice action bar holds only actions declared directly under the actions
 			// element. The one named as defaultAction is left out.
-			if (m_Platform == Platform.Android)
+			if (m_Platform == Platform.SmartDevice)
 			{
 				string defaultAction = Global.AttributeValue(m_MainNode.SelectSingleNode("actions"), "defaultAction");
 				m_ActionBarActions = new ActionButtons(m_KBModel, m_Platform);

@@ -35,7 +35,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 
         /// <summary>
         /// Indexed by (int)ObjType, so the order and count of these keys must match the ObjType
-        /// enum exactly: 49 entries for values 0 to 48. For example, ObjType.Query is 8 and maps to
+        /// enum exactly: 44 entries for values 0 to 43. For example, ObjType.Query is 8 and maps to
         /// "Query", and TrnWebForm is 6 and maps to the empty key. Inserting an enum member without
         /// inserting a key here shifts every name that follows.
         /// </summary>
@@ -44,7 +44,7 @@ namespace SyriVia.Patterns.PXTools.Helper
             "WebPanel", "Component", "Popup", "List", "Process", "Report", "Selection", "Tabular", "Prompt", "Query",
             "Component", "Popup", "Selection", "Tabular", "Prompt", "Query", "Component", "Popup", "ExportIteration", "EntitySDT",
             "ExportRecord", "ImportRecords", "DeleteRecord", "AddDeletedRecord", "ReturnPositionAttribute", "Controller",
-            "PXWWSmartDevice", "PXPRSmartDevice", "PXFCSmartDevice", "PXWorkWith", "PXParameterRequest", "PXFlowController", "", "EntitySDT", "", "", "", "", ""
+            "PXWWSmartDevice", "PXPRSmartDevice", "PXFCSmartDevice", "PXWorkWith", "PXParameterRequest", "PXFlowController", "", ""
         };
 
         #region GXTypes
@@ -150,29 +150,14 @@ namespace SyriVia.Patterns.PXTools.Helper
             PXParameterRequest,         //40
             PXFlowController,           //41
             NoDefaultObject,            //42
-            SDT,                        //43
-            Transaction,                //44
-            ExitPopup,                  //45
-            SDComponent,                //46
-            Grid,                       //47
-            Panel                       //48
+            Transaction                 //43
         }
 
         public enum Platform
         {
             Web,
             SmartDevice,
-            WinCE,
-            None,
-            Android,
-            DotNet,
-            Java,
-            Windows,
-            GX,
-            GeneXus,
-            Genexus7,
-            Genexus13Java,
-            Genexus16
+            None
         }
         #endregion
 
@@ -1317,7 +1302,7 @@ namespace SyriVia.Patterns.PXTools.Helper
             return "&#xD;&#xA;";
         }
 
-        public static String CommaList(XmlNode fatherNode, string xPath, String preFix)
+        public static String CommaList(this XmlNode fatherNode, string xPath, String preFix)
         {
             String list = "";
             if (fatherNode != null)

@@ -503,7 +503,7 @@ namespace SyriVia.Patterns.PXTools.Helper
                     if (title == "")
                     {
                         // A column gets the fixed checkbox width only when its title is empty and
-                        // it is a Select control whose ControlTitle is missing or empty. The
+                        // it is a CheckBox control whose ControlTitle is missing or empty. The
                         // initial value above is overwritten here, so an empty title alone is not
                         // enough.
                         applyOnCheckbox = false;

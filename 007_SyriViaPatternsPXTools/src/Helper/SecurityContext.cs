@@ -17,8 +17,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         {
             Transaction,
             WebPanel,
-            DataBase,
-            CheckAuthorizationFunction
+            DataBase
         }
 
         /// <summary>
@@ -26,7 +25,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         /// order; adding an enum member without adding its string here would throw
         /// IndexOutOfRangeException.
         /// </summary>
-        private static string[] SecurityTypeString = { "Transaction", "WebPanel", "DataBase", "CheckAuthorizationFunction" };
+        private static string[] SecurityTypeString = { "Transaction", "WebPanel", "DataBase" };
 
         private bool m_SecurityContext;
         private global::SyriVia.Patterns.PXTools.Helper.Global.ObjType m_Type;

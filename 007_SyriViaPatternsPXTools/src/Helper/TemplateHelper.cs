@@ -46,6 +46,14 @@ namespace SyriVia.Patterns.PXTools.Helper
         {
 
         }
+        /// <summary>
+        /// A template object that is not a WebPanel (a smart-device panel) is read on the SmartDevice
+        /// platform, so no Web form or variables are read from it.
+        /// </summary>
+        public TemplateHelper(TemplateType templateType, String templatesGroup, KBObject templateObject, String language, Artech.Architecture.Common.Objects.KBModel model)
+            : this(templateObject == null || templateObject is WebPanel ? Global.Platform.Web : Global.Platform.SmartDevice, templateType, templatesGroup, templateObject, "Name", language, model)
+        {
+        }
         public TemplateHelper(TemplateType templateType, String templatesGroup, WebPanel templateObject, String templateAttribute, String language, Artech.Architecture.Common.Objects.KBModel model) 
             : this(Global.Platform.Web, templateType, templatesGroup, templateObject, templateAttribute, language, model)
         {

@@ -36,7 +36,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
         }
 
         /// <summary>
-        /// Builds a standard action with no node. On Genexus13Java, Enter becomes the default Save
+        /// Builds a standard action with no node. On SmartDevice, Enter becomes the default Save
         /// event and Search becomes an image-only quick search button with a blank caption.
         /// </summary>
         public ActionButton(String aName, String aEvent, String aCaption, String aTooltip, Boolean isParentPopup, KBModel model, SyriVia.Patterns.PXTools.Helper.Global.Platform platform)
@@ -48,12 +48,12 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             {
                 this.m_EventName = "EventCancel";
             }
-            else if (aEvent == "Enter" && platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Genexus13Java)
+            else if (aEvent == "Enter" && platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.SmartDevice)
             {
                 this.m_EventName = "Save";
                 this.m_Default = true;
             }
-            else if (aEvent == "Search" && platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Genexus13Java)
+            else if (aEvent == "Search" && platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.SmartDevice)
             {
                 this.m_EventName = aEvent;
                 this.m_ButtonType = ButtonType.LeftButton;
@@ -79,11 +79,11 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
         }
 
         /// <summary>
-        /// Builds a transaction mode action (Insert, Update, Display and so on); on Genexus7 it is
+        /// Builds a transaction mode action (Insert, Update, Display and so on); on Web it is
         /// a link or event, otherwise a button.
         /// </summary>
         internal ActionButton(String name, String aEvent, String aCaption, String tooltip, String gxObject, String linkString, String callType, String target, String mode, String evaluateCondition, KBModel model, SyriVia.Patterns.PXTools.Helper.Global.Platform platform)
-            : base(name, gxObject, linkString, callType, target, evaluateCondition, platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Genexus7 ? ActionType.LinkOrEvent : ActionType.Button, model, platform)
+            : base(name, gxObject, linkString, callType, target, evaluateCondition, platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Web ? ActionType.LinkOrEvent : ActionType.Button, model, platform)
         {
             this.m_IsTrnModeAction = true;
 
@@ -94,7 +94,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
         }
 
         /// <summary>
-        /// Creates a mode action for a transaction. On Genexus7 the call is a link opened in a
+        /// Creates a mode action for a transaction. On Web the call is a link opened in a
         /// popup of the given size; Insert evaluates its condition as Default, other modes as
         /// Event. Display omits the window type.
         /// </summary>
@@ -102,7 +102,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
         {
             ActionButton actionButton;
 
-            if (platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Genexus7)
+            if (platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Web)
             {
                 actionButton = new ActionButton(actionName, actionName, GlobalWorkWithConfig.Config.StandardAction(actionName, "Caption"), GlobalWorkWithConfig.Config.StandardAction(actionName, "Tooltip"),
                     trnName, linkString, "Link", target, modeFunctionCode, actionName != "Insert" ? "Event" : "Default", model, platform);
@@ -126,7 +126,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
         public static ActionButton StandardAction(String actionName, KBModel model)
         {
-            return StandardAction(actionName, model, SyriVia.Patterns.PXTools.Helper.Global.Platform.Genexus7);
+            return StandardAction(actionName, model, SyriVia.Patterns.PXTools.Helper.Global.Platform.Web);
         }
 
         public static ActionButton StandardAction(String actionName, KBModel model, SyriVia.Patterns.PXTools.Helper.Global.Platform platform)
@@ -353,9 +353,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                 {
                     segCode += TextFunctions.Indent(this.m_PostCondition, nivel) + "\r\n";
                 }
-                // On Genexus13Java the body goes inside a Composite block, with an optional
+                // On SmartDevice the body goes inside a Composite block, with an optional
                 // Confirm first so the user is asked before any command runs.
-                if (this.m_Platform == Global.Platform.Genexus13Java)
+                if (this.m_Platform == Global.Platform.SmartDevice)
                 {
                     segCode += TextFunctions.Indent("Composite", nivel) + "\r\n";
                     nivel++;
@@ -373,7 +373,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                     segCode += TextFunctions.Indent(this.MultiRowEvent(postCodeEvent, forceGridLoad), nivel) + "\r\n";
                 }
 
-                if (this.m_Platform == Global.Platform.Genexus13Java)
+                if (this.m_Platform == Global.Platform.SmartDevice)
                 {
                     nivel--;
                     segCode += TextFunctions.Indent("EndComposite", nivel) + "\r\n";
@@ -450,7 +450,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
         // grid code after call 
         public virtual String MultiRowPostCode(Boolean hasMultiRowActionsWithSelectionRow, Boolean forceGridLoad, Boolean needGridState)
         {
-			if (this.m_Platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Genexus7)
+			if (this.m_Platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Web)
 			{
 				if (forceGridLoad)
 				{
@@ -538,7 +538,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
         public static ActionButtons AllActions(XmlNode node, XmlNode trnNode, XmlNode attributesNode, String containerName, Boolean includeMultiRow, KBModel model)
         {
-            return AllActions(node, "actions/action", trnNode, attributesNode, containerName, includeMultiRow, null, model, SyriVia.Patterns.PXTools.Helper.Global.Platform.Genexus7);
+            return AllActions(node, "actions/action", trnNode, attributesNode, containerName, includeMultiRow, null, model, SyriVia.Patterns.PXTools.Helper.Global.Platform.Web);
         }
 
         public static ActionButtons AllActions(XmlNode node, XmlNode trnNode, XmlNode attributesNode, String containerName, Boolean includeMultiRow, KBModel model, SyriVia.Patterns.PXTools.Helper.Global.Platform platform)
@@ -548,7 +548,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
         public static ActionButtons AllActions(XmlNode node, String actionsPath, XmlNode trnNode, XmlNode attributesNode, String containerName, Boolean includeMultiRow, KBModel model)
         {
-            return AllActions(node, actionsPath, trnNode, attributesNode, containerName, includeMultiRow, null, model, SyriVia.Patterns.PXTools.Helper.Global.Platform.Genexus7);
+            return AllActions(node, actionsPath, trnNode, attributesNode, containerName, includeMultiRow, null, model, SyriVia.Patterns.PXTools.Helper.Global.Platform.Web);
         }
 
         public static ActionButtons AllActions(XmlNode node, XmlNode trnNode, XmlNode attributesNode, String containerName, Boolean includeMultiRow, SyriVia.Patterns.PXTools.Helper.ParameterList parameterList, KBModel model, SyriVia.Patterns.PXTools.Helper.Global.Platform platform)
@@ -563,7 +563,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
         public static ActionButton CreateAction(XmlNode node, XmlNode trnNode, XmlNode attributesNode, String containerName, SyriVia.Patterns.PXTools.Helper.ParameterList parameterList, KBModel model)
         {
-            return CreateAction(node, trnNode, attributesNode, containerName, parameterList, model, SyriVia.Patterns.PXTools.Helper.Global.Platform.Genexus7);
+            return CreateAction(node, trnNode, attributesNode, containerName, parameterList, model, SyriVia.Patterns.PXTools.Helper.Global.Platform.Web);
         }
 
         /// <summary>
@@ -611,7 +611,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
         public static ActionButton CreateStandardAction(String actionName, XmlNode node, XmlNode trnNode, KBModel model)
         {
-            return CreateStandardAction(actionName, node, trnNode, "", "", null, model, SyriVia.Patterns.PXTools.Helper.Global.Platform.Genexus7);
+            return CreateStandardAction(actionName, node, trnNode, "", "", null, model, SyriVia.Patterns.PXTools.Helper.Global.Platform.Web);
         }
 
         /// <summary>

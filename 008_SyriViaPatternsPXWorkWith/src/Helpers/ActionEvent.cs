@@ -134,9 +134,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 					str += m_PostCondition.Indent( num ) + "\r\n";
 				}
 
-				// On DotNet the body is wrapped in Composite so the confirmation and body run as
+				// On SmartDevice the body is wrapped in Composite so the confirmation and body run as
 				// one unit; the EndComposite below undoes this num increment.
-				if( m_Platform == Global.Platform.DotNet )
+				if( m_Platform == Global.Platform.SmartDevice )
 				{
 					str += "Composite".Indent( num ) + "\r\n";
 					num++;
@@ -150,7 +150,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 					str += MultiRowEvent( body, forceGridLoad ).Indent( num ) + "\r\n";
 				}
 
-				if( m_Platform == Global.Platform.DotNet )
+				if( m_Platform == Global.Platform.SmartDevice )
 				{
 					num --;
 					str += "EndComposite".Indent( num ) + "\r\n";

@@ -58,7 +58,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			m_ObjectName     = DktGlobalParameters.ObjectName(gridElement);
 			// Page size is taken from the Web layout and kept as text.
 			m_PageSize       = DktGlobalParameters.PageSize(m_LayoutNode, Global.Platform.Web);
-			string panelName = Global.PanelName("", m_ObjectName, Global.ObjType.Grid);
+			string panelName = Global.PanelName("", m_ObjectName, DktGlobalParameters.ObjType(gridElement));
 		
 			if (m_LayoutNode != null)
 			{

@@ -58,7 +58,7 @@ namespace  SyriVia.Patterns.PXWorkWith.Helpers
 			m_ObjectName     = DktGlobalParameters.ObjectName(gridElement);
 			// Panel name used when defining custom variables, so filter variables and grid custom
 			// variables share the same panel scope.
-			string            panelName              = Global.PanelName("", m_ObjectName, Global.ObjType.Grid);
+			string            panelName              = Global.PanelName("", m_ObjectName, DktGlobalParameters.ObjType(gridElement));
 		
 			if (m_LayoutNode != null)
 			{

@@ -17,10 +17,10 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
         /// Type of object to generate based on a "gridElement"
         /// </summary>
         /// <param name="gridElement">SectionElement or SelectionElement or PromptElement</param>
-        /// <returns>Type: Main, Section, Query, Component, Popup or Prompt</returns>
+        /// <returns>Type: WorkWithMain, WorkWithSubordinate, Query, Component, Popup or Prompt</returns>
         public static SyriVia.Patterns.PXTools.Helper.Global.ObjType ObjType(UGridElement gridElement)
         {
-            // Main is the fallback for any element that is not a section, selection or prompt, and
+            // WorkWithMain is the fallback for any element that is not a section, selection or prompt, and
             // for a selection whose level type matches none of the cases below.
             SyriVia.Patterns.PXTools.Helper.Global.ObjType ret = SyriVia.Patterns.PXTools.Helper.Global.ObjType.WorkWithMain;
             if (gridElement is SectionElement)
@@ -33,7 +33,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                 SelectionElement selectionElement = (SelectionElement)gridElement;
                 LevelElement parenLevelElement = selectionElement.Parent;
                 // Level types are compared as exact, case-sensitive strings; an unlisted type
-                // keeps Main.
+                // keeps WorkWithMain.
                 switch (parenLevelElement.Type)
                 {
                     case "Query":
@@ -176,18 +176,18 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                 pageSize = SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(mainNode, "page");
                 if (pageSize != "<unlimited>")
                 {
-                    // On Java "<default>" becomes a runtime variable; on other platforms
+                    // On Web "<default>" becomes a runtime variable; on other platforms
                     // "<default>" is returned unchanged.
-                    if (pageSize == "<default>" && platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Java)
+                    if (pageSize == "<default>" && platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Web)
                         pageSize = "&PageRows";
 
                     // An empty page attribute is an error unless the value is "<unlimited>".
                     if (pageSize == "")
                         throw new Artech.Packages.Patterns.PatternApplicationException("GridRows cannot be null.");
                 }
-                else if (platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Java)
+                else if (platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Web)
                 {
-                    // On Java "<unlimited>" becomes "0"; on other platforms the "<unlimited>" text
+                    // On Web "<unlimited>" becomes "0"; on other platforms the "<unlimited>" text
                     // is returned as is.
                     pageSize = "0";
                 }
@@ -198,7 +198,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
         public static SyriVia.Patterns.PXTools.Helper.TemplateType TemplateType(UGridElement gridElement)
         {
             SyriVia.Patterns.PXTools.Helper.Global.ObjType objType = ObjType(gridElement);
-            // Every type except Section and Prompt uses the multi-row object template.
+            // Every type except WorkWithSubordinate and Prompt uses the multi-row object template.
             switch (objType)
             {
                 case SyriVia.Patterns.PXTools.Helper.Global.ObjType.WorkWithMain:

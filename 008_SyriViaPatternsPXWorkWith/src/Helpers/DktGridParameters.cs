@@ -269,8 +269,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			if (m_TrnNode != null)
 				m_Transaction = Transaction.Get(instance.Model, Global.KBQualifiedName(Global.NodeName(m_TrnNode)));
 
-			m_IsPopup = (m_Type == Global.ObjType.Popup) || (m_Type == Global.ObjType.ExitPopup);
-			m_IsComponent = (m_Type == Global.ObjType.Component) || (m_Type == Global.ObjType.SDComponent);
+			m_IsPopup = (m_Type == Global.ObjType.Popup) || (m_Type == Global.ObjType.Popup);
+			m_IsComponent = (m_Type == Global.ObjType.Component) || (m_Type == Global.ObjType.Component);
 			// Business-component mode needs both the transaction element and the loaded
 			// transaction, the BC flag set to "true" (or "<default>" with the instance default
 			// on), and at least one of the Insert, Update or Delete modes; read-only grids never
@@ -581,13 +581,13 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
 			// Scrolling is on when the setting is "Enabled"; otherwise the global "Allways"
 			// behavior turns it off everywhere, and any other value keeps it on for everything but
-			// smart-device components.
+			// components.
 			if (gridScroll == "Enabled")
 				m_GridScroll = true;
 			else if (GlobalWorkWithConfig.Config.Grid("GridScrollDisabledBehavior") == "Allways")
 				m_GridScroll = false;
 			else
-				m_GridScroll = (Type != Global.ObjType.SDComponent);
+				m_GridScroll = (Type != Global.ObjType.Component);
 
 			m_DynamicPagingButtons = m_NeedPaging && GlobalWorkWithConfig.Config.Grid("EnableDisablePaging").ToLower() == "true";
 			m_NeedCurrentPage = m_NeedPaging || m_DynamicPagingButtons;
@@ -791,7 +791,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			{
 				// On web popups a Cancel action is added only when the config asks for it and no
 				// cancel exists yet.
-				if (m_Type == Global.ObjType.Popup || m_Type == Global.ObjType.ExitPopup)
+				if (m_Type == Global.ObjType.Popup || m_Type == Global.ObjType.Popup)
                     if (GlobalWorkWithConfig.Config.Form("GenerateCloseActionOnPopup").ToLower() == "true" && !bottomActions.HasCancelAction())
 						bottomActions.Add(ActionButton.CreateStandardAction("Cancel", null, null, m_KBModel));
 			}

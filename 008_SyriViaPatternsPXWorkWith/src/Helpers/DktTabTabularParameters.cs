@@ -113,7 +113,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             }
             m_TemplateHelper = new TemplateHelper(m_Platform, m_TemplateType, instance.TemplatesGroup, m_TemplateObject, templateElementName, "", instance.Model);
 
-            m_Type = Global.ObjType.Panel;
+            m_Type = Global.ObjType.Tabular;
 
             SectionsElement hostOfSections = GlobalWW.SectionParentSections(sectionElement);
             ViewElement hostOfAllSections = hostOfSections.Parent;
@@ -151,7 +151,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
             // A panel with no parameters of its own inherits them from the node two levels up,
             // which is the same node later kept as the view node.
-            if (m_Type == Global.ObjType.Panel && m_ParameterList.HasParms() == false)
+            if (m_Type == Global.ObjType.Tabular && m_ParameterList.HasParms() == false)
                 m_ParameterList = new ParameterList(m_TabNode.ParentNode.ParentNode);
 
             // Repeats the earlier lookup; it only overwrites m_TrnNode when the tab itself has a

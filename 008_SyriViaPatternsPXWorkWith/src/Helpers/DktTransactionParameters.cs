@@ -121,9 +121,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
             XmlFix.TypeReference(m_TransactionNode);
 
-            // Subroutine replacement runs only for Windows. Standard command replacement below
+            // Subroutine replacement runs only for SmartDevice. Standard command replacement below
             // runs for every platform.
-            if (m_Platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.Windows)
+            if (m_Platform == SyriVia.Patterns.PXTools.Helper.Global.Platform.SmartDevice)
                 XmlFix.ReplaceSubroutines(m_TransactionNode);
 
             XmlFix.ReplaceStandardCommands(m_TransactionNode, platform);
@@ -187,13 +187,13 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             m_Type = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Transaction;
 
             // Any type value other than these three leaves the default Transaction. "Popup" maps
-            // to Procedure and "Component" to WebComponent.
+            // to Popup and "Component" to Component.
             if (SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "type") == "Transaction")
                 m_Type = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Transaction;
             if (SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "type") == "Component")
                 m_Type = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Component;
             if (SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "type") == "Popup")
-                m_Type = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Process;
+                m_Type = SyriVia.Patterns.PXTools.Helper.Global.ObjType.Popup;
             // The comparison is case-insensitive, so "True" or "TRUE" also mark a workflow task.
             m_IsGXFlowTask = SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(m_TransactionNode, "isGXFlowTask").ToLower() == "true";
 
@@ -295,7 +295,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                         m_BottomActionButtons.Add(btn_cancel);
                         m_TopActionButtons.Remove(btn_cancel);
                     }
-                    else if ((m_Type != SyriVia.Patterns.PXTools.Helper.Global.ObjType.Component && m_Type != SyriVia.Patterns.PXTools.Helper.Global.ObjType.Process) || (m_Type == SyriVia.Patterns.PXTools.Helper.Global.ObjType.Process && GlobalWorkWithConfig.Config.Form("GenerateCloseActionOnPopup").ToLower() == "true"))
+                    else if ((m_Type != SyriVia.Patterns.PXTools.Helper.Global.ObjType.Component && m_Type != SyriVia.Patterns.PXTools.Helper.Global.ObjType.Popup) || (m_Type == SyriVia.Patterns.PXTools.Helper.Global.ObjType.Popup && GlobalWorkWithConfig.Config.Form("GenerateCloseActionOnPopup").ToLower() == "true"))
                     {
                         string caption = GlobalWorkWithConfig.Config.Label("ButtonCancel");
                         if (caption == string.Empty) caption = " ";

@@ -20,7 +20,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 	{
 		/// <summary>
 		/// Maps a generated object to its ObjType. Selection-based kinds are split by the parent
-		/// level's Type string. An unmatched Type string falls back to the plain Selection value.
+		/// level's Type string. An unmatched Type string falls back to the WorkWithMain value.
 		/// Unknown objects give NoDefaultObject.
 		/// </summary>
 		public static Global.ObjType ObjectType(Artech.Packages.Patterns.Engine.InstanceObject instanceObject)

@@ -54,9 +54,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			// built here.
 			if (trnModeActions != null)
 			{
-				// On GX every item must be an ImageAction, on other platforms an ActionButton. A
+				// On Web every item must be an ImageAction, on other platforms an ActionButton. A
 				// mismatched item makes the foreach cast throw.
-				if (m_Platform == PX.Global.Platform.GX)
+				if (m_Platform == PX.Global.Platform.Web)
 				{
 					foreach (ImageAction trnModeAction in trnModeActions)
 					{
@@ -111,7 +111,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 					m_DeleteGridAction = CreateModeAction("Delete", parm);
 					m_DeleteGridAction.IgnoreEvent = true;
 				}
-				if (m_Platform == PX.Global.Platform.GX)
+				if (m_Platform == PX.Global.Platform.Web)
 				{
 					if (m_InsertImageAction == null) m_InsertImageAction = CreateImageAction("Insert", parm);
 				}
@@ -214,7 +214,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		}
 		
 		/// <summary>
-		/// Outside GX only Insert produces a button, and it also appears in the menu options. On
+		/// Outside Web only Insert produces a button, and it also appears in the menu options. On
 		/// the other platforms, popup width and height are passed empty.
 		/// </summary>
 		private ActionButton CreateActionButton(string mode, PX.ParameterList parentParameters)
@@ -223,7 +223,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			// Crear la acción correspondiente al modo.
 			if (IsModeEnabled(mode))
 			{
-				if (m_Platform == PX.Global.Platform.GX)
+				if (m_Platform == PX.Global.Platform.Web)
 				{
 					if ((mode == "Insert" || mode == "Update" || mode == "Delete" || mode == "Display"))
 					{
@@ -312,14 +312,14 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		}
 		
 		/// <summary>
-		/// GX result for Display, as an example: the transaction call with "TrnMode.Display", then
+		/// Web result for Display, as an example: the transaction call with "TrnMode.Display", then
 		/// ", " and the target variable. When it goes to the view, the view call is used instead
 		/// and ,"" is added at the end. Other modes return only the transaction call.
 		/// </summary>
 		private string CreateLinkString(string mode, PX.ParameterList parentParameters)
 		{
 			string linkString = "";
-			if (m_Platform == PX.Global.Platform.GX)
+			if (m_Platform == PX.Global.Platform.Web)
 			{
 				linkString = PX.Global.TransactionAndParameters(m_Transaction, "TrnMode." + mode, parentParameters);
 				if (mode == "Display")
@@ -367,12 +367,12 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			}
 			else
 			{
-				// Mobile link, as an example: <grid panel name>.<level name>.Detail.Insert(). The
+				// Mobile link, as an example: <SD Work With name>.<level name>.Detail.Insert(). The
 				// parameter list is always empty.
 				string linkParameters = "";
 				System.Xml.XmlNode levelNode = PX.Global.ParentNode(m_Grid, "level");
 				System.Xml.XmlNode appNode = m_Grid.OwnerDocument.FirstChild;
-				string levelGridName = PX.Global.PanelName("", PX.Global.AttributeValue(appNode, "smartDeviceName"), PX.Global.ObjType.Grid);
+				string levelGridName = PX.Global.PanelName("", PX.Global.AttributeValue(appNode, "smartDeviceName"), PX.Global.ObjType.PXWWSmartDevice);
 				linkString = levelGridName + "." + PX.Global.NodeName(levelNode) + ".Detail." + mode + "(" + linkParameters + ")";
 			}
 			return linkString;

@@ -31,14 +31,14 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
 
         /// <summary>
-        /// Only Genexus16 gets pre-code. Grid rows are saved before the event so &amp;GridRows,
+        /// Only Web gets pre-code. Grid rows are saved before the event so &amp;GridRows,
         /// &amp;SelectedRows and &amp;UnselectedRows are filled when the body reads them.
         /// </summary>
         public override string MultiRowPreviousCode(bool hasMultiRowActionsWithSelectionRow, bool forceGridLoad, bool needGridState)
         {
             string code = "";
 
-            if (m_Platform != Global.Platform.Genexus16)
+            if (m_Platform != Global.Platform.Web)
                 return code;
 
             if (forceGridLoad)
@@ -103,9 +103,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             int num = 0;
             string str = "";
 
-            // Platforms other than Genexus16 use the built-in "For Each Selected Line" loop and
+            // Platforms other than Web use the built-in "For Each Selected Line" loop and
             // ignore saveRows, selectRows and the empty-selection check.
-            if (m_Platform != Global.Platform.Genexus16)
+            if (m_Platform != Global.Platform.Web)
             {
                 str = str + Global.AttributeValue(m_Node, "multiRowPreviousCode") + "\r\n";
                 str += "For Each Selected Line\r\n";

@@ -215,7 +215,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 					// Events and subroutines take no parameter list, so none is built for them.
 					if (m_CallType != "Event" && m_CallType != "Subroutine")
 					{
-						__Parameters = Global.CommaList(m_Node, "parameters/parameter", "");
+						__Parameters = m_Node.CommaList("parameters/parameter", "");
 						string __RecS = "";
 						if (m_SaveRows == "SDT as First Parameter")
 						{

@@ -31,7 +31,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                 AddComboOption(order);
             }
 
-            if (platform == Patterns.PXTools.Helper.Global.Platform.GeneXus)
+            if (platform == Patterns.PXTools.Helper.Global.Platform.Web)
             {
                 // Column ordering is on when the grid's orders node says "true", or when the node
                 // is absent or says "<default>" and the model grid setting enables it.

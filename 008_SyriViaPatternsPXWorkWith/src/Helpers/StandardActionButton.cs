@@ -51,7 +51,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                     // The Smart Device name comes from the document's first child, taken to be the
                     // instance root.
                     XmlNode pnode = m_Node.OwnerDocument.FirstChild;
-                    string panelName = Global.PanelName("", Global.AttributeValue(pnode, "smartDeviceName"), Global.ObjType.Panel);
+                    string panelName = Global.PanelName("", Global.AttributeValue(pnode, "smartDeviceName"), Global.ObjType.PXWWSmartDevice);
                     // Produces text like "Panel.Level.Detail.Update(CustomerId)", built from the
                     // panel name, the level node name, and the action name.
                     return panelName + "." + Global.NodeName(levelNode) + ".Detail." + m_Name + "(" + keyParms + ")";

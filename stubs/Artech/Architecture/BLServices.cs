@@ -9,12 +9,17 @@ namespace Artech.Architecture.BL.Framework.Services
 {
 	public partial class KnowledgeManagerService
 	{
-		/// <summary>Reads &lt;Part&gt;&lt;Source&gt;text&lt;/Source&gt;&lt;/Part&gt; into a source part.</summary>
+		/// <summary>
+		/// Reads a part's XML into it: a pattern part's element tree, a smart device panel's layout as a whole, or
+		/// &lt;Part&gt;&lt;Source&gt;text&lt;/Source&gt;&lt;/Part&gt; into a source part; the XML read replaces what the part held.
+		/// </summary>
 		public void ImportInPart(XmlReader reader, KBObjectPart part)
 		{
 			var doc = new XmlDocument();
 			doc.Load(reader);
-			if (part is Artech.Genexus.Common.Parts.SourcePart source && doc.SelectSingleNode("/Part/Source") is XmlNode node)
+			if (part is Artech.Packages.Patterns.Objects.PatternInstancePart pattern) pattern.LoadXml(doc);
+			else if (part is Artech.Patterns.WorkWithDevices.Parts.SDPanelPart sd) sd.Document = doc;
+			else if (part is Artech.Genexus.Common.Parts.SourcePart source && doc.SelectSingleNode("/Part/Source") is XmlNode node)
 				source.Source = node.InnerText;
 			part.SetModeModified();
 		}
@@ -40,6 +45,13 @@ namespace Artech.Architecture.BL.Framework.Services
 	{
 		public static KnowledgeManagerService KnowledgeManager { get; } = new KnowledgeManagerService();
 	}
+}
+
+namespace Artech.Architecture.BL.Framework
+{
+	/// <summary>Marks a class whose instances hold references to KB objects.</summary>
+	[AttributeUsage(AttributeTargets.Class)]
+	public class ReferencedTypeAttribute : Attribute { }
 }
 
 namespace Artech.Common.Diagnostics

@@ -3,6 +3,8 @@ using System;
 using Artech.Common.Properties;
 using System.Collections.Generic;
 using System.Linq;
+using Artech.Architecture.Common.Descriptors;
+using Artech.Udm.Framework.References;
 
 namespace Artech.Architecture.Common.Objects
 {
@@ -12,10 +14,14 @@ namespace Artech.Architecture.Common.Objects
 		public Guid Type { get; }
 		public int Id { get; }
 		public override string ToString() => Type + ":" + Id;
+		public static bool operator ==(EntityKey a, EntityKey b) => a.Type == b.Type && a.Id == b.Id;
+		public static bool operator !=(EntityKey a, EntityKey b) => !(a == b);
 	}
 
 	public partial class Entity : PropertiesObject
 	{
+		public enum Modification { Update }
+
 		static int s_NextId;
 		public Entity() { Id = ++s_NextId; }
 		public int Id { get; set; }
@@ -31,30 +37,40 @@ namespace Artech.Architecture.Common.Objects
 	{
 		public KBObject() { Parts = new KBObjectParts(this); }
 		public KBObject(KBModel model) : this() { Model = model; }
+		/// <summary>The object's type is the Guid of its class; its parts are those of its KBObjectComposition, created with it.</summary>
+		public KBObject(KBModel model, Guid type) : this(model)
+		{
+			var composition = (KBObjectCompositionAttribute)System.Attribute.GetCustomAttribute(GetType(), typeof(KBObjectCompositionAttribute));
+			foreach (var partType in composition?.Parts ?? new Type[0])
+				Parts.Add((KBObjectPart)Activator.CreateInstance(partType, this));
+		}
 		public KBObjectParts Parts { get; }
 		public KBObject Parent { get; set; }
 		public Module Module { get; set; }
 		public QualifiedName QualifiedName => new QualifiedName(Module != null && Module.Name != "Root Module" ? Module.Name : "", Name);
-		public virtual string TypeDescriptor => GetType().Name;
 		public Guid Guid { get; set; } = Guid.NewGuid();
 		public bool Dirty { get; set; }
 		public virtual bool IsComponent => false;
-		public bool IsGeneratedByPattern => GetPropertyValue<object>("Pattern") != null;
+
+		/// <summary>The categories the object is put in.</summary>
+		readonly List<Entity> m_Categories = new List<Entity>();
+		public IEnumerable<Entity> Categories => m_Categories.ToArray();
+		public void AddCategory(KBCategory category) { if (category != null && !m_Categories.Contains(category)) m_Categories.Add(category); }
+		public void RemoveCategory(Entity category) => m_Categories.Remove(category);
+
+		/// <summary>The objects whose parent is this one refer to it.</summary>
+		public IEnumerable<EntityReference> GetReferencesTo() => Model.Objects.GetAll().Where(o => o.Parent == this).Select(o => new EntityReference(o.Key)).ToList();
 
 		public virtual void Save() { if (Model != null) Model.Objects.Add(this); Dirty = false; }
-		public void EnsureSave() => Save();
 		public virtual void Delete() { Model?.Objects.Remove(this); }
 
 		public static KBObject Get(KBModel model, EntityKey key) => model.Objects.Get(key);
 		public static KBObject Get(KBModel model, Guid type, QualifiedName name) => model.Objects.Get(type, name);
 		public static T Get<T>(KBModel model, string name) where T : KBObject => model.Objects.GetAll<T>().FirstOrDefault(o => string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase));
-		public static IEnumerable<KBObject> GetAll(KBModel model) => model.Objects.GetAll();
 		public static KBObject Create(KBModel model, Guid type)
 		{
-			foreach (var t in typeof(KBObject).Assembly.GetTypes().Concat(AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })))
-				if (typeof(KBObject).IsAssignableFrom(t) && !t.IsAbstract && t.GUID == type)
-					return (KBObject)Activator.CreateInstance(t, model);
-			throw new ArgumentException("Unknown object type " + type);
+			var t = LoadedTypes.Find(type, c => typeof(KBObject).IsAssignableFrom(c) && !c.IsAbstract) ?? throw new ArgumentException("Unknown object type " + type);
+			return (KBObject)Activator.CreateInstance(t, model);
 		}
 		public override string ToString() => Name;
 	}
@@ -67,35 +83,49 @@ namespace Artech.Architecture.Common.Objects
 		public void Add(KBObjectPart part) { part.KBObject = m_Owner; m_Parts.Add(part); }
 		public T Get<T>() where T : KBObjectPart => m_Parts.OfType<T>().FirstOrDefault();
 		public KBObjectPart Get(Guid type) => m_Parts.FirstOrDefault(p => p.Type == type);
+		public KBObjectPart this[Guid type] => Get(type);
 		public IEnumerator<KBObjectPart> GetEnumerator() => m_Parts.GetEnumerator();
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 	}
 
-	/// <summary>A part of an object (source, rules, events...).</summary>
+	/// <summary>A part of an object (source, rules, events...); a part is created for its object with its type's Guid, and keeps its data serialized as bytes.</summary>
 	public partial class KBObjectPart : PropertiesObject
 	{
 		public KBObjectPart() { }
 		public KBObjectPart(KBObject obj) { KBObject = obj; }
+		public KBObjectPart(Guid type, KBObject obj) : this(obj) { }
 		public KBObject KBObject { get; set; }
 		public virtual Guid Type => GetType().GUID;
+		public virtual string Name { get; set; }
 		public KBModel Model => KBObject?.Model;
 		public virtual void EnsureDeserialization() { }
 		public void SetModeModified() { if (KBObject != null) KBObject.Dirty = true; }
+		public void SetModeModified(Entity.Modification mode) => SetModeModified();
+		protected virtual byte[] SerializeData() => new byte[0];
+		protected virtual void DeserializeData(byte[] data) { }
 	}
+
+	/// <summary>A part of an object of type T.</summary>
+	public abstract partial class KBPart<T> : KBObjectPart where T : KBObject { }
 
 	public partial class Module : KBObject
 	{
-		public Module() { }
 		public Module(KBModel model) : base(model) { }
 		public static Module Get(KBModel model, string name) => model.Objects.GetAll<Module>().FirstOrDefault(m => m.Name == name);
 	}
 
 	public partial class Folder : KBObject
 	{
-		public Folder() { }
 		public Folder(KBModel model) : base(model) { }
-		public static Folder Get(KBModel model, string name) => Get<Folder>(model, name);
 		public static Folder Get(KBModel model, QualifiedName name) => Get<Folder>(model, name.ObjectName);
+	}
+
+	/// <summary>A category of the knowledge base, which objects are put in; found by name, with the categories under it (their Parent).</summary>
+	public partial class KBCategory : KBObject
+	{
+		public KBCategory(KBModel model) : base(model) { }
+		public static KBCategory Get(KBModel model, string name) => model.Objects.GetAll<KBCategory>().FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
+		public IEnumerable<KBCategory> SubCategories => Model.Objects.GetAll<KBCategory>().Where(c => c.Parent == this);
 	}
 
 	public partial class QualifiedName
@@ -104,6 +134,8 @@ namespace Artech.Architecture.Common.Objects
 		public QualifiedName(string module, string name) { ModuleName = module ?? ""; ObjectName = name; }
 		public string ModuleName { get; }
 		public string ObjectName { get; }
+		/// <summary>Whether this names the object: its qualified name, or its name alone when this gives no module.</summary>
+		internal bool Names(KBObject obj) => obj.QualifiedName.Equals(this) || (string.IsNullOrEmpty(ModuleName) && string.Equals(obj.Name, ObjectName, StringComparison.OrdinalIgnoreCase));
 		public override string ToString() => string.IsNullOrEmpty(ModuleName) ? ObjectName : ModuleName + "." + ObjectName;
 		public override bool Equals(object obj) => obj is QualifiedName q && string.Equals(q.ToString(), ToString(), StringComparison.OrdinalIgnoreCase);
 		public override int GetHashCode() => ToString().ToLowerInvariant().GetHashCode();

@@ -1,6 +1,7 @@
 // Stand-in for the host IDE's API: the descriptors of the object types the packages register.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using Artech.Architecture.Common.Objects;
 
@@ -8,10 +9,10 @@ namespace Artech.Architecture.Common.Descriptors
 {
 	public partial class KBObjectDescriptor
 	{
-		public KBObjectDescriptor(Guid id, string name, Type type) { Id = id; Name = name; ObjectType = type; }
+		public KBObjectDescriptor(Guid id, string name, Type type) { Id = id; Name = name; }
 		public Guid Id { get; }
 		public string Name { get; }
-		public Type ObjectType { get; }
+		public Icon Icon { get; set; }
 	}
 }
 
@@ -28,11 +29,12 @@ namespace Artech.Architecture.Common.Packages
 		{
 			var d = m_Descriptors.FirstOrDefault(x => x.Id == type);
 			if (d != null) return d;
-			foreach (var t in AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } }))
-				if (typeof(KBObject).IsAssignableFrom(t) && t.GUID == type) { d = new KBObjectDescriptor(type, t.Name, t); m_Descriptors.Add(d); return d; }
-			return null;
+			var t = LoadedTypes.FindObjectType(type);
+			if (t == null) return null;
+			d = new KBObjectDescriptor(type, t.Name, t);
+			m_Descriptors.Add(d);
+			return d;
 		}
 		public void Register(KBObjectDescriptor descriptor) => m_Descriptors.Add(descriptor);
-		public IEnumerable<KBObjectDescriptor> Descriptors => m_Descriptors;
 	}
 }

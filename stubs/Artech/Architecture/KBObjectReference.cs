@@ -1,13 +1,19 @@
-// Stand-in for the host IDE's API: a reference to a KB object by its type and qualified name, kept as "Type:Name".
+// Stand-in for the host IDE's API: a reference to a KB object by its type and qualified name, kept as "Type:Name", and read
+// as well from the form the host saves in instance files, "<type-guid>-Name" (the form the version adapters write).
 using System;
 using System.Linq;
+using Artech.Common.Helpers.Strings;
 
 namespace Artech.Architecture.Common.Objects
 {
 	public partial class KBObjectReference
 	{
+		/// <summary>A reference to no object.</summary>
+		public KBObjectReference() : this("", "") { }
 		public KBObjectReference(KBObject obj) { TypeName = obj.GetType().Name; Name = obj.QualifiedName.ToString(); }
 		public KBObjectReference(string typeName, string name) { TypeName = typeName; Name = name; }
+		/// <summary>A reference to the object with this key in the model the IDE has open.</summary>
+		public KBObjectReference(EntityKey key) : this(Artech.Architecture.UI.Framework.Services.UIServices.KB.CurrentModel.Objects.Get(key)) { }
 		public string TypeName { get; }
 		public string Name { get; }
 		public string KeyString => TypeName + ":" + Name;
@@ -18,6 +24,10 @@ namespace Artech.Architecture.Common.Objects
 			var i = s.IndexOf(':');
 			return i < 0 ? FromTypeGuid(s) ?? new KBObjectReference("", s) : new KBObjectReference(s.Substring(0, i), s.Substring(i + 1));
 		}
+
+		/// <summary>"&lt;type-guid&gt;-Name" as a reference to the object of that type; null for any other text.</summary>
+		static KBObjectReference FromTypeGuid(string s) =>
+			GuidString.TryParseGuidPrefix(s, out var type, out var name) && s[36] == '-' && name.Length > 0 ? new KBObjectReference(LoadedTypes.FindObjectType(type)?.Name ?? "", name) : null;
 
 		public KBObject GetKBObject(KBModel model)
 		{
@@ -33,23 +43,10 @@ namespace Artech.Udm.Framework.References
 {
 	using Artech.Architecture.Common.Objects;
 
-	/// <summary>A reference from one object to another.</summary>
+	/// <summary>A reference from one object to another, known by the object it comes from.</summary>
 	public partial class EntityReference
 	{
-		public EntityReference(EntityKey from, EntityKey to) { From = from; To = to; }
+		public EntityReference(EntityKey from) { From = from; }
 		public EntityKey From { get; }
-		public EntityKey To { get; }
-	}
-}
-
-namespace Artech.Architecture.Common.Objects
-{
-	using System.Collections.Generic;
-	using Artech.Udm.Framework.References;
-
-	public partial class KBObject
-	{
-		/// <summary>The objects whose parent is this one refer to it.</summary>
-		public IEnumerable<EntityReference> GetReferencesTo() => Model.Objects.GetAll().Where(o => o.Parent == this).Select(o => new EntityReference(o.Key, Key)).ToList();
 	}
 }

@@ -13,6 +13,7 @@ namespace Artech.Common.Properties
 		public virtual object GetPropertyValue(string name) => m_Properties.TryGetValue(name, out var v) ? v : null;
 		public virtual T GetPropertyValue<T>(string name) => PropertyValueConverter.Convert<T>(GetPropertyValue(name));
 		public virtual void SetPropertyValue(string name, object value) => m_Properties[name] = value;
+		public void SetPropertyValue<T>(string name, T value) => SetPropertyValue(name, (object)value);
 		public virtual void SilentSetPropertyValue(string name, object value) => SetPropertyValue(name, value);
 		public virtual bool IsPropertyDefault(string name) => !m_Properties.ContainsKey(name);
 		public virtual void ResetProperty(string name) => m_Properties.Remove(name);

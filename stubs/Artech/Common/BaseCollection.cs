@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace Artech.Common.Collections
 {
@@ -20,6 +21,9 @@ namespace Artech.Common.Collections
 
 	public partial class BaseCollection<T> : List<T>, IBaseCollection<T>
 	{
+		public BaseCollection() { }
+		public BaseCollection(IEnumerable<T> items) { AddRange(items); }
+
 		public event EventHandler<CollectionItemEventArgs<T>> ItemAdded;
 
 		public new void Add(T item)
@@ -39,7 +43,20 @@ namespace Artech.Common.Collections
 			ItemAdded?.Invoke(this, new CollectionItemEventArgs<T>(item));
 		}
 
+		/// <summary>The items as they are now, in a collection of their own.</summary>
+		public new IBaseCollection<T> AsReadOnly()
+		{
+			var copy = new BaseCollection<T>();
+			copy.AddRange(this);
+			return copy;
+		}
+
 		void ICollection<T>.Add(T item) => Add(item);
 		void IList<T>.Insert(int index, T item) => Insert(index, item);
+	}
+
+	public static class CollectionExtensions
+	{
+		public static bool IsEmpty<T>(this IEnumerable<T> items) => !items.Any();
 	}
 }

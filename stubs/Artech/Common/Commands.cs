@@ -14,8 +14,7 @@ namespace Artech.Common.Framework.Commands
 	public partial class CommandData
 	{
 		public CommandData() { }
-		public CommandData(object context) { Context = context; }
-		public object Context { get; set; }
+		public CommandData(object context) { }
 	}
 
 	public partial class CommandKey
@@ -29,7 +28,6 @@ namespace Artech.Common.Framework.Commands
 	}
 
 	public delegate bool ExecHandler(CommandData data);
-	public delegate bool QueryHandler(CommandData data, ref CommandStatus status);
 
 	public interface ICommandTarget
 	{
@@ -42,7 +40,6 @@ namespace Artech.Common.Framework.Commands
 	{
 		readonly Dictionary<CommandKey, ExecHandler> m_Handlers = new Dictionary<CommandKey, ExecHandler>();
 		public void AddCommand(CommandKey key, ExecHandler exec) => m_Handlers[key] = exec;
-		public void AddCommand(CommandKey key, ExecHandler exec, QueryHandler query) => m_Handlers[key] = exec;
 		public IEnumerable<CommandKey> Keys => m_Handlers.Keys;
 		public bool Exec(CommandKey key, CommandData data) => m_Handlers.TryGetValue(key, out var h) && h(data);
 	}

@@ -13,6 +13,8 @@ namespace Artech.Common.Helpers.Templates.Generator
 {
 	public partial class GeneratorParameters : Dictionary<string, object>
 	{
+		/// <summary>The values by name, as the template's Property directives read them.</summary>
+		public GeneratorParameters Properties => this;
 	}
 
 	public static class Generator

@@ -27,7 +27,6 @@ namespace Artech.Common.Properties
 		public string Category { get; set; }
 		public string TypeName { get; set; } = typeof(string).AssemblyQualifiedName;
 		public string EditorTypeName { get; set; } = "";
-		public object DefaultValue { get; set; }
 		public ResolverCollection Resolvers { get; private set; } = new ResolverCollection();
 		public PropDefinition Clone() { var c = (PropDefinition)MemberwiseClone(); c.Resolvers = Resolvers.Clone(); return c; }
 	}

@@ -1,4 +1,5 @@
-// Stand-in for the host IDE's API: the object types of the knowledge base (transactions, panels, procedures, ...).
+// Stand-in for the host IDE's API: the object types of the knowledge base (transactions, panels, procedures, ...), with the
+// attributes' titles, formula and class, a table's subordinated tables and transactions, and a theme's classes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,12 +7,18 @@ using System.Runtime.InteropServices;
 using Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common.Parts;
 
+namespace Artech.Genexus.Common
+{
+	/// <summary>What kind of attribute it is: a plain one, or an item or attribute of a collection.</summary>
+	public enum AttributeClass { Normal, CollectionItem, CollectionAttribute }
+}
+
 namespace Artech.Genexus.Common.Objects
 {
 	static class GxObjectLookup
 	{
 		public static T Get<T>(KBModel model, QualifiedName name) where T : KBObject =>
-			name == null ? null : model.Objects.GetAll<T>().FirstOrDefault(o => o.QualifiedName.Equals(name) || (string.IsNullOrEmpty(name.ModuleName) && string.Equals(o.Name, name.ObjectName, StringComparison.OrdinalIgnoreCase)));
+			name == null ? null : model.Objects.GetAll<T>().FirstOrDefault(name.Names);
 	}
 
 	[Guid("1db606f2-af09-4cf9-a3b5-b481519d28f6")]
@@ -29,7 +36,6 @@ namespace Artech.Genexus.Common.Objects
 		public WebFormPart WebForm { get; }
 		public static Transaction Get(KBModel model, QualifiedName name) => GxObjectLookup.Get<Transaction>(model, name);
 		public static IEnumerable<Transaction> GetAll(KBModel model) => model.Objects.GetAll<Transaction>();
-		public static Transaction Create(KBModel model) => new Transaction(model);
 	}
 
 	[Guid("c9584656-94b6-4ccd-890f-332d11fc2c25")]
@@ -49,15 +55,18 @@ namespace Artech.Genexus.Common.Objects
 		public override bool IsComponent => string.Equals(GetPropertyValue<string>("WEB_COMP"), "Yes", StringComparison.OrdinalIgnoreCase) || GetPropertyValue<bool>("WEB_COMP");
 		public static WebPanel Get(KBModel model, QualifiedName name) => GxObjectLookup.Get<WebPanel>(model, name);
 		public static IEnumerable<WebPanel> GetAll(KBModel model) => model.Objects.GetAll<WebPanel>();
-		public static WebPanel Create(KBModel model) => new WebPanel(model);
+	}
+
+	public partial class WebPanelReference : KBObjectReference
+	{
+		public WebPanelReference() { }
+		public WebPanelReference(WebPanel panel) : base(panel) { }
 	}
 
 	[Guid("d5d6bc8c-4c55-4b48-9a16-9ec7bd1bd31b")]
 	public partial class WorkPanel : KBObject
 	{
-		public WorkPanel(KBModel model) : base(model) { Parts.Add(Rules = new RulesPart()); Parts.Add(Events = new EventsPart()); Parts.Add(Variables = new VariablesPart()); }
-		public RulesPart Rules { get; }
-		public EventsPart Events { get; }
+		public WorkPanel(KBModel model) : base(model) { Parts.Add(new RulesPart()); Parts.Add(new EventsPart()); Parts.Add(Variables = new VariablesPart()); }
 		public VariablesPart Variables { get; }
 		public static WorkPanel Get(KBModel model, QualifiedName name) => GxObjectLookup.Get<WorkPanel>(model, name);
 	}
@@ -77,8 +86,7 @@ namespace Artech.Genexus.Common.Objects
 	[Guid("c88fffcd-b6f8-0000-8fec-00b5497e2117")]
 	public partial class Report : KBObject
 	{
-		public Report(KBModel model) : base(model) { Parts.Add(Variables = new VariablesPart()); }
-		public VariablesPart Variables { get; }
+		public Report(KBModel model) : base(model) { Parts.Add(new VariablesPart()); }
 		public static Report Get(KBModel model, QualifiedName name) => GxObjectLookup.Get<Report>(model, name);
 	}
 
@@ -115,7 +123,10 @@ namespace Artech.Genexus.Common.Objects
 	{
 		public Theme(KBModel model) : base(model) { }
 		public List<Artech.Common.Properties.Property> Properties { get; } = new List<Artech.Common.Properties.Property>();
-		public static Theme Get(KBModel model, QualifiedName name) => GxObjectLookup.Get<Theme>(model, name);
+		/// <summary>Each class of the theme with its base class ("" for none), from its "Classes" property: "Name:BaseClass" entries separated by ';' (a class without a base class is written alone).</summary>
+		public IDictionary<string, string> Classes =>
+			(GetPropertyValue<string>("Classes") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+				.Select(c => c.Split(':')).ToDictionary(c => c[0].Trim(), c => c.Length > 1 ? c[1].Trim() : "");
 		public static Theme Get(KBModel model, string name) => GxObjectLookup.Get<Theme>(model, new QualifiedName(name));
 		public static IEnumerable<Theme> GetAll(KBModel model) => model.Objects.GetAll<Theme>();
 	}
@@ -124,17 +135,33 @@ namespace Artech.Genexus.Common.Objects
 	public partial class Image : KBObject
 	{
 		public Image(KBModel model) : base(model) { }
-		public static Image Get(KBModel model, QualifiedName name) => GxObjectLookup.Get<Image>(model, name);
 		public static Image Get(KBModel model, string name) => GxObjectLookup.Get<Image>(model, new QualifiedName(name));
 	}
 
 	[Guid("c5f0ef88-9ef8-4218-bf76-915024b3c48f")]
 	public partial class Table : KBObject
 	{
-		public Table(KBModel model) : base(model) { TableStructure = new TableStructure(this); }
+		public Table(KBModel model) : base(model) { TableStructure = new TableStructure(); }
 		public TableStructure TableStructure { get; }
 		public static Table Get(KBModel model, QualifiedName name) => GxObjectLookup.Get<Table>(model, name);
 		public static Table Get(KBModel model, string name) => GxObjectLookup.Get<Table>(model, new QualifiedName(name));
+
+		/// <summary>The other tables that hold all of this table's key among their attributes.</summary>
+		public IEnumerable<TableRelation> SubordinatedTables
+		{
+			get
+			{
+				var key = TableStructure.PrimaryKey.Select(a => a.Attribute).ToList();
+				if (key.Count == 0) return new TableRelation[0];
+				return Model.Objects.GetAll<Table>()
+					.Where(t => t != this && key.All(k => KeyMatch.Holds(t.TableStructure.Attributes.Select(a => a.Attribute), k)))
+					.Select(t => new TableRelation(t)).ToList();
+			}
+		}
+
+		/// <summary>The transactions with a level whose table is this one.</summary>
+		public List<Transaction> AssociatedTransactions =>
+			Model.Objects.GetAll<Transaction>().Where(t => t.Structure.Root != null && t.Structure.Root.WithSubLevels().Any(l => l.AssociatedTable == this)).ToList();
 	}
 
 	[Guid("00972a17-9975-449e-aab1-d26165d51393")]
@@ -144,7 +171,6 @@ namespace Artech.Genexus.Common.Objects
 		public new eDBType Type { get => GetPropertyValue<eDBType>("Type"); set => SetPropertyValue("Type", value); }
 		public bool IsEnumerated => GetPropertyValue<object>("IDEnumDefinedValues") != null;
 		public static Domain Get(KBModel model, string name) => string.IsNullOrEmpty(name) ? null : GxObjectLookup.Get<Domain>(model, new QualifiedName(name));
-		public static Domain Get(KBModel model, QualifiedName name) => GxObjectLookup.Get<Domain>(model, name);
 		public static Domain Create(KBModel model) => new Domain(model);
 	}
 
@@ -155,10 +181,17 @@ namespace Artech.Genexus.Common.Objects
 		public new eDBType Type { get => GetPropertyValue<eDBType>("Type"); set => SetPropertyValue("Type", value); }
 		public Domain DomainBasedOn { get => Domain.Get(Model, GetPropertyValue<string>("Domain")); set => SetPropertyValue("Domain", value?.Name); }
 		public Attribute SuperType { get; set; }
-		public bool ReadOnly { get; set; }
+		/// <summary>The class as the KB stores it (its name, or the value set).</summary>
+		public AttributeClass Class { get => GetPropertyValue<AttributeClass>("Class"); set => SetPropertyValue("Class", value); }
+		public string Title { get => Text("Title") ?? Description; set => SetPropertyValue("Title", value); }
+		public string ColumnTitle => Text("ColumnTitle") ?? Title;
+		public string ContextualTitleProperty => Text("ContextualTitle") ?? Title;
+		/// <summary>The formula's text; null for a stored attribute.</summary>
+		public string Formula => Text("Formula");
+		public string GetPropertyValueString(string name) => GetPropertyValue(name)?.ToString() ?? "";
+		string Text(string name) => string.IsNullOrEmpty(GetPropertyValue(name)?.ToString()) ? null : GetPropertyValue(name).ToString();
 		public static Attribute Get(KBModel model, string name) => GxObjectLookup.Get<Attribute>(model, new QualifiedName(name));
-		public static Attribute Get(KBModel model, QualifiedName name) => GxObjectLookup.Get<Attribute>(model, name);
-		public static IEnumerable<Attribute> GetAll(KBModel model) => model.Objects.GetAll<Attribute>();
+		public static Attribute Get(KBModel model, int id) => model.Objects.GetAll<Attribute>().FirstOrDefault(a => a.Id == id);
 	}
 
 	[Guid("447527b5-9210-4523-898b-5dccb17be60a")]
@@ -176,6 +209,19 @@ namespace Artech.Genexus.Common.Objects
 	public partial class ExternalObject : KBObject
 	{
 		public ExternalObject(KBModel model) : base(model) { }
-		public static ExternalObject Get(KBModel model, QualifiedName name) => GxObjectLookup.Get<ExternalObject>(model, name);
+	}
+
+	/// <summary>A group of subtypes.</summary>
+	[Guid("7d1bf1e7-6b1b-4b1c-8f0b-5f3b1c8a9e21")]
+	public partial class Group : KBObject
+	{
+		public Group(KBModel model) : base(model) { }
+	}
+
+	/// <summary>The Language object of the knowledge base.</summary>
+	[Guid("3d1f3c6e-5b9e-4f0e-9a2c-6f2f7a1b8c41")]
+	public partial class Language : KBObject
+	{
+		public Language(KBModel model) : base(model) { }
 	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for the host IDE's API: small helpers of the IDE (variable definitions, data types, process and version info).
+// Stand-in for the host IDE's API: small helpers of the IDE (variable definitions, data types, property enumerations, process and
+// version info).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +20,11 @@ namespace Artech.Genexus.Common.Helpers
 		public static string BusinessComponent(string name, string type) => Text(name, "bc", type, null);
 		public static string Basic(string name, string description, eDBType type, int length, int decimals, bool signed, Dictionary<string, object> properties) =>
 			Text(name, "basic", type + "(" + length + (decimals > 0 ? "." + decimals : "") + (signed ? "-" : "") + ")", properties);
+
+		/// <summary>Variable names are written with a leading '&amp;'.</summary>
+		public static bool IsVariableName(string name) => name != null && name.StartsWith("&");
+		/// <summary>The name as a variable: "CustomerId" gives "&amp;CustomerId"; a variable name is kept.</summary>
+		public static string VariableName(string name) => IsVariableName(name) ? name : "&" + name;
 	}
 
 	public static class GxProcess
@@ -28,18 +34,37 @@ namespace Artech.Genexus.Common.Helpers
 	}
 }
 
+namespace Artech.Genexus.Common
+{
+	/// <summary>What a type name is parsed into: a variable or an SDT item.</summary>
+	internal interface IDataTypeHolder
+	{
+		eDBType Type { get; set; }
+		Domain DomainBasedOn { get; set; }
+		Objects.Attribute AttributeBasedOn { get; set; }
+		void SetPropertyValue(string name, object value);
+	}
+}
+
 namespace Artech.Genexus.Common.Types
 {
+	using Artech.Genexus.Common.Parts.SDT;
+
+	public enum RuntimeControlType { Edit, CheckBox, ComboBox, DynamicComboBox, ListBox, Radio }
+
 	public static partial class DataType
 	{
-		/// <summary>Sets a variable's type from a type name: a domain, an attribute, an SDT (or one of its levels) or a basic type.</summary>
-		public static void ParseInto(KBModel model, string typeName, Variable variable)
+		public static void ParseInto(KBModel model, string typeName, Variable variable) => Parse(model, typeName, variable);
+		public static void ParseInto(KBModel model, string typeName, SDTItem item) => Parse(model, typeName, item);
+
+		/// <summary>Sets the type from a type name: a domain, an attribute, an SDT (or one of its levels) or a basic type.</summary>
+		static void Parse(KBModel model, string typeName, IDataTypeHolder item)
 		{
-			if (Domain.Get(model, typeName) is Domain domain) { variable.DomainBasedOn = domain; variable.Type = domain.Type; return; }
-			if (Objects.Attribute.Get(model, typeName) is Objects.Attribute attribute) { variable.AttributeBasedOn = attribute; variable.Type = attribute.Type; return; }
-			if (Enum.TryParse(typeName, true, out eDBType basic)) { variable.Type = basic; return; }
-			variable.Type = eDBType.GX_SDT;
-			variable.SetPropertyValue("ATTCUSTOMTYPE", typeName);
+			if (Domain.Get(model, typeName) is Domain domain) { item.DomainBasedOn = domain; item.Type = domain.Type; return; }
+			if (Objects.Attribute.Get(model, typeName) is Objects.Attribute attribute) { item.AttributeBasedOn = attribute; item.Type = attribute.Type; return; }
+			if (Enum.TryParse(typeName, true, out eDBType basic)) { item.Type = basic; return; }
+			item.Type = eDBType.GX_SDT;
+			item.SetPropertyValue("ATTCUSTOMTYPE", typeName);
 		}
 	}
 }
@@ -49,6 +74,16 @@ namespace Artech.Genexus.Common.Properties
 	public static class HTMLATT
 	{
 		public enum Suggest_Enum { None, Incremental, OnRequest }
+	}
+
+	public static class HTMLSFL
+	{
+		public enum BackColorStyle_Enum { None, Header, Report, Uniform }
+	}
+
+	public static class TRN
+	{
+		public enum CommitOnExit_Enum { Yes, No }
 	}
 }
 

@@ -13,6 +13,5 @@ namespace Artech.Genexus.Common
 		public static readonly Guid Domain = typeof(Objects.Domain).GUID;
 		public static readonly Guid Image = typeof(Objects.Image).GUID;
 		public static readonly Guid Table = typeof(Objects.Table).GUID;
-		public static readonly Guid SDT = typeof(Objects.SDT).GUID;
 	}
 }

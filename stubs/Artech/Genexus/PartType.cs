@@ -5,10 +5,6 @@ namespace Artech.Genexus.Common
 {
 	public static class PartType
 	{
-		public static readonly Guid Rules = typeof(Parts.RulesPart).GUID;
 		public static readonly Guid Events = typeof(Parts.EventsPart).GUID;
-		public static readonly Guid Procedure = typeof(Parts.ProcedurePart).GUID;
-		public static readonly Guid Variables = typeof(Parts.VariablesPart).GUID;
-		public static readonly Guid WebForm = typeof(Parts.WebFormPart).GUID;
 	}
 }

@@ -1,5 +1,7 @@
-// Stand-in for the host IDE's API: the source parts of an object (rules, events, procedure source, web form).
+// Stand-in for the host IDE's API: the source parts of an object (rules, events, procedure source, web form) and its documentation part.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Artech.Architecture.Common.Objects;
 
 namespace Artech.Genexus.Common.Parts
@@ -29,5 +31,22 @@ namespace Artech.Genexus.Common.Parts
 	public partial class WebFormPart : KBObjectPart
 	{
 		public string EditableContent { get; set; } = "";
+
+		/// <summary>Whether the form is still the default one the transaction was given.</summary>
+		public bool IsDefault { get; set; }
+
+		/// <summary>Makes the edited content the stored form; the stand-in keeps both in one place, so it only marks the form as edited.</summary>
+		public void EditableToStored() { IsDefault = false; }
+
+		/// <summary>The object's variables whose control ("&amp;Name") stands in the form's text.</summary>
+		public IEnumerable<Variable> Variables =>
+			(KBObject?.Parts.Get<VariablesPart>()?.Variables ?? new List<Variable>())
+				.Where(v => EditableContent.IndexOf("\"&" + v.Name + "\"", StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+	}
+
+	/// <summary>The documentation part an object type may be composed with.</summary>
+	public partial class DocumentationPart : KBObjectPart
+	{
+		public DocumentationPart(KBObject obj) : base(obj) { }
 	}
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using Artech.Architecture.Common.Objects;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts;
+using Artech.Genexus.Common.Parts.Structure;
 
 namespace Artech.Genexus.Common.Parts
 {
@@ -24,17 +25,26 @@ namespace Artech.Genexus.Common.Objects
 		public TransactionLevel(Artech.Genexus.Common.Parts.StructurePart structure, TransactionLevel parent) { Structure = structure; ParentLevel = parent; }
 		public Artech.Genexus.Common.Parts.StructurePart Structure { get; }
 		public TransactionLevel ParentLevel { get; }
+		public TransactionLevel Parent => ParentLevel;
 		public Transaction Transaction => (Transaction)Structure.KBObject;
 		public KBModel Model => Structure.KBObject.Model;
 		public string Name { get; set; } = "";
 		public string Description { get; set; } = "";
-		public bool IsRoot => ParentLevel == null;
 		public List<TransactionAttribute> Attributes { get; } = new List<TransactionAttribute>();
 		public List<TransactionLevel> Levels { get; } = new List<TransactionLevel>();
 		public List<TransactionAttribute> PrimaryKey => Attributes.Where(a => a.IsKey).ToList();
+		public IEnumerable<TransactionAttribute> ForeignKeyAttributes => Attributes.Where(a => a.IsForeignKey).ToList();
 		public TransactionAttribute DescriptionAttribute => Attributes.FirstOrDefault(a => a.IsDescription) ?? Attributes.FirstOrDefault(a => !a.IsKey);
 		public Table AssociatedTable => Table.Get(Model, new QualifiedName(Name));
 
+		/// <summary>This level and all the levels under it.</summary>
+		internal IEnumerable<TransactionLevel> WithSubLevels() => new[] { this }.Concat(Levels.SelectMany(l => l.WithSubLevels()));
+
+		/// <summary>Whether the attribute stands in this level or, when asked, in one of its sub-levels.</summary>
+		public bool ContainsAttribute(Attribute attribute, bool inSubLevels) =>
+			Attributes.Any(a => a.Attribute == attribute) || (inSubLevels && Levels.Any(l => l.ContainsAttribute(attribute, true)));
+
+		public TransactionAttribute AddAttribute(Attribute attribute) => AddAttribute(attribute, false);
 		public TransactionAttribute AddAttribute(Attribute attribute, bool isKey)
 		{
 			var ta = new TransactionAttribute(this, attribute) { IsKey = isKey };
@@ -47,13 +57,33 @@ namespace Artech.Genexus.Common.Objects
 			Levels.Add(level);
 			return level;
 		}
+
+		/// <summary>The first levels of other transactions that hold this level's whole key.</summary>
+		public IEnumerable<TransactionLevelRelation> GetSubordinations()
+		{
+			var key = PrimaryKey.Select(a => a.Attribute).ToList();
+			var result = new List<TransactionLevelRelation>();
+			if (key.Count == 0) return result;
+			foreach (var trn in Model.Objects.GetAll<Transaction>())
+			{
+				var root = trn.Structure.Root;
+				if (root == null || trn == Transaction) continue;
+				if (key.All(k => KeyMatch.Holds(root.Attributes.Select(a => a.Attribute), k)))
+					result.Add(new TransactionLevelRelation(this, root));
+			}
+			return result;
+		}
 	}
 
 }
 
 namespace Artech.Genexus.Common.Parts
 {
+	using Artech.Genexus.Common;
 	using Attribute = Artech.Genexus.Common.Objects.Attribute;
+
+	/// <summary>Which description of an attribute is shown as its title.</summary>
+	public enum AttributeTitle { Column, Contextual }
 
 	/// <summary>An attribute as it stands in a transaction level.</summary>
 	public partial class TransactionAttribute
@@ -64,12 +94,41 @@ namespace Artech.Genexus.Common.Parts
 		public KBModel Model => Level.Model;
 		public Attribute Attribute { get; }
 		public static explicit operator Attribute(TransactionAttribute attribute) => attribute.Attribute;
+		public int Id => Attribute.Id;
 		public string Name => Attribute.Name;
 		public bool IsKey { get; set; }
 		public bool IsDescription { get; set; }
 		public bool IsInferred { get; set; }
 		public bool IsForeignKey { get; set; }
 		public bool IsLocal => !IsInferred;
+		/// <summary>An inferred attribute that is also stored in the level's table.</summary>
+		public bool IsRedundant => IsInferred && Level.AssociatedTable?.TableStructure.Attributes.Any(t => t.Attribute == Attribute) == true;
+		public string GetTitle(AttributeTitle title) => title == AttributeTitle.Column ? Attribute.ColumnTitle : Attribute.ContextualTitleProperty;
+
+		/// <summary>The attribute as it stands in the level's table.</summary>
+		public TableAttribute TableAttribute =>
+			Level.AssociatedTable?.TableStructure.Attributes.FirstOrDefault(t => t.Attribute == Attribute) ?? new TableAttribute(Attribute, IsKey);
+
+		/// <summary>
+		/// The level of another transaction whose key holds this attribute and whose key
+		/// attributes all stand in this level.
+		/// </summary>
+		public LevelRelation ForeignKeyTo
+		{
+			get
+			{
+				var own = Level.Attributes.Select(a => a.Attribute).ToList();
+				foreach (var trn in Model.Objects.GetAll<Transaction>())
+					foreach (var level in trn.Structure.Root.WithSubLevels())
+					{
+						if (level == Level) continue;
+						var key = level.PrimaryKey.Select(a => a.Attribute).ToList();
+						if (key.Count > 0 && KeyMatch.Holds(key, Attribute) && key.All(k => KeyMatch.Holds(own, k)))
+							return new LevelRelation(level, null);
+					}
+				return null;
+			}
+		}
 	}
 
 }
@@ -79,8 +138,6 @@ namespace Artech.Genexus.Common.Objects
 	/// <summary>A table's structure: its key and attributes.</summary>
 	public partial class TableStructure
 	{
-		public TableStructure(Table table) { Table = table; }
-		public Table Table { get; }
 		public List<TableAttribute> Attributes { get; } = new List<TableAttribute>();
 		public IEnumerable<TableAttribute> PrimaryKey => Attributes.Where(a => a.IsKey).ToList();
 	}
@@ -95,7 +152,9 @@ namespace Artech.Genexus.Common.Parts
 	{
 		public TableAttribute(Attribute attribute, bool isKey) { Attribute = attribute; IsKey = isKey; }
 		public Attribute Attribute { get; }
-		public string Name => Attribute.Name;
 		public bool IsKey { get; }
+		/// <summary>An attribute with a formula is computed, not stored.</summary>
+		public bool IsFormula => !string.IsNullOrEmpty(Attribute.GetPropertyValue<string>("Formula"));
+		public static explicit operator Attribute(TableAttribute attribute) => attribute.Attribute;
 	}
 }

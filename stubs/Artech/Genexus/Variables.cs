@@ -12,11 +12,9 @@ namespace Artech.Genexus.Common.Parts
 	public partial class VariablesPart : KBObjectPart
 	{
 		public Artech.Common.Collections.BaseCollection<Variable> Variables { get; } = new Artech.Common.Collections.BaseCollection<Variable>();
-		public int Count => Variables.Count;
-		public void Add(Variable variable) { variable.Part = this; Variables.Add(variable); }
+		public void Add(Variable variable) => Variables.Add(variable);
 		public void Remove(Variable variable) => Variables.Remove(variable);
 		public Variable GetVariable(string name) => Variables.FirstOrDefault(v => string.Equals(v.Name, name, StringComparison.OrdinalIgnoreCase));
-		public Variable Find(Predicate<Variable> match) => Variables.Find(match);
 	}
 }
 
@@ -24,20 +22,17 @@ namespace Artech.Genexus.Common
 {
 	using Artech.Genexus.Common.Objects;
 
-	public partial class Variable : PropertiesObject
+	public partial class Variable : PropertiesObject, IDataTypeHolder
 	{
-		public Variable() { }
-		public Variable(Artech.Genexus.Common.Parts.VariablesPart part) { Part = part; }
-		public Variable(string name, Artech.Genexus.Common.Parts.VariablesPart part) { Name = name; Part = part; }
+		public Variable(Artech.Genexus.Common.Parts.VariablesPart part) { }
+		public Variable(string name, Artech.Genexus.Common.Parts.VariablesPart part) { Name = name; }
 		public int Id { get; set; }
-		public Artech.Genexus.Common.Parts.VariablesPart Part { get; set; }
 		public string Name { get; set; } = "";
 		public string Description { get; set; } = "";
 		public eDBType Type { get; set; } = eDBType.NUMERIC;
 		public int Length { get; set; }
 		public int Decimals { get; set; }
 		public bool Signed { get; set; }
-		public bool IsStandard { get; set; }
 		public Attribute AttributeBasedOn { get; set; }
 		public Domain DomainBasedOn { get; set; }
 		public override string ToString() => Name;

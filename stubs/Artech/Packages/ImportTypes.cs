@@ -17,8 +17,7 @@ namespace Artech.Architecture.Common.Objects
 {
 	public partial class KBObjectNameKey
 	{
-		public KBObjectNameKey(KBModel model, Guid type, QualifiedName name) { Model = model; Type = type; Name = name; }
-		public KBModel Model { get; }
+		public KBObjectNameKey(KBModel model, Guid type, QualifiedName name) { Type = type; Name = name; }
 		public Guid Type { get; }
 		public QualifiedName Name { get; }
 		public override string ToString() => Name?.ToString();

@@ -1,4 +1,4 @@
-// Stand-in for the host IDE's API: the objects one build of a pattern instance generates.
+// Stand-in for the host IDE's API: the objects one build of a pattern instance generates, and those of them that come from the same pattern object.
 using System.Collections.Generic;
 using System.Linq;
 using Artech.Architecture.Common.Objects;
@@ -18,10 +18,17 @@ namespace Artech.Packages.Patterns.Engine
 		public string Name { get; set; }
 		public string Description { get; set; }
 		public KBObject GeneratedObject { get; set; }
+		/// <summary>Whether the build generates this object.</summary>
+		public bool Generate { get; set; } = true;
 	}
 
 	public partial class InstanceObjects : List<InstanceObject>
 	{
 		public InstanceObjectsGroup GetGroup(PatternObject obj) => new InstanceObjectsGroup(this.Where(io => io.Object == obj));
+	}
+
+	public partial class InstanceObjectsGroup : List<InstanceObject>
+	{
+		public InstanceObjectsGroup(IEnumerable<InstanceObject> objects) : base(objects) { }
 	}
 }

@@ -13,7 +13,6 @@ namespace Artech.Packages.Patterns.Definition
 	/// <summary>An object a pattern generates: its name, the object type and the element it comes from.</summary>
 	public partial class PatternObject
 	{
-		public PatternDefinition Definition { get; set; }
 		public string Name { get; set; }
 		public string ObjectType { get; set; }
 		public string Element { get; set; }
@@ -28,7 +27,6 @@ namespace Artech.Packages.Patterns.Definition
 	{
 		public Guid Id { get; set; }
 		public string Name { get; set; }
-		public string Description { get; set; }
 		public string DefinitionBasePath { get; set; }
 		public Version Version { get; set; }
 		public string Implementation { get; set; }
@@ -48,13 +46,12 @@ namespace Artech.Packages.Patterns.Definition
 			{
 				Id = new Guid(root.GetAttribute("Id")),
 				Name = root.GetAttribute("Name"),
-				Description = root.GetAttribute("Description"),
 				Version = new Version(root.HasAttribute("Version") ? root.GetAttribute("Version") : "1.0"),
 				Implementation = root.GetAttribute("Implementation"),
 				DefinitionBasePath = Path.GetDirectoryName(Path.GetFullPath(file)),
 			};
 			foreach (XmlElement o in root.SelectNodes("Objects/Object"))
-				def.Objects.Add(new PatternObject { Definition = def, Name = o.GetAttribute("Name"), ObjectType = o.GetAttribute("ObjectType"), Element = o.GetAttribute("Element") });
+				def.Objects.Add(new PatternObject { Name = o.GetAttribute("Name"), ObjectType = o.GetAttribute("ObjectType"), Element = o.GetAttribute("Element") });
 			def.InstanceSpecification = PatternSpecification.Load(def, root.SelectSingleNode("Instance") as XmlElement, "instance");
 			def.SettingsSpecification = PatternSpecification.Load(def, root.SelectSingleNode("Settings") as XmlElement, "config");
 			if (root.SelectSingleNode("DefaultSettings/*") is XmlElement settings)
@@ -125,5 +122,7 @@ namespace Artech.Packages.Patterns.Specification
 		/// <summary>Kept as the element's text (CDATA) rather than as an XML attribute.</summary>
 		public bool IsText { get; set; }
 		public object DefaultValue { get; set; }
+		/// <summary>The element type the attribute belongs to.</summary>
+		public SpecificationType ParentType => Specification?.Types.FirstOrDefault(t => t.Attributes.Contains(this));
 	}
 }

@@ -23,7 +23,6 @@ namespace Artech.Packages.Patterns
 			return def;
 		}
 
-		public static IEnumerable<PatternDefinition> Definitions => s_Definitions.Values;
 		public static PatternDefinition GetPatternDefinition(Guid id) => s_Definitions.TryGetValue(id, out var d) ? d : null;
 		public static PatternDefinition GetPatternDefinition(string name) => s_Definitions.Values.FirstOrDefault(d => string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase));
 		public static PatternImplementation GetImplementation(PatternDefinition definition) => s_Implementations[definition.Id];

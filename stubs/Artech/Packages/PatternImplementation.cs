@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Xml;
 using Artech.Architecture.Common.Descriptors;
 using Artech.Architecture.Common.Objects;
@@ -60,7 +61,7 @@ namespace Artech.Packages.Patterns.Custom
 	}
 	public interface IPatternCustomProperties { void GetElementProperties(PatternBaseData patternObject, SpecificationType type, PatternElementCustomProperties properties); }
 
-	public enum CustomTypeEditorKind { ComboBox, Dialog, Text }
+	public enum CustomTypeEditorKind { ComboBox }
 
 	public abstract class PatternImplementation
 	{
@@ -90,6 +91,8 @@ namespace Artech.Packages.Patterns.Custom
 		public virtual void BeforeGenerateObject(PatternInstance instance, InstanceObject instanceObject) { }
 		public virtual void BeforeSaveObjects(PatternInstance instance, InstanceObjects instanceObjects) { }
 		public virtual void AfterSaveObjects(PatternInstance instance, InstanceObjects instanceObjects) { }
+		/// <summary>After resources (settings among them) were imported.</summary>
+		public virtual void AfterImportResources(PatternInstance instance) { }
 	}
 
 	public abstract class PatternDeleteProcess : IPatternDeleteProcess
@@ -135,13 +138,44 @@ namespace Artech.Packages.Patterns.Custom
 		public abstract void Exec(CommandData cmdData);
 	}
 
+	/// <summary>An import helper: turns an old instance file into the current form, with the helpers it inherits for that.</summary>
 	public abstract partial class PatternImportHelper : IPatternImportHelper
 	{
+		protected PatternImportHelper() { }
+		protected PatternImportHelper(PatternDefinition definition) { Definition = definition; }
+		public PatternDefinition Definition { get; }
+
 		public virtual void ConvertDocument(OldInstanceFile instanceFile) { }
 		public virtual KBObjectNameKey GetParentObject(KBModel model, OldInstanceFile instanceFile) => null;
 		public virtual bool IsStandaloneInstance(KBModel model, OldInstanceFile instanceFile, out QualifiedName instanceName) { instanceName = null; return false; }
 		public virtual IEnumerable<KBObjectNameKey> GetObsoleteObjects(PatternInstance instance, OldInstanceFile instanceFile) => new KBObjectNameKey[0];
 		public virtual void AfterImportResources(PatternInstance instance) { }
+
+		/// <summary>Removes the attributes with an empty value from the nodes the path selects.</summary>
+		protected void RemoveEmptyAttributes(XmlElement root, string xpath)
+		{
+			foreach (XmlElement node in root.SelectNodes(xpath).OfType<XmlElement>())
+				foreach (var attribute in node.Attributes.Cast<XmlAttribute>().Where(a => a.Value.Length == 0).ToList())
+					node.Attributes.Remove(attribute);
+		}
+
+		/// <summary>Turns the object names in an attribute of the selected nodes into references ("Type:Name") to objects of the given type.</summary>
+		protected void ConvertReferences(XmlElement root, string xpath, string attributeName, Guid objectType)
+		{
+			var typeName = (LoadedTypes.FindObjectType(objectType) ?? throw new ArgumentException("Unknown object type " + objectType)).Name;
+			foreach (XmlElement node in root.SelectNodes(xpath).OfType<XmlElement>())
+			{
+				var value = node.GetAttribute(attributeName);
+				if (value.Length > 0 && value.IndexOf(':') < 0) node.SetAttribute(attributeName, new KBObjectReference(typeName, value).KeyString);
+			}
+		}
+
+		/// <summary>The object name of a reference ("Type:Name"); a plain name is returned as it is.</summary>
+		protected string ConvertReferenceToName(string value)
+		{
+			if (string.IsNullOrEmpty(value) || value.IndexOf(':') < 0) return value;
+			return KBObjectReference.Parse(value).Name;
+		}
 	}
 
 	public abstract class PatternCustomProperties : IPatternCustomProperties

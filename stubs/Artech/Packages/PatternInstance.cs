@@ -15,8 +15,16 @@ namespace Artech.Packages.Patterns.Objects
 		public PatternInstance Instance { get; }
 	}
 
+	/// <summary>The element tree part of pattern data (an instance's or the settings').</summary>
+	public abstract partial class PatternBasePart : KBObjectPart
+	{
+		protected PatternBasePart(KBObject owner) : base(owner) { }
+		public PatternInstanceElement RootElement { get; protected set; }
+		public List<PatternInstanceElement> SelectElements(string xpath) => RootElement.SelectElements(xpath.StartsWith("/") ? xpath : "/" + RootElement.Name + "/" + xpath);
+	}
+
 	/// <summary>The part that holds the element tree of an instance or of the settings.</summary>
-	public partial class PatternInstancePart : KBObjectPart
+	public partial class PatternInstancePart : PatternBasePart
 	{
 		public PatternInstancePart(KBObject owner, PatternSpecification specification) : base(owner)
 		{
@@ -24,7 +32,11 @@ namespace Artech.Packages.Patterns.Objects
 			RootElement = new PatternInstanceElement(this, null, specification?.RootElement ?? "instance");
 		}
 		public PatternSpecification Specification { get; }
-		public PatternInstanceElement RootElement { get; private set; }
+		/// <summary>
+		/// The XML form of the element tree: in the settings each attribute of an element is a child element holding its value
+		/// (read as /config/Prefixs/NamingConvention); an instance keeps its attributes as XML attributes.
+		/// </summary>
+		public bool AttributesAsElements { get; set; }
 		public PatternInstance Instance => KBObject as PatternInstance;
 		public event EventHandler<InstanceChangedEventArgs> InstanceChanged;
 		public Action<PatternInstanceElement> ElementInitializer;
@@ -47,7 +59,7 @@ namespace Artech.Packages.Patterns.Objects
 			OnChanged();
 		}
 
-		public List<PatternInstanceElement> SelectElements(string xpath) => RootElement.SelectElements(xpath.StartsWith("/") ? xpath : "/" + RootElement.Name + "/" + xpath);
+		public PatternInstanceElement SelectSingleElement(string xpath) => SelectElements(xpath).FirstOrDefault();
 	}
 
 	/// <summary>What instances and settings share: the pattern's definition and the element tree.</summary>
@@ -63,17 +75,26 @@ namespace Artech.Packages.Patterns.Objects
 		public PatternInstancePart PatternPart { get; }
 	}
 
-	/// <summary>A pattern applied to an object of the KB: its element tree and the objects it generated.</summary>
+	/// <summary>A pattern applied to an object of the KB: its element tree and the objects it generated; found by the pattern's id and its name or parent object.</summary>
 	public partial class PatternInstance : PatternBaseData
 	{
+		/// <summary>How instances are opened when they are listed (all ways give the whole instance here).</summary>
+		public enum OpenOptions { StructureAllowingDuplicateXpathNodeNames }
+
 		public PatternInstance(KBModel model, PatternDefinition definition) : base(model, definition, definition.InstanceSpecification) { }
+		public PatternInstance(KBModel model, Guid patternId) : this(model, PatternEngine.GetPatternDefinition(patternId)) { }
 		public override Guid Type => Definition.Id;
 		public KBObject KBObject { get => Parent; set => Parent = value; }
 		public List<KBObject> GeneratedObjects { get; } = new List<KBObject>();
 
 		public static IEnumerable<PatternInstance> GetInstances(KBModel model, Guid patternId) => model.Objects.GetAll<PatternInstance>().Where(i => i.Definition.Id == patternId).ToList();
 		public static IEnumerable<PatternInstance> GetInstances(KBModel model, PatternDefinition definition) => definition == null ? new PatternInstance[0] : GetInstances(model, definition.Id);
+		public static IEnumerable<PatternInstance> GetInstances(KBModel model, PatternDefinition definition, OpenOptions options) => GetInstances(model, definition);
 		public static PatternInstance Get(KBModel model, Guid patternId, string name) => GetInstances(model, patternId).FirstOrDefault(i => string.Equals(i.Name, name, StringComparison.OrdinalIgnoreCase));
+		public static PatternInstance Get(KBModel model, Guid patternId, QualifiedName name) => GetInstances(model, patternId).FirstOrDefault(name.Names);
+		/// <summary>The instance of the pattern that the object is the parent of.</summary>
+		public static PatternInstance Get(KBObject parent, Guid patternId) =>
+			parent == null ? null : GetInstances(parent.Model, patternId).FirstOrDefault(i => i.Parent == parent);
 	}
 
 	/// <summary>The settings of a pattern in a KB.</summary>

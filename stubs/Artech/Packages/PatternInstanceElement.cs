@@ -1,4 +1,6 @@
-// Stand-in for the host IDE's API: one element of a pattern instance (or settings) tree, read from and written to XML.
+// Stand-in for the host IDE's API: one element of a pattern instance (or settings) tree, read from and written to XML. An
+// attribute read as text has the type its specification declares (bool, int, or KBObject: the object its reference names);
+// an attribute that holds a KB object is one value under two names: "x" gives the object, "xReference" its reference.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,6 +14,11 @@ namespace Artech.Packages.Patterns.Objects
 	/// <summary>An element: its Type (the XML element name), its attributes and its children.</summary>
 	public partial class PatternInstanceElement
 	{
+		/// <summary>The name of the attribute an element carries while it is being written (its events are held back), and its other names.</summary>
+		public const string PatternInstanceElementIsSerializing = "PatternInstanceElementIsSerializing";
+		public const string SerializingObjectPropertyName = PatternInstanceElementIsSerializing;
+		public const string PATTERN_INSTANCE_ELEMENT_IS_SERIALIZING = PatternInstanceElementIsSerializing;
+
 		/// <summary>An element named <paramref name="name"/> (its XML element name); its Type is the one the specification gives that name.</summary>
 		public PatternInstanceElement(PatternInstancePart part, PatternInstanceElement parent, string name)
 		{
@@ -29,6 +36,7 @@ namespace Artech.Packages.Patterns.Objects
 		public SpecificationType ElementType => Specification;
 		public string Name { get; }
 		public string InternalPath => Parent == null ? Name : Parent.InternalPath + "/" + Name + "[" + (Parent.Children.Where(c => c.Name == Name).ToList().IndexOf(this) + 1) + "]";
+		public string Path => InternalPath;
 
 		/// <summary>Sets the attributes to their defaults and adds the children the specification requires.</summary>
 		public void Initialize()
@@ -116,7 +124,6 @@ namespace Artech.Packages.Patterns.Objects
 
 		public IEnumerable<string> Names => m_Order.ToList();
 		public override IEnumerable<string> PropertyNames => Names;
-		public int Count => m_Order.Count;
 		internal object GetRawValue(string name) => m_Values.TryGetValue(name, out var v) ? v : null;
 		internal void SetRaw(string name, object value) { if (!m_Values.ContainsKey(name)) m_Order.Add(name); m_Values[name] = value; }
 
@@ -124,9 +131,13 @@ namespace Artech.Packages.Patterns.Objects
 
 		public override object GetPropertyValue(string name)
 		{
-			if (m_Values.TryGetValue(name, out var v)) return ObjectOf(name, Typed(name, v is Transient t ? t.Value : v));
+			if (m_Values.TryGetValue(name, out var v))
+			{
+				v = Typed(name, v is Transient t ? t.Value : v);
+				return v is string s && s.Length > 0 && Model != null && Declared(name)?.Type == "KBObject" ? ObjectNamed(v) : v;
+			}
 			if (TryGetAliased(name, out v)) return v;
-			return Typed(name, m_Element.ElementType?.Attributes.FirstOrDefault(a => a.Name == name)?.DefaultValue);
+			return Typed(name, Declared(name)?.DefaultValue);
 		}
 
 		public override T GetPropertyValue<T>(string name)
@@ -148,6 +159,42 @@ namespace Artech.Packages.Patterns.Objects
 		public override void SilentResetProperty(string name) { m_Values.Remove(name); m_Order.RemoveAll(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)); }
 		public override void ResetProperty(string name) { SilentResetProperty(name); m_Element.InstancePart?.OnChanged(); }
 
+		/// <summary>The attribute as the element's specification declares it.</summary>
+		SpecificationAttribute Declared(string name) => m_Element.ElementType?.Attributes.FirstOrDefault(a => a.Name == name);
+
+		/// <summary>A value read as text, as the type its specification declares (bool, int).</summary>
+		object Typed(string name, object value)
+		{
+			if (!(value is string s)) return value;
+			var type = Declared(name)?.Type;
+			if (type == "bool" && bool.TryParse(s, out var b)) return b;
+			if (type == "int" && int.TryParse(s, out var i)) return i;
+			return value;
+		}
+
+		/// <summary>The model the instance's references are read in.</summary>
+		KBModel Model => m_Element.InstancePart?.KBObject?.Model;
+
+		/// <summary>The object a value names in the model: the object itself, or the one its reference ("Type:Name") names.</summary>
+		KBObject ObjectNamed(object value) =>
+			value as KBObject ?? (value is KBObjectReference reference ? reference.GetKBObject(Model) : value is string s && s.Length > 0 && Model != null ? KBObjectReference.Parse(s).GetKBObject(Model) : null);
+
+		/// <summary>The value of a KB object attribute set under its other name: "xReference" for "x", or "x" for "xReference".</summary>
+		bool TryGetAliased(string name, out object value)
+		{
+			value = null;
+			const string suffix = "Reference";
+			if (name.EndsWith(suffix) && name.Length > suffix.Length)
+			{
+				if (!m_Values.TryGetValue(name.Substring(0, name.Length - suffix.Length), out var o) || !(o is KBObject || o is KBObjectReference || o is string s && s.Length > 0 && KBObjectReference.Parse(s).Name != s)) return false;
+				value = o;
+				return true;
+			}
+			if (!m_Values.TryGetValue(name + suffix, out var r)) return false;
+			value = ObjectNamed(r);
+			return value != null;
+		}
+
 		static bool IsTransient(object value) => value != null && !(value is string) && !(value is KBObjectReference) && !(value is KBObject) && !value.GetType().IsPrimitive && !value.GetType().IsEnum && !(value is Guid) && !(value is DateTime) && !(value is decimal);
 
 		public IEnumerator<string> GetEnumerator() => Names.GetEnumerator();
@@ -162,7 +209,6 @@ namespace Artech.Packages.Patterns.Objects
 		public PatternInstanceElementChildren(PatternInstanceElement element) { m_Element = element; }
 
 		public int Count => m_Children.Count;
-		public PatternInstanceElement this[int index] => m_Children[index];
 		public PatternInstanceElement this[string name] => m_Children.FirstOrDefault(c => c.Name == name);
 
 		internal void AddRaw(PatternInstanceElement child) { child.Parent = m_Element; m_Children.Add(child); }
@@ -179,7 +225,6 @@ namespace Artech.Packages.Patterns.Objects
 
 		public void Add(PatternInstanceElement child) { AddRaw(child); m_Element.InstancePart?.OnChanged(); }
 		public void RemoveElement(PatternInstanceElement child) { m_Children.Remove(child); m_Element.InstancePart?.OnChanged(); }
-		public void Clear() { m_Children.Clear(); m_Element.InstancePart?.OnChanged(); }
 
 		public IEnumerator<PatternInstanceElement> GetEnumerator() => m_Children.ToList().GetEnumerator();
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

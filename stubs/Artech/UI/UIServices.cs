@@ -19,14 +19,14 @@ namespace Artech.Architecture.UI.Framework.Services
 	public partial class KBService
 	{
 		public KBModel CurrentModel { get; set; }
+		public KBEnvironment WorkingEnvironment => CurrentModel == null ? null : new KBEnvironment(CurrentModel);
 	}
 
 	public partial class ObjectsService
 	{
 		/// <summary>Objects opened, in order; the host shows them.</summary>
 		public List<KBObject> Opened { get; } = new List<KBObject>();
-		public event Action<KBObject> ObjectOpened;
-		public void Open(KBObject obj, OpenDocumentOptions options) { Opened.Add(obj); ObjectOpened?.Invoke(obj); }
+		public void Open(KBObject obj, OpenDocumentOptions options) => Opened.Add(obj);
 	}
 
 	public partial class SelectObjectDialogService
@@ -49,5 +49,6 @@ namespace Artech.Architecture.UI.Framework.Services
 		public static KBService KB { get; } = new KBService();
 		public static ObjectsService Objects { get; } = new ObjectsService();
 		public static SelectObjectDialogService SelectObjectDialog { get; } = new SelectObjectDialogService();
+		public static ToolWindowsService ToolWindows { get; } = new ToolWindowsService();
 	}
 }

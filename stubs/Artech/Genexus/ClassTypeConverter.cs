@@ -1,20 +1,6 @@
-// Stand-in for the host IDE's API: the classes of a theme. A theme lists them in its "Classes" property as
-// "Name:BaseClass" entries separated by ';' (a class without a base class is written alone).
-using System;
+// Stand-in for the host IDE's API: the classes of a theme that derive from a base class, as the property grid offers them.
 using System.Collections.Generic;
-using System.Linq;
 using Artech.Genexus.Common.Objects;
-
-namespace Artech.Genexus.Common.Objects
-{
-	public partial class Theme
-	{
-		/// <summary>Each class of the theme with its base class ("" for none).</summary>
-		public IDictionary<string, string> Classes =>
-			(GetPropertyValue<string>("Classes") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
-				.Select(c => c.Split(':')).ToDictionary(c => c[0].Trim(), c => c.Length > 1 ? c[1].Trim() : "");
-	}
-}
 
 namespace Artech.Genexus.Common.CustomTypes
 {

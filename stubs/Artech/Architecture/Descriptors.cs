@@ -9,12 +9,12 @@ namespace Artech.Architecture.Common.Descriptors
 {
 	public abstract partial class IconDescriptorAttribute : System.Attribute
 	{
-		protected IconDescriptorAttribute(string icon) { IconName = icon; }
-		public string IconName { get; }
+		readonly string m_IconName;
+		protected IconDescriptorAttribute(string icon) { m_IconName = icon; }
 
 		public Icon GetIcon(Assembly assembly)
 		{
-			var names = IconName.Split(',');
+			var names = m_IconName.Split(',');
 			return (Icon)new ResourceManager(names[0].Trim(), assembly).GetObject(names[1].Trim());
 		}
 	}
@@ -22,25 +22,22 @@ namespace Artech.Architecture.Common.Descriptors
 	[AttributeUsage(AttributeTargets.Class)]
 	public partial class KBObjectDescriptorAttribute : IconDescriptorAttribute
 	{
-		public KBObjectDescriptorAttribute(string id, string name, string description, string icon) : base(icon) { Id = id; Name = name; Description = description; }
+		public KBObjectDescriptorAttribute(string id, string name, string description, string icon) : base(icon) { Id = id; Name = name; }
 		public string Id { get; }
 		public string Name { get; }
-		public string Description { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public partial class KBObjectPartDescriptorAttribute : IconDescriptorAttribute
 	{
-		public KBObjectPartDescriptorAttribute(string name, string icon) : base(icon) { Name = name; }
-		public string Name { get; }
+		public KBObjectPartDescriptorAttribute(string name, string icon) : base(icon) { }
 	}
 
 	/// <summary>The parts an object type is made of, created with each object.</summary>
 	[AttributeUsage(AttributeTargets.Class)]
 	public partial class KBObjectCompositionAttribute : System.Attribute
 	{
-		public KBObjectCompositionAttribute(bool hasDocumentation, params Type[] parts) { HasDocumentation = hasDocumentation; Parts = parts; }
-		public bool HasDocumentation { get; }
+		public KBObjectCompositionAttribute(bool hasDocumentation, params Type[] parts) { Parts = parts; }
 		public Type[] Parts { get; }
 	}
 
@@ -50,10 +47,5 @@ namespace Artech.Architecture.Common.Descriptors
 		public Guid Id { get; }
 		public string Name { get; }
 		public Icon Icon { get; }
-	}
-
-	public partial class KBObjectDescriptor
-	{
-		public Icon Icon { get; set; }
 	}
 }

@@ -11,23 +11,13 @@ namespace Artech.Architecture.UI.Framework.Services
 	/// <summary>Tool windows are the loaded classes that carry the window's Guid.</summary>
 	public partial class ToolWindowsService
 	{
-		/// <summary>The tool window focused last.</summary>
-		public Guid FocusedToolWindow { get; private set; }
-
 		public object CreateToolWindow(Guid id)
 		{
-			foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] types;
-				try { types = assembly.GetTypes(); } catch { continue; }
-				foreach (var type in types)
-					if (type.IsClass && !type.IsAbstract && type.IsDefined(typeof(GuidAttribute), false) && type.GUID == id)
-						return Activator.CreateInstance(type);
-			}
-			throw new ArgumentException("No tool window " + id);
+			var type = Artech.Architecture.Common.Objects.LoadedTypes.Find(id, t => t.IsClass && !t.IsAbstract && t.IsDefined(typeof(GuidAttribute), false));
+			return type != null ? Activator.CreateInstance(type) : throw new ArgumentException("No tool window " + id);
 		}
 
-		public void FocusToolWindow(Guid id) => FocusedToolWindow = id;
+		public void FocusToolWindow(Guid id) { }
 	}
 
 	/// <summary>
@@ -62,10 +52,5 @@ namespace Artech.Architecture.UI.Framework.Services
 
 		static IEnumerable<Control> Controls(Control parent) =>
 			parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
-	}
-
-	public static partial class UIServices
-	{
-		public static ToolWindowsService ToolWindows { get; } = new ToolWindowsService();
 	}
 }

@@ -10,12 +10,11 @@ namespace Artech.Architecture.UI.Framework.Editors
 	public partial class BaseEditor : UserControl
 	{
 		public KBObjectPart Part { get; set; }
-		public bool Initialized { get; private set; }
 		public ICollection Selection { get; private set; }
 		public event EventHandler Changed;
 		public event EventHandler SelectionChanged;
 
-		public virtual void Initialize() { Initialized = true; }
+		public virtual void Initialize() { }
 		public virtual void UpdateView() { }
 
 		protected void DocumentChanged(object sender)

@@ -1,5 +1,5 @@
-// Stand-in for the host IDE's API: the dialog that picks attributes or variables, and the yes/no question box. There is no
-// IDE window: both take their answer from the host's command line (a comma list of names; "yes" or "no").
+// Stand-in for the host IDE's API: the dialog that picks attributes or variables. There is no IDE window: it takes its answer
+// from the host's command line (a comma list of names).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +8,7 @@ using Artech.Genexus.Common.Objects;
 
 namespace Artech.Genexus.Common.Services
 {
-	public enum TypedObjectKind { Attribute, Variable }
+	public enum TypedObjectKind { Attribute }
 
 	public partial class AttributeVariableDialogInfo
 	{
@@ -32,19 +32,5 @@ namespace Artech.Genexus.Common.Services
 	public static partial class GenexusUIServices
 	{
 		public static SelectAttributeVariableService SelectAttributeVariable { get; } = new SelectAttributeVariableService();
-	}
-}
-
-namespace Artech.Common.Controls.Basic
-{
-	public static class StandardMessageBox
-	{
-		/// <summary>The question is shown; the next answer "yes" confirms it, anything else (or none) declines.</summary>
-		public static bool Confirm(string message)
-		{
-			Console.WriteLine(message);
-			var answers = UIServices.SelectObjectDialog.Answers;
-			return answers.Count > 0 && string.Equals(answers.Dequeue(), "yes", StringComparison.OrdinalIgnoreCase);
-		}
 	}
 }
