@@ -14,7 +14,6 @@ namespace SyriVia.Patterns.PXSynchronization
     public class SettingsLabelsElement : IPXSynchronizationSettingsElement
     {
         #region Class member
-        protected string m_ElementName;
 
         private string m_RecordSuccessfullyCreated;
         private bool m_IsRecordSuccessfullyCreatedDefault;
@@ -52,8 +51,6 @@ namespace SyriVia.Patterns.PXSynchronization
 
         public void Initialize()
         {
-            m_ElementName = "<Unknown>";
-
             m_RecordSuccessfullyCreated = "Record successfully created";
             m_IsRecordSuccessfullyCreatedDefault = true;
 
@@ -90,8 +87,6 @@ namespace SyriVia.Patterns.PXSynchronization
         }
 
         IPXSynchronizationSettingsElement IPXSynchronizationSettingsElement.Parent { get { return Parent; } }
-
-        internal string ElementName { get { return m_ElementName; } }
 
         public string RecordSuccessfullyCreated
         {
@@ -197,7 +192,6 @@ namespace SyriVia.Patterns.PXSynchronization
 
             Initialize();
 
-            m_ElementName = element.Name;
             m_RecordSuccessfullyCreated = element.Attributes.GetPropertyValue<string>("RecordSuccessfullyCreated");
             m_IsRecordSuccessfullyCreatedDefault = element.Attributes.IsPropertyDefault("RecordSuccessfullyCreated");
             m_RecordSuccessfullyUpdated = element.Attributes.GetPropertyValue<string>("RecordSuccessfullyUpdated");

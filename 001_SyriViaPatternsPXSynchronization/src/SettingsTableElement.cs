@@ -13,7 +13,6 @@ namespace SyriVia.Patterns.PXSynchronization
 	/// </summary>
 	public class SettingsTableElement : IPXSynchronizationSettingsElement
 	{
-		protected string m_ElementName;
 		private Table m_Name;
 		private KBObjectReference m_NameReference;
 		private bool m_IsNameDefault;
@@ -33,7 +32,6 @@ namespace SyriVia.Patterns.PXSynchronization
 
 		public void Initialize()
 		{
-			this.m_ElementName = "<Unknown>";
 			this.m_Name = null;
 			this.m_NameReference = null;
 			this.m_IsNameDefault = true;
@@ -67,14 +65,6 @@ namespace SyriVia.Patterns.PXSynchronization
 			}
 		}
 
-		internal string ElementName
-		{
-			get
-			{
-				return this.m_ElementName;
-			}
-		}
-
 		public Table Name
 		{
 			get
@@ -90,14 +80,6 @@ namespace SyriVia.Patterns.PXSynchronization
 				this.m_Name = value;
 				this.m_NameReference = value != null ? new KBObjectReference(value) : null;
 				this.m_IsNameDefault = false;
-			}
-		}
-
-		public string NameName
-		{
-			get
-			{
-				return Name != null ? Name.Name : null;
 			}
 		}
 
@@ -119,7 +101,6 @@ namespace SyriVia.Patterns.PXSynchronization
 			InternalPath = element.InternalPath;
 			if (element.Type != "Table") { throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", this.GetType().FullName, "Table")); }
 			this.Initialize();
-			this.m_ElementName = element.Name;
 			this.m_NameReference = element.Attributes.GetPropertyValue<KBObjectReference>("NameReference");
 			this.m_IsNameDefault = element.Attributes.IsPropertyDefault("NameReference");
 		}

@@ -9,6 +9,7 @@ using Artech.Packages.Patterns.Objects;
 using Artech.Genexus.Common.Objects;
 using SyriVia.Patterns.PXTools.Helper;
 using SyriVia.Patterns.PXTools.Helper.CustomType;
+using Artech.Genexus.Common.CustomTypes;
 using Artech.Architecture.Common.Descriptors;
 using Artech.Udm.Framework;
 using Artech.Packages.Patterns.Custom;

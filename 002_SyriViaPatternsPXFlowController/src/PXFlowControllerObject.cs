@@ -1,4 +1,5 @@
 using System;
+using Artech.Patterns.WorkWithDevices.Objects;
 using Artech.Genexus.Common.Objects;
 using Artech.Packages.Patterns.Definition;
 using Artech.Packages.Patterns;

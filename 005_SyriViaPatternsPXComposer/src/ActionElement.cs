@@ -10,8 +10,6 @@ namespace SyriVia.Patterns.PXComposer
 	/// </summary>
 	public class ActionElement : IPXComposerInstanceElement
 	{
-		protected string m_ElementName;
-
 		private string m_Name;
 		private bool m_IsNameDefault;
 		private string m_ControlType;
@@ -40,15 +38,8 @@ namespace SyriVia.Patterns.PXComposer
 			Initialize();
 		}
 
-		public ActionElement(string name)
-		{
-			Initialize();
-			Name = name;
-		}
-
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
 			m_Name = "";
 			m_IsNameDefault = true;
 			m_ControlType = "";
@@ -86,11 +77,6 @@ namespace SyriVia.Patterns.PXComposer
 		IPXComposerInstanceElement IPXComposerInstanceElement.Parent
 		{
 			get { return Parent; }
-		}
-
-		internal string ElementName
-		{
-			get { return m_ElementName; }
 		}
 
 		public string Name
@@ -173,7 +159,6 @@ namespace SyriVia.Patterns.PXComposer
 			InternalPath = element.InternalPath;
 			Initialize();
 
-			m_ElementName = element.Name;
 			m_Name = element.Attributes.GetPropertyValue<string>("name");
 			m_IsNameDefault = element.Attributes.IsPropertyDefault("name");
 			m_ControlType = element.Attributes.GetPropertyValue<string>("controlType");

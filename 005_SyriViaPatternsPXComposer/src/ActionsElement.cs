@@ -11,8 +11,6 @@ namespace SyriVia.Patterns.PXComposer
 	/// </summary>
 	public class ActionsElement : IPXComposerInstanceElement
 	{
-		protected string m_ElementName;
-
 		private BaseCollection<ActionElement> m_Actions;
 
 		private DocumentationElement m_Documentation;
@@ -26,9 +24,8 @@ namespace SyriVia.Patterns.PXComposer
 
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
 			m_Actions = new BaseCollection<ActionElement>();
-			// Every item added, by LoadFrom, AddAction or Clone, gets this element as its parent.
+			// Every item added, by LoadFrom or Clone, gets this element as its parent.
 			m_Actions.ItemAdded += Actions_ItemAdded;
 			m_Documentation = new DocumentationElement();
 			m_Documentation.Parent = this;
@@ -51,21 +48,9 @@ namespace SyriVia.Patterns.PXComposer
 			get { return Parent; }
 		}
 
-		internal string ElementName
-		{
-			get { return m_ElementName; }
-		}
-
 		public IBaseCollection<ActionElement> Actions
 		{
 			get { return m_Actions; }
-		}
-
-		public ActionElement AddAction()
-		{
-			ActionElement result = new ActionElement();
-			m_Actions.Add(result);
-			return result;
 		}
 
 		void Actions_ItemAdded(object sender, CollectionItemEventArgs<ActionElement> e)
@@ -92,8 +77,6 @@ namespace SyriVia.Patterns.PXComposer
 				throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", GetType().FullName, "Actions"));
 			InternalPath = element.InternalPath;
 			Initialize();
-
-			m_ElementName = element.Name;
 
 			foreach (PatternInstanceElement child in element.Children)
 			{
@@ -135,12 +118,6 @@ namespace SyriVia.Patterns.PXComposer
 
 			InternalPath = element.InternalPath;
 			element.Attributes.SilentResetProperty("PatternInstanceElementIsSerializing");
-		}
-
-		private void SaveAttribute(PatternInstanceElement element, string attName, object attValue, bool isAttDefault)
-		{
-			if (!isAttDefault && attValue != null)
-				element.Attributes[attName] = attValue;
 		}
 
 		public ActionsElement Clone()

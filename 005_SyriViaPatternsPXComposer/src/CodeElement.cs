@@ -11,8 +11,6 @@ namespace SyriVia.Patterns.PXComposer
 	/// </summary>
 	public class CodeElement : IPXComposerInstanceElement
 	{
-		protected string m_ElementName;
-
 		private string m_Name;
 		private bool m_IsNameDefault;
 		private string m_Type;
@@ -31,7 +29,6 @@ namespace SyriVia.Patterns.PXComposer
 
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
 			m_Name = "";
 			m_IsNameDefault = true;
 			m_Type = "";
@@ -57,11 +54,6 @@ namespace SyriVia.Patterns.PXComposer
 		IPXComposerInstanceElement IPXComposerInstanceElement.Parent
 		{
 			get { return Parent; }
-		}
-
-		internal string ElementName
-		{
-			get { return m_ElementName; }
 		}
 
 		public string Name
@@ -102,7 +94,6 @@ namespace SyriVia.Patterns.PXComposer
 			InternalPath = element.InternalPath;
 			Initialize();
 
-			m_ElementName = element.Name;
 			m_Name = element.Attributes.GetPropertyValue<string>("name");
 			m_IsNameDefault = element.Attributes.IsPropertyDefault("name");
 			m_Type = element.Attributes.GetPropertyValue<string>("type");

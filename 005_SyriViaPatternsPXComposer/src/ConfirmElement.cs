@@ -10,8 +10,6 @@ namespace SyriVia.Patterns.PXComposer
 	/// </summary>
 	public class ConfirmElement : IPXComposerInstanceElement
 	{
-		protected string m_ElementName;
-
 		private string m_Name;
 		private bool m_IsNameDefault;
 		private string m_Question;
@@ -34,7 +32,6 @@ namespace SyriVia.Patterns.PXComposer
 
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
 			m_Name = "";
 			m_IsNameDefault = true;
 			m_Question = "";
@@ -58,11 +55,6 @@ namespace SyriVia.Patterns.PXComposer
 		IPXComposerInstanceElement IPXComposerInstanceElement.Parent
 		{
 			get { return Parent; }
-		}
-
-		internal string ElementName
-		{
-			get { return m_ElementName; }
 		}
 
 		public string Name
@@ -97,7 +89,6 @@ namespace SyriVia.Patterns.PXComposer
 			InternalPath = element.InternalPath;
 			Initialize();
 
-			m_ElementName = element.Name;
 			m_Name = element.Attributes.GetPropertyValue<string>("name");
 			m_IsNameDefault = element.Attributes.IsPropertyDefault("name");
 			m_Question = element.Attributes.GetPropertyValue<string>("question");

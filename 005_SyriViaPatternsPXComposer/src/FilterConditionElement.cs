@@ -10,8 +10,6 @@ namespace SyriVia.Patterns.PXComposer
 	/// </summary>
 	public class FilterConditionElement : IPXComposerInstanceElement
 	{
-		protected string m_ElementName;
-
 		private string m_Value;
 		private bool m_IsValueDefault;
 
@@ -26,7 +24,6 @@ namespace SyriVia.Patterns.PXComposer
 
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
 			m_Value = "";
 			m_IsValueDefault = true;
 			m_Documentation = new DocumentationElement();
@@ -48,11 +45,6 @@ namespace SyriVia.Patterns.PXComposer
 		IPXComposerInstanceElement IPXComposerInstanceElement.Parent
 		{
 			get { return Parent; }
-		}
-
-		internal string ElementName
-		{
-			get { return m_ElementName; }
 		}
 
 		public string Value
@@ -81,7 +73,6 @@ namespace SyriVia.Patterns.PXComposer
 			InternalPath = element.InternalPath;
 			Initialize();
 
-			m_ElementName = element.Name;
 			m_Value = element.Attributes.GetPropertyValue<string>("value");
 			m_IsValueDefault = element.Attributes.IsPropertyDefault("value");
 

@@ -11,8 +11,6 @@ namespace SyriVia.Patterns.PXComposer
 	/// </summary>
 	public class HiddenElement : IPXComposerInstanceElement
 	{
-		protected string m_ElementName;
-
 		private BaseCollection<ParameterElement> m_Parameters;
 
 		private DocumentationElement m_Documentation;
@@ -26,9 +24,8 @@ namespace SyriVia.Patterns.PXComposer
 
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
 			m_Parameters = new BaseCollection<ParameterElement>();
-			// Every item added, by LoadFrom, AddParameter or Clone, gets this element as its parent.
+			// Every item added, by LoadFrom or Clone, gets this element as its parent.
 			m_Parameters.ItemAdded += Parameters_ItemAdded;
 			m_Documentation = new DocumentationElement();
 			m_Documentation.Parent = this;
@@ -51,21 +48,9 @@ namespace SyriVia.Patterns.PXComposer
 			get { return Parent; }
 		}
 
-		internal string ElementName
-		{
-			get { return m_ElementName; }
-		}
-
 		public IBaseCollection<ParameterElement> Parameters
 		{
 			get { return m_Parameters; }
-		}
-
-		public ParameterElement AddParameter()
-		{
-			ParameterElement result = new ParameterElement();
-			m_Parameters.Add(result);
-			return result;
 		}
 
 		void Parameters_ItemAdded(object sender, CollectionItemEventArgs<ParameterElement> e)
@@ -92,8 +77,6 @@ namespace SyriVia.Patterns.PXComposer
 				throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", GetType().FullName, "Hidden"));
 			InternalPath = element.InternalPath;
 			Initialize();
-
-			m_ElementName = element.Name;
 
 			foreach (PatternInstanceElement child in element.Children)
 			{
@@ -135,12 +118,6 @@ namespace SyriVia.Patterns.PXComposer
 
 			InternalPath = element.InternalPath;
 			element.Attributes.SilentResetProperty("PatternInstanceElementIsSerializing");
-		}
-
-		private void SaveAttribute(PatternInstanceElement element, string attName, object attValue, bool isAttDefault)
-		{
-			if (!isAttDefault && attValue != null)
-				element.Attributes[attName] = attValue;
 		}
 
 		public HiddenElement Clone()

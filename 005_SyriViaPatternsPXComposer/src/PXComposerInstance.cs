@@ -19,11 +19,6 @@ namespace SyriVia.Patterns.PXComposer
 		#region Fields
 
 		readonly KBModel m_Model;
-		Module m_Module;
-		int m_Id;
-		string m_Name;
-
-		protected string m_ElementName;
 
 		private string m_SecurityContext;
 		private bool m_IsSecurityContextDefault;
@@ -34,7 +29,6 @@ namespace SyriVia.Patterns.PXComposer
 		private DocumentationElement m_Documentation;
 		private string m_InternalPath;
 		private PatternInstance m_PatternInstance;
-		private KBObject m_ParentObject;
 
 		#endregion
 
@@ -43,7 +37,6 @@ namespace SyriVia.Patterns.PXComposer
 		public PXComposerInstance(KBModel model)
 		{
 			m_Model = model;
-			m_Module = model.RootModule;
 			Initialize();
 		}
 
@@ -56,13 +49,12 @@ namespace SyriVia.Patterns.PXComposer
 
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
 			m_SecurityContext = "<default>";
 			m_IsSecurityContextDefault = true;
 			m_TemplatesGroup = "<default>";
 			m_IsTemplatesGroupDefault = true;
 			m_Levels = new BaseCollection<LevelElement>();
-			// Every level added, by LoadFrom, AddLevel or Clone, gets this instance as its parent.
+			// Every level added, by LoadFrom or Clone, gets this instance as its parent.
 			m_Levels.ItemAdded += Levels_ItemAdded;
 			m_Categories = null;
 			m_Documentation = new DocumentationElement();
@@ -108,35 +100,9 @@ namespace SyriVia.Patterns.PXComposer
 			internal set { m_InternalPath = value; }
 		}
 
-		public PatternInstance PatternInstance
-		{
-			get { return m_PatternInstance; }
-			set { m_PatternInstance = value; }
-		}
-
 		public KBModel Model
 		{
 			get { return m_Model; }
-		}
-
-		public Module Module
-		{
-			get { return m_Module; }
-		}
-
-		public int Id
-		{
-			get { return m_Id; }
-		}
-
-		public string Name
-		{
-			get { return m_Name; }
-		}
-
-		public KBObject ParentObject
-		{
-			get { return m_ParentObject; }
 		}
 
 		/// <summary>
@@ -167,33 +133,13 @@ namespace SyriVia.Patterns.PXComposer
 		{
 			get { return null; }
 		}
-
-		internal string ElementName
-		{
-			get { return m_ElementName; }
-		}
-
 		#endregion
 
 		#region Methods
 
-		public LevelElement AddLevel()
-		{
-			LevelElement result = new LevelElement();
-			m_Levels.Add(result);
-			return result;
-		}
-
 		void Levels_ItemAdded(object sender, CollectionItemEventArgs<LevelElement> e)
 		{
 			e.Data.Parent = this;
-		}
-
-		public DocumentationContentElement AddDocumentationContent()
-		{
-			DocumentationContentElement result = new DocumentationContentElement();
-			m_Documentation.Add(result);
-			return result;
 		}
 
 		/// <summary>
@@ -223,11 +169,7 @@ namespace SyriVia.Patterns.PXComposer
 		void LoadFrom(PatternInstance instance)
 		{
 			Initialize();
-			m_Id = instance.Id;
-			m_Name = instance.Name;
-			m_Module = instance.Module;
 			LoadFrom(instance.PatternPart.RootElement);
-			m_ParentObject = instance.KBObject;
 		}
 
 		public void SaveTo(PatternInstance instance)
@@ -244,7 +186,6 @@ namespace SyriVia.Patterns.PXComposer
 				throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", GetType().FullName, "Instance"));
 
 			Initialize();
-			m_ElementName = element.Name;
 			m_SecurityContext = element.Attributes.GetPropertyValue<string>("securityContext");
 			m_IsSecurityContextDefault = element.Attributes.IsPropertyDefault("securityContext");
 			m_TemplatesGroup = element.Attributes.GetPropertyValue<string>("templatesGroup");

@@ -10,8 +10,6 @@ namespace SyriVia.Patterns.PXComposer
 	/// </summary>
 	public class ParameterElement : IPXComposerInstanceElement
 	{
-		protected string m_ElementName;
-
 		private string m_Name;
 		private bool m_IsNameDefault;
 		private bool m_Instanced;
@@ -26,15 +24,8 @@ namespace SyriVia.Patterns.PXComposer
 			Initialize();
 		}
 
-		public ParameterElement(string name)
-		{
-			Initialize();
-			Name = name;
-		}
-
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
 			m_Name = "";
 			m_IsNameDefault = true;
 			m_Instanced = true;
@@ -58,11 +49,6 @@ namespace SyriVia.Patterns.PXComposer
 		IPXComposerInstanceElement IPXComposerInstanceElement.Parent
 		{
 			get { return Parent; }
-		}
-
-		internal string ElementName
-		{
-			get { return m_ElementName; }
 		}
 
 		public string Name
@@ -97,7 +83,6 @@ namespace SyriVia.Patterns.PXComposer
 			InternalPath = element.InternalPath;
 			Initialize();
 
-			m_ElementName = element.Name;
 			m_Name = element.Attributes.GetPropertyValue<string>("name");
 			m_IsNameDefault = element.Attributes.IsPropertyDefault("name");
 			m_Instanced = element.Attributes.GetPropertyValue<bool>("instanced");

@@ -13,8 +13,6 @@ namespace SyriVia.Patterns.PXComposer
 	/// </summary>
 	public class SettingsGXCategoryElement : IPXComposerSettingsElement
 	{
-		protected string m_ElementName;
-
 		private KBCategory m_Name;
 		private KBObjectReference m_NameReference;
 		private string m_NameName;
@@ -36,7 +34,6 @@ namespace SyriVia.Patterns.PXComposer
 
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
 			m_Name = null;
 			m_NameReference = null;
 			m_NameName = null;
@@ -57,11 +54,6 @@ namespace SyriVia.Patterns.PXComposer
 		IPXComposerSettingsElement IPXComposerSettingsElement.Parent
 		{
 			get { return Parent; }
-		}
-
-		internal string ElementName
-		{
-			get { return m_ElementName; }
 		}
 
 		public KBCategory Name
@@ -105,7 +97,6 @@ namespace SyriVia.Patterns.PXComposer
 				throw new PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", GetType().FullName, "GXCategory"));
 			InternalPath = element.InternalPath;
 			Initialize();
-			m_ElementName = element.Name;
 			m_NameReference = element.Attributes.GetPropertyValue<KBObjectReference>("nameReference");
 			m_IsNameDefault = element.Attributes.IsPropertyDefault("nameReference");
 		}

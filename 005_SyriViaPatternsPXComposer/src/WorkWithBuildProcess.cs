@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Artech.Common.Properties;
 using Artech.Genexus.Common.Objects;
+using Artech.Genexus.Common.CustomTypes;
 using Artech.Architecture.Common.Objects;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Custom;

@@ -10,6 +10,7 @@ using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Artech.Packages.Patterns.Engine;
 using Artech.Udm.Framework;
+using Artech.Patterns.WorkWithDevices.Objects;
 using Artech.Architecture.Common.Objects;
 using Artech.Architecture.Common.Services;
 

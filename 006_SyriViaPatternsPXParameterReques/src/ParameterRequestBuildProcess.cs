@@ -7,6 +7,7 @@ using Artech.Common.Collections;
 using Artech.Common.Diagnostics;
 using Artech.Common.Properties;
 using Artech.Genexus.Common;
+using Artech.Genexus.Common.CustomTypes;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts.SDT;
 using Artech.Packages.Patterns;

@@ -22,6 +22,8 @@ using Artech.Common.Helpers.Strings;
 using Artech.Common.Helpers.Structure;
 
 
+using Artech.Patterns.WorkWithDevices.Objects;
+using Artech.Patterns.WorkWithDevices.Parts;
 
 using Artech.Packages.Patterns.Custom;
 using Artech.Packages.Patterns.Objects;

@@ -24,6 +24,7 @@ using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts;
 
 using Artech.Patterns.WorkWithDevices.Objects;
+using Artech.Patterns.WorkWithDevices.Parts;
  
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;

@@ -12,7 +12,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 	/// Holds one variable reference. Each setting is paired with an Is...Default flag, and only
 	/// settings whose flag is false are written back to the element tree.
 	/// </summary>
-	[TypeDescriptionProvider(typeof(Artech.Genexus.Common.GxTypeDescriptionProvider))]
+	[TypeDescriptionProvider(typeof(Genexus.GxTypeDescriptionProvider))]
 	public class VariableReferenceElement : IPXParameterRequestInstanceElement
 	{
         #region Fields

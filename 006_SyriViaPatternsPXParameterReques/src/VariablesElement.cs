@@ -12,7 +12,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 	/// <summary>
 	/// Holds a level's variable list and its documentation. The parent is always a LevelElement.
 	/// </summary>
-	[TypeDescriptionProvider(typeof(Artech.Genexus.Common.GxTypeDescriptionProvider))]
+	[TypeDescriptionProvider(typeof(Genexus.GxTypeDescriptionProvider))]
 	public class VariablesElement : IPXParameterRequestInstanceElement
 	{
         #region Fields

@@ -16,8 +16,6 @@ namespace SyriVia.Patterns.PXWorkWith
 
 		#region Data Members
 
-		protected string m_ElementName;
-
 		// --------------------------------------------------------
 
 		private BaseCollection<ConditionalCallElement> m_ActionConditionalCalls;
@@ -46,8 +44,6 @@ namespace SyriVia.Patterns.PXWorkWith
 
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
-
 			m_ActionConditionalCalls = new BaseCollection<ConditionalCallElement>();
 			m_ActionConditionalCalls.ItemAdded += new EventHandler<CollectionItemEventArgs<ConditionalCallElement>>(ActionConditionalCalls_ItemAdded);
 			m_Documentation = new DocumentationElement();
@@ -95,16 +91,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			}
 		}
 
-		// --------------------------------------------------------
-
-		internal string ElementName
-		{
-			get
-			{
-				return m_ElementName;
-			}
-		}
-
 		#endregion
 
 		// ================================================================================
@@ -142,41 +128,12 @@ namespace SyriVia.Patterns.PXWorkWith
 
 		// --------------------------------------------------------------------------------
 
-		public ConditionalCallElement AddConditionalCall(string condition)
-		{
-			ConditionalCallElement res = new ConditionalCallElement(condition);
-			m_ActionConditionalCalls.Add(res);
-			return res;
-		}
-
-		// --------------------------------------------------------------------------------
-
-		public ConditionalCallElement FindConditionalCall(string condition)
-		{
-			// Condition is compared by string equality, so matching is case-sensitive and an empty
-			// condition matches calls whose condition is "".
-			return m_ActionConditionalCalls.Find(delegate(ConditionalCallElement conditionalCallElement) {
-				return (conditionalCallElement.Condition == condition);
-			});
-		}
-
-		// --------------------------------------------------------------------------------
-
 		private void ActionConditionalCalls_ItemAdded(object sender, CollectionItemEventArgs<ConditionalCallElement> e)
 		{
-			// Every call added to the collection, whether through AddConditionalCall, LoadFrom or
+			// Every call added to the collection, whether through LoadFrom or
 			// Clone, is reparented here. This is what lets its Instance and its lazy object
 			// lookups reach the instance.
 			e.Data.Parent = this;
-		}
-
-		// --------------------------------------------------------------------------------
-
-		public DocumentationContentElement AddDocumentationContent()
-		{
-			DocumentationContentElement res = new DocumentationContentElement();
-			m_Documentation.Add(res);
-			return res;
 		}
 
 		#endregion
@@ -218,11 +175,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Initialization
 
 			this.Initialize();
-
-			// Reading element-specific values
-
-			m_ElementName = (string)element.Name;
-
 
 			// Loading children
 
@@ -307,16 +259,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Finalization
 
 			element.Attributes.SilentResetProperty("PatternInstanceElementIsSerializing");
-		}
-
-		// --------------------------------------------------------------------------------
-
-		private void SaveAttribute(Patterns.Objects.PatternInstanceElement element, string attName, object attValue, bool isAttDefault)
-		{
-			if ((isAttDefault == false) && (attValue != null))
-			{
-				element.Attributes[attName] = attValue;
-			}
 		}
 
 		#endregion

@@ -22,7 +22,6 @@ namespace SyriVia.Patterns.PXWorkWith
 	{
 		#region Variables
 
-		protected string m_ElementName;
 		private string m_Name;
 		private bool m_IsNameDefault;
 		private IPXWorkWithInstanceElement m_Parent;
@@ -44,9 +43,6 @@ namespace SyriVia.Patterns.PXWorkWith
 
 		public void Initialize()
 		{
-			// Stays "<Unknown>" until LoadFrom copies the stored element name. Clones keep
-			// "<Unknown>".
-			m_ElementName = "<Unknown>";
 			m_Name = null;
 			m_IsNameDefault = true;
 		}
@@ -71,11 +67,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		IPXWorkWithInstanceElement IPXWorkWithInstanceElement.Parent
 		{
 			get { return this.Parent; }
-		}
-
-		internal string ElementName
-		{
-			get { return m_ElementName; }
 		}
 		
 		public string Name
@@ -112,7 +103,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			this.Initialize();
 
 
-			m_ElementName = element.Name;
 
 			m_Name = element.Attributes.GetPropertyValue<string>("name");
 			m_IsNameDefault = element.Attributes.IsPropertyDefault("name");

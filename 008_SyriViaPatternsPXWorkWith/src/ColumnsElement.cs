@@ -15,7 +15,6 @@ namespace SyriVia.Patterns.PXWorkWith
 	/// </summary>
 	public class ColumnsElement : IPXWorkWithInstanceElement
 	{
-		protected string m_ElementName;
 		private bool m_Maximized;
 		private bool m_IsMaximizedDefault;
 		private BaseCollection<ColumnElement> m_Columns;
@@ -33,8 +32,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		/// </summary>
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
-
 			// Maximized starts as true with the default flag set, so an untouched group saves no
 			// "maximized" attribute.
 			m_Maximized = true;
@@ -71,11 +68,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			get { return this.Parent; }
 		}
 
-		internal string ElementName
-		{
-			get { return m_ElementName; }
-		}
-
 		public bool Maximized
 		{
 			get { return m_Maximized; }
@@ -96,25 +88,11 @@ namespace SyriVia.Patterns.PXWorkWith
 			get { return m_Documentation; }
 		}
 
-		public ColumnElement AddColumn()
-		{
-			ColumnElement newElement = new ColumnElement();
-			m_Columns.Add(newElement);
-			return newElement;
-		}
-
 		private void Columns_ItemAdded(object sender, CollectionItemEventArgs<ColumnElement> e)
 		{
-			// Columns added through AddColumn, LoadFrom or Clone all get this group as their
+			// Columns added through LoadFrom or Clone all get this group as their
 			// parent here.
 			e.Data.Parent = this;
-		}
-
-		public DocumentationContentElement AddDocumentationContent()
-		{
-			DocumentationContentElement newElement = new DocumentationContentElement();
-			m_Documentation.Add(newElement);
-			return newElement;
 		}
 
 		public string InternalPath
@@ -141,8 +119,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Resets columns and documentation first so a second load does not append to the
 			// earlier contents.
 			Initialize();
-
-			m_ElementName = element.Name;
 
 			m_Maximized = element.Attributes.GetPropertyValue<bool>("maximized");
 			// Keeping the stored default flag stops a never-set value from being written out on

@@ -22,7 +22,6 @@ namespace SyriVia.Patterns.PXWorkWith
     {
        #region Variables
 
-        protected string m_ElementName;
         private string m_Name;
         private bool m_IsNameDefault;
         private string m_Description;
@@ -55,13 +54,11 @@ namespace SyriVia.Patterns.PXWorkWith
 
         public void Initialize()
         {
-            m_ElementName = "<Unknown>";
             m_Name = "";
             m_IsNameDefault = true;
 			m_Description = "";
 			m_IsDescriptionDefault = true;
-			// "<default>" matches DescriptionPositionValue.Default. EmptyItemText uses the same
-			// text as its initial value.
+			// EmptyItemText uses the same "<default>" text as its initial value.
 			m_DescriptionPosition = "<default>";
 			m_IsDescriptionPositionDefault = true;
 			m_EmptyItemText = "<default>";
@@ -72,7 +69,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			m_IsThemeClassDefault = true;
             m_Actions = new BaseCollection<ComboActionElement>();
             // The handler sets each added action's Parent to this element. Items added by
-            // LoadFrom, Clone and AddComboAction all get attached this way.
+            // LoadFrom and Clone both get attached this way.
             m_Actions.ItemAdded += new EventHandler<CollectionItemEventArgs<ComboActionElement>>(Actions_ItemAdded);
         }
 
@@ -94,11 +91,6 @@ namespace SyriVia.Patterns.PXWorkWith
         {
             get { return this.Parent; }
         }
-
-        internal string ElementName
-        {
-            get { return m_ElementName; }
-        }
         
         public string Name
         {
@@ -119,17 +111,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		    	m_IsDescriptionDefault = false;
 		    }
 		}
-
-		/// <summary>
-		/// Allowed values for DescriptionPosition. Default matches the value Initialize assigns, so
-		/// an untouched setting reads as Default.
-		/// </summary>
-		public static class DescriptionPositionValue
-		{
-			public const string Default = "<default>";
-			public const string Left = "Left";
-			public const string Top = "Top";
-		}		
 		public string DescriptionPosition
 		{
 		  get { return m_DescriptionPosition; }
@@ -175,31 +156,6 @@ namespace SyriVia.Patterns.PXWorkWith
             get { return m_Actions; }
         }
         
-        public ComboActionElement AddComboAction()
-        {
-            ComboActionElement action = new ComboActionElement();
-            m_Actions.Add(action);
-            return action;
-        }
-
-		public ComboActionElement AddComboAction(string name)
-        {
-            ComboActionElement action = new ComboActionElement(name);
-            m_Actions.Add(action);
-            return action;
-        }
-
-		/// <summary>
-		/// Compares with string ==, which is ordinal and case-sensitive.
-		/// </summary>
-		public ComboActionElement FindComboAction(string name)
-        {
-            return Actions.Find(delegate (ComboActionElement comboActionElement)
-            {
-                return comboActionElement.Name == name;
-            });
-        }
-        
         private void Actions_ItemAdded(object sender, CollectionItemEventArgs<ComboActionElement> e)
         {
           e.Data.Parent = this;
@@ -228,7 +184,6 @@ namespace SyriVia.Patterns.PXWorkWith
             this.Initialize();
             
 
-            m_ElementName = element.Name;
 
             m_Name = element.Attributes.GetPropertyValue<string>("name");
             m_IsNameDefault = element.Attributes.IsPropertyDefault("name");
@@ -307,25 +262,25 @@ namespace SyriVia.Patterns.PXWorkWith
         
         public ComboActionsElement Clone()
         {
-          ComboActionsElement clone = new ComboActionsElement();
-          // Each setter below marks its value as explicitly set. A clone therefore saves every
-          // non-null setting, including those the source never assigned.
-          clone.Name = this.Name;
-          clone.Description = this.Description;
-          clone.DescriptionPosition = this.DescriptionPosition;
-          clone.EmptyItemText = this.EmptyItemText;
-          clone.Extend = this.Extend;
-          clone.ThemeClass = this.ThemeClass;
-          foreach (ComboActionElement action in this.Actions)
-          {
-              clone.Actions.Add(action.Clone());
-          }
-          return clone;
+            ComboActionsElement clone = new ComboActionsElement();
+            // Each setter below marks its value as explicitly set. A clone therefore saves every
+            // non-null setting, including those the source never assigned.
+            clone.Name = this.Name;
+            clone.Description = this.Description;
+            clone.DescriptionPosition = this.DescriptionPosition;
+            clone.EmptyItemText = this.EmptyItemText;
+            clone.Extend = this.Extend;
+            clone.ThemeClass = this.ThemeClass;
+            foreach (ComboActionElement action in this.Actions)
+            {
+                clone.Actions.Add(action.Clone());
+            }
+            return clone;
         }
 
         IPXWorkWithInstanceElement IPXWorkWithInstanceElement.Clone()
         {
-        	return this.Clone();
+            return this.Clone();
         }
         
         #endregion

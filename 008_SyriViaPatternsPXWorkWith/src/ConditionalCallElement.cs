@@ -74,7 +74,6 @@ namespace SyriVia.Patterns.PXWorkWith
             public const string Modal = "Modal";
         };
 
-        protected string m_ElementName;
         private string m_CallType;
         private bool m_IsCallTypeDefault;
         private KBObject m_GxObject;
@@ -82,7 +81,6 @@ namespace SyriVia.Patterns.PXWorkWith
         private bool m_IsGxObjectDefault;
         private KBObject m_ExternalObject;
         private KBObjectReference m_ExternalObjectReference;
-        private string m_ExternalObjectName;
         private bool m_IsExternalObjectDefault;
         private string m_Subroutine;
         private bool m_IsSubroutineDefault;
@@ -137,7 +135,6 @@ namespace SyriVia.Patterns.PXWorkWith
         {
             // Parent and InternalPath are not touched here, so reloading through LoadFrom keeps
             // the element attached to its collection.
-            m_ElementName = "<Unknown>";
             // The "<default>" values sit alongside a true default flag; SaveTo never writes a
             // property while its flag is true, whatever the field holds.
             m_CallType = ConditionalCallElement.CallTypeValue.Default;
@@ -147,7 +144,6 @@ namespace SyriVia.Patterns.PXWorkWith
             m_IsGxObjectDefault = true;
             m_ExternalObject = null;
             m_ExternalObjectReference = null;
-            m_ExternalObjectName = null;
             m_IsExternalObjectDefault = true;
             m_Subroutine = null;
             m_IsSubroutineDefault = true;
@@ -215,17 +211,6 @@ namespace SyriVia.Patterns.PXWorkWith
             get
             {
                 return Parent;
-            }
-        }
-
-        /// <summary>
-        /// Name of the XML element. This property supports GeneXus infrastructure and is not intended to be used directly from your code.
-        /// </summary>
-        internal string ElementName
-        {
-            get
-            {
-                return m_ElementName;
             }
         }
 
@@ -304,25 +289,7 @@ namespace SyriVia.Patterns.PXWorkWith
             {
                 m_ExternalObject = value;
                 m_ExternalObjectReference = (value != null) ? new KBObjectReference(value) : null;
-                // The name is cached with the object, so ExternalObjectName needs no model lookup
-                // after an assignment.
-                m_ExternalObjectName = (value != null) ? value.Name : null;
                 m_IsExternalObjectDefault = false;
-            }
-        }
-
-        public string ExternalObjectName
-        {
-            get
-            {
-                // After a load only the reference exists; the name is fetched from the model
-                // through the reference, not through ExternalObject, and then cached.
-                if (m_ExternalObjectName == null && m_ExternalObjectReference != null)
-                {
-                    m_ExternalObjectName = m_ExternalObjectReference.GetName(this.Instance.Model);
-                }
-
-                return m_ExternalObjectName;
             }
         }
 
@@ -509,16 +476,6 @@ namespace SyriVia.Patterns.PXWorkWith
                 return m_Documentation;
             }
         }
-
-        /// <summary>
-        /// This method supports GeneXus infrastructure and is not intended to be used directly from your code.
-        /// </summary>
-        public DocumentationContentElement AddDocumentationContent()
-        {
-            DocumentationContentElement documentationContent = new DocumentationContentElement();
-            m_Documentation.Add(documentationContent);
-            return documentationContent;
-        }
         #endregion
 
         /// <summary>
@@ -558,7 +515,6 @@ namespace SyriVia.Patterns.PXWorkWith
             // Resets Parameters to null and Documentation to an empty collection, so loading twice
             // neither appends documentation twice nor keeps a stale parameters element.
             this.Initialize();
-            m_ElementName = element.Name;
 
             m_CallType = element.Attributes.GetPropertyValue<string>("callType");
             m_IsCallTypeDefault = element.Attributes.IsPropertyDefault("callType");
@@ -703,7 +659,7 @@ namespace SyriVia.Patterns.PXWorkWith
 
         public ConditionalCallElement Clone()
         {
-            // The clone has no parent and keeps the initial element name. It must be added to a
+            // The clone has no parent. It must be added to a
             // collection before its GxObject or ExternalObject can resolve a reference.
             ConditionalCallElement instance = new ConditionalCallElement();
             // attributes

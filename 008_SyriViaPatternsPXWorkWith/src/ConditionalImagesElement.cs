@@ -22,7 +22,6 @@ namespace SyriVia.Patterns.PXWorkWith
 	{
 		#region Variables
 
-		protected string m_ElementName;
 		private BaseCollection<ConditionalImageElement> m_ConditionalImages;
 		private DocumentationElement m_Documentation;
 		private ActionElement m_Parent;
@@ -38,10 +37,9 @@ namespace SyriVia.Patterns.PXWorkWith
 
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
 			m_ConditionalImages = new BaseCollection<ConditionalImageElement>();
-			// The handler sets each added image's Parent to this collection. AddConditionalImage,
-			// LoadFrom and Clone all add through the collection, so every child gets attached.
+			// The handler sets each added image's Parent to this collection. LoadFrom
+			// and Clone both add through the collection, so every child gets attached.
 			m_ConditionalImages.ItemAdded += new EventHandler<CollectionItemEventArgs<ConditionalImageElement>>(ConditionalImages_ItemAdded);
 			m_Documentation = new DocumentationElement();
 			m_Documentation.Parent = this;
@@ -66,11 +64,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		{
 			get { return this.Parent; }
 		}
-
-		internal string ElementName
-		{
-			get { return m_ElementName; }
-		}
 		
 		public IBaseCollection<ConditionalImageElement> ConditionalImages
 		{
@@ -82,41 +75,9 @@ namespace SyriVia.Patterns.PXWorkWith
 			get { return m_Documentation; }
 		}
 
-		public ConditionalImageElement AddConditionalImage()
-		{
-			ConditionalImageElement conditionalImage = new ConditionalImageElement();
-			m_ConditionalImages.Add(conditionalImage);
-			return conditionalImage;
-		}
-
-		public ConditionalImageElement AddConditionalImage(string condition)
-		{
-			ConditionalImageElement conditionalImage = new ConditionalImageElement(condition);
-			m_ConditionalImages.Add(conditionalImage);
-			return conditionalImage;
-		}
-
-		/// <summary>
-		/// Compares with string ==, which is ordinal and case-sensitive.
-		/// </summary>
-		public ConditionalImageElement FindConditionalImage(string condition)
-		{
-			return ConditionalImages.Find(delegate(ConditionalImageElement conditionalImageElement)
-			{
-				return conditionalImageElement.Condition == condition;
-			});
-		}
-
 		private void ConditionalImages_ItemAdded(object sender, CollectionItemEventArgs<ConditionalImageElement> e)
 		{
 			e.Data.Parent = this;
-		}
-
-		public DocumentationContentElement AddDocumentationContent()
-		{
-			DocumentationContentElement documentationContent = new DocumentationContentElement();
-			m_Documentation.Add(documentationContent);
-			return documentationContent;
 		}
 
 		public string InternalPath
@@ -142,7 +103,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			this.Initialize();
 
 
-			m_ElementName = element.Name;
 
 			// Load conditionalImages
 			foreach (PatternInstanceElement childElement in element.Children)
@@ -220,14 +180,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			this.InternalPath = element.InternalPath;
 
 			element.Attributes.SilentResetProperty("PatternInstanceElementIsSerializing");
-		}
-
-		private void SaveAttribute(PatternInstanceElement element, string attName, object attValue, bool isAttDefault)
-		{
-			if (!isAttDefault && (attValue != null))
-			{
-				element.Attributes[attName] = attValue;
-			}
 		}
 
 		#endregion
@@ -331,7 +283,6 @@ namespace SyriVia.Patterns.PXWorkWith
 	{
 		#region Variables
 
-		protected string m_ElementName;
 		private Artech.Genexus.Common.Objects.Image m_Image;
 		private KBObjectReference m_ImageReference;
 		private bool m_IsImageDefault;
@@ -348,15 +299,8 @@ namespace SyriVia.Patterns.PXWorkWith
 			Initialize();
 		}
 
-		public ConditionalImageElement(string condition)
-		{
-			Initialize();
-			Condition = condition;
-		}
-
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
 			m_Image = null;
 			m_ImageReference = null;
 			m_IsImageDefault = true;
@@ -381,11 +325,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		IPXWorkWithInstanceElement IPXWorkWithInstanceElement.Parent
 		{
 			get { return this.Parent; }
-		}
-
-		internal string ElementName
-		{
-			get { return m_ElementName; }
 		}
 
 		public Artech.Genexus.Common.Objects.Image Image
@@ -447,7 +386,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			this.Initialize();
 
 
-			m_ElementName = element.Name;
 
 			// Only the reference is read here. The Image object itself is resolved later, on first
 			// use, by the Image getter.

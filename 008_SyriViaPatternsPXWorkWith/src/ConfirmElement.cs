@@ -15,12 +15,10 @@ namespace SyriVia.Patterns.PXWorkWith
 	/// </summary>
 	public class ConfirmElement : IPXWorkWithInstanceElement
 	{
-		protected string m_ElementName;
 		string m_Name = "";
 		bool m_IsNameDefault = true;
 		WebPanel m_GxObject = null;
 		KBObjectReference m_GxObjectReference = null;
-		string m_GxObjectName = null;
 		bool m_IsGxObjectDefault = true;
 		Domain m_ResponseDomain = null;
 		KBObjectReference m_ResponseDomainReference = null;
@@ -66,7 +64,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		/// </summary>
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";			m_Name = "";			m_IsNameDefault = true;			m_GxObject = null;			m_GxObjectReference = null;			m_GxObjectName = null;			m_IsGxObjectDefault = true;			m_ResponseDomain = null;			m_ResponseDomainReference = null;			m_IsResponseDomainDefault = true;			m_PopupWidth = "";			m_IsPopupWidthDefault = true;			m_PopupHeight = "";			m_IsPopupHeightDefault = true;			m_Question = "";			m_IsQuestionDefault = true;			m_QuestionType = QuestionTypeValue.Constant;			m_IsQuestionTypeDefault = true;			m_Parameters = null;			m_Responses = new ConfirmResponsesElement();
+			m_Name = "";			m_IsNameDefault = true;			m_GxObject = null;			m_GxObjectReference = null;			m_IsGxObjectDefault = true;			m_ResponseDomain = null;			m_ResponseDomainReference = null;			m_IsResponseDomainDefault = true;			m_PopupWidth = "";			m_IsPopupWidthDefault = true;			m_PopupHeight = "";			m_IsPopupHeightDefault = true;			m_Question = "";			m_IsQuestionDefault = true;			m_QuestionType = QuestionTypeValue.Constant;			m_IsQuestionTypeDefault = true;			m_Parameters = null;			m_Responses = new ConfirmResponsesElement();
 			m_Responses.Parent = this;			m_Documentation = new DocumentationElement();
 			m_Documentation.Parent = this;
 			m_Documentation.ElementName = "documentation";		}
@@ -100,14 +98,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			get
 			{
 				return (IPXWorkWithInstanceElement) Parent;
-			}
-		}
-
-		internal string ElementName
-		{
-			get
-			{
-				return m_ElementName;
 			}
 		}
 
@@ -145,22 +135,7 @@ namespace SyriVia.Patterns.PXWorkWith
 				// clears all three but still clears the default flag.
 				m_GxObject = value;
 				m_GxObjectReference = (value != null)? new KBObjectReference(value):null;
-				m_GxObjectName = (value != null) ? value.Name:null;
 				m_IsGxObjectDefault = false;
-			}
-		}
-
-		public string GxObjectName
-		{
-			get
-			{
-				// After LoadFrom the name stays null until it is read here. It is then looked up
-				// from the reference and cached.
-				if (m_GxObjectName == null && m_GxObjectReference != null)
-				{
-					m_GxObjectName = m_GxObjectReference.GetName(Instance.Model);
-				}
-				return m_GxObjectName;
 			}
 		}
 
@@ -179,16 +154,6 @@ namespace SyriVia.Patterns.PXWorkWith
 				m_ResponseDomain = value;
 				m_ResponseDomainReference = (value != null)? new KBObjectReference(value):null;
 				m_IsResponseDomainDefault = false;
-			}
-		}
-
-		public string ResponseDomainName
-		{
-			get
-			{
-				// Keeps no cache of its own. Reading it resolves the domain through
-				// ResponseDomain, so it needs Instance once a reference is loaded.
-				return (ResponseDomain != null) ? ResponseDomain.Name:null;
 			}
 		}
 
@@ -282,13 +247,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			}
 		}
 
-		public DocumentationContentElement AddDocumentationContent()
-		{
-			DocumentationContentElement newDocumentation = new DocumentationContentElement();
-			m_Documentation.Add(newDocumentation);
-			return newDocumentation;
-		}
-
 		public string InternalPath
 		{
 			get
@@ -319,7 +277,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Documentation restart empty.
 			Initialize();
 
-			m_ElementName = element.Name;
 			// Load Attributes
 			m_Name = element.Attributes.GetPropertyValue<string>("name");
 			m_IsNameDefault = element.Attributes.IsPropertyDefault("name");
@@ -442,8 +399,8 @@ namespace SyriVia.Patterns.PXWorkWith
 		public ConfirmElement Clone()
 		{
 			// Copies go through the public setters, so every scalar setting of the clone is marked
-			// explicit even where this element used a default. Parent, InternalPath and
-			// ElementName are not copied. Reading GxObject and ResponseDomain here resolves loaded
+			// explicit even where this element used a default. Parent and InternalPath
+			// are not copied. Reading GxObject and ResponseDomain here resolves loaded
 			// references, which needs Instance.
 			ConfirmElement clone = new ConfirmElement();
 			clone.Name = this.Name;

@@ -31,8 +31,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		/// </summary>
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
-			
 			m_ResponseValue = "";
 			m_IsResponseValueDefault = true;
 			
@@ -69,14 +67,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			get { return Parent; }	
 		}
 		
-		
-		// Object Properties
-		
-		internal string ElementName
-		{
-			get { return m_ElementName; }
-		}
-		
 		public string ResponseValue
 		{
 			// Any assignment, even of the current value, marks the attribute as explicitly set so
@@ -106,13 +96,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			get { return m_Documentation; }
 		}
 		
-		public DocumentationContentElement AddDocumentationContent()
-		{
-			DocumentationContentElement element = new DocumentationContentElement();
-			m_Documentation.Add(element);
-			return element;
-		}
-		
 		public string InternalPath
 		{
 			get { return m_InternalPath; }
@@ -136,7 +119,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Initialize runs after the type check, so a wrong element leaves the current state
 			// untouched; it also discards any documentation already loaded.
 			Initialize();
-			m_ElementName = element.Name;
 			
 			// The default flag is read from the source attributes, so a value equal to the default
 			// but explicitly stored keeps being saved.
@@ -217,7 +199,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		}
 		
 		/// <summary>
-		/// Copies values and documentation entries but not the parent, element name or internal
+		/// Copies values and documentation entries but not the parent or internal
 		/// path. Because the setters run, every copied value becomes explicit, even one that was
 		/// default in the source.
 		/// </summary>
@@ -291,7 +273,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		
 	#region Private Properties
 	
-		protected string m_ElementName;
 		
 		private string m_ResponseValue;
 		private bool m_IsResponseValueDefault;

@@ -25,8 +25,6 @@ namespace SyriVia.Patterns.PXWorkWith
 
 		#region Miembros
 		
-		protected string		m_ElementName;
-
 		#region Responses
 		
 		private BaseCollection<ConfirmResponseElement>		m_Responses;
@@ -40,11 +38,9 @@ namespace SyriVia.Patterns.PXWorkWith
 
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
-
 			#region Responses
 			m_Responses = new BaseCollection<ConfirmResponseElement>();
-			// Each response added, whether through AddConfirmResponse, LoadFrom or Clone, gets
+			// Each response added, whether through LoadFrom or Clone, gets
 			// this as its Parent via the handler.
 			m_Responses.ItemAdded += new EventHandler<CollectionItemEventArgs<ConfirmResponseElement>>(Responses_ItemAdded);
 			#endregion
@@ -91,14 +87,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			}
 		}
 
-		internal string ElementName
-		{
-			get
-			{
-				return m_ElementName;
-			}
-		}
-
 
 		#region Responses
 		/// <summary>
@@ -124,23 +112,9 @@ namespace SyriVia.Patterns.PXWorkWith
 		}
 		#endregion
 
-		public ConfirmResponseElement AddConfirmResponse()
-		{
-			ConfirmResponseElement result = new ConfirmResponseElement();
-			m_Responses.Add(result);
-			return result;
-		}
-
 		private void Responses_ItemAdded(object sender, CollectionItemEventArgs<ConfirmResponseElement> e)
 		{
 			e.Data.Parent = this;
-		}
-
-		public DocumentationContentElement AddDocumentationContent()
-		{
-			DocumentationContentElement result = new DocumentationContentElement();
-			m_Documentation.Add(result);
-			return result;
 		}
 
 		private String m_InternalPath;
@@ -181,8 +155,6 @@ namespace SyriVia.Patterns.PXWorkWith
 					);
 
 			Initialize();
-
-			m_ElementName = element.Name;
 
 			foreach (PatternInstanceElement instanceElement in element.Children)
 			{
@@ -257,12 +229,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Clears the serializing flag that the parent ConfirmElement.SaveTo sets on its own
 			// element. This class never sets it.
 			element.Attributes.SilentResetProperty("PatternInstanceElementIsSerializing");
-		}
-
-		private void SaveAttribute(PatternInstanceElement element, string attName, object attValue, bool isAttDefault)
-		{
-			if (!isAttDefault && attValue != null)
-				element.Attributes[attName] = attValue;
 		}
 		#endregion
 

@@ -27,11 +27,6 @@ namespace SyriVia.Patterns.PXWorkWith
 
         #region Members
 
-        /// <summary>
-        /// Holds "&lt;Unknown&gt;" until LoadFrom copies the name of the loaded element.
-        /// </summary>
-        protected string m_ElementName;
-
         private string m_ControlType;
         private bool m_IsControlTypeDefault;
         private bool m_AutoGrow;
@@ -98,8 +93,6 @@ namespace SyriVia.Patterns.PXWorkWith
         /// </summary>
         public void Initialize()
         {
-            m_ElementName = "<Unknown>";
-
             m_ControlType = "Edit";
             m_IsControlTypeDefault = true;
             m_AutoGrow = false;
@@ -173,11 +166,6 @@ namespace SyriVia.Patterns.PXWorkWith
         public IPXWorkWithInstanceElement Parent { get { return m_Parent; } internal set { m_Parent = value; } }
         IPXWorkWithInstanceElement IPXWorkWithInstanceElement.Parent { get { return Parent; } }
 
-        internal string ElementName
-        {
-            get { return m_ElementName; }
-        }
-
         public string ControlType
         {
             get
@@ -241,16 +229,6 @@ namespace SyriVia.Patterns.PXWorkWith
             }
         }
 
-        public string ItemValueName
-        {
-            get
-            {
-                // Null when no attribute is set or the reference does not resolve. Reading it may
-                // trigger the lazy lookup in ItemValue.
-                return ItemValue == null ? null : ItemValue.Name;
-            }
-        }
-
         public Artech.Genexus.Common.Objects.Attribute ItemDescription
         {
             get
@@ -269,14 +247,6 @@ namespace SyriVia.Patterns.PXWorkWith
                 // reference is saved.
                 m_ItemDescriptionReference = value != null ? new KBObjectReference(value) : null;
                 m_IsItemDescriptionDefault = false;
-            }
-        }
-
-        public string ItemDescriptionName
-        {
-            get
-            {
-                return ItemDescription == null ? null : ItemDescription.Name;
             }
         }
 
@@ -559,17 +529,6 @@ namespace SyriVia.Patterns.PXWorkWith
             get { return m_Documentation; }
         }
 
-        /// <summary>
-        /// Adds an empty content item to the documentation collection and returns it for the caller
-        /// to fill.
-        /// </summary>
-        public DocumentationContentElement AddDocumentationContent()
-        {
-            DocumentationContentElement newItem = new DocumentationContentElement();
-            m_Documentation.Add(newItem);
-            return newItem;
-        }
-
         private string m_InternalPath;
         public string InternalPath
         {
@@ -605,7 +564,6 @@ namespace SyriVia.Patterns.PXWorkWith
             // ControlInfoValues and documentation items instead of appending to them.
             Initialize();
 
-            m_ElementName = element.Name;
 
             this.m_ControlType = element.Attributes.GetPropertyValue<String>("controlType");
             this.m_IsControlTypeDefault = element.Attributes.IsPropertyDefault("controlType");
@@ -796,8 +754,7 @@ namespace SyriVia.Patterns.PXWorkWith
         /// flag set to false even where the source still held defaults. Its SaveTo therefore writes
         /// every non-null value. For example, cloning a fresh element and saving it writes
         /// controlType "Edit", suggest "No" and suggestMaxItems 5 as explicit attributes.
-        /// ElementName, Parent and InternalPath are not copied, so ElementName stays
-        /// "&lt;Unknown&gt;" and the clone has no parent.
+        /// Parent and InternalPath are not copied, so the clone has no parent.
         /// </summary>
         public ControlInfoElement Clone()
         {
@@ -919,70 +876,6 @@ namespace SyriVia.Patterns.PXWorkWith
         {
             return String.Format(System.Globalization.CultureInfo.CurrentCulture, "Control: {0}", ControlType);
         }
-        #endregion
-
-        #region Nested Types
-        /// <summary>
-        /// Accepted strings for Display. Initialize uses Inline as the default. The strings must
-        /// match the stored values exactly.
-        /// </summary>
-        public static class DisplayValue
-        {
-            public const string Inline = "Inline";
-            public const string Link = "Link";
-        }
-
-        /// <summary>
-        /// Accepted strings for FilterOperator, including the space in "Begins with", which is the
-        /// default set in Initialize.
-        /// </summary>
-        public static class FilterOperatorValue
-        {
-            public const string BeginsWith = "Begins with";
-            public const string Contains = "Contains";
-        }
-
-        /// <summary>
-        /// Accepted strings for InputType. Values is the default set in Initialize.
-        /// </summary>
-        public static class InputTypeValue
-        {
-            public const string Values = "Values";
-            public const string Descriptions = "Descriptions";
-        }
-
-        /// <summary>
-        /// Accepted strings for RadioDirection. Vertical is the default set in Initialize.
-        /// </summary>
-        public static class RadioDirectionValue
-        {
-            public const string Vertical = "Vertical";
-            public const string Horizontal = "Horizontal";
-        }
-
-        /// <summary>
-        /// Accepted strings for Suggest. "On Request" contains a space, and No is the default set
-        /// in Initialize.
-        /// </summary>
-        public static class SuggestValue
-        {
-            public const string No = "No";
-            public const string Incremental = "Incremental";
-            public const string OnRequest = "On Request";
-        }
-
-        /// <summary>
-        /// Accepted strings for Target. Self is the default set in Initialize.
-        /// </summary>
-        public static class TargetValue
-        {
-            public const string Top = "Top";
-            public const string Parent = "Parent";
-            public const string Self = "Self";
-            public const string New = "New";
-        }
-
-
         #endregion
     }
 }

@@ -20,8 +20,6 @@ namespace SyriVia.Patterns.PXWorkWith
 	/// </summary>
 	public class DocumentationContentElement : IPXWorkWithInstanceElement
 	{
-
-		protected string m_ElementName;
 		
 		#region Element Properties
 		
@@ -68,8 +66,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		
 		public void Initialize()
 		{
-			m_ElementName = "<Unknown>";
-			
 			// Every field starts as an empty string marked default, so a new note that is never
 			// edited saves with no attributes at all.
 			m_DateTime = "";
@@ -124,14 +120,6 @@ namespace SyriVia.Patterns.PXWorkWith
 	            return this.Parent;
 	        }
 	    }
-		
-		internal string ElementName
-		{
-			get
-			{
-				return m_ElementName;
-			}
-		}
 
 		public string DateTime
 		{
@@ -243,8 +231,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Resets all fields before reading, so a property missing from the element does not
 			// keep a value from an earlier load.
 			Initialize();
-
-			m_ElementName = element.Name;
 
 			m_DateTime = element.Attributes.GetPropertyValue<string>("dateTime");
 			m_IsDateTimeDefault = element.Attributes.IsPropertyDefault("dateTime");

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 using Artech.Common.Collections;
+using Artech.Common.Controls;
 using Artech.Common.Framework;
 using Artech.Common.Framework.Commands;
 using Artech.Common.Helpers;

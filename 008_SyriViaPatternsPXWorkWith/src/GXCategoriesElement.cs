@@ -6,7 +6,6 @@ namespace SyriVia.Patterns.PXWorkWith
     /// </summary>
     public class GXCategoriesElement : IPXWorkWithInstanceElement
     {
-        protected string m_ElementName;
         Artech.Common.Collections.BaseCollection<GXCategoryElement> m_Categories;
         DocumentationElement m_Documentation;
         IPXWorkWithInstanceElement m_Parent;
@@ -23,8 +22,6 @@ namespace SyriVia.Patterns.PXWorkWith
         /// </summary>
         public void Initialize()
         {
-            m_ElementName = "<Unknown>";
-
             m_Categories = new Artech.Common.Collections.BaseCollection<GXCategoryElement>();
             m_Categories.ItemAdded += new System.EventHandler<Artech.Common.Collections.CollectionItemEventArgs<GXCategoryElement>>(Categories_ItemAdded);
 
@@ -50,11 +47,6 @@ namespace SyriVia.Patterns.PXWorkWith
             get { return Parent; }
         }
 
-        internal string ElementName
-        {
-            get { return m_ElementName; }
-        }
-
         public Artech.Common.Collections.IBaseCollection<GXCategoryElement> Categories
         {
             get { return m_Categories; }
@@ -65,14 +57,6 @@ namespace SyriVia.Patterns.PXWorkWith
             get { return m_Documentation; }
         }
 
-        public GXCategoryElement AddGXCategory()
-        {
-            GXCategoryElement element = new GXCategoryElement();
-
-            m_Categories.Add(element);
-            return element;
-        }
-
         public GXCategoryElement AddGXCategory(Artech.Architecture.Common.Objects.KBCategory name)
         {
             GXCategoryElement element = new GXCategoryElement(name);
@@ -81,28 +65,13 @@ namespace SyriVia.Patterns.PXWorkWith
             return element;
         }
 
-        public GXCategoryElement FindGXCategory(Artech.Architecture.Common.Objects.KBCategory name)
-        {
-            // Reading an entry's Name can resolve its stored reference through the instance model,
-            // so this needs the element to be attached to an instance.
-            return Categories.Find(gXCategoryElement => gXCategoryElement.Name == name);
-        }
-
         /// <summary>
-        /// The parent is set here rather than in AddGXCategory, so every path that adds to
+        /// The parent is set here, so every path that adds to
         /// Categories attaches the child, including LoadFrom and Clone.
         /// </summary>
         private void Categories_ItemAdded(object sender, Artech.Common.Collections.CollectionItemEventArgs<GXCategoryElement> e)
         {
             e.Data.Parent = this;
-        }
-
-        public DocumentationContentElement AddDocumentationContent()
-        {
-            DocumentationContentElement element = new DocumentationContentElement();
-
-            m_Documentation.Add(element);
-            return element;
         }
 
         public string InternalPath
@@ -123,8 +92,6 @@ namespace SyriVia.Patterns.PXWorkWith
             // Discards existing categories and documentation before reading. Children with names
             // other than "category" or "documentation" are ignored.
             Initialize();
-
-            m_ElementName = element.Name;
 
             // Stored child order becomes the order of Categories, which GetElement indexes into.
             foreach (Artech.Packages.Patterns.Objects.PatternInstanceElement child in element.Children)
@@ -190,18 +157,12 @@ namespace SyriVia.Patterns.PXWorkWith
             element.Attributes.SilentResetProperty("PatternInstanceElementIsSerializing");
         }
 
-        private void SaveAttribute(Artech.Packages.Patterns.Objects.PatternInstanceElement element, string attName, object attValue, bool isAttDefault)
-        {
-            if ((!isAttDefault) && (attValue != null))
-                element.Attributes[attName] = attValue;
-        }
-
         /// <summary>
         /// Returns a deep copy of this element
         /// </summary>
         public GXCategoriesElement Clone()
         {
-            // Parent, element name and internal path are not copied. Copied categories get the
+            // Parent and internal path are not copied. Copied categories get the
             // clone as parent through ItemAdded.
             GXCategoriesElement clonedElement = new GXCategoriesElement();
 

@@ -6,7 +6,6 @@ namespace SyriVia.Patterns.PXWorkWith
     /// </summary>
     public class GXCategoryElement : IPXWorkWithInstanceElement
     {
-        protected string m_ElementName;
         Artech.Architecture.Common.Objects.KBCategory m_Name;
         Artech.Architecture.Common.Objects.KBObjectReference m_NameReference;
         bool m_IsNameDefault;
@@ -26,7 +25,6 @@ namespace SyriVia.Patterns.PXWorkWith
 
         public void Initialize()
         {
-            m_ElementName = "<Unknown>";
             m_Name = null;
             m_NameReference = null;
             // While the default flag is true, SaveTo writes no attribute.
@@ -47,11 +45,6 @@ namespace SyriVia.Patterns.PXWorkWith
         IPXWorkWithInstanceElement IPXWorkWithInstanceElement.Parent
         {
             get { return Parent; }
-        }
-
-        internal string ElementName
-        {
-            get { return m_ElementName; }
         }
 
         public Artech.Architecture.Common.Objects.KBCategory Name
@@ -102,8 +95,6 @@ namespace SyriVia.Patterns.PXWorkWith
                 throw new Artech.Packages.Patterns.PatternInstanceException(string.Format("Objects of class '{0}' can only be loaded from elements of type '{1}'", GetType().FullName, "GXCategory"));
 
             Initialize();
-
-            m_ElementName = element.Name;
 
             m_NameReference = element.Attributes.GetPropertyValue<Artech.Architecture.Common.Objects.KBObjectReference>("nameReference");
             m_IsNameDefault = element.Attributes.IsPropertyDefault("name");

@@ -5,6 +5,7 @@ using System.Xml;
 using System.IO;
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Descriptors;
+using Artech.Common.Controls;
 using Artech.Common.Diagnostics;
 using Artech.Common.Framework.Commands;
 using Artech.Common.Helpers;

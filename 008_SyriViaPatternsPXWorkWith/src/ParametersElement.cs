@@ -16,7 +16,6 @@ namespace SyriVia.Patterns.PXWorkWith
     {
         #region Properties
 
-        protected string m_ElementName;
         private BaseCollection<ParameterElement> m_Parameters;
         private DocumentationElement m_Documentation;
         private IPXWorkWithInstanceElement m_Parent;
@@ -29,10 +28,9 @@ namespace SyriVia.Patterns.PXWorkWith
 
         public void Initialize()
         {
-            m_ElementName = "<Unknown>";
             m_Parameters = new BaseCollection<ParameterElement>();
             // Every parameter added through this collection gets this object as its Parent,
-            // whether it comes from AddParameter, LoadFrom, Clone or a direct Parameters.Add.
+            // whether it comes from LoadFrom, Clone or a direct Parameters.Add.
             m_Parameters.ItemAdded += new EventHandler<CollectionItemEventArgs<ParameterElement>>(Parameters_ItemAdded);
             m_Documentation = new DocumentationElement();
             m_Documentation.Parent = this;
@@ -70,14 +68,6 @@ namespace SyriVia.Patterns.PXWorkWith
             }
         }
 
-        internal string ElementName
-        {
-            get
-            {
-                return m_ElementName;
-            }
-        }
-
         public IBaseCollection<ParameterElement> Parameters
         {
             get
@@ -95,23 +85,9 @@ namespace SyriVia.Patterns.PXWorkWith
         }
         #endregion // Properties
 
-        public ParameterElement AddParameter()
-        {
-            ParameterElement newParameter = new ParameterElement();
-            m_Parameters.Add(newParameter);
-            return newParameter;
-        }
-
         private void Parameters_ItemAdded(object sender, CollectionItemEventArgs<ParameterElement> e)
         {
             e.Data.Parent = this;
-        }
-
-        public DocumentationContentElement AddDocumentationContent()
-        {
-            DocumentationContentElement newContent = new DocumentationContentElement();
-            m_Documentation.Add(newContent);
-            return newContent;
         }
         #region LoadSave
 
@@ -136,7 +112,6 @@ namespace SyriVia.Patterns.PXWorkWith
             // Replaces the collections, so loading discards existing parameters and documentation
             // rather than appending to them.
             Initialize();
-            m_ElementName = element.Name;
             // Children with any name other than "parameter" or "documentation" are ignored.
             foreach (PatternInstanceElement childElement in element.Children)
             {
@@ -193,19 +168,11 @@ namespace SyriVia.Patterns.PXWorkWith
             InternalPath = element.InternalPath;
             element.Attributes.SilentResetProperty("PatternInstanceElementIsSerializing");
         }
-
-        private void SaveAttribute(PatternInstanceElement element, string attName, object attValue, bool isAttDefault)
-        {
-            if (!isAttDefault && attValue != null)
-            {
-                element.Attributes[attName] = attValue;
-            }
-        }
         #endregion // LoadSave
         #region Clone
         /// <summary>
-        /// Copies only the parameters and documentation content. The new instance keeps the default
-        /// element name and has no Parent of its own.
+        /// Copies only the parameters and documentation content. The new instance has no Parent of its
+        /// own.
         /// </summary>
         public ParametersElement Clone()
         {
@@ -283,62 +250,10 @@ namespace SyriVia.Patterns.PXWorkWith
         }
         #endregion ToString
         #region "Concatenating"
-        /// <summary>
-        /// Let us to generate code. 
-        /// </summary>  
-        public string Rule()
-        {
-            return Rule("parm", "in", false);
-        }
-
-        public string RuleWithVariables()
-        {
-            return Rule("parm", "in", true);
-        }
-
-        /// <summary>
-        /// "in:&amp;TabCode" is always appended last, so the rule is never empty. With parameter
-        /// names X and Y this gives "parm(in:" + VariableName("X") + ", in:" + VariableName("Y") +
-        /// ", in:&amp;TabCode);".
-        /// </summary>
-        public string RuleForView()
-        {
-            string inVars = Concatenate("in:", true);
-            if (inVars != string.Empty)
-            {
-                inVars += ", ";
-            }
-            inVars += "in:&TabCode";
-
-            return string.Format("parm({0});", inVars);
-        }
-
-        /// <summary>
-        /// Uses only the attribute parameters and joins them with " and ". If there are none, the
-        /// result is an empty string.
-        /// </summary>
-        public string WhereCondition()
-        {
-            List<string> lstCondition = new List<string>();
-            foreach (ParameterElement p in this.Parameters)
-            {
-                if (p.IsAttribute)
-                {
-                    lstCondition.Add(p.ParameterCondition);
-                }
-            }
-
-            return string.Join(" and ", lstCondition.ToArray());
-        }
 
         public string List()
         {
             return Concatenate(string.Empty, false);
-        }
-
-        public string ListWithVariables()
-        {
-            return Concatenate(string.Empty, true);
         }
 
         /// <summary>
@@ -357,20 +272,6 @@ namespace SyriVia.Patterns.PXWorkWith
                 }
                 return true;
             }
-        }
-
-        /// <summary>
-        /// Returns an empty string instead of "parm();" when there are no parameters. With names X
-        /// and Y and no variables this gives "parm(in:X, in:Y);".
-        /// </summary>
-        private string Rule(string rule, string mode, bool useVariables)
-        {
-            string parms = Concatenate(mode != string.Empty ? mode + ":" : string.Empty, useVariables);
-            if (parms != string.Empty)
-            {
-                return string.Format("{0}({1});", rule, parms);
-            }
-            return string.Empty;
         }
 
         /// <summary>

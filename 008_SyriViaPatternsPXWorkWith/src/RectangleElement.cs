@@ -11,7 +11,7 @@ using Artech.Packages.Patterns.Objects;
 namespace SyriVia.Patterns.PXWorkWith
 {
 	/// <summary>
-	/// One rectangular layout group of a parameter-request instance. All child kinds share one
+	/// One rectangular layout group of a Work With instance. All child kinds share one
 	/// ordered Items list. The typed properties such as Rows are read-only collections filtered
 	/// from Items anew on each access.
 	/// </summary>
@@ -19,11 +19,11 @@ namespace SyriVia.Patterns.PXWorkWith
 	{
 		#region Properties
 
-				/// <summary>
-				/// Walks up the Parent chain. A rectangle with no Parent, such as a fresh clone or
-				/// one not yet added anywhere, throws NullReferenceException here.
-				/// </summary>
-				public PXWorkWithInstance Instance
+		/// <summary>
+		/// Walks up the Parent chain. A rectangle with no Parent, such as a fresh clone or
+		/// one not yet added anywhere, throws NullReferenceException here.
+		/// </summary>
+		public PXWorkWithInstance Instance
 		{
 			get { return Parent.Instance; }
 		}
@@ -40,13 +40,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		}
 
 		
-		protected string m_ElementName;
-		
-		
-		internal string ElementName
-		{
-			get { return this.m_ElementName; }
-		}
 
 
 		private string m_Name;
@@ -102,18 +95,6 @@ namespace SyriVia.Patterns.PXWorkWith
 				this.m_IsRowColumnsDependantDefault = false;
 			}
 
-		}
-
-
-		/// <summary>
-		/// Accepted string values. Default matches the value Initialize sets, so an untouched
-		/// rectangle reports "&lt;default&gt;".
-		/// </summary>
-		public static class RowColumnsDependantValue
-		{
-			public const string Default = "<default>";
-			public const string True = "True";
-			public const string False = "False";
 		}
 
 
@@ -499,11 +480,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		        
 		private BaseCollection<IPXWorkWithInstanceElement> m_Items;
 		
-		public IBaseCollection<IPXWorkWithInstanceElement> Items
-		{
-			get { return this.m_Items; }
-		}
-		
 
 		#endregion
 
@@ -518,8 +494,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		public void Initialize()
 		{
 				
-			// Stays "<Unknown>" until LoadFrom replaces it with the stored node's name.
-			this.m_ElementName = "<Unknown>";
 			
 				this.m_Name = "";
 				this.m_IsNameDefault = true;
@@ -594,214 +568,11 @@ namespace SyriVia.Patterns.PXWorkWith
 			this.m_Items.Add(item);
 		}
 
-		public RowElement AddRow()
-		{ 
-			RowElement toReturn = new RowElement();
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		private void Rows_ItemAdded(object sender, CollectionItemEventArgs<RowElement> e)
-		{
-			e.Data.Parent = this;
-		}
-
-
-		public AttributeElement AddAttribute()
-		{ 
-			AttributeElement toReturn = new AttributeElement();
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		public AttributeElement AddAttribute(Artech.Genexus.Common.Objects.Attribute name)
-		{ 
-			AttributeElement toReturn = new AttributeElement(name);
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		public AttributeElement FindAttribute(Artech.Genexus.Common.Objects.Attribute name)
-		{ 
-				return Attributes.Find
-					(
-						delegate (AttributeElement attributeElement) 
-						{ 
-							return attributeElement.Name == name;
-						}
-					);
-		}
-
-		private void Attributes_ItemAdded(object sender, CollectionItemEventArgs<AttributeElement> e)
-		{
-			e.Data.Parent = this;
-		}
-
-
-		public VariableElement AddVariable()
-		{ 
-			VariableElement toReturn = new VariableElement();
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		public VariableElement AddVariable(string name)
-		{ 
-			VariableElement toReturn = new VariableElement(name);
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		public VariableElement FindVariable(string name)
-		{ 
-				return Variables.Find
-					(
-						delegate (VariableElement variableElement) 
-						{ 
-							return variableElement.Name == name;
-						}
-					);
-		}
-
-		private void Variables_ItemAdded(object sender, CollectionItemEventArgs<VariableElement> e)
-		{
-			e.Data.Parent = this;
-		}
-
-
-		public VariableReferenceElement AddVariableReference()
-		{ 
-			VariableReferenceElement toReturn = new VariableReferenceElement();
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		public VariableReferenceElement AddVariableReference(string name)
-		{ 
-			VariableReferenceElement toReturn = new VariableReferenceElement();
-			toReturn.Name = name;
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		public VariableReferenceElement FindVariableReference(string name)
-		{ 
-				return VariableReferences.Find
-					(
-						delegate (VariableReferenceElement variableReferenceElement) 
-						{ 
-							return variableReferenceElement.Name == name;
-						}
-					);
-		}
-
-		private void VariableReferences_ItemAdded(object sender, CollectionItemEventArgs<VariableReferenceElement> e)
-		{
-			e.Data.Parent = this;
-		}
-
-
-		public ColumnsElement AddColumns()
-		{ 
-			ColumnsElement toReturn = new ColumnsElement();
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		private void Columns_ItemAdded(object sender, CollectionItemEventArgs<ColumnsElement> e)
-		{
-			e.Data.Parent = this;
-		}
-
-
-		public LabelElement AddLabel()
-		{ 
-			LabelElement toReturn = new LabelElement();
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		private void Labels_ItemAdded(object sender, CollectionItemEventArgs<LabelElement> e)
-		{
-			e.Data.Parent = this;
-		}
-
-
-		public ActionElement AddAction()
-		{ 
-			ActionElement toReturn = new ActionElement();
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		public ActionElement AddAction(string name)
-		{ 
-			ActionElement toReturn = new ActionElement(name);
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		public ActionElement FindAction(string name)
-		{ 
-				return Actions.Find
-					(
-						delegate (ActionElement actionElement) 
-						{ 
-							return actionElement.Name == name;
-						}
-					);
-		}
-
-		private void Actions_ItemAdded(object sender, CollectionItemEventArgs<ActionElement> e)
-		{
-			e.Data.Parent = this;
-		}
-
-
-		public ActionReferenceElement AddActionReference()
-		{ 
-			ActionReferenceElement toReturn = new ActionReferenceElement();
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		public ActionReferenceElement AddActionReference(string name)
-		{ 
-			ActionReferenceElement toReturn = new ActionReferenceElement(name);
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
-		public ActionReferenceElement FindActionReference(string name)
-		{ 
-				return ActionReferences.Find
-					(
-						delegate (ActionReferenceElement actionReferenceElement) 
-						{ 
-							return actionReferenceElement.Name == name;
-						}
-					);
-		}
-
-		private void ActionReferences_ItemAdded(object sender, CollectionItemEventArgs<ActionReferenceElement> e)
-		{
-			e.Data.Parent = this;
-		}
-
-
-
-		public DocumentationContentElement AddDocumentationContent()
-		{ 
-			DocumentationContentElement toReturn = new DocumentationContentElement();
-			this.m_Items.Add(toReturn);			
-			return toReturn;
-		}
-
 
 
 
 		/// <summary>
-		/// Every child that enters Items passes through here, so Add, the AddX helpers and LoadFrom
+		/// Every child that enters Items passes through here, so Add and LoadFrom
 		/// all rely on it to set Parent. A type other than the eight listed makes the add throw
 		/// PatternInstanceException.
 		/// </summary>
@@ -890,7 +661,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			// children.
 			Initialize();
 			
-			this.m_ElementName = element.Name;
 			
 			
 				
@@ -994,10 +764,10 @@ namespace SyriVia.Patterns.PXWorkWith
 						this.Add(actionReferenceElementItem);
 						break;
 
-								// Every child of the documentation node becomes a content entry,
-								// whatever its name. SaveTo writes them back under the name
-								// "content".
-								case "documentation":
+					// Every child of the documentation node becomes a content entry,
+					// whatever its name. SaveTo writes them back under the name
+					// "content".
+					case "documentation":
 					foreach (PatternInstanceElement childContentElement in childElement.Children)
 					{
 					
@@ -1049,10 +819,10 @@ namespace SyriVia.Patterns.PXWorkWith
 			SaveAttribute(element, @"maximized", m_Maximized, m_IsMaximizedDefault);
 			SaveAttribute(element, @"collapsible", m_Collapsible, m_IsCollapsibleDefault);
 
-						// The documentation node is written before the item nodes and only when it
-						// has entries. The loop below indexes Children["documentation"], which
-						// exists whenever there is anything to iterate.
-						if (this.m_Documentation != null)
+			// The documentation node is written before the item nodes and only when it
+			// has entries. The loop below indexes Children["documentation"], which
+			// exists whenever there is anything to iterate.
+			if (this.m_Documentation != null)
 			{
 				if (m_Documentation.Count > 0)
 					element.Children.AddNewElement("documentation");

@@ -25,8 +25,6 @@ namespace SyriVia.Patterns.PXWorkWith
       public const string Attribute = "attribute";
     }
 
-    protected string m_ElementName;
-
     private string m_Name;
     private bool m_IsNameDefault;
 
@@ -41,11 +39,6 @@ namespace SyriVia.Patterns.PXWorkWith
 
     private string m_Platform;
     private bool m_IsPlatformDefault;
-    
-    public string VariableName
-    {
-      get { return Variables.VariableName(Name); }
-    }
     #endregion
 
     #region Initialization
@@ -56,13 +49,10 @@ namespace SyriVia.Patterns.PXWorkWith
     }
 
     /// <summary>
-    /// Type starts as SDT and Platform as All, all flagged as defaults. ElementName stays
-    /// "&lt;Unknown&gt;" until LoadFrom runs.
+    /// Type starts as SDT and Platform as All, all flagged as defaults.
     /// </summary>
     public void Initialize()
     {
-      m_ElementName = "<Unknown>";
-
       m_Name = "";
       m_IsNameDefault = true;
 
@@ -102,15 +92,9 @@ namespace SyriVia.Patterns.PXWorkWith
     {
       get { return Parent; }
     }
-
     #endregion
 
     #region Public Members
-
-    internal string ElementName
-    {
-      get { return m_ElementName; }
-    }
 
     public string Name
     {
@@ -193,8 +177,6 @@ namespace SyriVia.Patterns.PXWorkWith
       // Resets every field before loading, so nothing from an earlier load remains.
       Initialize();
 
-      m_ElementName = element.Name;
-
       // Each default flag comes from the element, so a later SaveTo writes back only what the
       // element held explicitly.
       m_Name = element.Attributes.GetPropertyValue<string>("Name");
@@ -252,8 +234,8 @@ namespace SyriVia.Patterns.PXWorkWith
 
     /// <summary>
     /// The copy gets its values through the public setters, so every property in it counts as
-    /// explicitly set, even where the source still held a default. Parent, InternalPath and
-    /// ElementName are not copied.
+    /// explicitly set, even where the source still held a default. Parent and InternalPath
+    /// are not copied.
     /// </summary>
     public SettingsContextVariableElement Clone()
     {

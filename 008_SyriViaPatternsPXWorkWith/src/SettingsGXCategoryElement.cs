@@ -13,8 +13,6 @@ namespace SyriVia.Patterns.PXWorkWith
 	/// </summary>
 	public class SettingsGXCategoryElement : IPXWorkWithSettingsElement
 	{
-		protected string m_ElementName;
-		
 		// Property Name
 		private KBCategory m_Name = null;
 		private KBObjectReference m_NameReference = null;
@@ -47,8 +45,6 @@ namespace SyriVia.Patterns.PXWorkWith
 
 		public void Initialize()
 		{
-			this.m_ElementName = "<Unknown>";
-			
 			// Property Name
 			this.m_Name = null;
 			this.m_NameReference = null;
@@ -71,12 +67,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		}
 		IPXWorkWithSettingsElement IPXWorkWithSettingsElement.Parent {
 			get { return this.Parent; }
-		}
-
-		// Name of the XML element that represents this object
-		internal string ElementName
-		{
-			get { return this.m_ElementName; }
 		}
 		
 		// Property Name
@@ -135,7 +125,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			Initialize();
 			// The keys read here and written in SaveTo are lower-case, unlike the other elements.
 			// Load and save must use the same key for a value to survive a round trip.
-			this.m_ElementName = element.Name;
 			
 			// Property Name
 			this.m_NameReference = element.Attributes.GetPropertyValue<KBObjectReference>("nameReference");

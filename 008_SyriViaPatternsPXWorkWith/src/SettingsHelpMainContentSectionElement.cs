@@ -51,7 +51,7 @@ namespace SyriVia.Patterns.PXWorkWith
 
 			// Create the empty default object
 			m_Contents = new BaseCollection<SettingsHelpContentElement>();
-			// Every item added to Contents, whether through AddHelpContent, LoadFrom or Clone,
+			// Every item added to Contents, whether through LoadFrom or Clone,
 			// gets this area as its Parent.
 			m_Contents.ItemAdded += new EventHandler<CollectionItemEventArgs<SettingsHelpContentElement>>(Contents_ItemAdded);
 		}
@@ -94,12 +94,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		public IBaseCollection<SettingsHelpContentElement> Contents
 		{
 			get { return m_Contents; }
-		}
-		public SettingsHelpContentElement AddHelpContent()
-		{
-		    SettingsHelpContentElement element = new SettingsHelpContentElement();
-		    m_Contents.Add(element);
-		    return element;
 		}
 
 		private void Contents_ItemAdded(object sender, CollectionItemEventArgs<SettingsHelpContentElement> e)

@@ -17,28 +17,6 @@ namespace SyriVia.Patterns.PXWorkWith
 	/// </summary>
 	public class SettingsHelpRelatedLinksSectionElement : IPXWorkWithSettingsElement
 	{
-		/// <summary>
-		/// The EntitiesFormat setter does not check against these values, so any string is stored
-		/// and saved.
-		/// </summary>
-		public static class EntitiesFormatValue
-		{
-			public const string InColumns = "In Columns";
-			public const string BetweenCommas = "Between Commas";
-		}
-		/// <summary>
-		/// Values for EntityBulletType and TopicBulletType. Neither setter validates its input.
-		/// </summary>
-		public static class EntityBulletTypeValue
-		{
-			public const string Text = "Text";
-			public const string Image = "Image";
-		}
-		public static class TopicBulletTypeValue
-		{
-			public const string Text = "Text";
-			public const string Image = "Image";
-		}
 		#region Fields
 	
 		protected string m_ElementName;
@@ -237,12 +215,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		public IBaseCollection<SettingsHelpContentElement> Contents
 		{
 			get { return m_Contents; }
-		}
-		public SettingsHelpContentElement AddHelpContent()
-		{
-		    SettingsHelpContentElement element = new SettingsHelpContentElement();
-		    m_Contents.Add(element);
-		    return element;
 		}
 
 		private void Contents_ItemAdded(object sender, CollectionItemEventArgs<SettingsHelpContentElement> e)

@@ -242,14 +242,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			element.Attributes.SilentResetProperty("PatternInstanceElementIsSerializing");
 
 		}
-
-		private void SaveAttribute(PatternInstanceElement element, string attName, object attValue, bool isAttDefault)
-		{
-			if (!isAttDefault && attValue != null)
-			{
-			    element.Attributes[attName] = attValue;
-			}
-		}
 		#endregion // Generated Serialization Code
 
 		#region Cloning

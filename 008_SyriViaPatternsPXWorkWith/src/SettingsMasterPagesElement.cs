@@ -6,6 +6,7 @@ namespace SyriVia.Patterns.PXWorkWith
    using Artech.Udm.Framework.References;
    using Artech.Common.Framework;
    using Artech.Common.Helpers;
+   using Artech.Common.Controls;
    using Artech.Common.Properties;
    using Artech.Architecture.Common.Objects;
    using Artech.Architecture.Common.Descriptors;

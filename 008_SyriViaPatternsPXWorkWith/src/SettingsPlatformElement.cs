@@ -15,8 +15,6 @@ namespace SyriVia.Patterns.PXWorkWith
 	/// </summary>
 	public class SettingsPlatformElement : IPXWorkWithSettingsElement
 	{
-		protected string m_ElementName;
-		
 		// Property Name
 		private string m_Name;
 		private bool m_IsNameDefault;
@@ -32,7 +30,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		// Property Theme
 		private KBObject m_Theme;
 		private KBObjectReference m_ThemeReference;
-		private string m_ThemeName;
 		private bool m_IsThemeDefault;
 		
 		// Property NavigationStyle
@@ -62,7 +59,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		public void Initialize()
 		{
 			// Defaults are OS and Size "All", NavigationStyle "Default" and no theme.
-			this.m_ElementName = "<Unknown>";
 			
 			// Property Name
 			this.m_Name = "";
@@ -79,7 +75,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Property Theme
 			this.m_Theme = null;
 			this.m_ThemeReference = null;
-			this.m_ThemeName = null;
 			this.m_IsThemeDefault = true;
 			
 			// Property NavigationStyle
@@ -102,12 +97,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		}
 		IPXWorkWithSettingsElement IPXWorkWithSettingsElement.Parent {
 			get { return this.Parent; }
-		}
-
-		// Name of the XML element that represents this object
-		internal string ElementName
-		{
-			get { return this.m_ElementName; }
 		}
 		
 		// Property Name
@@ -162,19 +151,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			{
 				this.m_Theme = value;
 				this.m_ThemeReference = value != null ? new KBObjectReference(value) : null;
-				this.m_ThemeName = value != null ? value.Name : null;
 				this.m_IsThemeDefault = false;
-			}
-		}
-		
-		public string ThemeName
-		{
-			get
-			{
-				if (this.m_ThemeName == null && this.m_ThemeReference != null)
-					this.m_ThemeName = m_ThemeReference.GetName(this.Settings.Model);
-				
-				return this.m_ThemeName;
 			}
 		}
 		
@@ -211,7 +188,6 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Initialize runs first, but each read below then overwrites the default with whatever
 			// the element reports, even for attributes it marks as default.
 			Initialize();
-			this.m_ElementName = element.Name;
 			
 			// Property Name
 			this.m_Name = element.Attributes.GetPropertyValue<string>("Name");

@@ -8,6 +8,7 @@ using Artech.Architecture.Common.Services;
 using Artech.Architecture.Common;
 using Artech.Common.Framework.Commands;
 using Artech.Packages.Patterns;
+using Artech.Common.Controls;
 using Artech.Architecture.UI.Framework.Services;
 using Artech.Packages.Patterns.Objects;
 using Artech.Genexus.Common.Types;

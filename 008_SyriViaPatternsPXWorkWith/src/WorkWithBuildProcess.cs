@@ -849,8 +849,8 @@ namespace SyriVia.Patterns.PXWorkWith
 					{
 						// The categories are copied to an array first, so the collection is not
 						// modified while it is being enumerated.
-						Artech.Architecture.Common.Objects.Entity[] categories = panel.Categories.ToArray();
-						foreach (Artech.Architecture.Common.Objects.Entity category in categories)
+						Artech.Udm.Framework.Entity[] categories = panel.Categories.ToArray();
+						foreach (Artech.Udm.Framework.Entity category in categories)
 						{
 							panel.RemoveCategory(category);
 						}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Artech.Common.Framework;
 using Artech.Architecture.Common.Packages;
 using Artech.Architecture.Common.Descriptors;
@@ -13,6 +12,7 @@ using Artech.Packages.Patterns.Custom;
 using Artech.Genexus.Common;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts;
+using Artech.Genexus.Common.Parts.Structure;
 using Artech.Udm.Framework;
 using Artech.Packages.Patterns.Objects;
 using SyriVia.Patterns.PXWorkWith.Helpers;
@@ -156,7 +156,7 @@ namespace SyriVia.Patterns.PXWorkWith
                     // tables, it is not the base transaction, and it has not been added yet. One
                     // table can list the same transaction more than once, so trnAdded stops
                     // duplicate levels.
-                    if (trnAssoc.Structure.Root.AssociatedTable.SubordinatedTables.Count() > 0 && trnAssoc != trn && trnAdded.Contains(trnAssoc) == false)
+                    if (trnAssoc.Structure.Root.AssociatedTable.SubordinatedTables.Count > 0 && trnAssoc != trn && trnAdded.Contains(trnAssoc) == false)
                     {
                         // The base transaction's primary key is passed as the fixed attributes.
                         // The fixedAttris parameter of this method is not used.
@@ -231,9 +231,9 @@ namespace SyriVia.Patterns.PXWorkWith
             {
                 // The description attribute may already be part of the key, so it is added only
                 // when it is not there yet.
-                if (!(layoutElement.Attributes.FindAttribute(trn.Structure.Root.DescriptionAttribute.Attribute) != null))
+                if (!(layoutElement.Attributes.FindAttribute(trn.Structure.Root.DescriptionAttribute) != null))
                 {
-                    layoutElement.Attributes.AddAttribute(trn.Structure.Root.DescriptionAttribute.Attribute);
+                    layoutElement.Attributes.AddAttribute(trn.Structure.Root.DescriptionAttribute);
                 }
             }
             promptElement.Layouts.Layouts.Add(layoutElement);
@@ -264,7 +264,7 @@ namespace SyriVia.Patterns.PXWorkWith
             levelElement.Selection.Modes = new ModesElement();
         }
 
-        private void AddGridOrders(UGridElement gridObject, Transaction trn, TransactionLevel level)
+        private void AddGridOrders(UGridElement gridObject, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel level)
         {
             gridObject.Orders = new OrdersElement();
             TransactionAttribute descAtt = level.DescriptionAttribute;
@@ -324,7 +324,7 @@ namespace SyriVia.Patterns.PXWorkWith
             orderAttributeNode.Ascending = true;
         }
 
-        private void AddGridFilter(UGridElement gridElement, LayoutElement layout, Transaction trn, TransactionLevel level)
+        private void AddGridFilter(UGridElement gridElement, LayoutElement layout, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel level)
         {
             layout.Filter = new FilterLayoutElement();
             AddGridFilterAttributes(layout.Filter, trn, level);
@@ -342,7 +342,7 @@ namespace SyriVia.Patterns.PXWorkWith
             AddGridFilterConditions(Prompt.Filter, trn, trn.Structure.Root);
         }
 
-        private void AddGridFilterAttributes(FilterLayoutElement filterLayoutElement, Transaction trn, TransactionLevel level)
+        private void AddGridFilterAttributes(FilterLayoutElement filterLayoutElement, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel level)
         {
             if (level.DescriptionAttribute != null)
             {
@@ -350,7 +350,7 @@ namespace SyriVia.Patterns.PXWorkWith
             }
         }
 
-        private void AddFilterAttribute(TransactionLevel level, FilterLayoutElement filterLayoutElement, Artech.Architecture.Common.Objects.KBModel model)
+        private void AddFilterAttribute(Artech.Genexus.Common.Parts.TransactionLevel level, FilterLayoutElement filterLayoutElement, Artech.Architecture.Common.Objects.KBModel model)
         {
             // The domain is always null here, so the ControlType check below always reads the
             // attribute itself.
@@ -386,7 +386,7 @@ namespace SyriVia.Patterns.PXWorkWith
             return filterAttElement;
         }
 
-        private void AddGridFilterConditions(FilterElement filterElement, Transaction trn, TransactionLevel level)
+        private void AddGridFilterConditions(FilterElement filterElement, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel level)
         {
             if (level.DescriptionAttribute != null)
             {
@@ -405,7 +405,7 @@ namespace SyriVia.Patterns.PXWorkWith
             {
                 condition = "like";
             }
-            else if (att.Type == Artech.Genexus.Common.eDBType.BOOLEAN)
+            else if (att.Type == Artech.Genexus.Common.eDBType.BIT)
             {
                 condition = "=";
             }
@@ -436,7 +436,7 @@ namespace SyriVia.Patterns.PXWorkWith
             {
                 condition = "like";
             }
-            else if (att.Type == Artech.Genexus.Common.eDBType.BOOLEAN)
+            else if (att.Type == Artech.Genexus.Common.eDBType.BIT)
             {
                 condition = "=";
             }
@@ -448,7 +448,7 @@ namespace SyriVia.Patterns.PXWorkWith
             return string.Format("{0} {1} &{0} when not &{0}.IsEmpty()", att.Name, condition); ;
         }
 
-        private void AddView(Transaction trn, LevelElement levelElement, bool backToSelection, IList<TransactionAttribute> pk, TransactionLevel level, string viewName, string description, bool needActions, IList<TransactionAttribute> fixedAttris)
+        private void AddView(Transaction trn, LevelElement levelElement, bool backToSelection, IList<TransactionAttribute> pk, Artech.Genexus.Common.Parts.TransactionLevel level, string viewName, string description, bool needActions, IList<TransactionAttribute> fixedAttris)
         {
             levelElement.View = new ViewElement();
             levelElement.View.Description = FormatString(levelElement.Instance.Settings.Labels.ViewDescription, description);
@@ -486,7 +486,7 @@ namespace SyriVia.Patterns.PXWorkWith
             AddSections(trn, levelElement.View, viewName, description, level, needActions);
         }
 
-        private void AddSections(Transaction trn, ViewElement viewNode, string lvlName, string lvlDescription, TransactionLevel level, bool needActions)
+        private void AddSections(Transaction trn, ViewElement viewNode, string lvlName, string lvlDescription, Artech.Genexus.Common.Parts.TransactionLevel level, bool needActions)
         {
             AddTabularSection(viewNode, trn, level, lvlName, lvlDescription, needActions);
 
@@ -500,7 +500,7 @@ namespace SyriVia.Patterns.PXWorkWith
             AddSuborSections(viewNode, trn, level);
         }
 
-        private void AddTabularSection(ViewElement viewElement, Transaction trn, TransactionLevel level, string lvlName, string wcDescription, bool needActions)
+        private void AddTabularSection(ViewElement viewElement, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel level, string lvlName, string wcDescription, bool needActions)
         {
             // The general tab always uses the id "General". MakeTabUniqueId depends on this to
             // avoid duplicates with subordinated tabs.
@@ -518,7 +518,7 @@ namespace SyriVia.Patterns.PXWorkWith
             }
         }
 
-        private void AddParallelSections(ViewElement viewElement, Transaction trn, TransactionLevel level)
+        private void AddParallelSections(ViewElement viewElement, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel level)
         {
             SectionElement sectionElement;
             foreach (Transaction ptrn in level.AssociatedTable.AssociatedTransactions)
@@ -540,7 +540,7 @@ namespace SyriVia.Patterns.PXWorkWith
             }
         }
 
-        private void AddTabularSectionAttributes(SectionElement sectionElement, Transaction trn, TransactionLevel level)
+        private void AddTabularSectionAttributes(SectionElement sectionElement, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel level)
         {
             sectionElement.Layouts = new LayoutsElement();
             LayoutElement layoutElement = new LayoutElement();
@@ -550,7 +550,7 @@ namespace SyriVia.Patterns.PXWorkWith
             AddTransactionAttributes(layoutElement.Attributes, level, level.Attributes, Artech.Genexus.Common.Parts.AttributeTitle.Contextual);
         }
 
-        private void AddSuborSections(ViewElement viewElement, Transaction trn, TransactionLevel fatherLvl)
+        private void AddSuborSections(ViewElement viewElement, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel fatherLvl)
         {
             List<Table> tblLevels = new List<Table>();
             // Nested levels become grid tabs. Their tables are recorded so that a subordination to
@@ -603,7 +603,7 @@ namespace SyriVia.Patterns.PXWorkWith
             }
         }
 
-        private void AddSuborSectionTrnLevel(ViewElement viewElement, Transaction trn, TransactionLevel subLevel)
+        private void AddSuborSectionTrnLevel(ViewElement viewElement, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel subLevel)
         {
             SectionElement sectionElement = viewElement.Sections.AddSection(subLevel.Name);
             sectionElement.Name = subLevel.Description;
@@ -661,7 +661,7 @@ namespace SyriVia.Patterns.PXWorkWith
         }
 
 
-        private void AddGridSectionAttributes(SectionElement sectionElement, Transaction trn, TransactionLevel level, IList<TransactionAttribute> atts)
+        private void AddGridSectionAttributes(SectionElement sectionElement, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel level, IList<TransactionAttribute> atts)
         {
             sectionElement.Layouts = new LayoutsElement();
             LayoutElement layoutElement = new LayoutElement();
@@ -821,7 +821,7 @@ namespace SyriVia.Patterns.PXWorkWith
             }
         }
 
-        protected virtual void AddGridSectionOAVAttributes(LayoutElement layoutElement, OAVParameters oavParameters, Transaction trn, TransactionLevel level, TransactionAttribute attRequired, TransactionAttribute attCategory)
+        protected virtual void AddGridSectionOAVAttributes(LayoutElement layoutElement, OAVParameters oavParameters, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel level, TransactionAttribute attRequired, TransactionAttribute attCategory)
         {
             string definitionIdAtt = oavParameters.DefinitionPrefix + GlobalWorkWithConfig.Config.OAV("DefinitionId");
             string definitionDescriptionAtt = oavParameters.DefinitionPrefix + GlobalWorkWithConfig.Config.OAV("DefinitionAttributesDescription");
@@ -1150,7 +1150,7 @@ namespace SyriVia.Patterns.PXWorkWith
             }
         }
 
-        protected void AddGridSectionOAVFilter(SectionElement parentNode, LayoutElement layoutElement, Transaction trn, TransactionLevel level, TransactionAttribute attClass)
+        protected void AddGridSectionOAVFilter(SectionElement parentNode, LayoutElement layoutElement, Transaction trn, Artech.Genexus.Common.Parts.TransactionLevel level, TransactionAttribute attClass)
         {
             FilterElement filterElement = new FilterElement();
             parentNode.Filter = filterElement;
@@ -1362,7 +1362,7 @@ namespace SyriVia.Patterns.PXWorkWith
         /// example, "Orders" becomes "Orders1", then "Orders2", and so on. Each retry goes back to
         /// the base name before adding the next number.
         /// </summary>
-        private string MakeTabUniqueId(TransactionLevel level, Artech.Genexus.Common.Parts.Structure.TransactionLevelRelation subord, ViewElement viewElement)
+        private string MakeTabUniqueId(Artech.Genexus.Common.Parts.TransactionLevel level, Artech.Genexus.Common.Parts.Structure.TransactionLevelRelation subord, ViewElement viewElement)
         {
             int i = 0;
             bool flag = false;
@@ -1390,7 +1390,7 @@ namespace SyriVia.Patterns.PXWorkWith
             sectionElement.Actions.AddAction("Delete");
         }
 
-        private void AddTransactionAttributes(AttributesElement attributesElement, TransactionLevel level, IEnumerable<TransactionAttribute> attris, Artech.Genexus.Common.Parts.AttributeTitle descType)
+        private void AddTransactionAttributes(AttributesElement attributesElement, Artech.Genexus.Common.Parts.TransactionLevel level, IEnumerable<TransactionAttribute> attris, Artech.Genexus.Common.Parts.AttributeTitle descType)
         {
             // This looks up which attributes depend on another attribute. An attribute whose
             // source attribute is also in the level is hidden.
@@ -1415,7 +1415,7 @@ namespace SyriVia.Patterns.PXWorkWith
             }
         }
 
-        private void AddTransactionAttributes(TransactionAttributesElement attributesElement, TransactionLevel level, IEnumerable<TransactionAttribute> attris, Artech.Genexus.Common.Parts.AttributeTitle descType)
+        private void AddTransactionAttributes(TransactionAttributesElement attributesElement, Artech.Genexus.Common.Parts.TransactionLevel level, IEnumerable<TransactionAttribute> attris, Artech.Genexus.Common.Parts.AttributeTitle descType)
         {
             IDictionary<TransactionAttribute, Artech.Genexus.Common.Objects.Attribute> dependents = null;
             if (level != null)
@@ -1438,7 +1438,7 @@ namespace SyriVia.Patterns.PXWorkWith
             }
         }
 
-        private void AddTransactionAttributes(TransactionFormTabElement attributesElement, TransactionLevel level, IEnumerable<TransactionAttribute> attris, Artech.Genexus.Common.Parts.AttributeTitle descType)
+        private void AddTransactionAttributes(TransactionFormTabElement attributesElement, Artech.Genexus.Common.Parts.TransactionLevel level, IEnumerable<TransactionAttribute> attris, Artech.Genexus.Common.Parts.AttributeTitle descType)
         {
             IDictionary<TransactionAttribute, Artech.Genexus.Common.Objects.Attribute> dependents = null;
             if (level != null)

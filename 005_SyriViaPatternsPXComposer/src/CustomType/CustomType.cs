@@ -74,7 +74,7 @@ namespace SyriVia.Patterns.PXComposer.CustomType
         {
             get
             {
-                return CustomTypeEditorKind.ComboBox;
+                return CustomTypeEditorKind.Combo;
             }
         }
         

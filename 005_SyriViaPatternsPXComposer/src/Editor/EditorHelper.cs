@@ -7,6 +7,7 @@ namespace SyriVia.Patterns.PXComposer.Editor
 
 	using Artech.Common.Helpers;
 	using Artech.Genexus.Common;
+	using Artech.Genexus.Common.CustomTypes;
 	using Artech.Genexus.Common.Parts;
 	using Artech.Genexus.Common.Objects;
 	using Artech.Architecture.Common.Objects;

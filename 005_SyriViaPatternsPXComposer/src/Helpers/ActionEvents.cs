@@ -9,16 +9,6 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 	{
 		private ArrayList m_List = new ArrayList();
 
-		public ActionEvent this[int index]
-		{
-			get { return (ActionEvent)m_List[index]; }
-		}
-
-		public int Count
-		{
-			get { return m_List.Count; }
-		}
-
 		public int Add(ActionEvent value)
 		{
 			return m_List.Add(value);

@@ -21,7 +21,7 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
 	{
 		public override CustomTypeEditorKind EditorKind
 		{
-			get { return CustomTypeEditorKind.ComboBox; }
+			get { return CustomTypeEditorKind.ComboValues; }
 		}
 
 		public override void GetComboValues(PatternInstanceElement element, SpecificationAttribute attribute, List<object> values)

@@ -11,6 +11,7 @@ using Artech.Genexus.Common;
 using Artech.Genexus.Common.Objects;
 using SyriVia.Patterns.PXTools.Helper;
 using SyriVia.Patterns.PXTools.Helper.CustomType;
+using Artech.Genexus.Common.CustomTypes;
 using System.Drawing;
 
 namespace SyriVia.Patterns.PXParameterRequest.CustomType
@@ -36,7 +37,7 @@ namespace SyriVia.Patterns.PXParameterRequest.CustomType
 		{
 			get
 			{
-				return CustomTypeEditorKind.ComboBox;
+				return CustomTypeEditorKind.ComboValues;
 			}
 		}
 

@@ -13,6 +13,7 @@ using Artech.Genexus.Common.Helpers;
 using Artech.Genexus.Common.Objects;
 using Artech.Genexus.Common.Parts;
 using Artech.Genexus.Common.Parts.SDT;
+using Artech.Genexus.Common.CustomTypes;
 using Artech.Genexus.Common.Services;
 using Artech.Common.Framework.Commands;
 

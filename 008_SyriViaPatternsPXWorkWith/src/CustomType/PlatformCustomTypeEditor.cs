@@ -20,7 +20,7 @@ namespace SyriVia.Patterns.PXWorkWith.CustomType
 
 		public override CustomTypeEditorKind EditorKind
 		{
-			get { return CustomTypeEditorKind.ComboBox; }
+			get { return CustomTypeEditorKind.Combo; }
 		}
 
 

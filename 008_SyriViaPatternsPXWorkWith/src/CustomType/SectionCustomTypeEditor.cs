@@ -21,7 +21,7 @@ namespace SyriVia.Patterns.PXWorkWith.CustomType
 
 		public override CustomTypeEditorKind EditorKind
 		{
-			get { return CustomTypeEditorKind.ComboBox; }
+			get { return CustomTypeEditorKind.Combo; }
 		}
 
 

@@ -26,7 +26,7 @@ namespace SyriVia.Patterns.PXWorkWith.CustomType
 
 		public override CustomTypeEditorKind EditorKind
 		{
-			get { return CustomTypeEditorKind.ComboBox; }
+			get { return CustomTypeEditorKind.Combo; }
 		}
 
 

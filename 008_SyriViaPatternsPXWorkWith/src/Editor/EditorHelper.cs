@@ -9,6 +9,7 @@ using Artech.Packages.Patterns;
 using Artech.Common.Diagnostics;
 using Artech.Architecture.Common.Objects;
 using System.Drawing;
+using Artech.Common.Controls;
 using Artech.Patterns.WorkWithDevices.Objects;
 
 namespace SyriVia.Patterns.PXWorkWith.Editor

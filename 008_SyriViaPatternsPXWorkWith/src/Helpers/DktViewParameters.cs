@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Artech.Common;
 using Artech.Common.Framework;
 using Artech.Common.Helpers;
+using Artech.Common.Controls;
 
 using Artech.Architecture.Common;
 using Artech.Architecture.Common.Objects;

@@ -4,6 +4,7 @@ using Artech.Common.Properties;
 using System.Collections.Generic;
 using System.Linq;
 using Artech.Architecture.Common.Descriptors;
+using Artech.Udm.Framework;
 using Artech.Udm.Framework.References;
 
 namespace Artech.Architecture.Common.Objects
@@ -17,6 +18,11 @@ namespace Artech.Architecture.Common.Objects
 		public static bool operator ==(EntityKey a, EntityKey b) => a.Type == b.Type && a.Id == b.Id;
 		public static bool operator !=(EntityKey a, EntityKey b) => !(a == b);
 	}
+}
+
+namespace Artech.Udm.Framework
+{
+	using Artech.Architecture.Common.Objects;
 
 	public partial class Entity : PropertiesObject
 	{
@@ -31,7 +37,10 @@ namespace Artech.Architecture.Common.Objects
 		public virtual string Name { get; set; } = "";
 		public virtual string Description { get; set; } = "";
 	}
+}
 
+namespace Artech.Architecture.Common.Objects
+{
 	/// <summary>An object of the knowledge base with its parts.</summary>
 	public partial class KBObject : Entity
 	{

@@ -147,7 +147,7 @@ namespace Artech.Genexus.Common.Objects
 		public static Table Get(KBModel model, string name) => GxObjectLookup.Get<Table>(model, new QualifiedName(name));
 
 		/// <summary>The other tables that hold all of this table's key among their attributes.</summary>
-		public IEnumerable<TableRelation> SubordinatedTables
+		public IList<TableRelation> SubordinatedTables
 		{
 			get
 			{

@@ -17,8 +17,10 @@ namespace Artech.Genexus.Common.Parts
 	}
 }
 
-namespace Artech.Genexus.Common.Objects
+namespace Artech.Genexus.Common.Parts
 {
+	using Attribute = Artech.Genexus.Common.Objects.Attribute;
+
 	/// <summary>A level of a transaction: its attributes, the key among them, and sub-levels.</summary>
 	public partial class TransactionLevel
 	{
@@ -93,7 +95,7 @@ namespace Artech.Genexus.Common.Parts
 		public TransactionLevel Structure => Level;
 		public KBModel Model => Level.Model;
 		public Attribute Attribute { get; }
-		public static explicit operator Attribute(TransactionAttribute attribute) => attribute.Attribute;
+		public static implicit operator Attribute(TransactionAttribute attribute) => attribute.Attribute;
 		public int Id => Attribute.Id;
 		public string Name => Attribute.Name;
 		public bool IsKey { get; set; }

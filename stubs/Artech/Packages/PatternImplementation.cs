@@ -61,7 +61,8 @@ namespace Artech.Packages.Patterns.Custom
 	}
 	public interface IPatternCustomProperties { void GetElementProperties(PatternBaseData patternObject, SpecificationType type, PatternElementCustomProperties properties); }
 
-	public enum CustomTypeEditorKind { ComboBox }
+	/// <summary>How a custom type's values are edited; each kind is a combo of its values.</summary>
+	public enum CustomTypeEditorKind { ComboBox, Combo, ComboValues }
 
 	public abstract class PatternImplementation
 	{
