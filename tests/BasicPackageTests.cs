@@ -18,30 +18,34 @@ namespace PXTools.Tests
 		}
 
 		[Fact]
-		public void SaveWebStartUpObjectRewritesTheStartUpEvents()
+		public void SaveWebStartUpObjectReferencesTheMainPanelsPatternInstancesGenerated()
 		{
 			var model = Host.Load("Sample/KB.xml");
 			Host.Run(model, Program.RunCommand, "PXToolsBasic", "SaveWebStartUpObject");
 			var events = WebPanel.GetAll(model).Single(w => w.Name == "PXToolsWebStartUp").Events.Source;
-			Assert.Contains("PPEXE_Link.Call(&Link)", events);
-			Assert.Contains("Sub 'References'", events);
+			Assert.Contains("Sub 'References'\n\tSelectionCustomer.Link()\nEndSub", events.Replace("\r", ""));
 		}
 
 		[Fact]
-		public void SaveSystemObjectsRegeneratesTheProcedure()
+		public void SaveSystemObjectsRecordsTheGeneratedPanelsAndTransactionsWithTheirFolder()
 		{
 			var model = Host.Load("Sample/KB.xml");
-			var output = Host.Run(model, Program.RunCommand, "PXToolsBasic", "SaveSystemObjects");
-			Assert.Contains("succeeded", output);
-			Assert.Contains("Defined By SystemObjectDescription", Procedure.GetAll(model).Single(p => p.Name == "SaveSystemObjects").ProcedurePart.Source);
+			Host.Run(model, Program.RunCommand, "PXToolsBasic", "SaveSystemObjects");
+			var source = Procedure.GetAll(model).Single(p => p.Name == "SaveSystemObjects").ProcedurePart.Source;
+			Assert.Contains("&SystemObjectName           = \"HomePanel\"\r\n&SystemObjectDescription    = \"Home\"\r\n&SystemModuleName           = \"Sales\"\r\n&SystemObjectType           = ObjectType.WebPanel", source);
+			Assert.Contains("&SystemObjectName           = \"Customer\"\r\n&SystemObjectDescription    = \"Customers\"\r\n&SystemModuleName           = \"Sales\"\r\n&SystemObjectType           = ObjectType.Transaction", source);
+			Assert.DoesNotContain("AppMasterPage", source);
+			Assert.DoesNotContain("HPEXE_Home", source);
 		}
 
 		[Fact]
-		public void SaveSystemModulesRegeneratesTheProcedure()
+		public void SaveSystemModulesRecordsEachFolderOnce()
 		{
 			var model = Host.Load("Sample/KB.xml");
 			Host.Run(model, Program.RunCommand, "PXToolsBasic", "SaveSystemModules");
-			Assert.Contains("Sub 'Add System Module'", Procedure.GetAll(model).Single(p => p.Name == "SaveSystemModules").ProcedurePart.Source);
+			var source = Procedure.GetAll(model).Single(p => p.Name == "SaveSystemModules").ProcedurePart.Source;
+			Assert.Single(source.Split(new[] { "&SystemModuleName        = \"Sales\"\r\n" }, System.StringSplitOptions.None).Skip(1));
+			Assert.Contains("&SystemModuleName        = \"Root Folder\"\r\n", source);
 		}
 
 		[Fact]

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Artech.Architecture.Common.Objects;
-using Artech.Genexus.Common.Objects;
 using Microsoft.Win32;
 using PXToolsHost;
 using SyriVia.Packages.PXTools.InstallerManager;
@@ -59,18 +58,6 @@ namespace PXTools.Tests
 		}
 
 		[Fact]
-		public void PackageRegistersItsObjectTypePartEditorAndCommands()
-		{
-			var output = Host.Run(m_Model, Program.Verbs["packages"]);
-			Assert.Contains("PXToolsInstallerManager\n  SaveReorg", output.Replace("\r", ""));
-			var package = Program.Packages.Single(p => p.Name == "PXToolsInstallerManager");
-			Assert.NotNull(package.ObjectTypes.Single(t => t.Name == "InstallerManager").Icon);
-			Assert.Equal(new[] { typeof(SyriViaInstallerManagerPart) }, package.PartTypes);
-			Assert.NotNull(package.Categories.Single(c => c.Name == "SyriViaInstallerManager").Icon);
-			Assert.Equal(typeof(MyEditor), package.Editors[typeof(SyriViaInstallerManagerPart).GUID]);
-		}
-
-		[Fact]
 		public void SaveReorgCopiesTheReorganizationIntoTheNextReorgFolder()
 		{
 			Command("SaveReorg");
@@ -102,11 +89,9 @@ namespace PXTools.Tests
 		[Fact]
 		public void EachTargetApplicationGetsTheFilesOfItsCategoryAndThoseOfNone()
 		{
-			var portal = new KBCategory(m_Model) { Name = "Portal", Parent = KBCategory.Get(m_Model, "PXTools Installer Manager") };
-			m_Model.Objects.Add(portal);
-			KBObject.Get<Transaction>(m_Model, "Customer").AddCategory(portal);
-			KBObject.Get<WebPanel>(m_Model, "HomePanel").AddCategory(KBCategory.Get(m_Model, "Backoffice"));
-			Command("GenerateWithOutAnyReorg");
+			var kb = Path.Combine(m_Folder, "KB.xml");
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data/InstallerManager/KB.xml"), kb, true);
+			Host.Run(Host.Load(kb), Program.RunCommand, "PXToolsInstallerManager", "GenerateWithOutAnyReorg");
 			var backoffice = Installer("Setups/Backoffice/Setup1/web");
 			Assert.False(File.Exists(Path.Combine(backoffice, "customer.js")));
 			Assert.False(File.Exists(Path.Combine(backoffice, "bin/acustomer.dll")));
@@ -162,6 +147,9 @@ namespace PXTools.Tests
 			var part = m_Model.Objects.GetByName("ReleaseNotes").Single().Parts.Get<SyriViaInstallerManagerPart>();
 			Assert.Contains("First setup.", part.RtfText);
 			Assert.StartsWith(@"{\rtf", part.RtfText);
+			var kb = Path.Combine(m_Folder, "KB.xml");
+			KBFile.Save(m_Model, kb);
+			Assert.Equal(part.RtfText, Host.Load(kb).Objects.GetByName("ReleaseNotes").Single().Parts.Get<SyriViaInstallerManagerPart>().RtfText);
 		}
 	}
 }

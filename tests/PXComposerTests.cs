@@ -156,20 +156,22 @@ namespace PXTools.Tests
 		public void TypeEditorsOfferTheValuesOfTheKBAndTheSettings()
 		{
 			var model = Load();
-			string[] Values(string type, params string[] at) =>
-				Host.Run(model, Program.Types, new[] { Pattern, type, "Home" }.Concat(at).ToArray()).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+			string[] Values(string path, string attribute, string instance = "Home") =>
+				Host.Run(model, Program.Types, Pattern, instance, path, attribute).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 			const string action = "level[1]/actions/action";
-			Assert.Equal(new[] { "Order" }, Values("SDT"));
-			Assert.Equal(new[] { "<default>", "<none>", "MPPopup", "MPWeb" }, Values("MasterPage"));
-			Assert.Equal(new[] { "<default>", "Modern" }, Values("Theme"));
-			Assert.Equal(new[] { "<default>", "Web" }, Values("TemplateGroup"));
-			Assert.Equal(new[] { "DoIt" }, Values("Subroutine", action, "subroutine"));
-			Assert.Equal(new[] { "BigButton", "Button" }, Values("ThemeClass", action, "buttonClass"));
-			Assert.Equal(new[] { "Start", "Refresh", "Load", "Subroutine" }, Values("CodeType"));
-			Assert.Equal(new[] { "<default>", "Table", "Group", "gxui.Panel" }, Values("RectangleType"));
-			Assert.Equal(new[] { "Link", "Call", "Subroutine", "External Link", "Event", "Submit", "None" }, Values("ActionCallType"));
-			Assert.Equal(new[] { "Text", "Image", "Event" }, Values("ActionControlType", action, "controlType"));
-			Assert.Equal(new[] { "(none)", "Cancel", "Enter", "Refresh" }, Values("DefinedImages", action, "definedImages"));
+			Host.Run(model, Program.Editor, Pattern, "Home", "level[1]/form", "add:rectangle");
+			Assert.Equal(new[] { "Order" }, Values("level[1]/variables/variable", "SDT"));
+			Assert.Equal(new[] { "<default>", "<none>", "MPPopup", "MPWeb" }, Values("level[1]", "masterPage"));
+			Assert.Equal(new[] { "<default>", "<none>", "MPPopup", "MPWeb" }, Values("MasterPages", "Popup", "settings"));
+			Assert.Equal(new[] { "<default>", "Modern" }, Values("level[1]", "theme"));
+			Assert.Equal(new[] { "<default>", "Web" }, Values(".", "templatesGroup"));
+			Assert.Equal(new[] { "DoIt" }, Values(action, "subroutine"));
+			Assert.Equal(new[] { "Start", "Refresh", "Load", "Subroutine" }, Values("level[1]/codes/code", "type"));
+			Assert.Equal(new[] { "<default>", "Table", "Group", "gxui.Panel" }, Values("level[1]/form/rectangle", "type"));
+			Assert.Equal(new[] { "Link", "Call", "Subroutine", "Prompt", "External Link", "Event", "Submit", "None" }, Values(action, "callType"));
+			Assert.Equal(new[] { "Text", "Image", "Event" }, Values(action, "controlType"));
+			Assert.Equal(new[] { "(none)", "Cancel", "Enter", "Refresh" }, Values(action, "definedImages"));
+			Assert.Equal(new[] { "BigButton", "Button" }, Values(action, "buttonClass"));
 		}
 
 		[Fact]

@@ -120,11 +120,11 @@ namespace PXTools.Tests
 		{
 			var model = Load();
 			string[] Values(params string[] args) => Host.Run(model, Program.Types, new[] { Pattern }.Concat(args).ToArray()).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-			Assert.Equal(new[] { "CustomerData" }, Values("SDT", "Orders"));
-			Assert.Equal(new[] { "<default>", "<none>", "AppMasterPage", "SiteMasterPage" }, Values("MasterPage", "Orders"));
-			Assert.Equal(new[] { "<default>", "Carmine" }, Values("Theme", "Orders"));
-			Assert.Equal(new[] { "<default>", "Sales" }, Values("TemplateGroup", "Orders"));
-			Assert.Equal(new[] { "Retry" }, Values("Subroutine", "Orders", Action, "subroutine"));
+			Assert.Equal(new[] { "CustomerData" }, Values("Orders", "level/variables/variable", "SDT"));
+			Assert.Equal(new[] { "<default>", "<none>", "AppMasterPage", "SiteMasterPage" }, Values("Orders", "level", "masterPage"));
+			Assert.Equal(new[] { "<default>", "Carmine" }, Values("Orders", "level", "theme"));
+			Assert.Equal(new[] { "<default>", "Sales" }, Values("Orders", ".", "templatesGroup"));
+			Assert.Equal(new[] { "Retry" }, Values("Orders", Action, "subroutine"));
 		}
 
 		[Fact]

@@ -157,10 +157,11 @@ namespace PXTools.Tests
 		{
 			var model = Load();
 			string Values(params string[] args) => Host.Run(model, Program.Types, new[] { P }.Concat(args).ToArray()).Replace("\r", "");
-			Assert.Equal("BigButton\nButton\n", Values("ThemeClass", "AskDates", "level[1]/actions/action", "buttonClass"));
-			Assert.Equal("<default>\nCarmine\n", Values("Theme", "AskDates"));
-			Assert.Equal("CustomerId\nDateFrom\nDateTo\n", Values("Variable", "AskDates", "level[1]/variables/variable[1]"));
-			Assert.Equal("Web\nAny Android\n", Values("Platform", "AskDates", "level[1]/layouts/layout[1]"));
+			Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference");
+			Assert.Equal("BigButton\nButton\n", Values("AskDates", "level[1]/actions/action", "buttonClass"));
+			Assert.Equal("<default>\nCarmine\n", Values("AskDates", "level[1]", "theme"));
+			Assert.Equal("CustomerId\nDateFrom\nDateTo\n", Values("AskDates", "level[1]/layouts/layout[1]/variableReference", "name"));
+			Assert.Equal("Web\nAny Android\n", Values("AskDates", "level[1]/layouts/layout[1]", "platform"));
 		}
 
 		[Fact]
@@ -211,6 +212,7 @@ namespace PXTools.Tests
 		{
 			var model = Load();
 			Assert.Contains("<variableReference Name=\"DateTo\" />", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference", "DateTo"));
+			Assert.Contains("<variableReference />", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference"));
 			Assert.Contains("<actionReference Name=\"Report\" />", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:actionReference", "Report"));
 		}
 

@@ -147,7 +147,9 @@ namespace PXTools.Tests
 		public void SdtTypeOffersTheKBsSdtsSorted()
 		{
 			var model = Applied();
-			var output = Host.Run(model, Program.Types, Pattern, "SDT", "Customer");
+			const string procedure = "export/iterationProcedures/iterationProcedure";
+			Program.Instance(model, Pattern, "Customer").PatternPart.RootElement.SelectSingleElement(procedure).Children.AddNewElement("variables").Children.AddNewElement("variable");
+			var output = Host.Run(model, Program.Types, Pattern, "Customer", procedure + "/variables/variable", "SDT");
 			Assert.Equal(new[] { "CustomerData", "SynchronizationEntityLog" }, output.Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries));
 		}
 	}

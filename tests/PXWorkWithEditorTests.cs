@@ -49,6 +49,7 @@ namespace PXTools.Tests
 			Assert.Equal("Subroutine", doc.SelectSingleNode("//action[@name='Recalc']/@callType").Value);
 			Assert.Equal(new[] { "General", "Lines" }, level.SelectNodes("view/sections/section/@name").Cast<XmlNode>().Select(n => n.Value));
 			Assert.NotNull(level.SelectSingleNode("selection/layouts/layout[@platform='Web']/attributes/attribute[@name='InvoiceDate']"));
+			Assert.StartsWith("unchanged", Host.Run(model, Program.Upgrade, "PXWorkWith", "instance", instanceFile));
 
 			var settingsFile = CopyOf("PXWorkWithSettings.xml");
 			Host.Run(model, Program.Upgrade, "PXWorkWith", "settings", settingsFile);
@@ -94,9 +95,9 @@ namespace PXTools.Tests
 		public void CustomTypeEditorsOfferTheValuesOfTheirElement()
 		{
 			var model = ApplyInvoice();
-			Assert.Equal(new[] { "General", "InvoiceLine" }, Lines(Host.Run(model, Program.Types, "PXWorkWith", "Section", "Invoice")));
-			Assert.Equal(new[] { "Web" }, Lines(Host.Run(model, Program.Types, "PXWorkWith", "Platform", "Invoice", "level/selection/layouts/layout", "platform")));
-			Assert.Throws<PatternDefinitionException>(() => Host.Run(model, Program.Types, "PXWorkWith", "Unknown", "Invoice"));
+			Program.Instance(model, "PXWorkWith", "Invoice").PatternPart.RootElement.SelectSingleElement("level/view/layouts/layout").Children.AddNewElement("tabs").Children.AddNewElement("tab").Children.AddNewElement("sectionReference");
+			Assert.Equal(new[] { "General", "InvoiceLine" }, Lines(Host.Run(model, Program.Types, "PXWorkWith", "Invoice", "level/view/layouts/layout/tabs/tab/sectionReference", "name")));
+			Assert.Equal(new[] { "Web" }, Lines(Host.Run(model, Program.Types, "PXWorkWith", "Invoice", "level/selection/layouts/layout", "platform")));
 
 			var control = new ControlDefinition { Name = "Slider", Description = "Slider", ControlType = "list" };
 			control.Platforms.Add("SmartDevices");

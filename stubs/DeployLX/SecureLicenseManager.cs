@@ -30,9 +30,11 @@ namespace DeployLX.Licensing.v3
 		public void Delete(bool deleteFile, bool force) { }
 	}
 
-	public class SecureLicense
+	/// <summary>A licence the library grants: only the library makes one, and this stand-in never does.</summary>
+	public sealed class SecureLicense
 	{
-		public bool IsTrial { get; set; }
+		internal SecureLicense() { }
+		public bool IsTrial { get; }
 		public List<Limit> Limits { get; } = new List<Limit>();
 		public LicenseFile LicenseFile { get; } = new LicenseFile();
 		public TimeMonitor GetTimeMonitor() { return new TimeMonitor(); }

@@ -1,8 +1,16 @@
 // The host's part: reads the knowledge base from KB.xml and writes it back.
 // <KB> holds one element per object, named by its type (Transaction, WebPanel, Procedure, Domain, Attribute, SDT, Folder,
-// PatternInstance, ...): Name, Description, Folder and Parent (Type:Name) as attributes; Property children; the parts as
-// Rules, Events, Conditions, Source and WebForm text; a transaction's Level elements with their Attribute children; a pattern
-// instance's or settings' element tree as its one child element.
+// KBCategory, Group, Theme, PatternInstance, ...):
+// - Name, Description, Folder, Parent (Type:Name; an object whose parent is a pattern instance is one it generated) and
+//   Categories (KBCategory names, separated by ',') as attributes;
+// - Property children (Name, Value): "true"/"false" are kept as booleans and whole numbers as numbers, as the host types them;
+//   a web panel and a transaction have GenerateObject true unless a Property says otherwise;
+// - the parts: Rules, Events, Conditions, Source and WebForm text; any other part with data of its own as a Part element
+//   (Type: the part type's Guid) holding that data in base64, as the part's own serialization writes it;
+// - a transaction's Level elements with their Attribute children (Key, IsDescription, Inferred, ForeignKey);
+// - an SDT's Collection attribute and its Item children (Name; Type: a basic type, domain, attribute or SDT; Collection);
+// - a Group (subtype group): its Subtype children (Name, SuperType), attributes declared there as subtypes of others;
+// - a pattern instance's or settings' element tree as its one child element.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,13 +23,12 @@ using Artech.Genexus.Common.Services;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Objects;
 using Attribute = Artech.Genexus.Common.Objects.Attribute;
+using SDTItem = Artech.Genexus.Common.Parts.SDT.SDTItem;
 
 namespace PXToolsHost
 {
 	public static class KBFile
 	{
-		static readonly string[] Skipped = { "Name", "Description", "Folder", "Parent", "Module", "Pattern" };
-
 		public static KBModel Load(string file)
 		{
 			var doc = new XmlDocument();
@@ -29,21 +36,28 @@ namespace PXToolsHost
 			var model = new KBModel();
 			model.KB.Location = System.IO.Path.GetFullPath(file);
 			var parents = new List<Tuple<KBObject, string>>();
+			var references = new List<Action>();
 			GenexusBLServices.UserControlsManager.ControlDefinitionCollection.Clear();
-			foreach (XmlElement x in doc.DocumentElement.ChildNodes.OfType<XmlElement>().OrderBy(e => e.Name == "Transaction" ? 1 : e.Name == "PatternInstance" || e.Name == "PatternSettings" ? 2 : 0))
+			foreach (XmlElement x in doc.DocumentElement.ChildNodes.OfType<XmlElement>().OrderBy(e => e.Name == "Group" ? 1 : e.Name == "Transaction" ? 2 : e.Name == "PatternInstance" || e.Name == "PatternSettings" ? 3 : 0))
 			{
 				if (x.Name == "UserControl") { LoadUserControl(x); continue; }
 				var obj = Create(model, x);
 				obj.Name = x.GetAttribute("Name");
 				obj.Description = x.HasAttribute("Description") ? x.GetAttribute("Description") : obj.Name;
 				foreach (XmlElement p in x.SelectNodes("Property"))
-					obj.SetPropertyValue(p.GetAttribute("Name"), p.GetAttribute("Value"));
+					obj.SetPropertyValue(p.GetAttribute("Name"), Typed(p.GetAttribute("Value")));
 				if (obj is Attribute att) LoadAttribute(att, x);
 				if (obj is Domain dom) LoadAttribute(dom, x);
 				if (x.HasAttribute("Module")) obj.Module = Module.Get(model, x.GetAttribute("Module")) ?? new Module(model) { Name = x.GetAttribute("Module") };
 				foreach (var part in obj.Parts.OfType<SourcePart>())
 					if (x.SelectSingleNode(PartName(part)) is XmlElement s) part.Source = s.InnerText;
 				if (obj.Parts.Get<WebFormPart>() is WebFormPart form && x.SelectSingleNode("WebForm") is XmlElement f) form.EditableContent = f.InnerText;
+				foreach (XmlElement d in x.SelectNodes("Part"))
+					obj.Parts.Get(new Guid(d.GetAttribute("Type"))).Data = Convert.FromBase64String(d.InnerText);
+				if (obj is SDT sdt) references.Add(() => LoadSDT(model, sdt, x));
+				if (obj is Group group) LoadGroup(model, group, x, references);
+				if (x.HasAttribute("Categories"))
+					references.Add(() => { foreach (var c in x.GetAttribute("Categories").Split(',')) obj.AddCategory(KBCategory.Get(model, c.Trim()) ?? throw new ApplicationException("No category " + c)); });
 				if (obj is Transaction trn && x.SelectSingleNode("Level") is XmlElement level) LoadLevel(trn.Structure.Root, level);
 				if (obj is Transaction || obj is WebPanel || obj is Procedure || obj is WorkPanel)
 					foreach (XmlElement v in x.SelectNodes("Variable")) LoadVariable(model, obj, v);
@@ -59,6 +73,8 @@ namespace PXToolsHost
 			foreach (var p in parents)
 				p.Item1.Parent = p.Item2 == null ? (p.Item1 is Folder && p.Item1 == model.RootFolder ? null : model.RootFolder) : KBObjectReference.Parse(p.Item2).GetKBObject(model);
 			model.RootFolder.Parent = null;
+			foreach (var obj in model.Objects.GetAll()) if (obj.Parent is PatternInstance instance) instance.GeneratedObjects.Add(obj);
+			references.ForEach(r => r());
 			foreach (var trn in model.Objects.GetAll<Transaction>()) NormalizeLevel(model, trn.Structure.Root);
 			return model;
 		}
@@ -75,6 +91,9 @@ namespace PXToolsHost
 				.FirstOrDefault(t => t.Name == x.Name && typeof(KBObject).IsAssignableFrom(t) && !t.IsAbstract) ?? throw new ApplicationException("Unknown object type: " + x.Name);
 			return (KBObject)Activator.CreateInstance(type, model);
 		}
+
+		/// <summary>A property's text as the host types it: a boolean, a whole number, or text.</summary>
+		static object Typed(string value) => bool.TryParse(value, out var b) ? b : int.TryParse(value, out var i) ? (object)i : value;
 
 		static string PartName(SourcePart part) => part is RulesPart ? "Rules" : part is EventsPart ? "Events" : part is ConditionsPart ? "Conditions" : "Source";
 
@@ -113,6 +132,34 @@ namespace PXToolsHost
 			foreach (var ta in level.Attributes.Where(a => !a.IsInferred))
 				if (!table.TableStructure.Attributes.Any(t => t.Attribute == ta.Attribute)) table.TableStructure.Attributes.Add(new TableAttribute(ta.Attribute, ta.IsKey));
 			foreach (var l in level.Levels) NormalizeLevel(model, l);
+		}
+
+		static void LoadSDT(KBModel model, SDT sdt, XmlElement x)
+		{
+			sdt.SDTStructure.Root.IsCollection = x.GetAttribute("Collection") == "true";
+			foreach (XmlElement i in x.SelectNodes("Item"))
+			{
+				var item = new SDTItem(sdt.SDTStructure) { Name = i.GetAttribute("Name"), IsCollection = i.GetAttribute("Collection") == "true" };
+				if (i.HasAttribute("Type")) Artech.Genexus.Common.Types.DataType.ParseInto(model, i.GetAttribute("Type"), item);
+				sdt.SDTStructure.Root.AddItem(item);
+			}
+		}
+
+		/// <summary>A subtype group's attributes: each one found or made now, its supertype (and the type it takes from it) once all are read.</summary>
+		static void LoadGroup(KBModel model, Group group, XmlElement x, List<Action> references)
+		{
+			foreach (XmlElement s in x.SelectNodes("Subtype"))
+			{
+				var att = Attribute.Get(model, s.GetAttribute("Name"));
+				if (att == null) { att = new Attribute(model) { Name = s.GetAttribute("Name"), Description = s.GetAttribute("Name") }; model.Objects.Add(att); }
+				att.SubtypeGroup = group;
+				references.Add(() =>
+				{
+					att.SuperType = Attribute.Get(model, s.GetAttribute("SuperType")) ?? throw new ApplicationException("No attribute " + s.GetAttribute("SuperType"));
+					foreach (var name in new[] { "Type", "Length", "Decimals", "Domain" })
+						if (att.IsPropertyDefault(name) && !att.SuperType.IsPropertyDefault(name)) att.SetPropertyValue(name, att.SuperType.GetPropertyValue(name));
+				});
+			}
 		}
 
 		static void LoadVariable(KBModel model, KBObject obj, XmlElement x)
@@ -156,6 +203,7 @@ namespace PXToolsHost
 				if (obj is PatternBaseData data) x.SetAttribute("Pattern", data.Definition.Name);
 				if (obj.Module != null && obj.Module.Name != "Root Module") x.SetAttribute("Module", obj.Module.Name);
 				if (obj.Parent != null && obj.Parent != model.RootFolder) x.SetAttribute("Parent", new KBObjectReference(obj.Parent).KeyString);
+				if (obj.Categories.Any()) x.SetAttribute("Categories", string.Join(",", obj.Categories.Select(c => c.Name)));
 				foreach (var name in obj.PropertyNames)
 				{
 					var value = obj.GetPropertyValue(name);
@@ -166,6 +214,19 @@ namespace PXToolsHost
 				foreach (var part in obj.Parts.OfType<SourcePart>())
 					if (part.Source.Length > 0) x.AppendChild(doc.CreateElement(PartName(part))).AppendChild(doc.CreateCDataSection(part.Source));
 				if (obj.Parts.Get<WebFormPart>() is WebFormPart webForm && webForm.EditableContent.Length > 0) x.AppendChild(doc.CreateElement("WebForm")).AppendChild(doc.CreateCDataSection(webForm.EditableContent));
+				foreach (var part in obj.Parts)
+					if (part.Data.Length > 0)
+					{
+						var d = (XmlElement)x.AppendChild(doc.CreateElement("Part"));
+						d.SetAttribute("Type", part.Type.ToString()); d.InnerText = Convert.ToBase64String(part.Data);
+					}
+				if (obj is SDT sdt) SaveSDT(sdt, x);
+				if (obj is Group group)
+					foreach (var att in model.Objects.GetAll<Attribute>().Where(a => a.SubtypeGroup == group))
+					{
+						var e = (XmlElement)x.AppendChild(doc.CreateElement("Subtype"));
+						e.SetAttribute("Name", att.Name); e.SetAttribute("SuperType", att.SuperType?.Name);
+					}
 				if (obj is Transaction trn) x.AppendChild(SaveLevel(doc, trn.Structure.Root));
 				if (obj.Parts.Get<VariablesPart>() is VariablesPart vars)
 					foreach (var v in vars.Variables)
@@ -178,6 +239,18 @@ namespace PXToolsHost
 				if (obj is PatternBaseData pd) x.AppendChild(doc.ImportNode(pd.PatternPart.ToXmlDocument().DocumentElement, true));
 			}
 			doc.Save(file);
+		}
+
+		static void SaveSDT(SDT sdt, XmlElement x)
+		{
+			if (sdt.SDTStructure.Root.IsCollection) x.SetAttribute("Collection", "true");
+			foreach (SDTItem item in sdt.SDTStructure.Root.Items)
+			{
+				var e = (XmlElement)x.AppendChild(x.OwnerDocument.CreateElement("Item"));
+				e.SetAttribute("Name", item.Name);
+				e.SetAttribute("Type", item.DomainBasedOn?.Name ?? item.AttributeBasedOn?.Name ?? (item.Type == eDBType.GX_SDT ? item.GetPropertyValue<string>("ATTCUSTOMTYPE") : item.Type.ToString()));
+				if (item.IsCollection) e.SetAttribute("Collection", "true");
+			}
 		}
 
 		static XmlElement SaveLevel(XmlDocument doc, TransactionLevel level)

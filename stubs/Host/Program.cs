@@ -17,7 +17,6 @@ using Artech.Packages.Patterns.Custom;
 using Artech.Packages.Patterns.Definition;
 using Artech.Packages.Patterns.Engine;
 using Artech.Packages.Patterns.Objects;
-using Artech.Packages.Patterns.Specification;
 
 namespace PXToolsHost
 {
@@ -146,6 +145,7 @@ namespace PXToolsHost
 				{
 					var io = new InstanceObject(instance, obj, element) { Name = obj.Name + instance.Name };
 					process.BeforeGenerateObject(instance, io);
+					if (!io.Generate) continue;
 					var generated = model.Objects.GetAll().FirstOrDefault(o => o.GetType().Name == obj.ObjectType && o.Name == io.Name)
 						?? KBObject.Create(model, model.GetType().Assembly.GetTypes().First(t => t.Name == obj.ObjectType && typeof(KBObject).IsAssignableFrom(t)).GUID);
 					generated.Name = io.Name;
@@ -191,6 +191,7 @@ namespace PXToolsHost
 			bool changed = adapter.ConvertBeforeRead(data, doc, from, def.Version);
 			data.PatternPart.LoadXml(doc);
 			if (data is PatternInstance instance) changed |= adapter.ConvertAfterRead(instance, doc, from, def.Version);
+			doc.DocumentElement.SetAttribute("version", def.Version.ToString());
 			doc.Save(args[2]);
 			Console.WriteLine((changed ? "upgraded" : "unchanged") + " " + args[2]);
 			Console.WriteLine(doc.OuterXml);
@@ -244,7 +245,8 @@ namespace PXToolsHost
 			var element = data.PatternPart.RootElement.SelectSingleElement(args[2]) ?? throw new ArgumentException("no element " + args[2]);
 			UIServices.SelectObjectDialog.Answers.Clear();
 			foreach (var answer in args.Skip(4)) UIServices.SelectObjectDialog.Answers.Enqueue(answer);
-			if (args.Length > 4) ModalFormAnswers.AnswerFrom(UIServices.SelectObjectDialog.Answers);
+			// A form opens only on a display (under Xvfb): there the user answers it, or cancels it with no answer left.
+			if (Environment.GetEnvironmentVariable("DISPLAY") != null) ModalFormAnswers.AnswerFrom(UIServices.SelectObjectDialog.Answers);
 			if (args[3].StartsWith("add:"))
 			{
 				var added = element.Children.AddNewElement(args[3].Substring(4));
@@ -262,14 +264,24 @@ namespace PXToolsHost
 			Console.WriteLine(element.ToXml(new XmlDocument()).OuterXml);
 		}
 
-		/// <summary>types PATTERN TYPE-ID INSTANCE|settings [ELEMENT-PATH [ATTRIBUTE]]: the values a custom type editor offers.</summary>
+		/// <summary>The types the host itself edits (text, numbers, yes/no, object references); any other type an attribute names is the pattern's custom type.</summary>
+		static readonly HashSet<string> HostTypes = new HashSet<string> { "", "string", "String", "System.String", "bool", "Boolean", "int", "Int32", "KBObject", "KBObjectReference", "Artech.Architecture.Common.Objects.KBObjectReference" };
+
+		/// <summary>
+		/// types PATTERN INSTANCE|settings ELEMENT-PATH ATTRIBUTE: as the property grid does, the type the definition gives the
+		/// attribute and the values the pattern's custom type editor for that type offers.
+		/// </summary>
 		public static void Types(KBModel model, string[] args)
 		{
-			var def = Pattern(args[0]);
-			var editor = PatternEngine.GetImplementation(def).GetCustomTypeSupport().GetTypeEditor(args[1]);
-			var data = Data(model, args[0], args[2]);
-			var element = args.Length > 3 ? data.PatternPart.RootElement.SelectSingleElement(args[3]) : data.PatternPart.RootElement;
-			var attribute = element.ElementType?.Attributes.FirstOrDefault(a => a.Name == (args.Length > 4 ? args[4] : "")) ?? new SpecificationAttribute { Specification = data.PatternPart.Specification, Name = args.Length > 4 ? args[4] : args[1], Type = args[1] };
+			var data = Data(model, args[0], args[1]);
+			var element = data.PatternPart.RootElement.SelectSingleElement(args[2]) ?? throw new ArgumentException("no element " + args[2]);
+			var attribute = element.ElementType.FindAttribute(args[3]);
+			if (HostTypes.Contains(attribute.Type))
+			{
+				Console.WriteLine(attribute.Name + " has no custom type (" + (attribute.Type.Length > 0 ? attribute.Type : "no type") + ")");
+				return;
+			}
+			var editor = PatternEngine.GetImplementation(data.Definition).GetCustomTypeSupport().GetTypeEditor(attribute.Type);
 			var values = new List<object>();
 			editor.GetComboValues(element, attribute, values);
 			foreach (var value in values) Console.WriteLine(value);

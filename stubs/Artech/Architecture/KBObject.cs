@@ -97,7 +97,11 @@ namespace Artech.Architecture.Common.Objects
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 	}
 
-	/// <summary>A part of an object (source, rules, events...); a part is created for its object with its type's Guid, and keeps its data serialized as bytes.</summary>
+	/// <summary>
+	/// A part of an object (source, rules, events...); a part is created for its object with its type's Guid, and keeps its data
+	/// serialized as bytes: the KB stores what the part's SerializeData gives, and the part reads it back through its
+	/// DeserializeData when it is first used (EnsureDeserialization).
+	/// </summary>
 	public partial class KBObjectPart : PropertiesObject
 	{
 		public KBObjectPart() { }
@@ -107,8 +111,20 @@ namespace Artech.Architecture.Common.Objects
 		public virtual Guid Type => GetType().GUID;
 		public virtual string Name { get; set; }
 		public KBModel Model => KBObject?.Model;
-		public virtual void EnsureDeserialization() { }
-		public void SetModeModified() { if (KBObject != null) KBObject.Dirty = true; }
+
+		/// <summary>The stored data the part has not read yet.</summary>
+		byte[] m_StoredData;
+		/// <summary>The part's data as the KB stores it; setting it stores data for the part to read when it is first used.</summary>
+		public byte[] Data { get => m_StoredData ?? SerializeData(); set => m_StoredData = value; }
+		public virtual void EnsureDeserialization()
+		{
+			if (m_StoredData == null) return;
+			var data = m_StoredData;
+			m_StoredData = null;
+			DeserializeData(data);
+		}
+		/// <summary>A part changed in memory holds its own data: the stored data it had not read is dropped.</summary>
+		public void SetModeModified() { m_StoredData = null; if (KBObject != null) KBObject.Dirty = true; }
 		public void SetModeModified(Entity.Modification mode) => SetModeModified();
 		protected virtual byte[] SerializeData() => new byte[0];
 		protected virtual void DeserializeData(byte[] data) { }

@@ -16,7 +16,6 @@ namespace Artech.Common.Collections
 	{
 		IBaseCollection<T> AsReadOnly();
 		T Find(Predicate<T> match);
-		List<T> FindAll(Predicate<T> match);
 	}
 
 	public partial class BaseCollection<T> : List<T>, IBaseCollection<T>

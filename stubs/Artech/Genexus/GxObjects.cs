@@ -1,5 +1,6 @@
 // Stand-in for the host IDE's API: the object types of the knowledge base (transactions, panels, procedures, ...), with the
-// attributes' titles, formula and class, a table's subordinated tables and transactions, and a theme's classes.
+// attributes' titles, formula, class and subtype group, a table's subordinated tables and transactions, and a theme's
+// properties and classes. A web panel and a transaction are generated (GenerateObject) unless their KB says otherwise.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,6 +29,7 @@ namespace Artech.Genexus.Common.Objects
 		{
 			Parts.Add(Structure = new StructurePart(this)); Parts.Add(Rules = new RulesPart()); Parts.Add(Events = new EventsPart());
 			Parts.Add(Variables = new VariablesPart()); Parts.Add(WebForm = new WebFormPart());
+			SetPropertyValue("GenerateObject", true);
 		}
 		public StructurePart Structure { get; }
 		public RulesPart Rules { get; }
@@ -46,6 +48,7 @@ namespace Artech.Genexus.Common.Objects
 			Parts.Add(Rules = new RulesPart()); Parts.Add(Events = new EventsPart()); Parts.Add(Variables = new VariablesPart()); Parts.Add(WebForm = new WebFormPart());
 			Parts.Add(Conditions = new ConditionsPart());
 			SetPropertyValue("IsMain", false);
+			SetPropertyValue("GenerateObject", true);
 		}
 		public ConditionsPart Conditions { get; }
 		public RulesPart Rules { get; }
@@ -122,7 +125,9 @@ namespace Artech.Genexus.Common.Objects
 	public partial class Theme : KBObject
 	{
 		public Theme(KBModel model) : base(model) { }
-		public List<Artech.Common.Properties.Property> Properties { get; } = new List<Artech.Common.Properties.Property>();
+		/// <summary>The theme's properties (ThemeType among them) as name and value.</summary>
+		public IEnumerable<Artech.Common.Properties.Property> Properties =>
+			PropertyNames.Select(n => new Artech.Common.Properties.Property { Name = n, Value = GetPropertyValue(n) }).ToList();
 		/// <summary>Each class of the theme with its base class ("" for none), from its "Classes" property: "Name:BaseClass" entries separated by ';' (a class without a base class is written alone).</summary>
 		public IDictionary<string, string> Classes =>
 			(GetPropertyValue<string>("Classes") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
@@ -181,6 +186,8 @@ namespace Artech.Genexus.Common.Objects
 		public new eDBType Type { get => GetPropertyValue<eDBType>("Type"); set => SetPropertyValue("Type", value); }
 		public Domain DomainBasedOn { get => Domain.Get(Model, GetPropertyValue<string>("Domain")); set => SetPropertyValue("Domain", value?.Name); }
 		public Attribute SuperType { get; set; }
+		/// <summary>The subtype group the attribute is declared in, as a subtype of its SuperType.</summary>
+		public Group SubtypeGroup { get; set; }
 		/// <summary>The class as the KB stores it (its name, or the value set).</summary>
 		public AttributeClass Class { get => GetPropertyValue<AttributeClass>("Class"); set => SetPropertyValue("Class", value); }
 		public string Title { get => Text("Title") ?? Description; set => SetPropertyValue("Title", value); }

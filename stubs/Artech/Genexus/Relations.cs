@@ -1,5 +1,6 @@
 // Stand-in for the host IDE's API: how tables and transaction levels relate through their keys (a subordinated table, the
-// level a foreign key points to, a level and a transaction subordinated to it, and the key attributes that match).
+// level a foreign key points to, a level and a transaction subordinated to it, and the key attributes that match, each
+// through the subtype group it goes by, if any).
 using System.Collections.Generic;
 using System.Linq;
 using Artech.Genexus.Common.Objects;
@@ -52,23 +53,24 @@ namespace Artech.Genexus.Common.Parts.Structure
 
 	/// <summary>
 	/// A level and the first level of another transaction that holds the level's whole key among
-	/// its attributes: that transaction is subordinated to the level.
+	/// its attributes (or among the subtypes of a group): that transaction is subordinated to the level.
 	/// </summary>
 	public partial class TransactionLevelRelation
 	{
-		public TransactionLevelRelation(TransactionLevel baseLevel, TransactionLevel relatedLevel)
+		public TransactionLevelRelation(TransactionLevel baseLevel, TransactionLevel relatedLevel, Group groupRelation)
 		{
 			BaseLevel = baseLevel;
 			RelatedLevel = relatedLevel;
+			GroupRelation = groupRelation;
 			KeyAttributes = baseLevel.PrimaryKey
-				.Select(k => new AttributeRelation(k.Attribute, relatedLevel.Attributes.Select(a => a.Attribute).First(a => KeyMatch.Matches(a, k.Attribute))))
+				.Select(k => new AttributeRelation(k.Attribute, relatedLevel.Attributes.Select(a => a.Attribute).First(a => a.SubtypeGroup == groupRelation && KeyMatch.Matches(a, k.Attribute))))
 				.ToList();
 		}
 		public TransactionLevel BaseLevel { get; }
 		public TransactionLevel RelatedLevel { get; }
 		public Transaction BaseTransaction => BaseLevel.Transaction;
 		public Transaction RelatedTransaction => RelatedLevel.Transaction;
-		public Group GroupRelation => null;
+		public Group GroupRelation { get; }
 		public IList<AttributeRelation> KeyAttributes { get; }
 		public bool ContainsRelatedAttribute(Attribute attribute) => KeyAttributes.Any(r => r.Related == attribute);
 	}

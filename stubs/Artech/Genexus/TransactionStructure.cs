@@ -60,7 +60,10 @@ namespace Artech.Genexus.Common.Parts
 			return level;
 		}
 
-		/// <summary>The first levels of other transactions that hold this level's whole key.</summary>
+		/// <summary>
+		/// The first levels of other transactions that hold this level's whole key, once for the key's own attributes and once
+		/// for each subtype group that holds it; a transaction on this level's own table (a parallel one) is not subordinated.
+		/// </summary>
 		public IEnumerable<TransactionLevelRelation> GetSubordinations()
 		{
 			var key = PrimaryKey.Select(a => a.Attribute).ToList();
@@ -69,9 +72,11 @@ namespace Artech.Genexus.Common.Parts
 			foreach (var trn in Model.Objects.GetAll<Transaction>())
 			{
 				var root = trn.Structure.Root;
-				if (root == null || trn == Transaction) continue;
-				if (key.All(k => KeyMatch.Holds(root.Attributes.Select(a => a.Attribute), k)))
-					result.Add(new TransactionLevelRelation(this, root));
+				if (root == null || trn == Transaction || (AssociatedTable != null && root.AssociatedTable == AssociatedTable)) continue;
+				var attributes = root.Attributes.Select(a => a.Attribute).ToList();
+				foreach (var group in attributes.Select(a => a.SubtypeGroup).Distinct())
+					if (key.All(k => KeyMatch.Holds(attributes.Where(a => a.SubtypeGroup == group), k)))
+						result.Add(new TransactionLevelRelation(this, root, group));
 			}
 			return result;
 		}
@@ -112,23 +117,22 @@ namespace Artech.Genexus.Common.Parts
 			Level.AssociatedTable?.TableStructure.Attributes.FirstOrDefault(t => t.Attribute == Attribute) ?? new TableAttribute(Attribute, IsKey);
 
 		/// <summary>
-		/// The level of another transaction whose key holds this attribute and whose key
-		/// attributes all stand in this level.
+		/// The level of another table whose key holds this attribute and whose key attributes all stand in this level (those of
+		/// the attribute's subtype group, when it is a subtype of a key attribute, going through that group): of those, the one
+		/// with the longest key, as a composite foreign key points to the table of its whole key.
 		/// </summary>
 		public LevelRelation ForeignKeyTo
 		{
 			get
 			{
-				var own = Level.Attributes.Select(a => a.Attribute).ToList();
-				foreach (var trn in Model.Objects.GetAll<Transaction>())
-					foreach (var level in trn.Structure.Root.WithSubLevels())
-					{
-						if (level == Level) continue;
-						var key = level.PrimaryKey.Select(a => a.Attribute).ToList();
-						if (key.Count > 0 && KeyMatch.Holds(key, Attribute) && key.All(k => KeyMatch.Holds(own, k)))
-							return new LevelRelation(level, null);
-					}
-				return null;
+				var own = Level.Attributes.Select(a => a.Attribute).Where(a => a.SubtypeGroup == Attribute.SubtypeGroup).ToList();
+				var table = Level.AssociatedTable;
+				var related = Model.Objects.GetAll<Transaction>().SelectMany(t => t.Structure.Root.WithSubLevels())
+					.Where(l => l != Level && (table == null || l.AssociatedTable != table))
+					.Select(l => new { Level = l, Key = l.PrimaryKey.Select(a => a.Attribute).ToList() })
+					.Where(l => l.Key.Count > 0 && KeyMatch.Holds(l.Key, Attribute) && l.Key.All(k => KeyMatch.Holds(own, k)))
+					.OrderByDescending(l => l.Key.Count).FirstOrDefault();
+				return related == null ? null : new LevelRelation(related.Level, related.Key.Contains(Attribute) ? null : Attribute.SubtypeGroup);
 			}
 		}
 	}

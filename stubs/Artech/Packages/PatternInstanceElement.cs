@@ -27,7 +27,8 @@ namespace Artech.Packages.Patterns.Objects
 			Children = new PatternInstanceElementChildren(this);
 		}
 		public PatternInstancePart InstancePart { get; }
-		public PatternInstance Instance => InstancePart?.Instance;
+		/// <summary>The instance, or the settings, the element belongs to.</summary>
+		public PatternBaseData Instance => InstancePart?.KBObject as PatternBaseData;
 		public PatternInstanceElement Parent { get; internal set; }
 		public string Type { get; }
 		public PatternInstanceElementAttributes Attributes { get; }
@@ -118,7 +119,7 @@ namespace Artech.Packages.Patterns.Objects
 	{
 		internal sealed class Transient { public object Value; }
 		readonly PatternInstanceElement m_Element;
-		readonly Dictionary<string, object> m_Values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+		readonly Dictionary<string, object> m_Values = new Dictionary<string, object>();
 		readonly List<string> m_Order = new List<string>();
 		public PatternInstanceElementAttributes(PatternInstanceElement element) { m_Element = element; }
 
@@ -156,7 +157,7 @@ namespace Artech.Packages.Patterns.Objects
 
 		public override void SilentSetPropertyValue(string name, object value) => SetRaw(name, IsTransient(value) ? new Transient { Value = value } : value);
 
-		public override void SilentResetProperty(string name) { m_Values.Remove(name); m_Order.RemoveAll(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)); }
+		public override void SilentResetProperty(string name) { m_Values.Remove(name); m_Order.Remove(name); }
 		public override void ResetProperty(string name) { SilentResetProperty(name); m_Element.InstancePart?.OnChanged(); }
 
 		/// <summary>The attribute as the element's specification declares it.</summary>

@@ -24,22 +24,19 @@ namespace Artech.Architecture.UI.Framework.Packages
 		public List<ICommandTarget> CommandTargets { get; } = new List<ICommandTarget>();
 		/// <summary>Editor type by the Guid of the part type it edits.</summary>
 		public Dictionary<Guid, Type> Editors { get; } = new Dictionary<Guid, Type>();
-		public List<KBObjectCategoryDescriptor> Categories { get; } = new List<KBObjectCategoryDescriptor>();
-		public List<KBObjectDescriptor> ObjectTypes { get; } = new List<KBObjectDescriptor>();
-		public List<Type> PartTypes { get; } = new List<Type>();
 
 		public virtual void Initialize(IGxServiceProvider services) { }
 		protected void AddCommandTarget(ICommandTarget target) => CommandTargets.Add(target);
 
 		protected void AddEditor<T>(Guid partType) where T : BaseEditor, new() => Editors[partType] = typeof(T);
 
-		protected void AddCategory(Guid id, string name, Icon icon) => Categories.Add(new KBObjectCategoryDescriptor(id, name, icon));
+		/// <summary>The IDE shows the category in its tree of categories; the stand-in has no such tree.</summary>
+		protected void AddCategory(Guid id, string name, Icon icon) { }
 
 		protected void AddObjectType<T>() where T : KBObject
 		{
 			var attribute = (KBObjectDescriptorAttribute)System.Attribute.GetCustomAttribute(typeof(T), typeof(KBObjectDescriptorAttribute));
 			var descriptor = new KBObjectDescriptor(new Guid(attribute.Id), attribute.Name, typeof(T)) { Icon = attribute.GetIcon(typeof(T).Assembly) };
-			ObjectTypes.Add(descriptor);
 			PackageManager.Manager.Register(descriptor);
 		}
 
@@ -47,7 +44,6 @@ namespace Artech.Architecture.UI.Framework.Packages
 		{
 			var attribute = (KBObjectPartDescriptorAttribute)System.Attribute.GetCustomAttribute(typeof(T), typeof(KBObjectPartDescriptorAttribute));
 			attribute.GetIcon(typeof(T).Assembly);
-			PartTypes.Add(typeof(T));
 		}
 	}
 }
