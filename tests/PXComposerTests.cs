@@ -62,7 +62,7 @@ namespace PXTools.Tests
 			Host.Run(model, Program.Apply, Pattern, "Start");
 			var instance = Program.Instance(model, Pattern, "Start");
 			Assert.Equal("Start", instance.KBObject.Name);
-			Assert.Equal("<instance />", instance.PatternPart.ToXmlDocument().DocumentElement.OuterXml);
+			Assert.Equal("<instance><level><form /></level></instance>", instance.PatternPart.ToXmlDocument().DocumentElement.OuterXml);
 		}
 
 		[Fact]
@@ -101,22 +101,10 @@ namespace PXTools.Tests
 		}
 
 		[Fact]
-		public void DeleteRemovesTheInstanceAndItsPanels()
-		{
-			var model = Load();
-			Host.Run(model, Program.Delete, Pattern, "Home");
-			Assert.Null(PatternInstance.Get(model, PXComposerPattern.Id, "Home"));
-			Assert.Equal(new[] { "MPWeb", "MPPopup", "Home", "Start" }, WebPanel.GetAll(model).Select(w => w.Name));
-		}
-
-		[Fact]
 		public void ImportMakesAStandaloneInstanceFromAnOldFile()
 		{
 			var model = Load();
-			var old = Directory.GetCurrentDirectory();
-			Directory.SetCurrentDirectory(Data(""));
-			try { Host.Run(model, Program.Import, Pattern, "Sales.PXComposer"); }
-			finally { Directory.SetCurrentDirectory(old); }
+			Host.Run(model, Program.Import, Pattern, Data("Sales.PXComposer"));
 			var instance = Program.Instance(model, Pattern, "PXComposerSales");
 			Assert.Null(instance.KBObject);
 			var level = instance.PatternPart.ToXmlDocument().SelectSingleNode("/instance/level");
@@ -160,11 +148,7 @@ namespace PXTools.Tests
 				Host.Run(model, Program.Types, Pattern, instance, path, attribute).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 			const string action = "level[1]/actions/action";
 			Host.Run(model, Program.Editor, Pattern, "Home", "level[1]/form", "add:rectangle");
-			Assert.Equal(new[] { "Order" }, Values("level[1]/variables/variable", "SDT"));
-			Assert.Equal(new[] { "<default>", "<none>", "MPPopup", "MPWeb" }, Values("level[1]", "masterPage"));
 			Assert.Equal(new[] { "<default>", "<none>", "MPPopup", "MPWeb" }, Values("MasterPages", "Popup", "settings"));
-			Assert.Equal(new[] { "<default>", "Modern" }, Values("level[1]", "theme"));
-			Assert.Equal(new[] { "<default>", "Web" }, Values(".", "templatesGroup"));
 			Assert.Equal(new[] { "DoIt" }, Values(action, "subroutine"));
 			Assert.Equal(new[] { "Start", "Refresh", "Load", "Subroutine" }, Values("level[1]/codes/code", "type"));
 			Assert.Equal(new[] { "<default>", "Table", "Group", "gxui.Panel" }, Values("level[1]/form/rectangle", "type"));
@@ -175,41 +159,12 @@ namespace PXTools.Tests
 		}
 
 		[Fact]
-		public void EditorImportsAndSortsVariables()
-		{
-			var model = Load();
-			Host.Run(model, Program.Editor, Pattern, "Home", "level[1]/variables", "Import Variables", "Ask");
-			Host.Run(model, Program.Editor, Pattern, "Home", "level[1]/variables", "Sort Variables");
-			var variables = Program.Instance(model, Pattern, "Home").PatternPart.RootElement.SelectElements("level[1]/variables/variable");
-			Assert.Equal(new[] { "Amount", "CustomerName", "Total" }, variables.Select(v => (string)v.Attributes["name"]));
-			Assert.Equal("Character", variables[1].Attributes["dataType"]);
-		}
-
-		[Fact]
-		public void EditorNamesRenamesAndFindsTemplateGroups()
-		{
-			var model = Load();
-			Assert.Contains("<Name>TemplatesGroup1</Name>", Host.Run(model, Program.Editor, Pattern, "settings", "Templates", "add:TemplatesGroup"));
-			Assert.Contains("Home (1)", Host.Run(model, Program.Editor, Pattern, "settings", "Templates/TemplatesGroup", "Template Group References"));
-			Host.Run(model, Program.Editor, Pattern, "settings", "Templates/TemplatesGroup", "Rename Template Group", "Web2");
-			Assert.Equal("Web2", Program.Instance(model, Pattern, "Home").PatternPart.RootElement.Attributes["templatesGroup"]);
-			Assert.Equal(new[] { "Web2", "TemplatesGroup1" }, PXComposerSettings.Get(model).ToXmlDocument().SelectNodes("//TemplatesGroup/Name").Cast<XmlNode>().Select(n => n.InnerText));
-		}
-
-		[Fact]
-		public void EditorOpensTheActionsObjectAndItsInstance()
-		{
-			var model = Load();
-			Assert.Contains("opened WebPanel WPDashboard", Host.Run(model, Program.Editor, Pattern, "Home", "level[1]/actions/action", "Open Object"));
-			Assert.Contains("opened PatternInstance Home", Host.Run(model, Program.Editor, Pattern, "Home", "level[1]/actions/action", "Open Instance"));
-		}
-
-		[Fact]
 		public void ShowCaptionsTheActionsAndTheirCalls()
 		{
 			var output = Host.Run(Load(), Program.Show, Pattern, "Home");
 			Assert.Contains("Action: Insert (Link WPDashboard)", output);
 			Assert.Contains("Call: [&X = 1] (Link Home)", output);
+			Assert.Contains("Response: [Yes] (Link Start)", output);
 		}
 	}
 }

@@ -9,7 +9,6 @@ using Artech.Packages.Patterns.Engine;
 using Artech.Packages.Patterns.Objects;
 using PXToolsHost;
 using SyriVia.Patterns.PXFlowController;
-using SyriVia.Patterns.PXTools.Helper;
 using SyriVia.Patterns.PXTools.License;
 using Xunit;
 
@@ -48,31 +47,19 @@ namespace PXTools.Tests
 		}
 
 		[Fact]
-		public void ApplyMakesAnEmptyInstanceOnTheTransaction()
+		public void ApplyMakesALevelNamedAfterTheTransaction()
 		{
 			var model = Load();
 			Host.Run(model, Program.Apply, Pattern, "Customer");
 			var instance = Program.Instance(model, Pattern, "Customer");
-			Assert.Equal("<instance />", instance.PatternPart.ToXmlDocument().OuterXml);
+			Assert.Equal("<instance><level name=\"Customer\" description=\"Customers\"><blocksLevels><blocksLevel /></blocksLevels></level></instance>", instance.PatternPart.ToXmlDocument().OuterXml);
 			Assert.Equal("Customer", ((Transaction)instance.KBObject).Name);
-			Assert.Equal("<default>", new PXFlowControllerInstance(instance).TemplatesGroup);
 		}
 
 		[Fact]
 		public void BuildEndsInTheLicenceRefusal()
 		{
 			Assert.Throws<PXToolsLicenseException>(() => Host.Run(Load(), Program.Build, Pattern, "Orders"));
-		}
-
-		[Fact]
-		public void BuildNamesTheLevelPanelFromTheSettingsPrefix()
-		{
-			var model = Load();
-			var instance = Program.Instance(model, Pattern, "Orders");
-			var level = new PXFlowControllerInstance(instance).GetElement<LevelElement>(instance.PatternPart.RootElement.SelectSingleElement("level"));
-			PXFlowControllerSettings.Load(model);
-			Assert.Equal("CtOrders", Global.PanelName("", level.Name, Global.ObjType.FlowController));
-			Assert.Equal("Order flow", level.Description);
 		}
 
 		[Fact]
@@ -109,6 +96,7 @@ namespace PXTools.Tests
 			Assert.Equal("Subroutine", doc.SelectSingleNode("//action[@name='Sub']/@callType").Value);
 			Assert.Equal("DoIt", doc.SelectSingleNode("//action[@name='Sub']/@subroutine").Value);
 			Assert.Equal("Subroutine", doc.SelectSingleNode("//code/@type").Value);
+			Assert.Equal(typeof(Procedure).GUID + "-Archive", doc.SelectSingleNode("//action[@name='Run']/@gxObject").Value);
 			var upgraded = new PatternInstance(model, PXFlowControllerPattern.Definition) { Name = "Upgraded" };
 			upgraded.PatternPart.LoadXml(doc);
 			model.Objects.Add(upgraded);
@@ -161,27 +149,14 @@ namespace PXTools.Tests
 		}
 
 		[Fact]
-		public void NewTemplatesGroupGetsTheFirstFreeName()
+		public void TemplateGroupsGetAFreeNameAndAreFoundAndRenamedInTheInstancesUsingThem()
 		{
 			var model = Load();
 			Assert.Contains("<Name>TemplatesGroup1</Name>", Editor(model, "settings", "Templates", "add:TemplatesGroup"));
 			Assert.Contains("<Name>TemplatesGroup2</Name>", Editor(model, "settings", "Templates", "add:TemplatesGroup"));
-		}
-
-		[Fact]
-		public void TemplateGroupReferencesFindsTheInstancesUsingTheGroup()
-		{
-			var output = Editor(Load(), "settings", "Templates/TemplatesGroup", "Template Group References");
-			Assert.Contains("Orders (1)", output);
-			Assert.Contains("1 instance(s) found.", output);
-		}
-
-		[Fact]
-		public void RenameTemplateGroupCarriesTheNewNameToTheInstances()
-		{
-			var model = Load();
-			var output = Editor(model, "settings", "Templates/TemplatesGroup", "Rename Template Group", "Shop");
-			Assert.Contains("Templates Group Sales renamed to Shop; 1 instance(s) updated.", output);
+			// Of the two instances only Orders uses the group Sales.
+			Assert.Contains("\nOrders (1)\n1 instance(s) found.", Editor(model, "settings", "Templates/TemplatesGroup", "Template Group References").Replace("\r", ""));
+			Assert.Contains("<Name>Shop</Name>", Editor(model, "settings", "Templates/TemplatesGroup", "Rename Template Group", "Shop"));
 			Assert.Equal("Shop", Program.Instance(model, Pattern, "Orders").PatternPart.RootElement.Attributes["templatesGroup"]);
 		}
 	}

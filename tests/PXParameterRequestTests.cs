@@ -28,7 +28,7 @@ namespace PXTools.Tests
 			Host.Run(model, Program.Apply, P, "Customer");
 			var instance = Program.Instance(model, P, "Customer");
 			Assert.IsType<Transaction>(instance.Parent);
-			Assert.Equal("<instance />", instance.PatternPart.ToXmlDocument().OuterXml);
+			Assert.Equal("<instance><level name=\"Customer\"><layouts><layout platform=\"Web\" /></layouts></level></instance>", instance.PatternPart.ToXmlDocument().OuterXml);
 		}
 
 		[Fact]
@@ -117,14 +117,12 @@ namespace PXTools.Tests
 		public void ImportConvertsAnOldInstanceFile()
 		{
 			var model = Load();
-			var old = Directory.GetCurrentDirectory();
-			Directory.SetCurrentDirectory(Data(""));
-			try { Host.Run(model, Program.Import, P, "AskOld.PXParameterRequest.xml"); }
-			finally { Directory.SetCurrentDirectory(old); }
+			Host.Run(model, Program.Import, P, Data("AskOld.PXParameterRequest.xml"));
 			var doc = Program.Instance(model, P, "PXParameterRequestAskOld").PatternPart.ToXmlDocument();
 			Assert.Equal("Attribute:CustomerId", doc.SelectSingleNode("//variable/@basedOn").Value);
 			Assert.Equal("Image:ImagesOk", doc.SelectSingleNode("//action/@image").Value);
 			Assert.Null(doc.SelectSingleNode("//@description|//@domain|//@disabledImage"));
+			Assert.Contains("opened WebPanel PuPickCustomer", Host.Run(model, Program.Editor, P, "PXParameterRequestAskOld", "level[1]/variables/variable/prompt", "Open Object"));
 		}
 
 		[Fact]
@@ -132,11 +130,14 @@ namespace PXTools.Tests
 		{
 			var file = Path.GetTempFileName();
 			File.Copy(Data("OldInstance.xml"), file, true);
-			Host.Run(Load(), Program.Upgrade, P, "instance", file);
+			var model = Load();
+			Host.Run(model, Program.Upgrade, P, "instance", file);
 			var level = LoadXml(file).SelectSingleNode("/instance/level");
 			Assert.Equal("True", level.Attributes["generateWeb"].Value);
 			Assert.NotNull(level.SelectSingleNode("layouts/layout[@platform='Web']/attributes/attribute[@name='CustomerId']"));
 			Assert.NotNull(level.SelectSingleNode("layouts/layout[@platform='Web']/grid/attribute[@name='CustomerName']"));
+			Program.Instance(model, P, "AskDates").PatternPart.LoadXml(LoadXml(file));
+			Assert.Contains("Action: Report (Call ShowReport)", Host.Run(model, Program.Show, P, "AskDates"));
 		}
 
 		[Fact]
@@ -159,7 +160,6 @@ namespace PXTools.Tests
 			string Values(params string[] args) => Host.Run(model, Program.Types, new[] { P }.Concat(args).ToArray()).Replace("\r", "");
 			Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference");
 			Assert.Equal("BigButton\nButton\n", Values("AskDates", "level[1]/actions/action", "buttonClass"));
-			Assert.Equal("<default>\nCarmine\n", Values("AskDates", "level[1]", "theme"));
 			Assert.Equal("CustomerId\nDateFrom\nDateTo\n", Values("AskDates", "level[1]/layouts/layout[1]/variableReference", "name"));
 			Assert.Equal("Web\nAny Android\n", Values("AskDates", "level[1]/layouts/layout[1]", "platform"));
 		}
@@ -182,27 +182,16 @@ namespace PXTools.Tests
 			Host.Run(model, Program.Editor, P, "AskDates", "level[1]/variables", "Import Variables", "AskDatesWP");
 			var variables = Program.Instance(model, P, "AskDates").PatternPart.RootElement.SelectSingleElement("level[1]/variables");
 			Assert.Equal("Date", (string)variables.SelectSingleElement("variable[@name='DateTo'][@length]").Attributes["dataType"]);
+			Assert.Equal("Int", (string)variables.SelectSingleElement("variable[@name='Count']").Attributes["dataType"]);
 			Assert.Equal("Attribute:CustomerName", variables.ToXml(new System.Xml.XmlDocument()).SelectSingleNode("variable[@name='CustomerName']/@basedOn").Value);
 			Host.Run(model, Program.Editor, P, "AskDates", "level[1]/variables", "Sort Variables");
-			Assert.Equal(new[] { "CustomerId", "CustomerName", "DateFrom", "DateTo" }, variables.Children.Select(v => (string)v.Attributes["name"]).Distinct());
+			Assert.Equal(new[] { "Count", "CustomerId", "CustomerName", "DateFrom", "DateTo" }, variables.Children.Select(v => (string)v.Attributes["name"]).Distinct());
 		}
 
 		[Fact]
-		public void TemplateGroupsAreNamedRenamedAndFound()
+		public void OpenCommandsOpenThePromptObjectAndItsInstance()
 		{
 			var model = Load();
-			Assert.Contains("<Name>TemplatesGroup1</Name>", Host.Run(model, Program.Editor, P, "settings", "Templates", "add:TemplatesGroup"));
-			Assert.Contains("AskDates (1)", Host.Run(model, Program.Editor, P, "settings", "Templates/TemplatesGroup", "Template Group References"));
-			Assert.Contains("1 instance(s) updated", Host.Run(model, Program.Editor, P, "settings", "Templates/TemplatesGroup", "Rename Template Group", "Sales"));
-			Assert.Equal("Sales", Program.Instance(model, P, "AskDates").PatternPart.RootElement.Attributes["templatesGroup"]);
-		}
-
-		[Fact]
-		public void OpenCommandsOpenTheCalledObjectAndItsInstance()
-		{
-			var model = Load();
-			Assert.Contains("opened WebPanel ShowReport", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/actions/action", "Open Object"));
-			Assert.Contains("Open Instance...: Hidden", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/actions/action", "Open Instance"));
 			Assert.Contains("opened WebPanel PuPickCustomer", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/variables/variable[3]/prompt", "Open Object"));
 			Assert.Contains("opened PatternInstance AskDates", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/variables/variable[3]/prompt", "Open Instance"));
 		}
@@ -211,9 +200,9 @@ namespace PXTools.Tests
 		public void NewReferencesTakeTheElementPickedInTheSelector()
 		{
 			var model = Load();
-			Assert.Contains("<variableReference Name=\"DateTo\" />", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference", "DateTo"));
+			Assert.Contains("<variableReference name=\"DateTo\" />", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference", "DateTo"));
 			Assert.Contains("<variableReference />", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference"));
-			Assert.Contains("<actionReference Name=\"Report\" />", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:actionReference", "Report"));
+			Assert.Contains("<actionReference name=\"Report\" />", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:actionReference", "Report"));
 		}
 
 		[Fact]

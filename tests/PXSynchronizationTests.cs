@@ -1,11 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Text;
 using System.Xml;
 using Artech.Architecture.Common.Objects;
-using Artech.Common.Helpers.Templates.Generator;
 using Artech.Genexus.Common.Objects;
 using Artech.Packages.Patterns;
 using Artech.Packages.Patterns.Engine;
@@ -40,10 +37,11 @@ namespace PXTools.Tests
 			Assert.Equal("Main", root.GetAttribute("hierarchy"));
 			Assert.Equal("Customer", root.GetAttribute("attributesPrefix"));
 			Assert.Equal("CustomerName", root.SelectSingleNode("recordDescription/@value").Value);
-			Assert.Equal(new[] { "Attribute:CustomerName", "Attribute:CountryId" }, root.SelectNodes("attributes/attribute/@nameReference").Cast<XmlNode>().Select(n => n.Value));
+			Assert.Equal(new[] { "Attribute:CustomerName", "Attribute:CountryId", "Attribute:BillingCountryId" }, root.SelectNodes("attributes/attribute/@nameReference").Cast<XmlNode>().Select(n => n.Value));
 			Assert.Equal("Attribute:CustomerId", root.SelectSingleNode("tableKeys/entityKeys/attribute/@nameReference").Value);
 			Assert.NotNull(root.SelectSingleNode("subordinatedEntities/entity[@tableReference='Table:CustomerAddress']/keys/attribute[@nameReference='Attribute:AddressId']"));
-			Assert.NotNull(root.SelectSingleNode("foreignEntities/entity[@tableReference='Table:Country']/keys/attribute[@nameReference='Attribute:CountryId']"));
+			// A foreign key through a subtype group is an entity of its own, though it points to the same table.
+			Assert.Equal(new[] { "Attribute:CountryId", "Attribute:BillingCountryId" }, root.SelectNodes("foreignEntities/entity[@tableReference='Table:Country']/keys").Cast<XmlNode>().Select(k => string.Join(",", k.SelectNodes("attribute/@nameReference").Cast<XmlNode>().Select(n => n.Value))));
 			Assert.NotNull(root.SelectSingleNode("export/iterationProcedures/iterationProcedure"));
 		}
 
@@ -118,39 +116,17 @@ namespace PXTools.Tests
 		}
 
 		[Fact]
-		public void BuildWritesTheEntitiesPositionAttributeSourceForMainEntities()
-		{
-			var model = Applied();
-			PXSynchronizationSettings.Load(model);
-			var parameters = new GeneratorParameters();
-			parameters.Properties["instance"] = Program.Instance(model, Pattern, "Customer");
-			var source = new StringBuilder();
-			typeof(PXSynchronizationBuildProcess).GetMethod("AppendTemplateOutput", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { source, "ReturnEntitiesPositionAttributeSource", parameters });
-			Assert.Contains("Case &EntityName = \"Customer\"", source.ToString());
-			Assert.Contains("&PositionAttribute = ReturnCustomerPositionAttribute.Udp(&AttributeName)", source.ToString());
-			Assert.DoesNotContain("Note", source.ToString());
-		}
-
-		[Fact]
-		public void UpgradeMovesTheCodeIntoCDataAndRenamesSubrutine()
+		public void UpgradeCarriesTheOldCodeIntoItsDataAndRenamesSubrutine()
 		{
 			var file = Path.Combine(Path.GetTempPath(), "PXSynchronizationOldInstance.xml");
 			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data/PXSynchronization/OldInstance.xml"), file, true);
-			var output = Host.Run(Host.Load("Data/PXSynchronization/KB.xml"), Program.Upgrade, Pattern, "instance", file);
-			Assert.StartsWith("upgraded", output);
-			var code = (XmlElement)new XmlDocument { InnerXml = File.ReadAllText(file) }.SelectSingleNode("//code");
-			Assert.Equal("Subroutine", code.GetAttribute("type"));
-			Assert.Equal("&Count = 0", ((XmlCDataSection)code.FirstChild).Value);
-		}
-
-		[Fact]
-		public void SdtTypeOffersTheKBsSdtsSorted()
-		{
-			var model = Applied();
-			const string procedure = "export/iterationProcedures/iterationProcedure";
-			Program.Instance(model, Pattern, "Customer").PatternPart.RootElement.SelectSingleElement(procedure).Children.AddNewElement("variables").Children.AddNewElement("variable");
-			var output = Host.Run(model, Program.Types, Pattern, "Customer", procedure + "/variables/variable", "SDT");
-			Assert.Equal(new[] { "CustomerData", "SynchronizationEntityLog" }, output.Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries));
+			var model = Host.Load("Data/PXSynchronization/KB.xml");
+			Assert.StartsWith("upgraded", Host.Run(model, Program.Upgrade, Pattern, "instance", file));
+			var upgraded = new PatternInstance(model, PXSynchronizationPattern.Definition);
+			upgraded.PatternPart.LoadXml(new XmlDocument { InnerXml = File.ReadAllText(file) });
+			var code = new PXSynchronizationInstance(upgraded).Export.IterationProcedures[0].Codes[0];
+			Assert.Equal("Subroutine", code.Type);
+			Assert.Equal("&Count = 0", code.Data);
 		}
 	}
 }

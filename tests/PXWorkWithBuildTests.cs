@@ -89,6 +89,22 @@ namespace PXTools.Tests
 			Assert.Throws<PXToolsLicenseException>(() => Host.Run(model, Program.Delete, P, "Invoice"));
 		}
 
+		/// <summary>The instance model the build's steps read, from an instance with combo actions and confirm responses.</summary>
+		[Fact]
+		public void AnInstanceWithComboActionsAndConfirmResponsesLoads()
+		{
+			var instance = Invoice(out _);
+			var selection = instance.PatternPart.RootElement.SelectSingleElement("level/selection");
+			var combo = selection.SelectSingleElement("actions").Children.AddNewElement("comboActions");
+			combo.Attributes["name"] = "More";
+			combo.Children.AddNewElement("action").Attributes["name"] = "Archive";
+			var response = selection.Children.AddNewElement("confirms").Children.AddNewElement("confirm").SelectSingleElement("responses").Children.AddNewElement("response");
+			response.Attributes["responseLine"] = "2";
+			var loaded = PXWorkWithInstance.FastLoad(instance).Levels[0].Selection;
+			Assert.Equal("Archive", Assert.Single(loaded.Actions.FindComboActions("More").Actions).Name);
+			Assert.Equal(2, Assert.Single(Assert.Single(loaded.Confirms).Responses.Responses).ResponseLine);
+		}
+
 		/// <summary>BeforeSaveObjects and AfterSaveObjects on the panels of the Invoice level: each step as the hook calls it.</summary>
 		[Fact]
 		public void BuildSetsThePanelsMasterPageThemeTypeRefreshMainProgramAndCategories()

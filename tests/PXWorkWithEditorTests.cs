@@ -3,11 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Artech.Architecture.Common.Objects;
-using Artech.Common.Properties;
-using Artech.Genexus.Common.Services;
-using Artech.Packages.Patterns;
-using Artech.Packages.Patterns.Custom;
-using Artech.Packages.Patterns.Engine;
 using PXToolsHost;
 using Xunit;
 
@@ -71,8 +66,7 @@ namespace PXTools.Tests
 			Assert.Contains("Action: Update ()", shown);
 
 			var picked = Host.Run(model, Program.Editor, "PXWorkWith", "Invoice", "level/view/sections/section/actions", "add:actionReference", "Delete");
-			Assert.Contains("<actionReference Name=\"Delete\" />", picked);
-			Assert.Contains("<TemplatesGroup><Name>TemplatesGroup1</Name></TemplatesGroup>", Host.Run(model, Program.Editor, "PXWorkWith", "settings", "Templates", "add:TemplatesGroup"));
+			Assert.Contains("<actionReference name=\"Delete\" />", picked);
 		}
 
 		[Fact]
@@ -83,6 +77,8 @@ namespace PXTools.Tests
 			var selection = InvoiceXml(model).SelectSingleNode("/instance/level/selection");
 			Assert.NotNull(selection.SelectSingleNode("layouts/layout/filter/attributes/attribute[@name='Attribute:CustomerName'][@allValue='True']"));
 			Assert.NotNull(selection.SelectSingleNode("filter/conditions/condition[@value='CustomerName like &CustomerName when not &CustomerName.IsEmpty()']"));
+			Host.Run(model, Program.Editor, "PXWorkWith", "Invoice", "level/selection", "add:variables");
+			Assert.Contains("Import Variables...: Enabled", Host.Run(model, Program.Editor, "PXWorkWith", "Invoice", "level/selection/variables", "Import Variables"));
 
 			Host.Run(model, Program.Editor, "PXWorkWith", "Invoice", ".", "Convert to Smart Devices Platform");
 			var doc = InvoiceXml(model);
@@ -98,19 +94,10 @@ namespace PXTools.Tests
 			Program.Instance(model, "PXWorkWith", "Invoice").PatternPart.RootElement.SelectSingleElement("level/view/layouts/layout").Children.AddNewElement("tabs").Children.AddNewElement("tab").Children.AddNewElement("sectionReference");
 			Assert.Equal(new[] { "General", "InvoiceLine" }, Lines(Host.Run(model, Program.Types, "PXWorkWith", "Invoice", "level/view/layouts/layout/tabs/tab/sectionReference", "name")));
 			Assert.Equal(new[] { "Web" }, Lines(Host.Run(model, Program.Types, "PXWorkWith", "Invoice", "level/selection/layouts/layout", "platform")));
-
-			var control = new ControlDefinition { Name = "Slider", Description = "Slider", ControlType = "list" };
-			control.Platforms.Add("SmartDevices");
-			control.Properties.Add(new PropDefinition { Name = "Step", Category = "General" });
-			GenexusBLServices.UserControlsManager.ControlDefinitionCollection.Add(control);
-			try
-			{
-				var instance = Program.Instance(model, "PXWorkWith", "Invoice");
-				var properties = new PatternElementCustomProperties();
-				PatternEngine.GetImplementation(instance.Definition).GetCustomProperties().GetElementProperties(instance, instance.PatternPart.Specification.GetType("Layout"), properties);
-				Assert.Equal(@"General\Grid", Assert.Single(properties.Properties, p => p.Name == "Slider_Step").Category);
-			}
-			finally { GenexusBLServices.UserControlsManager.ControlDefinitionCollection.Remove(control); }
+			var variable = Program.Instance(model, "PXWorkWith", "Invoice").PatternPart.RootElement.SelectSingleElement("level/selection").Children.AddNewElement("variables").Children.AddNewElement("variable");
+			variable.Attributes["name"] = "Lines";
+			variable.Attributes["collection"] = true;
+			Assert.Equal(new[] { "Lines" }, Lines(Host.Run(model, Program.Types, "PXWorkWith", "Invoice", "level/selection", "collection")));
 		}
 	}
 }

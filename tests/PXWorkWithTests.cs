@@ -56,6 +56,14 @@ namespace PXTools.Tests
 		}
 
 		[Fact]
+		public void ImportNamesAStandaloneInstanceAfterItsFileChosenByFullPath()
+		{
+			var model = Host.Load("Data/PXWorkWith/KB.xml");
+			var output = Host.Run(model, Program.Import, "PXWorkWith", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data/PXWorkWith/Orders.PXWorkWith.xml"));
+			Assert.Contains("imported PXWorkWithOrders" + Environment.NewLine, output);
+		}
+
+		[Fact]
 		public void ImportConvertsAK2BWorkWithFile()
 		{
 			var model = Host.Load("Data/PXWorkWith/KB.xml");
@@ -66,6 +74,8 @@ namespace PXTools.Tests
 			Assert.Equal("10", doc.SelectSingleNode("//selection/@showPagingStatus").Value);
 			Assert.Equal("Go to Transaction with Display Mode", doc.SelectSingleNode("//selection/modes/@displayBehaviour").Value);
 			Assert.Equal(2, doc.SelectNodes("//selection/grid/columnAttributes/attribute").Count);
+			Assert.Equal("&Status = 'A'", doc.SelectSingleNode("//selection/filter//variable[@name='Status']/@isValid").Value);
+			Assert.Equal("Self", doc.SelectSingleNode("//selection/actions/action[@name='Approve']/@target").Value);
 		}
 	}
 }

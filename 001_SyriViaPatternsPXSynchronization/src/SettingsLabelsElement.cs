@@ -88,86 +88,6 @@ namespace SyriVia.Patterns.PXSynchronization
 
         IPXSynchronizationSettingsElement IPXSynchronizationSettingsElement.Parent { get { return Parent; } }
 
-        public string RecordSuccessfullyCreated
-        {
-            get { return m_RecordSuccessfullyCreated; }
-            set
-            {
-                m_RecordSuccessfullyCreated= value;
-                m_IsRecordSuccessfullyCreatedDefault=false;
-            }
-        }
-
-        public string RecordSuccessfullyUpdated
-        {
-            get { return m_RecordSuccessfullyUpdated; }
-            set
-            {
-                m_RecordSuccessfullyUpdated= value;
-                m_IsRecordSuccessfullyUpdatedDefault=false;
-            }
-        }
-
-        public string RecordSuccessfullyDeleted
-        {
-            get { return m_RecordSuccessfullyDeleted; }
-            set
-            {
-                m_RecordSuccessfullyDeleted= value;
-                m_IsRecordSuccessfullyDeletedDefault=false;
-            }
-        }
-
-        public string RecordLocalToUpdateIsNewer
-        {
-            get { return m_RecordLocalToUpdateIsNewer; }
-            set
-            {
-                m_RecordLocalToUpdateIsNewer= value;
-                m_IsRecordLocalToUpdateIsNewerDefault=false;
-            }
-        }
-
-        public string RecordLocalToDeleteIsNewer
-        {
-            get { return m_RecordLocalToDeleteIsNewer; }
-            set
-            {
-                m_RecordLocalToDeleteIsNewer= value;
-                m_IsRecordLocalToDeleteIsNewerDefault=false;
-            }
-        }
-
-        public string RecordSubLevelImportedSuccessfully
-        {
-            get { return m_RecordSubLevelImportedSuccessfully; }
-            set
-            {
-                m_RecordSubLevelImportedSuccessfully= value;
-                m_IsRecordSubLevelImportedSuccessfullyDefault=false;
-            }
-        }
-
-        public string RecordSubLevelImportedWithErrors
-        {
-            get { return m_RecordSubLevelImportedWithErrors; }
-            set
-            {
-                m_RecordSubLevelImportedWithErrors= value;
-                m_IsRecordSubLevelImportedWithErrorsDefault=false;
-            }
-        }
-
-        public string RecordSubLevelImportedWithWarnings
-        {
-            get { return m_RecordSubLevelImportedWithWarnings; }
-            set
-            {
-                m_RecordSubLevelImportedWithWarnings= value;
-                m_IsRecordSubLevelImportedWithWarningsDefault=false;
-            }
-        }
-
         /// <summary>
         /// Internal path of the element.
         /// </summary>
@@ -250,16 +170,8 @@ namespace SyriVia.Patterns.PXSynchronization
         #region Clone Methods
         public SettingsLabelsElement Clone()
         {
-            SettingsLabelsElement clone = new SettingsLabelsElement();
-            clone.RecordSuccessfullyCreated = this.RecordSuccessfullyCreated;
-            clone.RecordSuccessfullyUpdated = this.RecordSuccessfullyUpdated;
-            clone.RecordSuccessfullyDeleted = this.RecordSuccessfullyDeleted;
-            clone.RecordLocalToUpdateIsNewer = this.RecordLocalToUpdateIsNewer;
-            clone.RecordLocalToDeleteIsNewer = this.RecordLocalToDeleteIsNewer;
-            clone.RecordSubLevelImportedSuccessfully = this.RecordSubLevelImportedSuccessfully;
-            clone.RecordSubLevelImportedWithErrors = this.RecordSubLevelImportedWithErrors;
-            clone.RecordSubLevelImportedWithWarnings = this.RecordSubLevelImportedWithWarnings;
-            return clone;
+            // The copy keeps the values and their default flags; its new owner sets its Parent.
+            return (SettingsLabelsElement)this.MemberwiseClone();
         }
 
         IPXSynchronizationSettingsElement IPXSynchronizationSettingsElement.Clone()

@@ -27,7 +27,7 @@ namespace SyriVia.Patterns.PXFlowController
 			
 			PXFlowControllerSettings.Load(instance.Model);
 			
-			// This step is empty, so the saved instance holds only what the constructor set up.
+			// The base object gives the instance its first level, whose web panel the build names.
 			Generate(baseObject, patternInstance);
 						
 			patternInstance.SaveTo(instance);
@@ -47,6 +47,10 @@ namespace SyriVia.Patterns.PXFlowController
 		
 		private void Generate(KBObject baseObject, PXFlowControllerInstance instance)
 		{
+			LevelElement level = instance.AddLevel();
+			level.Name = baseObject.Name;
+			level.Description = baseObject.Description;
+			level.AddBlocksLevel();
 		}
 		
 		/// <summary>

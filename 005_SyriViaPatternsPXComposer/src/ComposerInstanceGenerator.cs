@@ -16,8 +16,10 @@ namespace SyriVia.Patterns.PXComposer
             currentInstance.SaveTo(instance);
         }
 
+        // A new instance holds one level, a web panel with the level's defaults and its form.
         private void Generate(PXComposerInstance instance)
         {
+            instance.Levels.Add(new LevelElement());
         }
     }
 }

@@ -29,9 +29,9 @@ namespace SyriVia.Patterns.PXComposer
             int iPos = instanceFile.Filename.IndexOf(".PXComposer");
             if (iPos > 0)
             {
-                // The name is taken from after the last backslash up to ".PXComposer"; when there
-                // is no backslash, LastIndexOf gives -1 and Substring(0) keeps the whole prefix.
-                int i2 = instanceFile.Filename.LastIndexOf("\\");
+                // The name is taken from after the last folder separator (\ or /) up to ".PXComposer";
+                // when there is none, LastIndexOfAny gives -1 and Substring(0) keeps the whole prefix.
+                int i2 = instanceFile.Filename.LastIndexOfAny(new char[] { '\\', '/' });
                 p2 = "PXComposer" + instanceFile.Filename.Remove(iPos).Substring(i2 + 1);
                 // The namespace part is always empty, so every imported instance lands at the root
                 // with a "PXComposer" prefix.

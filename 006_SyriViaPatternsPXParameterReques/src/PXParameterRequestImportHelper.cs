@@ -33,11 +33,11 @@ namespace SyriVia.Patterns.PXParameterRequest
             int extensionIndex = instanceFile.Filename.IndexOf(".PXParameterRequest");
             if (extensionIndex > 0)
             {
-                int separatorIndex = instanceFile.Filename.LastIndexOf("\\");
+                int separatorIndex = instanceFile.Filename.LastIndexOfAny(new[] { '\\', '/' });
                 // The instance name is the file name without folder and extension, prefixed with
-                // "PXParameterRequest"; for example "C:\x\Cust.PXParameterRequest.xml" gives
-                // "PXParameterRequestCust". With no backslash, LastIndexOf returns -1 and the
-                // whole name is kept.
+                // "PXParameterRequest"; for example "C:\x\Cust.PXParameterRequest.xml" or
+                // "/x/Cust.PXParameterRequest.xml" gives "PXParameterRequestCust". With no folder
+                // separator, LastIndexOfAny returns -1 and the whole name is kept.
                 instanceNameDPL = "PXParameterRequest" + instanceFile.Filename.Remove(extensionIndex).Substring(separatorIndex + 1);
                 instanceName = new QualifiedName(nameSpace, instanceNameDPL);
                 return true;

@@ -35,11 +35,13 @@ namespace SyriVia.Patterns.PXParameterRequest
         }
 
         /// <summary>
-        /// Empty as it stands, so a newly generated instance keeps whatever the wrapper started
-        /// with.
+        /// Adds the first level, named as the instance, with its Web layout.
         /// </summary>
         private void AddFirstLevel(PXParameterRequestInstance instance)
         {
+            LevelElement level = instance.AddLevel();
+            level.Name = instance.Name;
+            level.Layouts.AddLayout().Platform = "Web";
         }
     }
 }

@@ -20,18 +20,6 @@ namespace SyriVia.Patterns.PXWorkWith
         public static class CallTypeValue
         {
             public const string Default = "<default>";
-
-            public const string Link = "Link";
-
-            public const string Call = "Call";
-
-            public const string Subroutine = "Subroutine";
-
-            public const string ExternalLink = "External Link";
-
-            public const string Submit = "Submit";
-
-            public const string None = "None";
         };
 
         /// <summary>
@@ -40,16 +28,6 @@ namespace SyriVia.Patterns.PXWorkWith
         public static class TargetValue
         {
             public const string Default = "<default>";
-
-            public const string Top = "Top";
-
-            public const string Parent = "Parent";
-
-            public const string Self = "Self";
-
-            public const string New = "New";
-
-            public const string Modal = "Modal";
         };
 
         /// <summary>
@@ -58,8 +36,6 @@ namespace SyriVia.Patterns.PXWorkWith
         public static class EvaluateLinkValue
         {
             public const string Default = "<default>";
-
-            public const string Event = "Event";
         };
 
         /// <summary>
@@ -68,10 +44,6 @@ namespace SyriVia.Patterns.PXWorkWith
         public static class PopupBehaviourValue
         {
             public const string Default = "<default>";
-
-            public const string Standard = "Standard";
-
-            public const string Modal = "Modal";
         };
 
         private string m_CallType;

@@ -38,7 +38,6 @@ namespace SyriVia.Patterns.PXWorkWith
 		public static class QuestionTypeValue
 		{
 			public const string Constant = "Constant"; 
-			public const string Variable = "Variable"; 
 		}
 		ParametersElement m_Parameters = null;
 		ConfirmResponsesElement m_Responses;

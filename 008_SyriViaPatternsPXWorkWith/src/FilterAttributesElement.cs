@@ -131,6 +131,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		[System.ComponentModel.Browsable(true)]
 		[System.ComponentModel.Description("rowColumnsDependant")]
 		[System.ComponentModel.DisplayName("Rows-Columns Dependent")]
+		[Attributes.XmlElementMetadata(Name="RowColumnsDependant", Description="", Usage=PXWorkWith.Attributes.XmlElementMetadataUsage.Optional, Type=PXWorkWith.Attributes.XmlElementMetadataType.Config, DefaultValue="<default>")]
 		public string RowColumnsDependant
 		{
 			get { return m_RowColumnsDependant; }
@@ -148,6 +149,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		[System.ComponentModel.Browsable(true)]
 		[System.ComponentModel.Description("maximized")]
 		[System.ComponentModel.DisplayName("Maximized")]
+		[Attributes.XmlElementMetadata(Name="Maximized", Description="Maximized", Usage=PXWorkWith.Attributes.XmlElementMetadataUsage.Optional, Type=PXWorkWith.Attributes.XmlElementMetadataType.Config, DefaultValue="true")]
 		public bool Maximized
 		{
 			get { return m_Maximized; }

@@ -74,9 +74,9 @@ namespace SyriVia.Patterns.PXWorkWith
             int fileExtPos = instanceFile.Filename.IndexOf(".PXWorkWith");
             if (fileExtPos > 0)
             {
-                int lastBackSlashPos = instanceFile.Filename.LastIndexOf("\\");
-                // LastIndexOf returns -1 when there is no backslash, so Substring(0) keeps the
-                // whole base name.
+                int lastBackSlashPos = instanceFile.Filename.LastIndexOfAny(new char[] { '\\', '/' });
+                // The name follows the last folder separator, whichever way the path is written;
+                // with none, -1 makes Substring(0) keep the whole base name.
                 objectName = "PXWorkWith" + instanceFile.Filename.Remove(fileExtPos).Substring(lastBackSlashPos + 1);
                 instanceName = new QualifiedName(kbDirectory, objectName);
                 return true;
@@ -542,7 +542,7 @@ namespace SyriVia.Patterns.PXWorkWith
                     {
                         String variable = name.Substring(1, name.Length - 7).ToLower();
 
-                        foreach (XmlNode node in eventNode.ParentNode.SelectNodes("filter//attribute"))
+                        foreach (XmlNode node in eventsNode.ParentNode.SelectNodes("filter//attribute"))
                         {
                             if (Helper.Global.NodeName(node).ToLower() == variable)
                             {
@@ -550,7 +550,7 @@ namespace SyriVia.Patterns.PXWorkWith
                                 break;
                             }
                         }
-                        foreach (XmlNode node in eventNode.ParentNode.SelectNodes("filter//variable"))
+                        foreach (XmlNode node in eventsNode.ParentNode.SelectNodes("filter//variable"))
                         {
                             if (Helper.Global.NodeName(node).ToLower() == variable)
                             {
@@ -650,9 +650,9 @@ namespace SyriVia.Patterns.PXWorkWith
                 }
 
                 String nodeTarget = Helper.Global.AttributeValue(actionNode, "target");
-                // Only these two target values map to Self, and the second comparison includes a
-                // trailing space, so any other value, including an empty one, becomes New.
-                if (nodeTarget == "Standard" || nodeTarget == "Embedded ")
+                // Only these two target values map to Self; any other value, including an empty
+                // one, becomes New.
+                if (nodeTarget == "Standard" || nodeTarget == "Embedded")
                 {
                     ImportHelper.UpdateXmlNodeAttributeValue(actionNode, "target", "Self");
                 }

@@ -15,14 +15,10 @@ namespace SyriVia.Patterns.PXWorkWith
     public static class PlatformValue
     {
       public const string All = "All";
-      public const string Web = "Web";
-      public const string SmartDevice = "Smart Device";
     }
     public static class TypeValue
     {
       public const string SDT = "SDT";
-      public const string Domain = "domain";
-      public const string Attribute = "attribute";
     }
 
     private string m_Name;

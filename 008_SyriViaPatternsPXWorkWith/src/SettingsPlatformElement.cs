@@ -309,35 +309,16 @@ namespace SyriVia.Patterns.PXWorkWith
 		public static class NavigationStyleValue
 		{
 			public const string Default = "Default";
-			
-			public const string Flip = "Flip";
-			
-			public const string Split = "Split";
 		}
 		
 		public static class OSValue
 		{
 			public const string All = "All";
-			
-			public const string Android = "Android";
-			
-			public const string Blackberry = "Blackberry";
-			
-			/// <summary>
-			/// The member name and the stored text differ in case, and the stored value is "iOS".
-			/// </summary>
-			public const string IOS = "iOS";
 		}
 		
 		public static class SizeValue
 		{
 			public const string All = "All";
-			
-			public const string Small = "Small";
-			
-			public const string Medium = "Medium";
-			
-			public const string Large = "Large";
 		}
 	}
 }

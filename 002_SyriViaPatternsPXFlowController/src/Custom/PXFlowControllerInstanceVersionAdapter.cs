@@ -101,7 +101,7 @@ namespace SyriVia.Patterns.PXFlowController.Custom
                 // The lookup tries web panel, then procedure, transaction and report, in that
                 // order; the first match decides the type, so the order matters when names are
                 // shared.
-                if (actionType == "Link" || actionType == "External Link" || actionType == "Client Text Print")
+                if (actionType == "Link" || actionType == "Call" || actionType == "External Link" || actionType == "Client Text Print")
                 {
                     objectName = Global.KBQualifiedName(gxObject);
                     knowledgeBaseObject = Artech.Genexus.Common.Objects.WebPanel.Get(model, objectName);
@@ -122,8 +122,6 @@ namespace SyriVia.Patterns.PXFlowController.Custom
                 //Convert gxObject to externalObject=Object or subrutine=Object
                 switch (actionType)
                 {
-                    // "Call" is not in the lookup list above, so its object stays null here and
-                    // its gxObject is left unchanged.
                     case "Link":
                     case "Call":
                     case "Client Text Print":

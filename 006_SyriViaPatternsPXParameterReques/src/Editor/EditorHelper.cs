@@ -139,20 +139,20 @@ namespace SyriVia.Patterns.PXParameterRequest.Editor
 			string s = element.Type;
 			if (s == "ActionReference")
 			{
-				// The selector is limited to the enclosing parent element, and Name is copied only
+				// The selector is limited to the enclosing parent element, and the name is copied only
 				// when a choice is made; otherwise the reference stays empty.
-				PatternInstanceElement action = InstanceElementSelector.SelectOne(Global.ParentInstanceElement(element, CustomTypeHelper.GetParentElements()), "*//action", "Name", "Description");
+				PatternInstanceElement action = InstanceElementSelector.SelectOne(Global.ParentInstanceElement(element, CustomTypeHelper.GetParentElements()), "*//action", "name", "description");
 				if (action != null)
 				{
-					element.Attributes["Name"] = action.Attributes["Name"];
+					element.Attributes["name"] = action.Attributes["name"];
 				}
 			}
 			else if (s == "VariableReference")
 			{
-				PatternInstanceElement variable = InstanceElementSelector.SelectOne(Global.ParentInstanceElement(element, CustomTypeHelper.GetParentElements()), "*//variable", "Name", "Description");
+				PatternInstanceElement variable = InstanceElementSelector.SelectOne(Global.ParentInstanceElement(element, CustomTypeHelper.GetParentElements()), "*//variable", "name", "description");
 				if (variable != null)
 				{
-					element.Attributes["Name"] = variable.Attributes["Name"];
+					element.Attributes["name"] = variable.Attributes["name"];
 				}
 			}
 			else if (s == "TemplatesGroup")

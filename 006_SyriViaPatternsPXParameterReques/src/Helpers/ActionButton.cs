@@ -238,7 +238,7 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
 					}
 				}
 
-				// Hace el confirm si es CE y está lleno el confirm.
+				// Hace el confirm si es SmartDevice y está lleno el confirm.
 				if (m_Platform == Global.Platform.SmartDevice && Global.AttributeValue(m_Node, "confirm") != string.Empty)
 					coder += TextFunctions.Indent("Confirm(\"" + Global.AttributeValue(m_Node, "confirm") + "\")", quantity) + "\r\n";
 

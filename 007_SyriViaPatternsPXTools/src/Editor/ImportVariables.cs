@@ -27,6 +27,7 @@ namespace SyriVia.Patterns.PXTools.Editor
                 case Artech.Genexus.Common.eDBType.DATE: return "Date";
                 case Artech.Genexus.Common.eDBType.BITMAP: return "Bitmap";
                 case Artech.Genexus.Common.eDBType.LONGVARCHAR: return "Long Varchar";
+                case Artech.Genexus.Common.eDBType.INT:
                 case Artech.Genexus.Common.eDBType.TINYINT: return "Int";
                 case Artech.Genexus.Common.eDBType.DATETIME: return "DateTime";
                 case Artech.Genexus.Common.eDBType.VARCHAR: return "VarChar";

@@ -36,14 +36,14 @@ namespace SyriVia.Patterns.PXTools.Editor
     }
 
     /// <summary>
-    /// Reads the current name from the element's "name" attribute and passes it, with the element,
+    /// Reads the current name from the element's "Name" attribute and passes it, with the element,
     /// to TemplateGroupNameManager, which does the renaming.
     /// </summary>
     public override void Exec(Artech.Common.Framework.Commands.CommandData cmdData)
     {
       // This cast throws if the attribute holds a value that is not a string. A missing attribute
       // gives a null name.
-      string groupName = (string)base.BaseElement.Attributes["name"];
+      string groupName = (string)base.BaseElement.Attributes["Name"];
       TemplateGroupNameManager.Rename(groupName, base.BaseElement);
     }
 

@@ -22,7 +22,7 @@ namespace SyriVia.Patterns.PXTools.Editor
         {
             IFRToolWindow findToolWindow = (IFRToolWindow)UIServices.ToolWindows.CreateToolWindow(Global.GXType.PXInstanceFindAndReplace);
             // The instance find window is searched by property value pairs; here the only pair is
-            // templatesGroup equal to this element's name attribute.
+            // templatesGroup equal to this element's Name attribute.
             findToolWindow.Find(BaseElement.Specification.PatternDefinition, "Instance", LoadEnumerablePairProperyValue());
             // Focusing after Find brings the results window forward once it is filled.
             UIServices.ToolWindows.FocusToolWindow(Global.GXType.PXInstanceFindAndReplace);
@@ -30,7 +30,7 @@ namespace SyriVia.Patterns.PXTools.Editor
 
         private IEnumerable<Global.Pair<string, string>> LoadEnumerablePairProperyValue()
         {
-            yield return new Global.Pair<string, string>("templatesGroup", (string)BaseElement.Attributes["name"]);
+            yield return new Global.Pair<string, string>("templatesGroup", (string)BaseElement.Attributes["Name"]);
         }
     }
 }

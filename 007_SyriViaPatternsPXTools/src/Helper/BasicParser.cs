@@ -19,11 +19,11 @@ namespace SyriVia.Patterns.PXTools.Helper
         /// A comment ("//" to the end of the line, or "/* */") or a string literal (quoted with '
         /// or ", on one line). Matched from left to right, so "//" inside a string is no comment.
         /// </summary>
-        private static readonly Regex m_CommentOrString = new Regex(@"//[^\r\n]*|/\*[\s\S]*?(?:\*/|\z)|'[^'\r\n]*'?|""[^""\r\n]*""?");
+        private static readonly Regex ms_CommentOrString = new Regex(@"//[^\r\n]*|/\*[\s\S]*?(?:\*/|\z)|'[^'\r\n]*'?|""[^""\r\n]*""?");
         /// <summary>
         /// One line with its line break. The empty rest after a final line break is no line.
         /// </summary>
-        private static readonly Regex m_Line = new Regex(@"[^\r\n]*(?:\r\n?|\n)|[^\r\n]+\z");
+        private static readonly Regex ms_Line = new Regex(@"[^\r\n]*(?:\r\n?|\n)|[^\r\n]+\z");
 
         private string m_Text;
 
@@ -195,7 +195,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         /// </summary>
         public void InsertBeforeOnEachLine(string text)
         {
-            this.m_Text = m_Line.Replace(this.m_Text, m => text + m.Value);
+            this.m_Text = ms_Line.Replace(this.m_Text, m => text + m.Value);
         }
 
         /// <summary>
@@ -215,8 +215,8 @@ namespace SyriVia.Patterns.PXTools.Helper
         {
             // Each comment becomes a '\0' first, to tell a line left blank by it from a line that
             // was blank already
-            string text = m_CommentOrString.Replace(this.m_Text, m => m.Value.StartsWith("/") ? "\0" : m.Value);
-            this.m_Text = m_Line.Replace(text, m => m.Value.IndexOf('\0') >= 0 && m.Value.Replace("\0", "").Trim().Length == 0 ? "" : m.Value.Replace("\0", ""));
+            string text = ms_CommentOrString.Replace(this.m_Text, m => m.Value.StartsWith("/") ? "\0" : m.Value);
+            this.m_Text = ms_Line.Replace(text, m => m.Value.IndexOf('\0') >= 0 && m.Value.Replace("\0", "").Trim().Length == 0 ? "" : m.Value.Replace("\0", ""));
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         /// </summary>
         public void RemoveEmptyLines()
         {
-            this.m_Text = m_Line.Replace(this.m_Text, m => m.Value.Trim().Length == 0 ? "" : m.Value);
+            this.m_Text = ms_Line.Replace(this.m_Text, m => m.Value.Trim().Length == 0 ? "" : m.Value);
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         private bool[] Inside()
         {
             bool[] inside = new bool[this.m_Text.Length];
-            foreach (Match m in m_CommentOrString.Matches(this.m_Text))
+            foreach (Match m in ms_CommentOrString.Matches(this.m_Text))
             {
                 for (int i = m.Index + 1; i < m.Index + m.Length; i++)
                 {
@@ -313,7 +313,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         /// </summary>
         private int LineStart(int line)
         {
-            MatchCollection lines = m_Line.Matches(this.m_Text);
+            MatchCollection lines = ms_Line.Matches(this.m_Text);
             return line < lines.Count ? lines[line].Index : this.m_Text.Length;
         }
 

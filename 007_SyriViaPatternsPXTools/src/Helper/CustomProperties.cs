@@ -137,8 +137,8 @@ namespace SyriVia.Patterns.PXTools.Helper
 		#region IVisibleResolver Members
 		public bool IsVisible(IPropertyBag properties)
 		{
-			// The grid property is shown only when CustomRender equals this control's description.
-			if (properties.GetPropertyValue<string>("CustomRender") == m_ControlDescription)
+			// The grid property is shown only when customRender equals this control's description.
+			if (properties.GetPropertyValue<string>("customRender") == m_ControlDescription)
 			{
 				return true;
 			}

@@ -15,12 +15,12 @@ namespace SyriVia.Patterns.PXTools.Helper
       m_ControlDescription = userControlDescription;
     }
 		/// <summary>
-		/// Applies only when the bag's "CustomRender" value equals the description exactly, case
+		/// Applies only when the bag's "customRender" value equals the description exactly, case
 		/// included. A missing value never matches a non-null description.
 		/// </summary>
 		public bool IsApplicable(IPropertyBag properties)
 		{
-			if (properties.GetPropertyValue<string>("CustomRender") == m_ControlDescription)
+			if (properties.GetPropertyValue<string>("customRender") == m_ControlDescription)
 				return true;
 			return false;
 		}
@@ -33,7 +33,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 		}
 	}
   /// <summary>
-  /// Shows a property only for grid controls whose "ControlType" equals the given description.
+  /// Shows a property only for grid controls whose "controlType" equals the given description.
   /// </summary>
   internal class ControlInfoVisibleResolver : IVisibleResolver
   {
@@ -44,7 +44,7 @@ namespace SyriVia.Patterns.PXTools.Helper
     }
     public bool IsVisible(IPropertyBag properties)
     {
-      if (properties.GetPropertyValue<string>("ControlType") == m_ControlDescription)
+      if (properties.GetPropertyValue<string>("controlType") == m_ControlDescription)
         return true;
       return false;
     }
@@ -70,7 +70,7 @@ namespace SyriVia.Patterns.PXTools.Helper
     }
     public bool IsApplicable(IPropertyBag properties)
     {
-      if (properties.GetPropertyValue<string>("ControlType") == m_ControlDescription)
+      if (properties.GetPropertyValue<string>("controlType") == m_ControlDescription)
         return true;
       return false;
     }
@@ -80,7 +80,7 @@ namespace SyriVia.Patterns.PXTools.Helper
     }
   }
   /// <summary>
-  /// Shows a property only when the bag's "UserControl" value equals the given description.
+  /// Shows a property only when the bag's "userControl" value equals the given description.
   /// </summary>
   internal class UserControlVisibleResolver : IVisibleResolver
   {
@@ -91,7 +91,7 @@ namespace SyriVia.Patterns.PXTools.Helper
     }
     public bool IsVisible(IPropertyBag properties)
     {
-      if (properties.GetPropertyValue<string>("UserControl") == m_ControlDescription)
+      if (properties.GetPropertyValue<string>("userControl") == m_ControlDescription)
         return true;
       return false;
     }
@@ -113,7 +113,7 @@ namespace SyriVia.Patterns.PXTools.Helper
     }
     public bool IsApplicable(IPropertyBag properties)
     {
-      if (properties.GetPropertyValue<string>("UserControl") == m_ControlDescription)
+      if (properties.GetPropertyValue<string>("userControl") == m_ControlDescription)
         return true;
       return false;
     }

@@ -457,11 +457,11 @@ namespace SyriVia.Patterns.PXTools.Helper
         {
             return GridVariable(name, themeClass, title, visible, null, null);
         }
-        public static string GridVariable(string name, string themeClass, string title, bool visible, ControlInfo controlInfo)
+        public static string GridVariable(string name, string themeClass, string title, bool visible, Artech.Genexus.Common.Helpers.ControlInfo controlInfo)
         {
             return GridVariable(name, themeClass, title, visible, controlInfo, null);
         }
-        public static string GridVariable(string name, string themeClass, string title, bool visible, ControlInfo controlInfo, Dictionary<string, object> dictionary)
+        public static string GridVariable(string name, string themeClass, string title, bool visible, Artech.Genexus.Common.Helpers.ControlInfo controlInfo, Dictionary<string, object> dictionary)
         {
             // Column settings are added only for the gxui.GridExtension renderer. With any other
             // renderer the dictionary goes through unchanged and may be null.
@@ -546,11 +546,11 @@ namespace SyriVia.Patterns.PXTools.Helper
         {
             return WebForm.GridAttribute(name, themeClass, title, visible, null, null);
         }
-        public static string GridAttribute(string name, string themeClass, string title, bool visible, ControlInfo controlInfo)
+        public static string GridAttribute(string name, string themeClass, string title, bool visible, Artech.Genexus.Common.Helpers.ControlInfo controlInfo)
         {
             return WebForm.GridAttribute(name, themeClass, title, visible, controlInfo, null);
         }
-        public static string GridAttribute(string name, string themeClass, string title, bool visible, ControlInfo controlInfo, Dictionary<string, object> dictionary)
+        public static string GridAttribute(string name, string themeClass, string title, bool visible, Artech.Genexus.Common.Helpers.ControlInfo controlInfo, Dictionary<string, object> dictionary)
         {
             if (GlobalConfigGeneral.GridCustomRender == "gxui.GridExtension")
             {

@@ -219,23 +219,23 @@ namespace SyriVia.Patterns.PXWorkWith.Editor
         {
             if (element.Type == "ActionReference")
             {
-                PatternInstanceElement ae = SyriVia.Patterns.PXTools.Forms.InstanceElementSelector.SelectOne(SyriVia.Patterns.PXTools.Helper.Global.ParentInstanceElement(element, SyriVia.Patterns.PXTools.Helper.CustomType.CustomTypeHelper.GetParentElements()), "*//action", "Name", "Description");
-                // If the picker is cancelled, Name is left as it was.
+                PatternInstanceElement ae = SyriVia.Patterns.PXTools.Forms.InstanceElementSelector.SelectOne(SyriVia.Patterns.PXTools.Helper.Global.ParentInstanceElement(element, SyriVia.Patterns.PXTools.Helper.CustomType.CustomTypeHelper.GetParentElements()), "*//action", "name", "description");
+                // If the picker is cancelled, name is left as it was.
                 if (ae != null)
-                    element.Attributes["Name"] = ae.Attributes["Name"];
+                    element.Attributes["name"] = ae.Attributes["name"];
             }
             else if (element.Type == "VariableReference")
             {
-                PatternInstanceElement ve = SyriVia.Patterns.PXTools.Forms.InstanceElementSelector.SelectOne(SyriVia.Patterns.PXTools.Helper.Global.ParentInstanceElement(element, SyriVia.Patterns.PXTools.Helper.CustomType.CustomTypeHelper.GetParentElements()), "*//variable", "Name", "Description");
+                PatternInstanceElement ve = SyriVia.Patterns.PXTools.Forms.InstanceElementSelector.SelectOne(SyriVia.Patterns.PXTools.Helper.Global.ParentInstanceElement(element, SyriVia.Patterns.PXTools.Helper.CustomType.CustomTypeHelper.GetParentElements()), "*//variable", "name", "description");
                 if (ve != null)
-                    element.Attributes["Name"] = ve.Attributes["Name"];
+                    element.Attributes["name"] = ve.Attributes["name"];
             }
             else if (element.Type == "SectionReference")
             {
-                PatternInstanceElement ve = SyriVia.Patterns.PXTools.Forms.InstanceElementSelector.SelectOne(SyriVia.Patterns.PXTools.Helper.Global.ParentInstanceElement(element, SyriVia.Patterns.PXTools.Helper.CustomType.CustomTypeHelper.GetParentElements()), "*//section", "Code", "Description");
-                // Sections are chosen by Code, and the code is stored in the reference's Name.
+                PatternInstanceElement ve = SyriVia.Patterns.PXTools.Forms.InstanceElementSelector.SelectOne(SyriVia.Patterns.PXTools.Helper.Global.ParentInstanceElement(element, SyriVia.Patterns.PXTools.Helper.CustomType.CustomTypeHelper.GetParentElements()), "*//section", "code", "description");
+                // Sections are chosen by code, and the code is stored in the reference's name.
                 if (ve != null)
-                    element.Attributes["Name"] = ve.Attributes["Code"];
+                    element.Attributes["name"] = ve.Attributes["code"];
             }
             else if (element.Type == "TemplatesGroup")
             {

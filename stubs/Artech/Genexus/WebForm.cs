@@ -24,9 +24,9 @@ namespace Artech.Genexus.Common.Helpers
 		public static string Variable(string name) => Variable(name, null, null, null);
 		public static string Variable(string name, string themeClass, string title, IDictionary<string, object> properties) => Control("gxVariable", "variable", "&" + name, themeClass, properties, title == null ? "" : " title=\"" + title + "\"");
 		public static string Attribute(string name, string themeClass, string title, IDictionary<string, object> properties) => Control("gxAttribute", "attribute", name, themeClass, properties, title == null ? "" : " title=\"" + title + "\"");
-		public static string GridVariable(string name, string themeClass, string title, bool visible, object controlInfo, IDictionary<string, object> properties) =>
+		public static string GridVariable(string name, string themeClass, string title, bool visible, ControlInfo controlInfo, IDictionary<string, object> properties) =>
 			Control("gxVariable", "variable", "&" + name, themeClass, properties, " title=\"" + title + "\" visible=\"" + visible + "\"");
-		public static string GridAttribute(string name, string themeClass, string title, bool visible, object controlInfo, IDictionary<string, object> properties) =>
+		public static string GridAttribute(string name, string themeClass, string title, bool visible, ControlInfo controlInfo, IDictionary<string, object> properties) =>
 			Control("gxAttribute", "attribute", name, themeClass, properties, " title=\"" + title + "\" visible=\"" + visible + "\"");
 		public static string Button(string name, string themeClass, string caption, string eventName) => Button(name, themeClass, caption, eventName, null);
 		public static string Button(string name, string themeClass, string caption, string eventName, IDictionary<string, object> properties) =>
