@@ -63,6 +63,7 @@ namespace PXTools.Tests
 			var instance = Program.Instance(model, Pattern, "Start");
 			Assert.Equal("Start", instance.KBObject.Name);
 			Assert.Equal("<instance><level><form /></level></instance>", instance.PatternPart.ToXmlDocument().DocumentElement.OuterXml);
+			Assert.Equal("Attribute\nBigButton\nButton\n", Host.Run(model, Program.Types, Pattern, "Start", "level", "themeClass").Replace("\r", ""));
 		}
 
 		[Fact]

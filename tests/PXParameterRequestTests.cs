@@ -162,6 +162,7 @@ namespace PXTools.Tests
 			Assert.Equal("BigButton\nButton\n", Values("AskDates", "level[1]/actions/action", "buttonClass"));
 			Assert.Equal("CustomerId\nDateFrom\nDateTo\n", Values("AskDates", "level[1]/layouts/layout[1]/variableReference", "name"));
 			Assert.Equal("Web\nAny Android\n", Values("AskDates", "level[1]/layouts/layout[1]", "platform"));
+			Assert.Equal("Attribute\nLabel\n", Values("AskDates", "level[1]/layouts/layout[2]", "themeClass"));
 		}
 
 		[Fact]

@@ -11,6 +11,7 @@
 // - an SDT's Collection attribute and its Item children (Name; Type: a basic type, domain, attribute or SDT; Collection);
 // - a Group (subtype group): its Subtype children (Name, SuperType), attributes declared there as subtypes of others;
 // - a pattern instance's or settings' element tree as its one child element.
+// Property children of <KB> itself are the model's properties (Theme: the model's theme).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,6 +42,7 @@ namespace PXToolsHost
 			foreach (XmlElement x in doc.DocumentElement.ChildNodes.OfType<XmlElement>().OrderBy(e => e.Name == "Group" ? 1 : e.Name == "Transaction" ? 2 : e.Name == "PatternInstance" || e.Name == "PatternSettings" ? 3 : 0))
 			{
 				if (x.Name == "UserControl") { LoadUserControl(x); continue; }
+				if (x.Name == "Property") { model.SetPropertyValue(x.GetAttribute("Name"), Typed(x.GetAttribute("Value"))); continue; }
 				var obj = Create(model, x);
 				obj.Name = x.GetAttribute("Name");
 				obj.Description = x.HasAttribute("Description") ? x.GetAttribute("Description") : obj.Name;
@@ -194,6 +196,7 @@ namespace PXToolsHost
 				if (def.IncludeInControlInfo) u.SetAttribute("IncludeInControlInfo", "true");
 				foreach (var p in def.Properties) ((XmlElement)u.AppendChild(doc.CreateElement("Property"))).SetAttribute("Name", p.Name);
 			}
+			SaveProperties(root, model);
 			foreach (var obj in model.Objects.GetAll())
 			{
 				if (obj is Module) continue;
@@ -204,13 +207,7 @@ namespace PXToolsHost
 				if (obj.Module != null && obj.Module.Name != "Root Module") x.SetAttribute("Module", obj.Module.Name);
 				if (obj.Parent != null && obj.Parent != model.RootFolder) x.SetAttribute("Parent", new KBObjectReference(obj.Parent).KeyString);
 				if (obj.Categories.Any()) x.SetAttribute("Categories", string.Join(",", obj.Categories.Select(c => c.Name)));
-				foreach (var name in obj.PropertyNames)
-				{
-					var value = obj.GetPropertyValue(name);
-					if (value == null || value.GetType().IsClass && !(value is string) && !(value is KBObjectReference)) continue;
-					var p = (XmlElement)x.AppendChild(doc.CreateElement("Property"));
-					p.SetAttribute("Name", name); p.SetAttribute("Value", value.ToString());
-				}
+				SaveProperties(x, obj);
 				foreach (var part in obj.Parts.OfType<SourcePart>())
 					if (part.Source.Length > 0) x.AppendChild(doc.CreateElement(PartName(part))).AppendChild(doc.CreateCDataSection(part.Source));
 				if (obj.Parts.Get<WebFormPart>() is WebFormPart webForm && webForm.EditableContent.Length > 0) x.AppendChild(doc.CreateElement("WebForm")).AppendChild(doc.CreateCDataSection(webForm.EditableContent));
@@ -250,6 +247,17 @@ namespace PXToolsHost
 				e.SetAttribute("Name", item.Name);
 				e.SetAttribute("Type", item.DomainBasedOn?.Name ?? item.AttributeBasedOn?.Name ?? (item.Type == eDBType.GX_SDT ? item.GetPropertyValue<string>("ATTCUSTOMTYPE") : item.Type.ToString()));
 				if (item.IsCollection) e.SetAttribute("Collection", "true");
+			}
+		}
+
+		static void SaveProperties(XmlNode x, Artech.Common.Properties.PropertiesObject obj)
+		{
+			foreach (var name in obj.PropertyNames)
+			{
+				var value = obj.GetPropertyValue(name);
+				if (value == null || value.GetType().IsClass && !(value is string) && !(value is KBObjectReference)) continue;
+				var p = (XmlElement)x.AppendChild(x.OwnerDocument.CreateElement("Property"));
+				p.SetAttribute("Name", name); p.SetAttribute("Value", value.ToString());
 			}
 		}
 

@@ -126,7 +126,11 @@ namespace Artech.Packages.Patterns.Objects
 		public IEnumerable<string> Names => m_Order.ToList();
 		public override IEnumerable<string> PropertyNames => Names;
 		internal object GetRawValue(string name) => m_Values.TryGetValue(name, out var v) ? v : null;
-		internal void SetRaw(string name, object value) { if (!m_Values.ContainsKey(name)) m_Order.Add(name); m_Values[name] = value; }
+		internal void SetRaw(string name, object value) { name = Stored(name); if (!m_Values.ContainsKey(name)) m_Order.Add(name); m_Values[name] = value; }
+
+		/// <summary>An attribute the specification declares as "x" is kept under that name when it is set as its reference, "xReference".</summary>
+		string Stored(string name) =>
+			name.EndsWith("Reference") && Declared(name) == null && Declared(name.Substring(0, name.Length - 9)) != null ? name.Substring(0, name.Length - 9) : name;
 
 		public override bool IsPropertyDefault(string name) => !m_Values.ContainsKey(name) && !TryGetAliased(name, out _);
 
@@ -157,7 +161,7 @@ namespace Artech.Packages.Patterns.Objects
 
 		public override void SilentSetPropertyValue(string name, object value) => SetRaw(name, IsTransient(value) ? new Transient { Value = value } : value);
 
-		public override void SilentResetProperty(string name) { m_Values.Remove(name); m_Order.Remove(name); }
+		public override void SilentResetProperty(string name) { name = Stored(name); m_Values.Remove(name); m_Order.Remove(name); }
 		public override void ResetProperty(string name) { SilentResetProperty(name); m_Element.InstancePart?.OnChanged(); }
 
 		/// <summary>The attribute as the element's specification declares it.</summary>
