@@ -63,7 +63,7 @@ namespace PXTools.Tests
 			var instance = Program.Instance(model, Pattern, "Start");
 			Assert.Equal("Start", instance.KBObject.Name);
 			Assert.Equal("<instance><level><form /></level></instance>", instance.PatternPart.ToXmlDocument().DocumentElement.OuterXml);
-			Assert.Equal("Attribute\nBigButton\nButton\n", Host.Run(model, Program.Types, Pattern, "Start", "level", "themeClass").Replace("\r", ""));
+			Assert.Equal("Attribute\nBigButton\nButton\nTable\nTextBlock\nViewTable\n", Host.Run(model, Program.Types, Pattern, "Start", "level", "themeClass").Replace("\r", ""));
 		}
 
 		[Fact]
@@ -152,11 +152,14 @@ namespace PXTools.Tests
 			Assert.Equal(new[] { "<default>", "<none>", "MPPopup", "MPWeb" }, Values("MasterPages", "Popup", "settings"));
 			Assert.Equal(new[] { "DoIt" }, Values(action, "subroutine"));
 			Assert.Equal(new[] { "Start", "Refresh", "Load", "Subroutine" }, Values("level[1]/codes/code", "type"));
-			Assert.Equal(new[] { "<default>", "Table", "Group", "gxui.Panel" }, Values("level[1]/form/rectangle", "type"));
+			Assert.Equal(new[] { "<default>", "Table", "Group", "gxui.Panel" }, Values("level[1]/form/rectangle", "controlType"));
 			Assert.Equal(new[] { "Link", "Call", "Subroutine", "Prompt", "External Link", "Event", "Submit", "None" }, Values(action, "callType"));
 			Assert.Equal(new[] { "Text", "Image", "Event" }, Values(action, "controlType"));
 			Assert.Equal(new[] { "(none)", "Cancel", "Enter", "Refresh" }, Values(action, "definedImages"));
 			Assert.Equal(new[] { "BigButton", "Button" }, Values(action, "buttonClass"));
+			Assert.Equal(new[] { "BigButton", "Button" }, Values("ThemeClasses", "Button", "settings"));
+			Assert.Equal(new[] { "Table", "ViewTable" }, Values("level[1]/form/rectangle", "themeClass"));
+			Assert.Equal(new[] { "TextBlock" }, Values("level[1]/form/rectangle", "labelThemeClass"));
 		}
 
 		[Fact]

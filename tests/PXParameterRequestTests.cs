@@ -163,6 +163,7 @@ namespace PXTools.Tests
 			Assert.Equal("CustomerId\nDateFrom\nDateTo\n", Values("AskDates", "level[1]/layouts/layout[1]/variableReference", "name"));
 			Assert.Equal("Web\nAny Android\n", Values("AskDates", "level[1]/layouts/layout[1]", "platform"));
 			Assert.Equal("Attribute\nLabel\n", Values("AskDates", "level[1]/layouts/layout[2]", "themeClass"));
+			Assert.Equal("Link\nCall\nSubroutine\nExternal Link\nEvent\nSubmit\nNone\n", Values("AskDates", "level[1]/confirms/confirm/responses/response", "callType"));
 		}
 
 		[Fact]

@@ -98,6 +98,11 @@ namespace PXTools.Tests
 			variable.Attributes["name"] = "Lines";
 			variable.Attributes["collection"] = true;
 			Assert.Equal(new[] { "Lines" }, Lines(Host.Run(model, Program.Types, "PXWorkWith", "Invoice", "level/selection", "collection")));
+
+			// Upgraded 10.x settings leave out the OS and Size of the iPad and Smart Device platforms: they are "All".
+			Host.Run(model, Program.Upgrade, "PXWorkWith", "settings", CopyOf("OldPlatformsSettings.xml"));
+			Program.Instance(model, "PXWorkWith", "Invoice").PatternPart.RootElement.SelectSingleElement("level/selection/layouts").Children.AddNewElement("layout").Attributes["platform"] = "iPad";
+			Assert.Equal(new[] { "Attribute", "ReadonlyAttribute" }, Lines(Host.Run(model, Program.Types, "PXWorkWith", "Invoice", "level/selection/layouts/layout[2]", "attributeThemeClass")));
 		}
 	}
 }

@@ -233,7 +233,7 @@ namespace PXToolsHost
 						if (v.DomainBasedOn != null) e.SetAttribute("Domain", v.DomainBasedOn.Name);
 						if (v.AttributeBasedOn != null) e.SetAttribute("BasedOn", v.AttributeBasedOn.Name);
 					}
-				if (obj is PatternBaseData pd) x.AppendChild(doc.ImportNode(pd.PatternPart.ToXmlDocument().DocumentElement, true));
+				if (obj is PatternBaseData pd) x.AppendChild(pd.PatternPart.RootElement.ToXml(doc));
 			}
 			doc.Save(file);
 		}

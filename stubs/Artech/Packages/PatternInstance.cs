@@ -45,10 +45,11 @@ namespace Artech.Packages.Patterns.Objects
 		internal void OnChanged() { Changed?.Invoke(); if (Instance != null) InstanceChanged?.Invoke(this, new InstanceChangedEventArgs(Instance)); }
 		internal void OnInitializeElement(PatternInstanceElement element) => ElementInitializer?.Invoke(element);
 
+		/// <summary>The XML form the host hands out: the settings' holds each declared attribute, its default where none was set.</summary>
 		public XmlDocument ToXmlDocument()
 		{
 			var doc = new XmlDocument();
-			doc.AppendChild(RootElement.ToXml(doc));
+			doc.AppendChild(RootElement.ToXml(doc, null, true));
 			return doc;
 		}
 

@@ -70,7 +70,8 @@ namespace Artech.Packages.Patterns.Objects
 			return i + 1 < siblings.Count ? siblings[i + 1] : null;
 		}
 
-		public XmlElement ToXml(XmlDocument doc, Dictionary<XmlNode, PatternInstanceElement> map = null)
+		/// <summary>The element as XML; <paramref name="defaults"/> adds, in the settings' form, each declared attribute not set, with its default (empty where none is declared).</summary>
+		public XmlElement ToXml(XmlDocument doc, Dictionary<XmlNode, PatternInstanceElement> map = null, bool defaults = false)
 		{
 			var x = doc.CreateElement(Name);
 			map?.Add(x, this);
@@ -84,8 +85,11 @@ namespace Artech.Packages.Patterns.Objects
 				else if (InstancePart?.AttributesAsElements == true) x.AppendChild(doc.CreateElement(name)).InnerText = text;
 				else x.SetAttribute(name, text);
 			}
+			if (defaults && InstancePart?.AttributesAsElements == true)
+				foreach (var a in ElementType.Attributes.Where(a => !a.IsText && Attributes.GetRawValue(a.Name) == null))
+					x.AppendChild(doc.CreateElement(a.Name)).InnerText = a.DefaultValue?.ToString() ?? "";
 			foreach (var child in Children)
-				x.AppendChild(child.ToXml(doc, map));
+				x.AppendChild(child.ToXml(doc, map, defaults));
 			return x;
 		}
 
