@@ -60,7 +60,7 @@ namespace SyriVia.Patterns.PXSynchronization
 				catch
 				{ }
 			}
-			return PXSynchronizationSettings.GetProperty("SystemAttributes/" + prefix) + value;
+			return (prefix == "" ? "" : PXSynchronizationSettings.GetProperty("SystemAttributes/" + prefix)) + value;
 		}
 		
 		public static string SystemDomain(string key)
