@@ -56,7 +56,8 @@ namespace SyriVia.Patterns.PXSynchronization
 
 			// The template output is wrapped in a [Web] block. Replace swaps the whole text for
 			// itself wrapped, so an empty output is left unchanged.
-			sb.Replace(sb.ToString(), "[Web]\r\n{\r\n" + sb.ToString() + "\r\n}");
+			if (sb.Length > 0)
+				sb.Replace(sb.ToString(), "[Web]\r\n{\r\n" + sb.ToString() + "\r\n}");
 
 			SyriVia.Patterns.PXTools.Helper.BasicParser lxRules = new SyriVia.Patterns.PXTools.Helper.BasicParser(transaction.Rules.Source);
 			// The same markers and position are used when clearing, so Clear finds exactly the
