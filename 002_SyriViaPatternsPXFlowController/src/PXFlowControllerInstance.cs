@@ -434,6 +434,7 @@ namespace SyriVia.Patterns.PXFlowController
 
         void AssociatedInstance_InstanceChanged(object sender, InstanceChangedEventArgs args)
         {
+            args.Instance.PatternPart.InstanceChanged -= AssociatedInstance_InstanceChanged;
             args.Instance.ResetProperty(k_CacheProperty);
         }
 
