@@ -225,12 +225,11 @@ namespace SyriVia.Packages.PXTools.Basic
 						{
 							OutputWindow.WriteLine("Generating new record for WebPanel... " + myWebPanel.Name);
 							Artech.Architecture.Common.Objects.Folder myFolder = SyriVia.Patterns.PXTools.Helper.Global.GetParentFolder(myWebPanel);
-							// Name, description and folder name are pasted between double quotes
-							// without escaping, so a description containing a quote produces
-							// source that will not compile.
+							// Name, description and folder name are pasted between double quotes; a double
+							// quote in description or folder name ends the literal and is added as '"'.
 							Code += "&SystemObjectName           = \"" + myWebPanel.Name + "\"\r\n";
-							Code += "&SystemObjectDescription    = \"" + myWebPanel.Description + "\"\r\n";
-							Code += "&SystemModuleName           = \"" + myFolder.Name + "\"\r\n";
+							Code += "&SystemObjectDescription    = \"" + myWebPanel.Description.Replace("\"", "\" + '\"' + \"") + "\"\r\n";
+							Code += "&SystemModuleName           = \"" + myFolder.Name.Replace("\"", "\" + '\"' + \"") + "\"\r\n";
 							Code += "&SystemObjectType           = ObjectType.WebPanel\r\n";
 							Code += "&SystemObjectOAVDeclaration = False\r\n";
 							Code += "Do 'Add System Object'\r\n";
@@ -244,8 +243,8 @@ namespace SyriVia.Packages.PXTools.Basic
 							OutputWindow.WriteLine("Generating new record for Transaction... " + myTransaction.Name);
 							Artech.Architecture.Common.Objects.Folder myFolder = SyriVia.Patterns.PXTools.Helper.Global.GetParentFolder(myTransaction);
 							Code += "&SystemObjectName           = \"" + myTransaction.Name + "\"\r\n";
-							Code += "&SystemObjectDescription    = \"" + myTransaction.Description + "\"\r\n";
-							Code += "&SystemModuleName           = \"" + myFolder.Name + "\"\r\n";
+							Code += "&SystemObjectDescription    = \"" + myTransaction.Description.Replace("\"", "\" + '\"' + \"") + "\"\r\n";
+							Code += "&SystemModuleName           = \"" + myFolder.Name.Replace("\"", "\" + '\"' + \"") + "\"\r\n";
 							Code += "&SystemObjectType           = ObjectType.Transaction\r\n";
 							Code += "&SystemObjectOAVDeclaration = False\r\n";
 							Code += "Do 'Add System Object'\r\n";
@@ -323,8 +322,8 @@ namespace SyriVia.Packages.PXTools.Basic
 					foreach (Artech.Architecture.Common.Objects.Folder myFolder in myModuleCollection)
 					{
 						OutputWindow.WriteLine("Generating new record for Module... " + myFolder.Name);
-						Code += "&SystemModuleName        = \"" + myFolder.Name + "\"\r\n";
-						Code += "&SystemModuleDescription = \"" + myFolder.Description + "\"\r\n";
+						Code += "&SystemModuleName        = \"" + myFolder.Name.Replace("\"", "\" + '\"' + \"") + "\"\r\n";
+						Code += "&SystemModuleDescription = \"" + myFolder.Description.Replace("\"", "\" + '\"' + \"") + "\"\r\n";
 						Code += "Do 'Add System Module'\r\n";
 						Code += "\r\n";
 					}
