@@ -382,7 +382,7 @@ namespace SyriVia.Patterns.PXComposer
         public DocumentationContentElement AddDocumentationContent()
         {
             DocumentationContentElement lReturn = new DocumentationContentElement();
-            m_Items.Add(lReturn);
+            m_Documentation.Add(lReturn);
             return lReturn;
         }
 
