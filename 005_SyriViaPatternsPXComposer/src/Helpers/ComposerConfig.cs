@@ -73,9 +73,9 @@ namespace SyriVia.Patterns.PXComposer.Helpers
             }
             catch { }
 
-            // Fallback compares the name case-insensitively against the StandardActions element
-            // itself, so "standardactions" matches too.
-            foreach (XmlNode node in m_ConfigFile.SelectNodes(k_ConfigStart + "StandardActions"))
+            // Fallback compares the name case-insensitively against each child element of
+            // StandardActions.
+            foreach (XmlNode node in m_ConfigFile.SelectNodes(k_ConfigStart + "StandardActions/*"))
             {
                 if (name.ToLower() == node.Name.ToLower())
                 {
@@ -99,11 +99,11 @@ namespace SyriVia.Patterns.PXComposer.Helpers
             }
             catch { }
 
-            foreach (XmlNode node in m_ConfigFile.SelectNodes(k_ConfigStart + "StandardActions"))
+            foreach (XmlNode node in m_ConfigFile.SelectNodes(k_ConfigStart + "StandardActions/*"))
             {
-                // SelectSingleNode returns null when Internal is absent, so InnerText then throws;
-                // this loop has no catch around it.
-                if (name.ToLower() == node.Name.ToLower() && (node.SelectSingleNode("Internal").InnerText == "true"))
+                // SelectSingleNode returns null when Internal is absent, so that is tested before
+                // InnerText is read; this loop has no catch around it.
+                if (name.ToLower() == node.Name.ToLower() && (node.SelectSingleNode("Internal") != null) && (node.SelectSingleNode("Internal").InnerText == "true"))
                 {
                     return true;
                 }
