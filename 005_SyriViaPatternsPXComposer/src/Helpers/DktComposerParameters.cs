@@ -173,8 +173,14 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 			}
 			foreach (XmlNode freeStyle in mainNode.SelectNodes("*//freeStyle"))
 			{
-				freeStyles.Add(freeStyle);
-				CreateContainers(freeStyle);
+				node = freeStyle.ParentNode;
+				while (node != mainNode && node.Name != "freeStyle")
+					node = node.ParentNode;
+				if (node == mainNode)
+				{
+					freeStyles.Add(freeStyle);
+					CreateContainers(freeStyle);
+				}
 			}
 			foreach (XmlNode freeStyle in mainNode.SelectNodes("freeStyle"))
 			{
