@@ -208,6 +208,7 @@ namespace SyriVia.Patterns.PXComposer
 			// Clears the target element before writing, so the buttons are rewritten from the
 			// current state only.
 			element.Initialize();
+			element.Attributes.SilentSetPropertyValue("PatternInstanceElementIsSerializing", true);
 
 			// Each button is written into the child element looked up by the same name.
 			if (this.m_First != null)
