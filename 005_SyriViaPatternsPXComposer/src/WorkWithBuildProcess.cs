@@ -268,9 +268,13 @@ namespace SyriVia.Patterns.PXComposer
                         LevelElement lvlElement = pxInstance.GetElement<LevelElement>(instanceObject.Element);
                         if (lvlElement.Theme != "<default>")
                         {
-                            // Unlike the master page lookup, the result here is not checked for
-                            // null before th.Key is read.
+                            // Like the master page lookup, a theme that cannot be found fails the
+                            // whole build with an error.
                             Theme th = Theme.Get(instanceObject.Model, lvlElement.Theme);
+                            if (th == null)
+                            {
+                                throw new PatternApplicationException(string.Format("Invalid Theme {0}", lvlElement.Theme));
+                            }
                             wp.SetPropertyValue("Theme", new KBObjectReference(th.Key));
                         }
                         else
