@@ -204,6 +204,12 @@ namespace SyriVia.Patterns.PXParameterRequest.Custom
                     // actionConditionalCall con atributo callType y gxObject
                     foreach (XmlNode node in document.SelectNodes("//actionConditionalCall"))
                         this.CallTypeSubrutineToSubroutine(node);
+                    // call con atributo callType y gxObject
+                    foreach (XmlNode node in document.SelectNodes("//call"))
+                        this.CallTypeSubrutineToSubroutine(node);
+                    // conditionalCall con atributo callType y gxObject
+                    foreach (XmlNode node in document.SelectNodes("//conditionalCall"))
+                        this.CallTypeSubrutineToSubroutine(node);
                     // confirm con atributo callType y gxObject
                     foreach (XmlNode node in document.SelectNodes("//confirm"))
                         this.CallTypeSubrutineToSubroutine(node);
