@@ -106,7 +106,7 @@ namespace SyriVia.Patterns.PXParameterRequest
             m_ElementName = element.Name;
 
             m_NameReference = element.Attributes.GetPropertyValue<Artech.Architecture.Common.Objects.KBObjectReference>("nameReference");
-            m_IsNameDefault = element.Attributes.IsPropertyDefault("name");
+            m_IsNameDefault = element.Attributes.IsPropertyDefault("nameReference");
         }
 
         internal void SaveTo(Artech.Packages.Patterns.Objects.PatternInstanceElement element)
