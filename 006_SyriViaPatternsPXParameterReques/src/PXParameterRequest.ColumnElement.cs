@@ -529,7 +529,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 		public DocumentationContentElement AddDocumentationContent()
 		{
 			DocumentationContentElement element = new DocumentationContentElement();
-			this.m_Items.Add(element);
+			this.Documentation.Add(element);
 			return element;
 		}
 		/// <summary>
