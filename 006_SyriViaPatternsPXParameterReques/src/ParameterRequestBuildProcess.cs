@@ -213,6 +213,10 @@ namespace SyriVia.Patterns.PXParameterRequest
 						if (level.Theme != "<default>")
 						{
 							var theme = Theme.Get(io.Model, level.Theme);
+							if (theme == null)
+							{
+								throw new Artech.Packages.Patterns.PatternApplicationException(string.Format("Invalid Theme {0}", level.Theme));
+							}
 
 							webpanel.SetPropertyValue("Theme", new KBObjectReference(theme.Key));
 						}
