@@ -792,7 +792,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 		public DocumentationContentElement AddDocumentationContent()
 		{ 
 			DocumentationContentElement toReturn = new DocumentationContentElement();
-			this.m_Items.Add(toReturn);			
+			this.m_Documentation.Add(toReturn);
 			return toReturn;
 		}
 
