@@ -632,13 +632,12 @@ namespace SyriVia.Patterns.PXParameterRequest
         #region Documentation items
 
         /// <summary>
-        /// Adds the content to Items, where it goes through Items_ItemAdded, not to the
-        /// Documentation container.
+        /// Adds the content to the Documentation container, not to Items.
         /// </summary>
         public DocumentationContentElement AddDocumentationContent()
         {
             DocumentationContentElement item = new DocumentationContentElement();
-            this.m_Items.Add(item);
+            this.m_Documentation.Add(item);
             return item;
         }
 
