@@ -139,7 +139,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 			
 			// Property Name
 			this.m_NameReference = element.Attributes.GetPropertyValue<KBObjectReference>("nameReference");
-			this.m_IsNameDefault = element.Attributes.IsPropertyDefault("name");
+			this.m_IsNameDefault = element.Attributes.IsPropertyDefault("nameReference");
 		}
 		#endregion
 
