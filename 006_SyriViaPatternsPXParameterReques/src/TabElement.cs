@@ -631,7 +631,7 @@ m_Items.ItemAdded += new EventHandler<CollectionItemEventArgs<IPXParameterReques
 		
 		public DocumentationContentElement AddDocumentationContent() {
 			DocumentationContentElement result = new DocumentationContentElement();
-			m_Items.Add(result);
+			m_Documentation.Add(result);
 			return result;
 		}
 		
