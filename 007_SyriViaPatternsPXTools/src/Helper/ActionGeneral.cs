@@ -1313,6 +1313,8 @@ namespace SyriVia.Patterns.PXTools.Helper
 				{
 					callType = Global.AttributeValue(call, "callType");
 					target = Global.AttributeValue(call, "target");
+					if ((target == "<default>") || (target == string.Empty))
+						target = actionTarget;
 					if ((callType == "<default>") || (callType == string.Empty))
 						callType = actionCallType;
 					evaluateLink = Global.AttributeValue(call, "evaluateLink");
