@@ -170,7 +170,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 							}
 							// The variable is preset to True when a condition may skip the checks,
 							// or when no udp call below will assign it.
-							if ((conditionSecurity != string.Empty) || ((functionCode == string.Empty) && !((gxObject != string.Empty) && ((callType == "Link")||(callType == "Call")))))
+							if ((conditionSecurity != string.Empty) || (((functionCode == string.Empty) || (pgmName == string.Empty)) && !((gxObject != string.Empty) && ((callType == "Link")||(callType == "Call")))))
 							{
 								securityControl += TextFunctions.Indent(varControl + " = Boolean.True", indentLevel) + "\r\n";
 							}
