@@ -167,8 +167,8 @@ namespace SyriVia.Patterns.PXTools.Helper
                             value = "TToC(Old(" + m_Name + "))";
                             break;
                         case eDBType.GX_EF_BOOLEAN:
-                            // Booleans use Old() alone, with no ToString, unlike Value.
-                            value = "Old(" + m_Name + ")";
+                            // Booleans apply ToString to Old(), as Value does.
+                            value = "Old(" + m_Name + ").ToString()";
                             break;
                         default:
                             value = "Trim(Str(Old(" + m_Name + ")))";
