@@ -219,7 +219,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 							}
 							else
 							{
-								code += "&Scripts.Add('document.getElementWithId(\"' + " + textbox + ".InternalName + '\").onkeydown = function(){ document.getElementById(\"' + imgSearch.InternalName + '\").src = \"' + " + searchNormal + ".Link() + '\" ;};')\r\n";
+								code += "&Scripts.Add('document.getElementById(\"' + " + textbox + ".InternalName + '\").onkeydown = function(){ document.getElementById(\"' + imgSearch.InternalName + '\").src = \"' + " + searchNormal + ".Link() + '\" ;};')\r\n";
 							}
 						}
 					}
