@@ -31,9 +31,13 @@ namespace SyriVia.Patterns.PXTools.Helper
 			int resP = m_CodeToLower.IndexOf(m_Command, m_Position);
 			if (resP!=-1)
 			{
-				// The +1 skips the single character after the command name before leading spaces
-				// and tabs are skipped.
-				int pini = resP + m_Command.Length + 1;
+				// The single character after the command name is skipped, unless it is a line
+				// break, before leading spaces and tabs are skipped.
+				int pini = resP + m_Command.Length;
+				if (pini < m_OriginalCode.Length && m_CodeToLower[pini] != '\n' && m_CodeToLower[pini] != '\r')
+				{
+					pini++;
+				}
 				while (pini<m_OriginalCode.Length && (m_CodeToLower.Substring(pini, 1)==" " || m_CodeToLower.Substring(pini, 1)=="\t"))
 				{
 					pini++;
@@ -55,7 +59,11 @@ namespace SyriVia.Patterns.PXTools.Helper
 			int resP = m_CodeToLower.IndexOf(m_Command, m_Position);
 			if (resP!=-1)
 			{
-				int pini = resP + m_Command.Length + 1;
+				int pini = resP + m_Command.Length;
+				if (pini < m_OriginalCode.Length && m_CodeToLower[pini] != '\n' && m_CodeToLower[pini] != '\r')
+				{
+					pini++;
+				}
 				while (pini < m_OriginalCode.Length && (m_CodeToLower.Substring(pini, 1)==" " || m_CodeToLower.Substring(pini, 1)=="\t"))
 				{
 					pini++;
