@@ -271,7 +271,7 @@ namespace SyriVia.Patterns.PXTools.Helper
             {
             }
             //busco manualmente el nodo, caso especial para grids
-            XmlNodeList standardActions = m_Config.SelectNodes("/config/StandardActions");
+            XmlNodeList standardActions = m_Config.SelectNodes("/config/StandardActions/*");
             foreach (XmlNode node in standardActions)
             {
                 if (name.ToLower() == node.Name.ToLower())
@@ -297,10 +297,11 @@ namespace SyriVia.Patterns.PXTools.Helper
             {
             }
             //busco manualmente el nodo, caso especial para grids
-            XmlNodeList standardActions = m_Config.SelectNodes("/config/StandardActions");
+            XmlNodeList standardActions = m_Config.SelectNodes("/config/StandardActions/*");
             foreach (XmlNode node in standardActions)
             {
                 if (name.ToLower() == node.Name.ToLower()
+                    && node.SelectSingleNode("Internal") != null
                     && node.SelectSingleNode("Internal").InnerText.ToLower() == "true")
                 {
                     return true;
