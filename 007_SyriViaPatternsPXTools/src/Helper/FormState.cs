@@ -260,23 +260,24 @@ namespace SyriVia.Patterns.PXTools.Helper
 					tabLevel) + "\r\n";
 				tabLevel++;
 			}
+			int formStateInputPosition = 0;
 			for(int i=0; i < m_InputVariables.Count; i++)
 			{
 				XmlNode faNode = (XmlNode)m_InputVariables[i];
 				if (ValidVariableToFormState(faNode))
 				{
+					formStateInputPosition++;
 					if ( m_Platform == Global.Platform.Web )
 					{
-						// The index is i + 1 over the whole input list, skipped entries included.
-						// SaveDataCode appends only the valid ones, so the two positions line up
-						// only when no entry before this one was skipped.
-						restoreCode += TextFunctions.Indent(InputVariableFromFormState(string.Format("&FormState.InputValues.Item({0}).Value", (i + 1)), 
+						// The index counts only valid entries, the same way SaveDataCode appends
+						// them, so the two positions line up.
+						restoreCode += TextFunctions.Indent(InputVariableFromFormState(string.Format("&FormState.InputValues.Item({0}).Value", formStateInputPosition), 
 							(XmlNode)m_InputVariables[i]), tabLevel + 1) + "\r\n";
 					}
 					else
 
 					{
-						restoreCode += TextFunctions.Indent(InputVariableName(faNode) + " = " + GetReturnFormStateInputVariableProcedureName(faNode) + ".Udp(&PgmName ," + (i+1) + ")", tabLevel) + "\r\n";
+						restoreCode += TextFunctions.Indent(InputVariableName(faNode) + " = " + GetReturnFormStateInputVariableProcedureName(faNode) + ".Udp(&PgmName ," + formStateInputPosition + ")", tabLevel) + "\r\n";
 					}
 				}
 
