@@ -802,7 +802,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         public static String LinkCommand(string assignTo, string gxObject, string parameters, string target,
             bool includeScriptTags, bool isExternal, string width, string height, KBModel kbModel)
         {
-            return LinkCommand(assignTo, gxObject, parameters, target, false, isExternal, true, width, height, kbModel);
+            return LinkCommand(assignTo, gxObject, parameters, target, includeScriptTags, isExternal, true, width, height, kbModel);
         }
 
         public static String LinkCommand(string assignTo, string gxObject, string parameters, string target,
