@@ -37,11 +37,12 @@ namespace SyriVia.Patterns.PXTools.Helper
 		}
 		
 		/// <summary>
-		/// This overload does not set m_ControlType, so it keeps whatever the base constructors
-		/// assign. The dynamic base writes ControlType 7 unless that value is DynamicComboBox.
+		/// This overload sets m_ControlType to DynamicComboBox after the base constructors
+		/// run. The dynamic base writes ControlType 7 unless that value is DynamicComboBox.
 		/// </summary>
 		public HtmlControlDynamicCombobox( XmlNode node , string itemValue , string itemDescription ) : base( node , itemValue , itemDescription )
 		{
+			m_ControlType = ControlType.DynamicComboBox;
 		}
 		
 		/// <summary>
