@@ -140,14 +140,14 @@ namespace SyriVia.Patterns.PXTools.Helper
                 if (height != string.Empty)
                 {
                     HTML += "height=\"" + height;
-                    if (height.Contains("%"))
+                    if (!height.Contains("%"))
                         HTML += "px";
                     HTML += "\" ";
                 }
                 if (width != string.Empty)
                 {
                     HTML += "width=\"" + width;
-                    if (width.Contains("%"))
+                    if (!width.Contains("%"))
                         HTML += "px";
                     HTML += "\" ";
                 }
