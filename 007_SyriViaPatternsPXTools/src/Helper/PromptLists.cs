@@ -405,14 +405,17 @@ namespace SyriVia.Patterns.PXTools.Helper
 					if (Global.AttributeValue(promptNode, "callType") == "Rule on Control" || Global.AttributeValue(promptNode, "callType") == "Rule Forced on Control")
 					{
 						string name = Global.NodeName(promptNode.ParentNode);
-						// No numeric suffix is added even when conditional calls exist, unlike
-						// DefineVariables, so conditional Grid prompts are listed under an
-						// unnumbered name.
-						string bName = "b" + (name.StartsWith("&") ? name.Substring(1) : name);
+						// A numeric suffix is added per conditional call, as in DefineVariables;
+						// without conditional calls a single unnumbered name is listed.
+						int count = promptNode.SelectNodes("conditionalCalls/conditionalCall").Count;
+						for(int i = (count > 0 ? 1 : 0); i <= count; i++)
+						{
+							string bName = "b" + (name.StartsWith("&") ? name.Substring(1) : name) + (count > 0 ? i.ToString() : "");
 					
-						CustomVariable aVar = new CustomVariable(bName);
-						aVar.Type = eDBType.VARCHAR;
-						aVars.Add(aVar);
+							CustomVariable aVar = new CustomVariable(bName);
+							aVar.Type = eDBType.VARCHAR;
+							aVars.Add(aVar);
+						}
 					}
 				}
 			}
@@ -529,7 +532,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 
 					ParameterList parms = new ParameterList(promptNode);
 					
-					ret += "&Scripts.Add('GridPromptForcedFix(\"" + imageName + "\",\"" + objName + "\", new Array(" + parms.PromptParmsToJavascriptArray() + "));')";
+					ret += "&Scripts.Add('GridPromptForcedFix(\"" + imageName + "\",\"" + objName + "\", new Array(" + parms.PromptParmsToJavascriptArray() + "));')" + "\r\n";
 
 
 				}
