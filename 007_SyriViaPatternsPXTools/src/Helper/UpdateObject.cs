@@ -81,9 +81,10 @@ namespace SyriVia.Patterns.PXTools.Helper
 
                 if (startEventBodyIndex != -1 && endEventBodyIndex != -1)
                 {
-                    // The old body may still contain an earlier generated block, which is copied
-                    // with it.
-                    string eventbodyCode = eventbody.Substring(startEventBodyIndex, endEventBodyIndex - startEventBodyIndex);
+                    // Earlier generated blocks are removed from the old body before it is copied.
+                    BasicParser bodyParser = new BasicParser(eventbody.Substring(startEventBodyIndex, endEventBodyIndex - startEventBodyIndex));
+                    DeleteGeneratedBlocks(bodyParser, parameters);
+                    string eventbodyCode = bodyParser.Text;
 
                     //Skip if no code
                     if (eventbodyCode.Trim() != string.Empty)
