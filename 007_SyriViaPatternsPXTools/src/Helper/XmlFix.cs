@@ -253,8 +253,12 @@ namespace SyriVia.Patterns.PXTools.Helper
 							if (parameters != null)
 								action.RemoveChild(parameters);
 							action.Attributes["saveRows"].Value = "SDT in WebSession";
+							if (action.Attributes["callType"] == null)
+								action.Attributes.Append(action.OwnerDocument.CreateAttribute("callType"));
 							if (Global.AttributeValue(action, "callType") != "Link")
 								action.Attributes["callType"].Value = "Link";
+							if (action.Attributes["target"] == null)
+								action.Attributes.Append(action.OwnerDocument.CreateAttribute("target"));
 							if (Global.AttributeValue(action, "target") != "Self")
 								action.Attributes["target"].Value = "Self";
 						}
