@@ -609,7 +609,7 @@ namespace SyriVia.Patterns.PXWorkWith
             // Only the reference is loaded here. The image itself is resolved on the first read of
             // Background.
             m_BackgroundReference = element.Attributes.GetPropertyValue<KBObjectReference>(InstanceAttributes.Attributes.BackgroundReference);
-            m_IsBackgroundDefault = element.Attributes.IsPropertyDefault("background");
+            m_IsBackgroundDefault = element.Attributes.IsPropertyDefault(InstanceAttributes.Attributes.BackgroundReference);
 
             // Children are added in stored order, which keeps the mixed order of kinds in Items.
             // Child names not listed here are skipped without error.
