@@ -193,7 +193,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		public DocumentationContentElement AddDocumentationContent()
 		{
 			DocumentationContentElement documentationContentElement = new DocumentationContentElement();
-			m_Items.Add(documentationContentElement);
+			m_Documentation.Add(documentationContentElement);
 			return documentationContentElement;
 		}
 
