@@ -454,7 +454,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		public DocumentationContentElement AddDocumentationContent()
 		{
 			DocumentationContentElement newDocumentationContent = new DocumentationContentElement();
-			m_Items.Add(newDocumentationContent);
+			m_Documentation.Add(newDocumentationContent);
 			return newDocumentationContent;
 		}
 
