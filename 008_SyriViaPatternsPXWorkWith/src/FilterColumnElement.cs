@@ -420,7 +420,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		public DocumentationContentElement AddDocumentationContent()
 		{ 
 			DocumentationContentElement documentationContentElement = new DocumentationContentElement();
-			m_Items.Add(documentationContentElement);
+			Documentation.Add(documentationContentElement);
 			return documentationContentElement;
 		}
 
