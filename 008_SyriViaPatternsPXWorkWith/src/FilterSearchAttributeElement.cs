@@ -195,7 +195,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			m_ElementName = element.Name;
 			// Only the reference is read here; the Attribute object is resolved lazily by Name.
 			m_NameReference = element.Attributes.GetPropertyValue<KBObjectReference>("nameReference");
-			m_IsNameDefault = element.Attributes.IsPropertyDefault("name");
+			m_IsNameDefault = element.Attributes.IsPropertyDefault("nameReference");
 			m_Description = element.Attributes.GetPropertyValue<String>("description");
 			m_IsDescriptionDefault = element.Attributes.IsPropertyDefault("description");
 		}
