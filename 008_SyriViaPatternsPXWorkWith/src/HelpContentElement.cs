@@ -142,7 +142,7 @@ namespace SyriVia.Patterns.PXWorkWith
             // Defer the loading of Language until we are sure the model is available.
             m_LanguageReference = element.Attributes.
                 GetPropertyValue<KBObjectReference>("languageReference");
-            m_IsLanguageDefault = element.Attributes.IsPropertyDefault("language");
+            m_IsLanguageDefault = element.Attributes.IsPropertyDefault("languageReference");
 		}
 
         internal void SaveTo(PatternInstanceElement element)
