@@ -186,10 +186,10 @@ public class ActionButtons: System.Collections.IEnumerable
     {
         foreach (ActionButton action in this)
         {
-            // Only the first multi-row action decides the result; later multi-row actions are
-            // never examined.
-            if (action is MultiRowActionButton)
-                return Global.AttributeValue(action.m_Node, "clearRowSelectionAfterExecution").ToLower() == "true";
+            // Any multi-row action that clears its row selection after execution decides the
+            // result.
+            if ((action is MultiRowActionButton) && (Global.AttributeValue(action.m_Node, "clearRowSelectionAfterExecution").ToLower() == "true"))
+                return true;
         }
         return false;
     }
