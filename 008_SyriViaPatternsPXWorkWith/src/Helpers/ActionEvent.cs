@@ -236,9 +236,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             {
                 if (Global.AttributeValue(m_Node, "previousCodeGridSave") != String.Empty)
                 {
-                    // Passes the field m_ForceGridLoad, not the forceGridLoad argument; the field
-                    // is never assigned in this file.
-                    return GlobalWW.SaveGridSubrutine(m_Node.SelectSingleNode("attributes"), m_ContainerName, hasMultiRowActionsWithSelectionRow, m_ForceGridLoad, Global.AttributeValue(m_Node, "previousCodeGridSave"), "");
+                    // Passes the forceGridLoad argument through.
+                    return GlobalWW.SaveGridSubrutine(m_Node.SelectSingleNode("attributes"), m_ContainerName, hasMultiRowActionsWithSelectionRow, forceGridLoad, Global.AttributeValue(m_Node, "previousCodeGridSave"), "");
                 }
                 else if (needGridState)
                 {
