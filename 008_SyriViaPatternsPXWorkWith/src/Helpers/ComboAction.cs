@@ -196,9 +196,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             {
                 if (Global.AttributeValue(m_Node, "previousCodeGridSave") != string.Empty)
                 {
-                    // This passes the field m_ForceGridLoad, which the constructor does not set,
-                    // not the forceGridLoad argument.
-                    return GlobalWW.SaveGridSubrutine(m_Node.SelectSingleNode("attributes"), m_ContainerName, hasMultiRowActionsWithSelectionRow, m_ForceGridLoad, Global.AttributeValue(m_Node, "previousCodeGridSave"), "");
+                    // This passes the forceGridLoad argument.
+                    return GlobalWW.SaveGridSubrutine(m_Node.SelectSingleNode("attributes"), m_ContainerName, hasMultiRowActionsWithSelectionRow, forceGridLoad, Global.AttributeValue(m_Node, "previousCodeGridSave"), "");
                 }
                 else if (needGridState)
                 {
