@@ -45,8 +45,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		{
             UGridElement gridElement = (UGridElement)modesElement.Parent;
 			m_GridNode   = modesNode.ParentNode;
-			// Null when the grid has no Web layout; the page size read and filter loops below then
-			// receive or dereference null.
+			// Null when the grid has no Web layout; the page size read below then receives null,
+			// and the layout filter loops are skipped.
 			m_LayoutNode = m_GridNode.SelectSingleNode("layouts/layout[@platform='Web']");
 			m_KBModel    = instance.Model;
 			
@@ -142,6 +142,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				m_FilterVariables.Add(attNode);
 			}
 			// Attribute filters come from the grid node, tab filters from the Web layout.
+			if (m_LayoutNode != null)
+			{
 			foreach (XmlNode attNode in m_LayoutNode.SelectNodes("filter/tabs/tab//attribute"))
 			{
 				Global.BasedOnVariableDefinition(Global.NodeName(attNode), Global.AttributeValue(attNode, "domain"), m_Vars);
@@ -190,6 +192,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				clonedNode.Attributes["name"].Value = "In" + name;
 				Variables.DefineCustomVariable(clonedNode, panelName, m_Vars);
 				m_FilterVariables.Add(varNode);
+			}
 			}
 
             // OrderSelected exists only when a combo choice or column ordering is offered.
