@@ -43,8 +43,8 @@ namespace  SyriVia.Patterns.PXWorkWith.Helpers
             // other parent throws InvalidCastException here.
             UGridElement gridElement = (UGridElement)modesElement.Parent;
 			m_GridNode   = modesNode.ParentNode;
-			// Only the Web layout is read; when the grid has none this is null, and the filter
-			// loops below still dereference it.
+			// Only the Web layout is read; when the grid has none this is null, and the layout
+			// filter loops below are skipped.
 			m_LayoutNode = m_GridNode.SelectSingleNode("layouts/layout[@platform='Web']");
 			m_KBModel    = instance.Model;
 			
@@ -123,6 +123,8 @@ namespace  SyriVia.Patterns.PXWorkWith.Helpers
 			}
 			// Tab filters live under the layout, unlike plain attribute filters which are read
 			// from the grid node.
+			if (m_LayoutNode != null)
+			{
 			foreach (XmlNode attNode in m_LayoutNode.SelectNodes("filter/tabs/tab//attribute"))
 			{
 				string domain = Global.AttributeValue(attNode, "domain");
@@ -174,6 +176,7 @@ namespace  SyriVia.Patterns.PXWorkWith.Helpers
 				clonedNode.Attributes["name"].Value = "In" + name;
 				Variables.DefineCustomVariable(clonedNode, panelName, m_Vars);
 				m_FilterVariables.Add(varNode);
+			}
 			}
 
             if (m_HasOrder)
