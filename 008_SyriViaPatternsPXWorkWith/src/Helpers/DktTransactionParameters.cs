@@ -408,7 +408,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                     foreach (CustomVariable var in m_AVars)
                         m_GeneratedVariables.Add(var.Name);
 
-                    m_Confirms.VariableNames();
+                    m_GeneratedVariables.AddRange(m_Confirms.VariableNames());
                     Variables.GenerateTransactionCustomVariables(m_LayoutNode, m_PromptLists, m_OTransactionVars, out m_OAllVars);
                 }
             }
