@@ -665,10 +665,10 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 						{
 							if (Global.NodeName(node) == attr.Name)
 							{
-								// The key is checked against "readonly" in lower case, while other
-								// checks in this class read "readOnly". The lookup key passed to
-								// AttributeValue decides which XML attribute is matched.
-								if (Global.AttributeValue(node, "visible").ToLower() == "true" && Global.AttributeValue(node, "readonly").ToLower() == "false")
+								// The key is checked against "readOnly", like other checks in this
+								// class. The lookup key passed to AttributeValue decides which XML
+								// attribute is matched.
+								if (Global.AttributeValue(node, "visible").ToLower() == "true" && Global.AttributeValue(node, "readOnly").ToLower() == "false")
 								{
 									checkEmptyRows = true;
 								}
