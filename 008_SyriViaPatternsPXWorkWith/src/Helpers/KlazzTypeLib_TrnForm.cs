@@ -82,8 +82,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
         /// </summary>
         private TransactionLevel GetTabLevel(XmlNode tab, TransactionLevel structureLevel)
         {
-            // Because this starts non-null, the check below always passes, so only the first
-            // attribute node is ever compared; later attributes in the tab are not examined.
+            // Starts at the given level; the loop stops at the first attribute found on a
+            // sub-level, otherwise every attribute in the tab is examined.
             TransactionLevel chkLevel = structureLevel;
             string attName;
             foreach (XmlNode childNode in tab.SelectNodes("attribute"))
@@ -107,7 +107,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                     }
                 }
 
-                if (chkLevel != null)
+                if (chkLevel != structureLevel)
                     break;
             }
             return chkLevel;
