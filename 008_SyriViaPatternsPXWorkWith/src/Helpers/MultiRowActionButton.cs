@@ -142,7 +142,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                 {
                     // Indent is applied at the current level, which is 1 when the selection check
                     // was opened, so the call sits inside that If.
-                    code += TextFunctions.Indent(callString, level);
+                    code += TextFunctions.Indent(callString, level) + Environment.NewLine;
                 }
                 else //La acción se ejecuta por cada fila, entonces tengo que generar el código para chequear si ejecuto para todas las filas o para la fila que se hizo click.
                 {
@@ -193,9 +193,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                         }
 
                         // This condition has to mirror the If opened above: one EndIf for Selected
-                        // or Unselected. Any other selectRows value except "All Rows" closes an If
-                        // that was never opened, leaving the generated code unbalanced.
-                        if (Global.AttributeValue(m_Node, "selectRows") != "All Rows")
+                        // or Unselected, and none for any other selectRows value.
+                        if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows" || Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
                         {
                             level--;
                             code += TextFunctions.Indent("EndIf", level) + Environment.NewLine;
@@ -247,7 +246,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
                         // This check must stay the same as the one in the forced-load branch, for
                         // the same reason.
-                        if (Global.AttributeValue(m_Node, "selectRows") != "All Rows")
+                        if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows" || Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
                         {
                             level--;
                             code += TextFunctions.Indent("EndIf", level) + Environment.NewLine;
