@@ -144,7 +144,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             // so the body is emitted once.
             if (m_SaveRows != "Execute on Each Line")
             {
-                str += callString.Indent(num);
+                str += callString.Indent(num) + "\r\n";
             }
             else
             {
@@ -181,10 +181,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                         str = str + "EndIf".Indent(num) + "\r\n";
                     }
 
-                    // Also true for an empty or unknown selectRows, where no If was opened. This
-                    // EndIf would then be unbalanced, so that value must be one of the three
-                    // modes.
-                    if (Global.AttributeValue(m_Node, "selectRows") != "All Rows")
+                    // Mirrors the If opened above, so an empty or unknown selectRows closes none.
+                    if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows" || Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
                     {
                         num--;
                         str = str + "EndIf".Indent(num) + "\r\n";
@@ -223,7 +221,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                         str = str + "EndIf".Indent(num) + "\r\n";
                     }
 
-                    if (Global.AttributeValue(m_Node, "selectRows") != "All Rows")
+                    if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows" || Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
                     {
                         num--;
                         str = str + "EndIf".Indent(num) + "\r\n";
