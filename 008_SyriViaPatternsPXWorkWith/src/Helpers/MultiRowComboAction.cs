@@ -22,6 +22,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             : base(aName, aNode, model)
 
         {
+			m_AttributesNode = aNode.SelectSingleNode("ancestor::*[layouts][1]/layouts/layout[@platform='Web']/attributes");
 			m_SaveRows = aNode.AttributeValue("saveRows");
         }
 
@@ -110,7 +111,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			}
 			if (m_SaveRows != "Execute on Each Line")
 			{
-				__Code += callString.Indent(__Tab);
+				__Code += callString.Indent(__Tab) + "\r\n";
 			}
 			else
 			{
@@ -133,10 +134,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 						__Tab++;
 					}
 					__Code += callString.Indent(__Tab) + "\r\n";
-					// The EndIf is needed only when one of the two If filters above was opened. A
-					// selectRows value that matches none of the three names opens no If but still
-					// gets an EndIf here.
-					if (m_Node.AttributeValue("selectRows") != "All Rows")
+					// The EndIf is needed only when one of the two If filters above was opened.
+					if (m_Node.AttributeValue("selectRows") == "Selected Rows" || m_Node.AttributeValue("selectRows") == "Unselected Rows")
 					{
 						__Tab--;
 						__Code += "EndIf".Indent(__Tab) + "\r\n";
@@ -159,7 +158,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 						__Tab++;
 					}
 					__Code += callString.Indent(__Tab) + "\r\n";
-					if (m_Node.AttributeValue("selectRows") != "All Rows")
+					if (m_Node.AttributeValue("selectRows") == "Selected Rows" || m_Node.AttributeValue("selectRows") == "Unselected Rows")
 					{
 						__Tab--;
 						__Code += "EndIf".Indent(__Tab) + "\r\n";
