@@ -41,10 +41,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
                     if (gridNode.SelectNodes("layouts/layout/attributes//attribute").Count > 0)
                     {
-                        // This is set before the loop and nothing in the loop clears it, so every
-                        // qualifying column goes to the column options and the combo branch below
-                        // is not reached.
-                        m_HasColumnsOrder = true;
+                        // This follows the allow flag, so qualifying columns go to the column
+                        // options when column ordering is allowed, and to the combo otherwise.
+                        m_HasColumnsOrder = m_AllowColumnsOrder;
                         foreach (XmlNode attribute in gridNode.SelectNodes("layouts/layout/attributes//attribute"))
                         {
                             // A column is only offered for sorting when it is both marked
