@@ -19,9 +19,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
         {
             m_TrnNode = aTrnNode;
             m_ParameterList = aParameterList;
-            // The object is the transaction named by the node with a "T" prefix, e.g. node
-            // "Customer" gives "TCustomer".
-            m_GxObject = "T" + Global.NodeName(m_TrnNode);
+            // The object is the transaction named by the node, e.g. node
+            // "Customer" gives "Customer".
+            m_GxObject = Global.NodeName(m_TrnNode);
         }
         public override string LinkString()
         {
