@@ -294,9 +294,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				}
 			}
          
-			// When no prefix entry exists, baseClassName stays empty and the path
-			// "SystemAttributes/" is looked up, whose inner text is prepended.
-			return GetProperty("SystemAttributes/" + baseClassName) + propertyValue;
+			// When no prefix entry exists, baseClassName stays empty and nothing is prepended.
+			return (baseClassName != String.Empty ? GetProperty("SystemAttributes/" + baseClassName) : "") + propertyValue;
 		}
 
 		/// <summary>
@@ -337,7 +336,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			}
 			// The subtype prefix always comes first, then the base class value, then the key's own
 			// value.
-			return subtypePrefix + GetProperty("SystemAttributes/" + baseClassName) + propertyValue;
+			return subtypePrefix + (baseClassName != String.Empty ? GetProperty("SystemAttributes/" + baseClassName) : "") + propertyValue;
 		}
 
 		/// <summary>
@@ -414,9 +413,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			{
 			}
 
-			// This selects only the StandardActions node itself, so the comparison matches just
-			// the name "StandardActions" in any case.
-			foreach (XmlNode node in m_ConfigFile.SelectNodes("/config/StandardActions"))
+			// Compares the name in any case with each configured standard action.
+			foreach (XmlNode node in m_ConfigFile.SelectNodes("/config/StandardActions/*"))
 			{
 				if (name.ToLower() == node.Name.ToLower())
 				{
