@@ -31,6 +31,7 @@ namespace SyriVia.Patterns.PXWorkWith
             PatternInstanceElement elemDefinition = root.PatternPart.RootElement.SelectSingleElement("definition");
             if (elemDefinition != null)
             {
+                m_HasDefinition = true;
                 // Any value other than "true" (case-insensitive) counts as false; a missing
                 // allowDependencies attribute would throw here.
                 m_AllowDependencies = elemDefinition.Attributes["allowDependencies"].ToString().ToLower() == "true" ? true : false;
@@ -94,7 +95,7 @@ namespace SyriVia.Patterns.PXWorkWith
         {
             get
             {
-                // Never set in this class, so it always returns false.
+                // True when the pattern instance contains a definition element.
                 return this.m_HasDefinition;
             }
         }
