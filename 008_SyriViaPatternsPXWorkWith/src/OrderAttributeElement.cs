@@ -186,7 +186,7 @@ namespace SyriVia.Patterns.PXWorkWith
             // Only the reference is read here. The attribute object is resolved later, on the
             // first read of Name.
             this.m_NameReference = element.Attributes.GetPropertyValue<KBObjectReference>("nameReference");
-            this.m_IsNameDefault = element.Attributes.IsPropertyDefault("name");
+            this.m_IsNameDefault = element.Attributes.IsPropertyDefault("nameReference");
 
             this.m_Description = element.Attributes.GetPropertyValue<string>("description");
             this.m_IsDescriptionDefault = element.Attributes.IsPropertyDefault("description");
