@@ -424,11 +424,11 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Only the reference is read here. The Attribute is looked up on first access to
 			// GroupByUpTo.
 			m_GroupByUpToReference					= element.Attributes.GetPropertyValue<KBObjectReference>("groupByUpToReference");
-			m_IsGroupByUpToDefault					= element.Attributes.IsPropertyDefault("groupByUpTo");
+			m_IsGroupByUpToDefault					= element.Attributes.IsPropertyDefault("groupByUpToReference");
 
 			// Only the reference is read here. DescriptionAttribute resolves it on first read.
 			m_DescriptionAttributeReference			= element.Attributes.GetPropertyValue<KBObjectReference>("descriptionAttributeReference");
-			m_IsDescriptionAttributeDefault			= element.Attributes.IsPropertyDefault("descriptionAttribute");
+			m_IsDescriptionAttributeDefault			= element.Attributes.IsPropertyDefault("descriptionAttributeReference");
 
             foreach(PatternInstanceElement childElement in element.Children)
             {
