@@ -253,7 +253,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			m_Condition = element.Attributes.GetPropertyValue<string>("condition");
 			m_IsConditionDefault = element.Attributes.IsPropertyDefault("condition");
 			m_GxObjectReference = element.Attributes.GetPropertyValue<KBObjectReference>("gxObjectReference");
-			m_IsGxObjectDefault = element.Attributes.IsPropertyDefault("gxObject");
+			m_IsGxObjectDefault = element.Attributes.IsPropertyDefault("gxObjectReference");
 			foreach (PatternInstanceElement childElement in element.Children)
 			{
 				switch (childElement.Name)
