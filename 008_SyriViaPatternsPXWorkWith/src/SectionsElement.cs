@@ -131,7 +131,8 @@ namespace SyriVia.Patterns.PXWorkWith
 			{
 				m_SecurityTab = value;
 				// Setting the tab also makes this object its Parent.
-				m_SecurityTab.Parent = this;
+				if (m_SecurityTab != null)
+					m_SecurityTab.Parent = this;
 			}
 		}
 		/// <summary>
