@@ -326,7 +326,7 @@ namespace SyriVia.Patterns.PXWorkWith
             m_IsTitleDefault = element.Attributes.IsPropertyDefault("Title");
             // Only the reference is read. Domain and DomainName resolve from it on demand.
             m_DomainReference = element.Attributes.GetPropertyValue<KBObjectReference>("DomainReference");
-            m_IsDomainDefault = element.Attributes.IsPropertyDefault("Domain");
+            m_IsDomainDefault = element.Attributes.IsPropertyDefault("DomainReference");
             m_RuleValue = element.Attributes.GetPropertyValue<string>("RuleValue");
             m_IsRuleValueDefault = element.Attributes.IsPropertyDefault("RuleValue");
             m_RuleCondition = element.Attributes.GetPropertyValue<string>("RuleCondition");
