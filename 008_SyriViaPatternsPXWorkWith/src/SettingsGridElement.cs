@@ -930,7 +930,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Initialize and are resolved from this reference on first access to
 			// EmptyDataSetBackground or EmptyDataSetBackgroundName.
 			m_EmptyDataSetBackgroundReference = element.Attributes.GetPropertyValue<KBObjectReference>("EmptyDataSetBackgroundReference");
-			m_IsEmptyDataSetBackgroundDefault = element.Attributes.IsPropertyDefault("EmptyDataSetBackground");	
+			m_IsEmptyDataSetBackgroundDefault = element.Attributes.IsPropertyDefault("EmptyDataSetBackgroundReference");	
 
 			m_ColumnsDescriptionsPosition = element.Attributes.GetPropertyValue<string>("ColumnsDescriptionsPosition");		
 			m_IsColumnsDescriptionsPositionDefault = element.Attributes.IsPropertyDefault("ColumnsDescriptionsPosition");	
