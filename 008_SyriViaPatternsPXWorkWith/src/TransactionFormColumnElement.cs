@@ -492,7 +492,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		public DocumentationContentElement AddDocumentationContent()
 		{
 			DocumentationContentElement documentationElement = new DocumentationContentElement();
-			m_Items.Add(documentationElement);
+			m_Documentation.Add(documentationElement);
 			return documentationElement;
 		}
 
