@@ -875,7 +875,7 @@ namespace SyriVia.Patterns.PXWorkWith
         public DocumentationContentElement AddDocumentationContent()
         {
             DocumentationContentElement newItem = new DocumentationContentElement();
-            m_Items.Add(newItem);
+            m_Documentation.Add(newItem);
             return newItem;
         }
 
