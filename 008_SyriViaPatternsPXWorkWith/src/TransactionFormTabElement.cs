@@ -550,7 +550,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		public DocumentationContentElement AddDocumentationContent()
 		{
 			DocumentationContentElement result = new DocumentationContentElement();
-			m_Items.Add(result);
+			m_Documentation.Add(result);
 			return result;
 		}
 
