@@ -519,7 +519,7 @@ namespace SyriVia.Patterns.PXWorkWith
       public DocumentationContentElement AddDocumentationContent()
       {
          DocumentationContentElement child = new DocumentationContentElement();
-         m_Items.Add(child);
+         Documentation.Add(child);
          return child;
       }
 
@@ -568,8 +568,6 @@ namespace SyriVia.Patterns.PXWorkWith
          }
          else
          {
-            // Reached also by DocumentationContentElement, which is not one of the accepted item
-            // types.
             throw new PatternInstanceException(String.Format("An object of an unexpected type {0} was added as child of {1}.", e.Data.GetType(), GetType()));
          }
       }
