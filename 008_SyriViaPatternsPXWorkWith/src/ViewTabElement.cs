@@ -497,7 +497,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			// Only the reference is read. m_Image stays null, so the Image getter resolves the
 			// object on first use.
 			m_ImageReference = element.Attributes.GetPropertyValue<KBObjectReference>("imageReference");
-			m_IsImageDefault = element.Attributes.IsPropertyDefault("image");
+			m_IsImageDefault = element.Attributes.IsPropertyDefault("imageReference");
 			m_ColumnsStyle = element.Attributes.GetPropertyValue<string>("columnsStyle");
 			m_IsColumnsStyleDefault = element.Attributes.IsPropertyDefault("columnsStyle");
 			m_RowsStyle = element.Attributes.GetPropertyValue<string>("rowsStyle");
