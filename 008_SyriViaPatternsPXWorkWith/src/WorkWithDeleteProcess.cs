@@ -12,7 +12,7 @@ namespace SyriVia.Patterns.PXWorkWith
     {
         public override void UpdateParentObject(KBObject parent, PatternInstance instance)
         {
-            // Stays null when no instance is given; the updater checks below then receive null.
+            // Stays null when no instance is given; the updaters below are then skipped.
             PXWorkWithInstance currentPatternInstance = null;
             if (instance != null)
             {
@@ -20,9 +20,10 @@ namespace SyriVia.Patterns.PXWorkWith
             }
             base.UpdateParentObject(parent, instance);
 
-            // Both global configs are reloaded from this instance's model before any updater runs,
+            // Both global configs are reloaded from this instance's model (the parent's when no instance
+            // is given) before any updater runs,
             // so the cleanup reads this model's settings and not ones left by an earlier instance.
-            PXWorkWithSettings Model = PXWorkWithSettings.Get(instance.Model);
+            PXWorkWithSettings Model = PXWorkWithSettings.Get(instance != null ? instance.Model : parent.Model);
             GlobalConfigGeneral.FromXml(Model.ToXmlDocument());
             GlobalWorkWithConfig.FromXml(Model.ToXmlDocument());
 
@@ -37,9 +38,9 @@ namespace SyriVia.Patterns.PXWorkWith
 
             // Each generated part is deleted only when its updater says this instance would
             // generate it.
-            if (SmartDeviceUpdater.CheckToGenerate(currentPatternInstance))
+            if (currentPatternInstance != null && SmartDeviceUpdater.CheckToGenerate(currentPatternInstance))
                 SmartDeviceUpdater.Delete(currentPatternInstance);
-            if (PXFlowControllerUpdater.CheckToGenerate(currentPatternInstance))
+            if (currentPatternInstance != null && PXFlowControllerUpdater.CheckToGenerate(currentPatternInstance))
                 PXFlowControllerUpdater.Delete(currentPatternInstance);
         }
     }
