@@ -815,7 +815,7 @@ namespace SyriVia.Patterns.PXWorkWith
 
                 codeElement = new CodeElement();
                 codeElement.Type = "LoadGridCode";
-                codeElement.Data = "If not &" + parentIdAttName + ".IsEmpty()\r\n\t&" + definitionSystemAtt + " = " + procOAVId + ".Udp(" + AddParametersAsVariables(parentTrn.Structure.Root.Attributes) + " ,&" + parentIdAttName + ")\r\n\t&" + parentValueAttName + ".Clear()\r\n\tFor Each\r\n\t\tWhere " + idAttName + " = &" + definitionSystemAtt + "\r\n\t\t&" + parentValueAttName + ".additem(" + valueAttName + "," + descriptionValueAttName + ")\r\n\tEndFor\r\n\t&" + categoryAttName + ".Enabled = 0\r\nElse\r\n\t&" + parentValueAttName + ".Clear()\r\n\t&" + categoryAttName + ".Enabled = 1\r\nEndIf\r\n";
+                codeElement.Data = "If not &" + parentIdAttName + ".IsEmpty()\r\n\t&" + definitionSystemAtt + " = " + procOAVId + ".Udp(" + AddParametersAsVariables(parentTrn.Structure.Root.PrimaryKey) + " ,&" + parentIdAttName + ")\r\n\t&" + parentValueAttName + ".Clear()\r\n\tFor Each\r\n\t\tWhere " + idAttName + " = &" + definitionSystemAtt + "\r\n\t\t&" + parentValueAttName + ".additem(" + valueAttName + "," + descriptionValueAttName + ")\r\n\tEndFor\r\n\t&" + categoryAttName + ".Enabled = 0\r\nElse\r\n\t&" + parentValueAttName + ".Clear()\r\n\t&" + categoryAttName + ".Enabled = 1\r\nEndIf\r\n";
 
                 sectionElement.Codes.Add(codeElement);
             }
