@@ -817,8 +817,9 @@ namespace SyriVia.Patterns.PXSynchronization
 
         private void AssociatedInstance_InstanceChanged(object sender, InstanceChangedEventArgs args)
         {
-            // Only the cache entry is removed; this object stays subscribed and keeps its
-            // settings, so callers still holding it see old data after a change.
+            // The cache entry is removed and this object unsubscribed; it keeps its settings, so
+            // callers still holding it see old data after a change.
+            args.Instance.PatternPart.InstanceChanged -= AssociatedInstance_InstanceChanged;
             args.Instance.ResetProperty(k_CacheProperty);
         }
 

@@ -163,6 +163,7 @@ namespace SyriVia.Patterns.PXComposer
 
 		void AssociatedInstance_InstanceChanged(object sender, InstanceChangedEventArgs args)
 		{
+			args.Instance.PatternPart.InstanceChanged -= AssociatedInstance_InstanceChanged;
 			args.Instance.ResetProperty(k_CacheProperty);
 		}
 

@@ -578,6 +578,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 
         void AssociatedInstance_InstanceChanged(object sender, InstanceChangedEventArgs args)
         {
+            args.Instance.PatternPart.InstanceChanged -= AssociatedInstance_InstanceChanged;
             args.Instance.ResetProperty(k_CacheProperty);
         }
 

@@ -1202,6 +1202,7 @@ namespace SyriVia.Patterns.PXWorkWith
 
         private void AssociatedInstance_InstanceChanged(object sender, InstanceChangedEventArgs args)
         {
+            args.Instance.PatternPart.InstanceChanged -= AssociatedInstance_InstanceChanged;
             args.Instance.ResetProperty(k_CacheProperty);
         }
         #endregion
