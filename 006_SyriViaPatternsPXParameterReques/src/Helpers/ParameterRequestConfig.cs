@@ -106,7 +106,7 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
             }
             
             //older config templates
-            foreach (XmlNode node in m_ConfigFile.SelectNodes("/config/StandardActions"))
+            foreach (XmlNode node in m_ConfigFile.SelectNodes("/config/StandardActions/*"))
             {
                 if (name.ToLower() == node.Name.ToLower())
                 {
@@ -135,9 +135,9 @@ namespace SyriVia.Patterns.PXParameterRequest.Helpers
             }
 
             //older config templates
-            foreach (XmlNode node in m_ConfigFile.SelectNodes("/config/StandardActions"))
+            foreach (XmlNode node in m_ConfigFile.SelectNodes("/config/StandardActions/*"))
             {
-                if (name.ToLower() == node.Name.ToLower() && node.SelectSingleNode("Internal").InnerText == "true")
+                if (name.ToLower() == node.Name.ToLower() && node.SelectSingleNode("Internal") != null && node.SelectSingleNode("Internal").InnerText == "true")
                 {
                     return true;
                 }
