@@ -748,7 +748,8 @@ namespace SyriVia.Patterns.PXParameterRequest
 			set 
 			{
 				m_Link = value;
-				m_Link.Parent = this;
+				if (m_Link != null)
+					m_Link.Parent = this;
 			}
 		}
 
