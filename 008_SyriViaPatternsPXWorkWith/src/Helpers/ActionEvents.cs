@@ -77,10 +77,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
         {
             foreach (ActionEvent ae in this)
             {
-                // Returns the setting of the first multi-row action only; later multi-row actions
-                // are never checked.
-                if ((ae is MultiRowActionEvent))
-                    return Global.AttributeValue(ae.m_Node, "clearRowSelectionAfterExecution").ToLower() == "true";
+                if ((ae is MultiRowActionEvent) && Global.AttributeValue(ae.m_Node, "clearRowSelectionAfterExecution").ToLower() == "true")
+                    return true;
             }
             return false;
         }

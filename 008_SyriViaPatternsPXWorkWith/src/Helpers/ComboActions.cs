@@ -117,11 +117,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		{
 			foreach (ComboAction action in this)
 			{
-				if (action is MultiRowComboAction)
+				if (action is MultiRowComboAction && Global.AttributeValue(action.m_Node, "clearRowSelectionAfterExecution").ToLower() == "true")
 				{
-					// Returns the setting of the first multi-row action only; later actions in the
-					// same list are not consulted.
-					return (Global.AttributeValue(action.m_Node, "clearRowSelectionAfterExecution").ToLower() == "true");
+					return true;
 				}
 			}
 			return false;

@@ -139,11 +139,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		{
 			foreach(ImageAction current in this)
 			{
-				if (current is MultiRowImageAction)
+				if (current is MultiRowImageAction && Global.AttributeValue(current.m_Node, "clearRowSelectionAfterExecution").ToLower() == "true")
 				{
-                    // Only the first multi-row action is checked; the method returns its setting
-                    // without looking at the others.
-                    return Global.AttributeValue(current.m_Node, "clearRowSelectionAfterExecution").ToLower() == "true";
+                    return true;
 				}
 			}
 			return false;
