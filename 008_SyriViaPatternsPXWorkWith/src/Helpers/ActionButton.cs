@@ -455,11 +455,10 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				if (forceGridLoad)
 				{
 					// A custom previousCodeGridSave replaces the standard subroutine calls and
-					// takes priority over grid state; note it passes the field m_ForceGridLoad,
-					// not the forceGridLoad argument.
+					// takes priority over grid state.
 					if (SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(this.m_Node, "previousCodeGridSave") != string.Empty)
 					{
-						return GlobalWW.SaveGridSubrutine(this.m_Node.SelectSingleNode("attributes"), this.m_ContainerName, hasMultiRowActionsWithSelectionRow, m_ForceGridLoad, SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(this.m_Node, "previousCodeGridSave"), "");
+						return GlobalWW.SaveGridSubrutine(this.m_Node.SelectSingleNode("attributes"), this.m_ContainerName, hasMultiRowActionsWithSelectionRow, forceGridLoad, SyriVia.Patterns.PXTools.Helper.Global.AttributeValue(this.m_Node, "previousCodeGridSave"), "");
 					}
 					if (needGridState)
 					{
