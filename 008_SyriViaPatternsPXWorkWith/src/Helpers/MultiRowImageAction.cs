@@ -111,7 +111,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			}
 			if (m_SaveRows != "Execute on Each Line")
 			{
-				lcOut += callString.Indent(indentLevel);
+				lcOut += callString.Indent(indentLevel) + "\r\n";
 			}
 			else
 			{
@@ -144,10 +144,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 						indentLevel--;
 						lcOut += "EndIf".Indent(indentLevel) + "\r\n";
 					}
-					// Closes the selection If only when one was opened. This relies on
-					// "selectRows" being exactly "All Rows", "Selected Rows" or "Unselected Rows";
-					// any other value closes an If that was never opened.
-					if (Global.AttributeValue(m_Node, "selectRows") != "All Rows")
+					// Closes the selection If only when one was opened.
+					if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows" || Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
 					{
 						indentLevel--;
 						lcOut += "EndIf".Indent(indentLevel) + "\r\n";
@@ -180,7 +178,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 						indentLevel--;
 						lcOut += "EndIf".Indent(indentLevel) + "\r\n";
 					}
-					if (Global.AttributeValue(m_Node, "selectRows") != "All Rows")
+					if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows" || Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
 					{
 						indentLevel--;
 						lcOut += "EndIf".Indent(indentLevel) + "\r\n";
