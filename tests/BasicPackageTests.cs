@@ -30,10 +30,11 @@ namespace PXTools.Tests
 		public void SaveSystemObjectsRecordsTheGeneratedPanelsAndTransactionsWithTheirFolder()
 		{
 			var model = Host.Load("Sample/KB.xml");
+			Transaction.GetAll(model).Single(t => t.Name == "Customer").Description = "The \"best\" customers";
 			Host.Run(model, Program.RunCommand, "PXToolsBasic", "SaveSystemObjects");
 			var source = Procedure.GetAll(model).Single(p => p.Name == "SaveSystemObjects").ProcedurePart.Source;
 			Assert.Contains("&SystemObjectName           = \"HomePanel\"\r\n&SystemObjectDescription    = \"Home\"\r\n&SystemModuleName           = \"Sales\"\r\n&SystemObjectType           = ObjectType.WebPanel", source);
-			Assert.Contains("&SystemObjectName           = \"Customer\"\r\n&SystemObjectDescription    = \"Customers\"\r\n&SystemModuleName           = \"Sales\"\r\n&SystemObjectType           = ObjectType.Transaction", source);
+			Assert.Contains("&SystemObjectName           = \"Customer\"\r\n&SystemObjectDescription    = \"The \" + '\"' + \"best\" + '\"' + \" customers\"\r\n&SystemModuleName           = \"Sales\"\r\n&SystemObjectType           = ObjectType.Transaction", source);
 			Assert.DoesNotContain("AppMasterPage", source);
 			Assert.DoesNotContain("HPEXE_Home", source);
 		}

@@ -96,6 +96,8 @@ namespace PXTools.Tests
 			var panels = BuildBehindTheCheck(model);
 			Assert.Equal(new[] { "MPPopup", "MPPopup", null }, panels.Select(MasterPage));
 			Assert.Equal(new[] { "Main", "Main", "Charts" }, panels.Select(p => string.Join(",", p.Categories.Select(c => c.Name))));
+			root.SelectSingleElement("level[1]").Attributes["theme"] = "Nope";
+			Assert.Equal("Invalid Theme Nope", Assert.Throws<PatternApplicationException>(() => BuildBehindTheCheck(model)).Message);
 			root.SelectSingleElement("level[2]").Attributes["masterPage"] = "Nope";
 			var ex = Assert.Throws<PatternApplicationException>(() => BuildBehindTheCheck(model));
 			Assert.Equal("Invalid MasterPage Nope", ex.Message);

@@ -93,6 +93,9 @@ namespace PXTools.Tests
 
 			level.Attributes["masterPage"] = "Missing";
 			Assert.Contains("Invalid MasterPage Missing", Assert.ThrowsAny<Exception>(() => BuildPanels(model)).Message);
+			level.Attributes["masterPage"] = "<none>";
+			level.Attributes["theme"] = "Missing";
+			Assert.Contains("Invalid Theme Missing", Assert.ThrowsAny<Exception>(() => BuildPanels(model)).Message);
 		}
 
 		[Fact]
@@ -136,6 +139,7 @@ namespace PXTools.Tests
 			Assert.Equal("True", level.Attributes["generateWeb"].Value);
 			Assert.NotNull(level.SelectSingleNode("layouts/layout[@platform='Web']/attributes/attribute[@name='CustomerId']"));
 			Assert.NotNull(level.SelectSingleNode("layouts/layout[@platform='Web']/grid/attribute[@name='CustomerName']"));
+			Assert.Equal("CheckDates", level.SelectSingleNode("calls/call/@subroutine")?.Value);
 			Program.Instance(model, P, "AskDates").PatternPart.LoadXml(LoadXml(file));
 			Assert.Contains("Action: Report (Call ShowReport)", Host.Run(model, Program.Show, P, "AskDates"));
 		}

@@ -91,6 +91,12 @@ namespace PXTools.Tests
 			Assert.Contains("CustomerUpdNode = GetNodeId() if &SynchronizationRemoteNodeId.IsEmpty() on BeforeInsert, BeforeUpdate;", rules);
 			Assert.Equal("MaxStr", transaction.Variables.GetVariable("SynchronizationRecordDescription").DomainBasedOn.Name);
 			Assert.Equal("SynchronizationNodeId", transaction.Variables.GetVariable("SynchronizationRemoteNodeId").AttributeBasedOn.Name);
+			// No record description and neither updated-by column: the template writes no rule.
+			var note = Program.Instance(model, Pattern, "Note");
+			var bare = new PXSynchronizationInstance(note) { SupportUpdatedDateTime = "False", SupportUpdatedNodeId = "False" };
+			bare.RecordDescription.Value = "";
+			SynchronizationTransactionUpdater.Apply(note, bare, (Transaction)note.KBObject);
+			Assert.True(note.KBObject.GetPropertyValue<bool>("idISBUSINESSCOMPONENT"));
 		}
 
 		[Fact]

@@ -172,6 +172,11 @@ namespace PXTools.Tests
 			Assert.True(trn.GetPropertyValue<bool>("idISBUSINESSCOMPONENT"));
 			Assert.NotNull(trn.Structure.Root.Attributes.FirstOrDefault(a => a.Name == "InvoiceUpdatedAt"));
 			Assert.NotNull(trn.Variables.GetVariable("AuditInvoiceLineQtyNew"));
+
+			var tab = instance.PatternPart.RootElement.SelectSingleElement("transaction/layouts/layout").Children.AddNewElement("tabs").Children.AddNewElement("tab");
+			foreach (var name in new[] { "InvoiceDate", "InvoiceLineQty" })
+				tab.Children.AddNewElement("attribute").Attributes["name"] = name;
+			Assert.Contains("contains subLevel attributes", Assert.ThrowsAny<Exception>(() => ApplyToTransaction(instance)).Message);
 		}
 
 		[Fact]
