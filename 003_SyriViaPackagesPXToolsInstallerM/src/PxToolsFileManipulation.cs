@@ -642,12 +642,12 @@ namespace SyriVia.Packages.PXTools.InstallerManager
       // makensisw.exe is started without waiting and without checking the exit code, so this
       // method returns before compilation ends.
       NsisPath += "/makensisw.exe";
-      System.Diagnostics.Process noname = new System.Diagnostics.Process();
+      System.Diagnostics.Process nsisProcess = new System.Diagnostics.Process();
 
-      noname.EnableRaisingEvents = false;
-      noname.StartInfo.FileName = NsisPath;
-      noname.StartInfo.Arguments = '"' + currentSetup + "/SyriViaServerInstaller.nsi" + '"';
-      noname.Start();
+      nsisProcess.EnableRaisingEvents = false;
+      nsisProcess.StartInfo.FileName = NsisPath;
+      nsisProcess.StartInfo.Arguments = '"' + currentSetup + "/SyriViaServerInstaller.nsi" + '"';
+      nsisProcess.Start();
     }
 
     /// <summary>
