@@ -252,10 +252,10 @@ namespace SyriVia.Packages.PXTools.InstallerManager
       // With no category, every file is included. With a category, a file is included in three
       // cases: a KB object of the same name has that category, the matching objects have no
       // categories at all, or no object matches and includeIfNotFoundInKB is set.
-      bool recorce = true;
+      bool include = true;
       if (kbTargetCategory != null)
       {
-        recorce = false;
+        include = false;
 
         // The lookup name is everything before the first dot, lowercased. For example,
         // "aorders.dll" is looked up as "aorders".
@@ -294,33 +294,33 @@ namespace SyriVia.Packages.PXTools.InstallerManager
 
                 if (cat.Key == kbTargetCategory.Key)
                 {
-                  recorce = true;
+                  include = true;
                   break;
                 }
               }
             }
           }
 
-          if (!(recorce))
+          if (!(include))
           {
             // A match that does carry categories, none of which is the target, stays excluded.
             if ((FoundInList) && (!ObjhasCategories))
             {
               OutputWindow.WriteLine("File found in KB without any Category " + fileName + "...included");
-              recorce = true;
+              include = true;
             }
           }
         }
-        if (!(recorce) && !(FoundInList))
+        if (!(include) && !(FoundInList))
         {
           if (includeIfNotFoundInKB)
           {
             OutputWindow.WriteLine("File not found in KB " + fileName + "...included");
-            recorce = true;
+            include = true;
           }
         }
       }
-      return recorce;
+      return include;
     }
 
     public static bool CopyFile(string auxKbPath, string currentSetup, string file)
