@@ -521,12 +521,12 @@ namespace SyriVia.Patterns.PXComposer
 
 			// Reading element-specific values
 
-			m_ElementName = (string)element.Name;
+			m_ElementName = element.Name;
 
 			// Each default flag is taken from the stored element rather than from whether a value
 			// was found. A value stored as default therefore loads as default and is left out
 			// again on the next save.
-			m_CallType = (string)element.Attributes.GetPropertyValue<string>("callType");
+			m_CallType = element.Attributes.GetPropertyValue<string>("callType");
 			m_IsCallTypeDefault = element.Attributes.IsPropertyDefault("callType");
 			// Only the reference is read here; the object itself is resolved on first access to
 			// GxObject.
@@ -534,23 +534,23 @@ namespace SyriVia.Patterns.PXComposer
 			m_IsGxObjectDefault = element.Attributes.IsPropertyDefault("gxObject");
 			m_ExternalObjectReference = (KBObjectReference)element.Attributes.GetPropertyValue<KBObjectReference>("externalObjectReference");
 			m_IsExternalObjectDefault = element.Attributes.IsPropertyDefault("externalObject");
-			m_Subroutine = (string)element.Attributes.GetPropertyValue<string>("subroutine");
+			m_Subroutine = element.Attributes.GetPropertyValue<string>("subroutine");
 			m_IsSubroutineDefault = element.Attributes.IsPropertyDefault("subroutine");
-			m_Event = (string)element.Attributes.GetPropertyValue<string>("event");
+			m_Event = element.Attributes.GetPropertyValue<string>("event");
 			m_IsEventDefault = element.Attributes.IsPropertyDefault("event");
-			m_Target = (string)element.Attributes.GetPropertyValue<string>("target");
+			m_Target = element.Attributes.GetPropertyValue<string>("target");
 			m_IsTargetDefault = element.Attributes.IsPropertyDefault("target");
-			m_EvaluateLink = (string)element.Attributes.GetPropertyValue<string>("evaluateLink");
+			m_EvaluateLink = element.Attributes.GetPropertyValue<string>("evaluateLink");
 			m_IsEvaluateLinkDefault = element.Attributes.IsPropertyDefault("evaluateLink");
-			m_PopupWidth = (string)element.Attributes.GetPropertyValue<string>("popupWidth");
+			m_PopupWidth = element.Attributes.GetPropertyValue<string>("popupWidth");
 			m_IsPopupWidthDefault = element.Attributes.IsPropertyDefault("popupWidth");
-			m_PopupHeight = (string)element.Attributes.GetPropertyValue<string>("popupHeight");
+			m_PopupHeight = element.Attributes.GetPropertyValue<string>("popupHeight");
 			m_IsPopupHeightDefault = element.Attributes.IsPropertyDefault("popupHeight");
-			m_PopupBehaviour = (string)element.Attributes.GetPropertyValue<string>("popupBehaviour");
+			m_PopupBehaviour = element.Attributes.GetPropertyValue<string>("popupBehaviour");
 			m_IsPopupBehaviourDefault = element.Attributes.IsPropertyDefault("popupBehaviour");
-			m_Condition = (string)element.Attributes.GetPropertyValue<string>("condition");
+			m_Condition = element.Attributes.GetPropertyValue<string>("condition");
 			m_IsConditionDefault = element.Attributes.IsPropertyDefault("condition");
-			m_PreviousCode = (string)element.Attributes.GetPropertyValue<string>("previousCode");
+			m_PreviousCode = element.Attributes.GetPropertyValue<string>("previousCode");
 			m_IsPreviousCodeDefault = element.Attributes.IsPropertyDefault("previousCode");
 
 			// Loading children
@@ -1004,7 +1004,7 @@ namespace SyriVia.Patterns.PXComposer
 
 			// Reading element-specific values
 
-			m_ElementName = (string)element.Name;
+			m_ElementName = element.Name;
 
 
 			// Loading children
