@@ -83,7 +83,7 @@ namespace SyriVia.Packages.PXTools.InstallerManager
 
     public static int CountReorgs(string currentPath)
     {
-      string currentSetup;
+      string reorgText;
 
       // A missing counter file means no reorg has been stored, so the count is 0. An empty file
       // gives a null line, which Convert.ToInt32 also turns into 0. A non-numeric line throws.
@@ -94,13 +94,13 @@ namespace SyriVia.Packages.PXTools.InstallerManager
       {
         StreamReader sr;
         sr = File.OpenText(currentPath);
-        currentSetup = sr.ReadLine();
+        reorgText = sr.ReadLine();
         sr.Close();
       }
       else
-        currentSetup = "0";
+        reorgText = "0";
       
-      int currentReorg = Convert.ToInt32(currentSetup);
+      int currentReorg = Convert.ToInt32(reorgText);
       return currentReorg;
     }
 
