@@ -330,7 +330,7 @@ namespace SyriVia.Patterns.PXSynchronization
 			m_ElementName = element.Name;
 			foreach (PatternInstanceElement child in element.Children)
 			{
-				string name = (string)child.Name;
+				string name = child.Name;
 				switch (name)
 				{
 					case "Template":
@@ -457,7 +457,7 @@ namespace SyriVia.Patterns.PXSynchronization
 
 		public PXSynchronizationSettings Clone()
 		{
-			PXSynchronizationSettings clone = new PXSynchronizationSettings((KBModel)this.Model);
+			PXSynchronizationSettings clone = new PXSynchronizationSettings(this.Model);
 			clone.Template = this.Template.Clone();
 			clone.Attributes = this.Attributes.Clone();
 			clone.Prefixs = this.Prefixs.Clone();
