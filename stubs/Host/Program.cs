@@ -256,10 +256,10 @@ namespace PXToolsHost
 			var commands = helper?.GetCommands(element) ?? new IPatternEditorCommand[0];
 			var command = commands.FirstOrDefault(c => c.Text.TrimEnd('.') == args[3].TrimEnd('.')) ?? throw new ArgumentException("no command " + args[3] + " on " + args[2] + " (" + string.Join(", ", commands.Select(c => c.Text)) + ")");
 			var status = new CommandStatus();
-			var data_ = new CommandData(element);
-			command.Query(data_, status);
+			var commandData = new CommandData(element);
+			command.Query(commandData, status);
 			Console.WriteLine(command.Text + ": " + status.State);
-			if (status.State == CommandState.Enabled) command.Exec(data_);
+			if (status.State == CommandState.Enabled) command.Exec(commandData);
 			foreach (var opened in UIServices.Objects.Opened) Console.WriteLine("opened " + opened.GetType().Name + " " + opened.Name);
 			Console.WriteLine(element.ToXml(new XmlDocument()).OuterXml);
 		}
