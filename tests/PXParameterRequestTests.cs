@@ -16,17 +16,17 @@ namespace PXTools.Tests
 {
 	public class PXParameterRequestTests
 	{
-		const string P = "PXParameterRequest";
-		static string Data(string file) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", P, file);
+		const string Pattern = "PXParameterRequest";
+		static string Data(string file) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", Pattern, file);
 		static KBModel Load() => Host.Load("Data/PXParameterRequest/KB.xml");
-		static PXParameterRequestInstance AskDates(KBModel model) => PXParameterRequestInstance.FastLoad(Program.Instance(model, P, "AskDates"));
+		static PXParameterRequestInstance AskDates(KBModel model) => PXParameterRequestInstance.FastLoad(Program.Instance(model, Pattern, "AskDates"));
 
 		[Fact]
 		public void ApplyCreatesTheInstanceOnTheTransaction()
 		{
 			var model = Load();
-			Host.Run(model, Program.Apply, P, "Customer");
-			var instance = Program.Instance(model, P, "Customer");
+			Host.Run(model, Program.Apply, Pattern, "Customer");
+			var instance = Program.Instance(model, Pattern, "Customer");
 			Assert.IsType<Transaction>(instance.Parent);
 			Assert.Equal("<instance><level name=\"Customer\"><layouts><layout platform=\"Web\" /></layouts></level></instance>", instance.PatternPart.ToXmlDocument().OuterXml);
 		}
@@ -35,8 +35,8 @@ namespace PXTools.Tests
 		public void BuildAndDeleteEndInTheLicenceRefusal()
 		{
 			var model = Load();
-			Assert.Throws<PXToolsLicenseException>(() => Host.Run(model, Program.Build, P, "AskDates"));
-			Assert.Throws<PXToolsLicenseException>(() => Host.Run(model, Program.Delete, P, "AskDates"));
+			Assert.Throws<PXToolsLicenseException>(() => Host.Run(model, Program.Build, Pattern, "AskDates"));
+			Assert.Throws<PXToolsLicenseException>(() => Host.Run(model, Program.Delete, Pattern, "AskDates"));
 		}
 
 		/// <summary>What the build does to the level panels after the check (BeforeSaveObjects, AfterSaveObjects), on one panel a level.</summary>
@@ -81,7 +81,7 @@ namespace PXTools.Tests
 		public void BuildFollowsTheLevelsOwnChoices()
 		{
 			var model = Load();
-			var level = Program.Instance(model, P, "AskDates").PatternPart.RootElement.SelectSingleElement("level[2]");
+			var level = Program.Instance(model, Pattern, "AskDates").PatternPart.RootElement.SelectSingleElement("level[2]");
 			level.Attributes["type"] = "Component";
 			level.Attributes["masterPage"] = "<none>";
 			level.Children.AddNewElement("categories");
@@ -120,12 +120,12 @@ namespace PXTools.Tests
 		public void ImportConvertsAnOldInstanceFile()
 		{
 			var model = Load();
-			Host.Run(model, Program.Import, P, Data("AskOld.PXParameterRequest.xml"));
-			var doc = Program.Instance(model, P, "PXParameterRequestAskOld").PatternPart.ToXmlDocument();
+			Host.Run(model, Program.Import, Pattern, Data("AskOld.PXParameterRequest.xml"));
+			var doc = Program.Instance(model, Pattern, "PXParameterRequestAskOld").PatternPart.ToXmlDocument();
 			Assert.Equal("Attribute:CustomerId", doc.SelectSingleNode("//variable/@basedOn").Value);
 			Assert.Equal("Image:ImagesOk", doc.SelectSingleNode("//action/@image").Value);
 			Assert.Null(doc.SelectSingleNode("//@description|//@domain|//@disabledImage"));
-			Assert.Contains("opened WebPanel PuPickCustomer", Host.Run(model, Program.Editor, P, "PXParameterRequestAskOld", "level[1]/variables/variable/prompt", "Open Object"));
+			Assert.Contains("opened WebPanel PuPickCustomer", Host.Run(model, Program.Editor, Pattern, "PXParameterRequestAskOld", "level[1]/variables/variable/prompt", "Open Object"));
 		}
 
 		[Fact]
@@ -134,14 +134,14 @@ namespace PXTools.Tests
 			var file = Path.GetTempFileName();
 			File.Copy(Data("OldInstance.xml"), file, true);
 			var model = Load();
-			Host.Run(model, Program.Upgrade, P, "instance", file);
+			Host.Run(model, Program.Upgrade, Pattern, "instance", file);
 			var level = LoadXml(file).SelectSingleNode("/instance/level");
 			Assert.Equal("True", level.Attributes["generateWeb"].Value);
 			Assert.NotNull(level.SelectSingleNode("layouts/layout[@platform='Web']/attributes/attribute[@name='CustomerId']"));
 			Assert.NotNull(level.SelectSingleNode("layouts/layout[@platform='Web']/grid/attribute[@name='CustomerName']"));
 			Assert.Equal("CheckDates", level.SelectSingleNode("calls/call/@subroutine")?.Value);
-			Program.Instance(model, P, "AskDates").PatternPart.LoadXml(LoadXml(file));
-			Assert.Contains("Action: Report (Call ShowReport)", Host.Run(model, Program.Show, P, "AskDates"));
+			Program.Instance(model, Pattern, "AskDates").PatternPart.LoadXml(LoadXml(file));
+			Assert.Contains("Action: Report (Call ShowReport)", Host.Run(model, Program.Show, Pattern, "AskDates"));
 		}
 
 		[Fact]
@@ -150,7 +150,7 @@ namespace PXTools.Tests
 			var file = Path.GetTempFileName();
 			File.Copy(Data("OldSettings.xml"), file, true);
 			var model = Load();
-			Host.Run(model, Program.Upgrade, P, "settings", file);
+			Host.Run(model, Program.Upgrade, Pattern, "settings", file);
 			Assert.Equal("Large", LoadXml(file).SelectSingleNode("/config/Platforms/Platform[Name='iPad']/Size").InnerText);
 			Assert.Equal(12, PXParameterRequestSettings.Get(model).ToXmlDocument().SelectNodes("/config/Platforms/Platform").Count);
 		}
@@ -161,8 +161,8 @@ namespace PXTools.Tests
 		public void TypeEditorsOfferTheValuesOfTheKBAndTheSettings()
 		{
 			var model = Load();
-			string Values(params string[] args) => Host.Run(model, Program.Types, new[] { P }.Concat(args).ToArray()).Replace("\r", "");
-			Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference");
+			string Values(params string[] args) => Host.Run(model, Program.Types, new[] { Pattern }.Concat(args).ToArray()).Replace("\r", "");
+			Host.Run(model, Program.Editor, Pattern, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference");
 			Assert.Equal("BigButton\nButton\n", Values("AskDates", "level[1]/actions/action", "buttonClass"));
 			Assert.Equal("CustomerId\nDateFrom\nDateTo\n", Values("AskDates", "level[1]/layouts/layout[1]/variableReference", "name"));
 			Assert.Equal("Web\nAny Android\n", Values("AskDates", "level[1]/layouts/layout[1]", "platform"));
@@ -174,7 +174,7 @@ namespace PXTools.Tests
 		public void CustomPropertiesComeFromTheChosenUserControl()
 		{
 			var model = Load();
-			string Properties(string path) => Host.Run(model, Program.Properties, P, "AskDates", "level[1]/" + path);
+			string Properties(string path) => Host.Run(model, Program.Properties, Pattern, "AskDates", "level[1]/" + path);
 			Assert.Contains("General\\Grid\\Carousel_Speed\n", Properties("layouts/layout[2]").Replace("\r", ""));
 			Assert.Contains("General\\Grid\\Carousel_Speed (hidden) (not applied)", Properties("layouts/layout[1]"));
 			Assert.Contains("General\\General\\Rating_Stars\n", Properties("variables/variable[1]/controlInfo").Replace("\r", ""));
@@ -185,12 +185,12 @@ namespace PXTools.Tests
 		public void VariablesAreImportedFromAnObjectAndSorted()
 		{
 			var model = Load();
-			Host.Run(model, Program.Editor, P, "AskDates", "level[1]/variables", "Import Variables", "AskDatesWP");
-			var variables = Program.Instance(model, P, "AskDates").PatternPart.RootElement.SelectSingleElement("level[1]/variables");
+			Host.Run(model, Program.Editor, Pattern, "AskDates", "level[1]/variables", "Import Variables", "AskDatesWP");
+			var variables = Program.Instance(model, Pattern, "AskDates").PatternPart.RootElement.SelectSingleElement("level[1]/variables");
 			Assert.Equal("Date", (string)variables.SelectSingleElement("variable[@name='DateTo'][@length]").Attributes["dataType"]);
 			Assert.Equal("Int", (string)variables.SelectSingleElement("variable[@name='Count']").Attributes["dataType"]);
 			Assert.Equal("Attribute:CustomerName", variables.ToXml(new System.Xml.XmlDocument()).SelectSingleNode("variable[@name='CustomerName']/@basedOn").Value);
-			Host.Run(model, Program.Editor, P, "AskDates", "level[1]/variables", "Sort Variables");
+			Host.Run(model, Program.Editor, Pattern, "AskDates", "level[1]/variables", "Sort Variables");
 			Assert.Equal(new[] { "Count", "CustomerId", "CustomerName", "DateFrom", "DateTo" }, variables.Children.Select(v => (string)v.Attributes["name"]).Distinct());
 		}
 
@@ -198,23 +198,23 @@ namespace PXTools.Tests
 		public void OpenCommandsOpenThePromptObjectAndItsInstance()
 		{
 			var model = Load();
-			Assert.Contains("opened WebPanel PuPickCustomer", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/variables/variable[3]/prompt", "Open Object"));
-			Assert.Contains("opened PatternInstance AskDates", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/variables/variable[3]/prompt", "Open Instance"));
+			Assert.Contains("opened WebPanel PuPickCustomer", Host.Run(model, Program.Editor, Pattern, "AskDates", "level[1]/variables/variable[3]/prompt", "Open Object"));
+			Assert.Contains("opened PatternInstance AskDates", Host.Run(model, Program.Editor, Pattern, "AskDates", "level[1]/variables/variable[3]/prompt", "Open Instance"));
 		}
 
 		[Fact]
 		public void NewReferencesTakeTheElementPickedInTheSelector()
 		{
 			var model = Load();
-			Assert.Contains("<variableReference name=\"DateTo\" />", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference", "DateTo"));
-			Assert.Contains("<variableReference />", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference"));
-			Assert.Contains("<actionReference name=\"Report\" />", Host.Run(model, Program.Editor, P, "AskDates", "level[1]/layouts/layout[1]", "add:actionReference", "Report"));
+			Assert.Contains("<variableReference name=\"DateTo\" />", Host.Run(model, Program.Editor, Pattern, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference", "DateTo"));
+			Assert.Contains("<variableReference />", Host.Run(model, Program.Editor, Pattern, "AskDates", "level[1]/layouts/layout[1]", "add:variableReference"));
+			Assert.Contains("<actionReference name=\"Report\" />", Host.Run(model, Program.Editor, Pattern, "AskDates", "level[1]/layouts/layout[1]", "add:actionReference", "Report"));
 		}
 
 		[Fact]
 		public void ShowCaptionsLevelsLayoutsAndActions()
 		{
-			var output = Host.Run(Load(), Program.Show, P, "AskDates");
+			var output = Host.Run(Load(), Program.Show, Pattern, "AskDates");
 			Assert.Contains("  Level (AskDates) (Web) (Smart Device)\n", output.Replace("\r", ""));
 			Assert.Contains("  Level (PickCustomer) (Web)\n", output.Replace("\r", ""));
 			Assert.Contains("Web Layout [icon]", output);

@@ -21,15 +21,15 @@ namespace PXTools.Tests
 	/// </summary>
 	public class PXWorkWithBuildTests
 	{
-		const string P = "PXWorkWith";
+		const string Pattern = "PXWorkWith";
 		const string Start = "/* Generated code start by PXWorkWith Pattern - Do not change */";
 
 		/// <summary>The Invoice instance the generator makes, with the choices a user sets in the editor.</summary>
 		static PatternInstance Invoice(out KBModel model)
 		{
 			model = Host.Load("Data/PXWorkWith/KB.xml");
-			Host.Run(model, Program.Apply, P, "Invoice");
-			var instance = Program.Instance(model, P, "Invoice");
+			Host.Run(model, Program.Apply, Pattern, "Invoice");
+			var instance = Program.Instance(model, Pattern, "Invoice");
 			var root = instance.PatternPart.RootElement;
 			var trn = root.SelectSingleElement("transaction");
 			foreach (var (name, value) in new[] { ("updateTransaction", "True"), ("masterPage", "<none>"), ("updateTransactionForm", "<default>"), ("auditData", "True"), ("attributesPrefix", "Invoice"), ("businessComponent", "True") })
@@ -43,7 +43,7 @@ namespace PXTools.Tests
 			var approve = level.SelectSingleElement("selection").Children.AddNewElement("actions").Children.AddNewElement("action");
 			foreach (var (name, value) in new[] { ("name", "Approve"), ("multiRowSelection", "True"), ("saveRows", "Execute on Each Line"), ("callType", "Link"), ("gxObjectReference", "WebPanel:ControllerInvoice") })
 				approve.Attributes[name] = value;
-			var audit = PatternSettings.Get(model, PatternEngine.GetPatternDefinition(P)).PatternPart.RootElement.SelectSingleElement("Audit").Children.AddNewElement("AuditAttributes").Children.AddNewElement("AuditAttribute");
+			var audit = PatternSettings.Get(model, PatternEngine.GetPatternDefinition(Pattern)).PatternPart.RootElement.SelectSingleElement("Audit").Children.AddNewElement("AuditAttributes").Children.AddNewElement("AuditAttribute");
 			foreach (var (name, value) in new[] { ("AttributeSuffix", "UpdatedAt"), ("RuleValue", "ServerNow()"), ("RuleEvent", "BeforeUpdate"), ("Environment", "Business") })
 				audit.Attributes[name] = value;
 			return instance;
@@ -85,8 +85,8 @@ namespace PXTools.Tests
 		public void BuildAndDeleteEndInTheLicenceRefusal()
 		{
 			Invoice(out var model);
-			Assert.Throws<PXToolsLicenseException>(() => Host.Run(model, Program.Build, P, "Invoice"));
-			Assert.Throws<PXToolsLicenseException>(() => Host.Run(model, Program.Delete, P, "Invoice"));
+			Assert.Throws<PXToolsLicenseException>(() => Host.Run(model, Program.Build, Pattern, "Invoice"));
+			Assert.Throws<PXToolsLicenseException>(() => Host.Run(model, Program.Delete, Pattern, "Invoice"));
 		}
 
 		/// <summary>The instance model the build's steps read, from an instance with combo actions and confirm responses.</summary>
