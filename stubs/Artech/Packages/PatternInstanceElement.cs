@@ -53,9 +53,8 @@ namespace Artech.Packages.Patterns.Objects
 			var map = new Dictionary<XmlNode, PatternInstanceElement>();
 			var doc = new XmlDocument();
 			doc.AppendChild(ToXml(doc, map));
-			var context = doc.DocumentElement;
 			var result = new List<PatternInstanceElement>();
-			foreach (XmlNode n in context.SelectNodes(xpath))
+			foreach (XmlNode n in doc.DocumentElement.SelectNodes(xpath))
 				if (map.TryGetValue(n, out var e)) result.Add(e);
 			return result;
 		}
