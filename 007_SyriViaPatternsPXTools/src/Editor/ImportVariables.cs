@@ -48,34 +48,34 @@ namespace SyriVia.Patterns.PXTools.Editor
 			{
 				// The cast holds because the dialog is limited to work panel objects.
 				Artech.Genexus.Common.Objects.WorkPanel wp = (Artech.Genexus.Common.Objects.WorkPanel)obj;
-				foreach (Artech.Genexus.Common.Variable athin in wp.Variables.Variables)
+				foreach (Artech.Genexus.Common.Variable variable in wp.Variables.Variables)
 				{
 					// Standard variables are skipped, compared without case, so they are not added
 					// twice to the instance.
-					switch (athin.Name.ToLower())
+					switch (variable.Name.ToLower())
 					{
 						case "pgmdesc" :
 						case "pgmname" :
 						case "time" :
 						case "today" : break;
 						default : 
-                            PatternInstanceElement mParentElement = (PatternInstanceElement)BaseElement.Children.AddNewElement("variable");
-							mParentElement.Attributes["name"] = athin.Name;
-							mParentElement.Attributes["description"] = athin.Description;
+                            PatternInstanceElement variableElement = (PatternInstanceElement)BaseElement.Children.AddNewElement("variable");
+							variableElement.Attributes["name"] = variable.Name;
+							variableElement.Attributes["description"] = variable.Description;
 							// A domain is set when present; the attribute-based branch below is
 							// independent of it.
-							if (athin.DomainBasedOn != null)
-								mParentElement.Attributes["domain"] = athin.DomainBasedOn;
+							if (variable.DomainBasedOn != null)
+								variableElement.Attributes["domain"] = variable.DomainBasedOn;
 							// Variables based on an attribute take their type from it; otherwise
 							// type, length, decimals and sign are copied one by one.
-							if (athin.AttributeBasedOn != null)
-								mParentElement.Attributes["basedOn"] = athin.AttributeBasedOn;
+							if (variable.AttributeBasedOn != null)
+								variableElement.Attributes["basedOn"] = variable.AttributeBasedOn;
 							else
 							{
-								mParentElement.Attributes["dataType"] = eDBType2String(athin.Type);
-								mParentElement.Attributes["length"] = athin.Length.ToString();
-								mParentElement.Attributes["decimals"] = athin.Decimals.ToString();
-								mParentElement.Attributes["signed"] = athin.Signed;
+								variableElement.Attributes["dataType"] = eDBType2String(variable.Type);
+								variableElement.Attributes["length"] = variable.Length.ToString();
+								variableElement.Attributes["decimals"] = variable.Decimals.ToString();
+								variableElement.Attributes["signed"] = variable.Signed;
 							}
 							break;
 					}
