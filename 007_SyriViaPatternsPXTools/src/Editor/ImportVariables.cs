@@ -59,7 +59,7 @@ namespace SyriVia.Patterns.PXTools.Editor
 						case "time" :
 						case "today" : break;
 						default : 
-                            PatternInstanceElement variableElement = (PatternInstanceElement)BaseElement.Children.AddNewElement("variable");
+                            PatternInstanceElement variableElement = BaseElement.Children.AddNewElement("variable");
 							variableElement.Attributes["name"] = variable.Name;
 							variableElement.Attributes["description"] = variable.Description;
 							// A domain is set when present; the attribute-based branch below is
