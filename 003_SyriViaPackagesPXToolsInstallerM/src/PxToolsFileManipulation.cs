@@ -220,8 +220,8 @@ namespace SyriVia.Packages.PXTools.InstallerManager
         {
           // The file name is the last segment of the full path that GetFiles returns, split at
           // either separator.
-          string[] FileName = file.Split(@"\/".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-          string TrueFileName = FileName[FileName.Length - 1];
+          string[] PathSegments = file.Split(@"\/".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+          string TrueFileName = PathSegments[PathSegments.Length - 1];
           string destFileName = currentSetup + TrueFileName;
 
           if (IsTargetFile(TrueFileName, kbTargetCategory, true))
