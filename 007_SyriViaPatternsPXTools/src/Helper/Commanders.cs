@@ -50,19 +50,19 @@ namespace SyriVia.Patterns.PXTools.Helper
 		public string Script() 
 		{
 			string resultado = "";
-			string aux = "";
+			string script = "";
 
 			foreach (Commander oCommander in this.m_List)
 			{
-				aux += oCommander.Script(this.m_KBModel);
+				script += oCommander.Script(this.m_KBModel);
 			}
 
-			if (aux != String.Empty)
+			if (script != String.Empty)
 			{
 				// Wrapping happens only when at least one commander emits script code, so panels
 				// without commanders get no load or save calls. The load call must come before the
 				// joined script code and the save call after it.
-				resultado = "PLoadScripts.call(&Scripts )\r\n" + aux + "PSetScripts.call(&Scripts )\r\n";
+				resultado = "PLoadScripts.call(&Scripts )\r\n" + script + "PSetScripts.call(&Scripts )\r\n";
 			}
 			return resultado;
 		}
