@@ -181,12 +181,13 @@ namespace SyriVia.Patterns.PXTools.Helper
                 strButtonCode_Before = retval.Substring(0, positionSearch);
                 strButtonCode_After = retval.Substring(positionSearch + strCommandCode.Length);
 
-                // The target begins with one delimiter, so str is that delimiter and str2 is the
-                // trailing one. Targets are lowercase, which is why the command is lowered here.
-                string str = strCommandCode.Substring(0, strCommandCode.IndexOf(command.ToLower()));
-                string str2 = strCommandCode.Substring(str.Length + command.Length);
+                // The target begins with one delimiter, so leadingDelimiter is that delimiter and
+                // trailingDelimiter is the trailing one. Targets are lowercase, which is why the
+                // command is lowered here.
+                string leadingDelimiter = strCommandCode.Substring(0, strCommandCode.IndexOf(command.ToLower()));
+                string trailingDelimiter = strCommandCode.Substring(leadingDelimiter.Length + command.Length);
 
-                string code = str + replaceCode + str2;
+                string code = leadingDelimiter + replaceCode + trailingDelimiter;
 
                 retval = strButtonCode_Before + code + strButtonCode_After;
                 lastPosition = positionSearch + replaceCode.Length;
