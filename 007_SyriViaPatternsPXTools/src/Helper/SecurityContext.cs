@@ -161,18 +161,18 @@ namespace SyriVia.Patterns.PXTools.Helper
                         // description "Customer" and a node name "Orders" produce "Customer
                         // (Orders)".
                         XmlNode node = this.m_Node.ParentNode.ParentNode;
-                        string str2 = global::SyriVia.Patterns.PXTools.Helper.Global.NodeDescription(node) + " (" + global::SyriVia.Patterns.PXTools.Helper.Global.NodeName(this.m_Node) + ")";
+                        string description = global::SyriVia.Patterns.PXTools.Helper.Global.NodeDescription(node) + " (" + global::SyriVia.Patterns.PXTools.Helper.Global.NodeName(this.m_Node) + ")";
                         // The combined description is written between single quotes, so a quote
                         // inside a name or description ends the literal in the generated code.
-                        str = str + "&SecurityFunctionsXML = &SecurityFunctions.ToXml()\r\nPPEXE_AcSUV02.Call(!'' ,!'SecurityFunctions' ,&SecurityFunctionsXML )\r\nPPEXE_AcSUV01.Call(!'' ,!'SecurityObjectName' ,&Pgmname )\r\nPPEXE_AcSUV01.Call(!'' ,!'SecurityObjectDescription' ,!'" + str2 + "' )\r\n";
+                        str = str + "&SecurityFunctionsXML = &SecurityFunctions.ToXml()\r\nPPEXE_AcSUV02.Call(!'' ,!'SecurityFunctions' ,&SecurityFunctionsXML )\r\nPPEXE_AcSUV01.Call(!'' ,!'SecurityObjectName' ,&Pgmname )\r\nPPEXE_AcSUV01.Call(!'' ,!'SecurityObjectDescription' ,!'" + description + "' )\r\n";
                     }
                 }
                 str = str + "&SecurityObjectStructure.Name               = &Pgmname\r\n";
                 if ((this.m_Type == global::SyriVia.Patterns.PXTools.Helper.Global.ObjType.WorkWithSubordinate) || (this.m_Type == global::SyriVia.Patterns.PXTools.Helper.Global.ObjType.Tabular))
                 {
-                    XmlNode node2 = this.m_Node.ParentNode.ParentNode;
-                    string str3 = global::SyriVia.Patterns.PXTools.Helper.Global.NodeDescription(node2) + " (" + global::SyriVia.Patterns.PXTools.Helper.Global.NodeName(this.m_Node) + ")";
-                    str = str + "&SecurityObjectStructure.Description        = '" + str3 + "'\r\n";
+                    XmlNode node = this.m_Node.ParentNode.ParentNode;
+                    string description = global::SyriVia.Patterns.PXTools.Helper.Global.NodeDescription(node) + " (" + global::SyriVia.Patterns.PXTools.Helper.Global.NodeName(this.m_Node) + ")";
+                    str = str + "&SecurityObjectStructure.Description        = '" + description + "'\r\n";
                 }
                 else
                 {
