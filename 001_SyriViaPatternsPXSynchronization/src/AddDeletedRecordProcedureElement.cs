@@ -110,8 +110,7 @@ namespace SyriVia.Patterns.PXSynchronization
 		/// </summary>
 		public AddDeletedRecordProcedureElement Clone()
 		{
-			AddDeletedRecordProcedureElement clone = new AddDeletedRecordProcedureElement();
-			return clone;
+			return new AddDeletedRecordProcedureElement();
 		}
 	
 		IPXSynchronizationInstanceElement IPXSynchronizationInstanceElement.Clone()

@@ -111,8 +111,7 @@ namespace SyriVia.Patterns.PXSynchronization
 		/// </summary>
 		public DeleteProcedureElement Clone()
 		{
-			DeleteProcedureElement clone = new DeleteProcedureElement();
-			return clone;
+			return new DeleteProcedureElement();
 		}
 	
 		IPXSynchronizationInstanceElement IPXSynchronizationInstanceElement.Clone()

@@ -99,8 +99,7 @@ namespace SyriVia.Patterns.PXSynchronization
 		
 		public ExportProcedureElement Clone()
 		{
-			ExportProcedureElement clone = new ExportProcedureElement();
-			return clone;
+			return new ExportProcedureElement();
 		}
 	
 		IPXSynchronizationInstanceElement IPXSynchronizationInstanceElement.Clone()

@@ -330,8 +330,7 @@ namespace SyriVia.Patterns.PXSynchronization
 			m_ElementName = element.Name;
 			foreach (PatternInstanceElement child in element.Children)
 			{
-				string name = child.Name;
-				switch (name)
+				switch (child.Name)
 				{
 					case "Template":
 						SettingsTemplateElement subelementTemplate = new SettingsTemplateElement();

@@ -110,8 +110,7 @@ namespace SyriVia.Patterns.PXSynchronization
 		/// </summary>
 		public ReturnPositionAttributeProcedureElement Clone()
 		{
-			ReturnPositionAttributeProcedureElement clone = new ReturnPositionAttributeProcedureElement();
-			return clone;
+			return new ReturnPositionAttributeProcedureElement();
 		}
 	
 		IPXSynchronizationInstanceElement IPXSynchronizationInstanceElement.Clone()

@@ -68,8 +68,7 @@ namespace SyriVia.Patterns.PXSynchronization
 		{
 			// Exact, case-sensitive match on Name; returns the first match, or null when none is
 			// found.
-			VariableElement result = this.Find(delegate(VariableElement variableItem) { return variableItem.Name == name; });
-			return result;
+			return this.Find(delegate(VariableElement variableItem) { return variableItem.Name == name; });
 		} // FindVariable
 
 		#endregion Metodos
