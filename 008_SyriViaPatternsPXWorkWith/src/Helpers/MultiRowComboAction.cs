@@ -33,7 +33,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		public override string MultiRowPreviousCode(bool hasMultiRowActionsWithSelectionRow, bool forceGridLoad, bool needGridState)
 
 		{
-			string __Code = "";
+			string code = "";
 
 			if (forceGridLoad)
 			{
@@ -41,15 +41,15 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				// subroutine instead of the fixed 'SaveGridState' or 'SaveGridRows' calls.
 				if (m_Node.AttributeValue("conditionRowSelection") != string.Empty || m_Node.AttributeValue("previousCodeGridSave") != string.Empty)
 				{
-					__Code += GlobalWW.SaveGridSubrutine(m_AttributesNode, ContainerName, hasMultiRowActionsWithSelectionRow, forceGridLoad, m_Node.AttributeValue("previousCodeGridSave"), m_Node.AttributeValue("conditionRowSelection"));
+					code += GlobalWW.SaveGridSubrutine(m_AttributesNode, ContainerName, hasMultiRowActionsWithSelectionRow, forceGridLoad, m_Node.AttributeValue("previousCodeGridSave"), m_Node.AttributeValue("conditionRowSelection"));
 				}
 				else if (needGridState)
 				{
-					__Code += "Do 'SaveGridState'\r\n\r\n";
+					code += "Do 'SaveGridState'\r\n\r\n";
 				}
 				else
 				{
-					__Code += "Do 'SaveGridRows'\r\n\r\n";
+					code += "Do 'SaveGridRows'\r\n\r\n";
 				}
 			}
 			else
@@ -58,27 +58,27 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				// first.
 				if (m_SaveRows != "Execute on Each Line")
 				{
-					__Code += "Do 'SaveGridRows'\r\n\r\n";
+					code += "Do 'SaveGridRows'\r\n\r\n";
 				}
 			}
 			if (m_SaveRows == "SDT in WebSession")
 			{
 				if (m_Node.AttributeValue("selectRows") == "All Rows")
 				{
-					__Code += "&cSelectedRows = &GridRows.ToXML()\r\n";
+					code += "&cSelectedRows = &GridRows.ToXML()\r\n";
 				}
 				else if (m_Node.AttributeValue("selectRows") == "Selected Rows")
 				{
-					__Code += "&cSelectedRows = &SelectedRows.ToXML()\r\n";
+					code += "&cSelectedRows = &SelectedRows.ToXML()\r\n";
 				}
 				else
 				{
-					__Code += "&cSelectedRows = &UnselectedRows.ToXML()\r\n";
+					code += "&cSelectedRows = &UnselectedRows.ToXML()\r\n";
 				}
-				__Code += "PPEXE_AcSUV02.Call(&Pgmname ,'SelectedRows' ,&cSelectedRows )\r\n\r\n";
+				code += "PPEXE_AcSUV02.Call(&Pgmname ,'SelectedRows' ,&cSelectedRows )\r\n\r\n";
 			}
 
-			return __Code;
+			return code;
 		}
 
 		/// <summary>
@@ -88,107 +88,107 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		public override string MultiRowEvent(string callString, bool forceGridLoad)
 
 		{
-			int __Tab = 0;
-			string __Code = "";
-			bool __NeedsCheckRowSelection = false;
+			int level = 0;
+			string code = "";
+			bool mustCheckIfNoWasSelected = false;
 
 			// With "All Rows" there is no selection to check, so errorIfNoSelected is ignored.
 			if (m_Node.AttributeValue("errorIfNoSelected").ToLower() == "true" && m_Node.AttributeValue("selectRows") != "All Rows")
 			{
 				if (m_Node.AttributeValue("selectRows") == "Selected Rows")
 				{
-					__Code += "Do 'Check Selected Rows'\r\n";
+					code += "Do 'Check Selected Rows'\r\n";
 				}
 				else
 				{
-					__Code += "Do 'Check Unselected Rows'\r\n";
+					code += "Do 'Check Unselected Rows'\r\n";
 				}
-				// __Tab is raised so the call is nested under this If; the Else branch below
+				// level is raised so the call is nested under this If; the Else branch below
 				// closes it.
-				__Code += "If not &SelectedError\r\n";
-				__Tab++;
-				__NeedsCheckRowSelection = true;
+				code += "If not &SelectedError\r\n";
+				level++;
+				mustCheckIfNoWasSelected = true;
 			}
 			if (m_SaveRows != "Execute on Each Line")
 			{
-				__Code += callString.Indent(__Tab) + "\r\n";
+				code += callString.Indent(level) + "\r\n";
 			}
 			else
 			{
-				__Code += m_Node.AttributeValue("multiRowPreviousCode") + "\r\n";
+				code += m_Node.AttributeValue("multiRowPreviousCode") + "\r\n";
 				// With a loaded grid the loop runs over the &GridRows collection and reads each
 				// row's Selected flag; otherwise it runs For Each Line over the grid and reads
 				// &Selected.
 				if (forceGridLoad)
 				{
-					__Code += "For &GridRow in &GridRows".Indent(__Tab) + "\r\n";
-					__Tab++;
+					code += "For &GridRow in &GridRows".Indent(level) + "\r\n";
+					level++;
 					if (m_Node.AttributeValue("selectRows") == "Selected Rows")
 					{
-						__Code += "If &GridRow.Selected = Boolean.True".Indent(__Tab) + "\r\n";
-						__Tab++;
+						code += "If &GridRow.Selected = Boolean.True".Indent(level) + "\r\n";
+						level++;
 					}
 					else if (m_Node.AttributeValue("selectRows") == "Unselected Rows")
 					{
-						__Code += "If &GridRow.Selected = Boolean.False".Indent(__Tab) + "\r\n";
-						__Tab++;
+						code += "If &GridRow.Selected = Boolean.False".Indent(level) + "\r\n";
+						level++;
 					}
-					__Code += callString.Indent(__Tab) + "\r\n";
+					code += callString.Indent(level) + "\r\n";
 					// The EndIf is needed only when one of the two If filters above was opened.
 					if (m_Node.AttributeValue("selectRows") == "Selected Rows" || m_Node.AttributeValue("selectRows") == "Unselected Rows")
 					{
-						__Tab--;
-						__Code += "EndIf".Indent(__Tab) + "\r\n";
+						level--;
+						code += "EndIf".Indent(level) + "\r\n";
 					}
-					__Tab--;
-					__Code += "EndFor".Indent(__Tab) + "\r\n";
+					level--;
+					code += "EndFor".Indent(level) + "\r\n";
 				}
 				else
 				{
-					__Code += "For Each Line".Indent(__Tab) + "\r\n";
-					__Tab++;
+					code += "For Each Line".Indent(level) + "\r\n";
+					level++;
 					if (m_Node.AttributeValue("selectRows") == "Selected Rows")
 					{
-						__Code += "If &Selected = Boolean.True".Indent(__Tab) + "\r\n";
-						__Tab++;
+						code += "If &Selected = Boolean.True".Indent(level) + "\r\n";
+						level++;
 					}
 					else if (m_Node.AttributeValue("selectRows") == "Unselected Rows")
 					{
-						__Code += "If &Selected = Boolean.False".Indent(__Tab) + "\r\n";
-						__Tab++;
+						code += "If &Selected = Boolean.False".Indent(level) + "\r\n";
+						level++;
 					}
-					__Code += callString.Indent(__Tab) + "\r\n";
+					code += callString.Indent(level) + "\r\n";
 					if (m_Node.AttributeValue("selectRows") == "Selected Rows" || m_Node.AttributeValue("selectRows") == "Unselected Rows")
 					{
-						__Tab--;
-						__Code += "EndIf".Indent(__Tab) + "\r\n";
+						level--;
+						code += "EndIf".Indent(level) + "\r\n";
 					}
-					__Tab--;
-					__Code += "EndFor".Indent(__Tab) + "\r\n";
+					level--;
+					code += "EndFor".Indent(level) + "\r\n";
 				}
-				__Code += m_Node.AttributeValue("multiRowPostCode") + "\r\n";
+				code += m_Node.AttributeValue("multiRowPostCode") + "\r\n";
 			}
 			if (forceGridLoad && m_Node.AttributeValue("clearRowSelectionAfterExecution").ToLower() == "true")
 			{
-				__Code += "Do 'ClearGridRows'\r\n";
+				code += "Do 'ClearGridRows'\r\n";
 			}
 			// Closes the If from the selection check; the message depends on whether selected or
 			// unselected rows were required.
-			if (__NeedsCheckRowSelection)
+			if (mustCheckIfNoWasSelected)
 			{
-				__Code += "\r\n";
-				__Code += "Else\r\n";
+				code += "\r\n";
+				code += "Else\r\n";
 				if (m_Node.AttributeValue("selectRows") == "Selected Rows")
 				{
-					__Code += ("Msg(\"" + GlobalWorkWithConfig.Config.Label("MultiRowNonSelectedError") + "\")").Indent(1) + "\r\n";
+					code += ("Msg(\"" + GlobalWorkWithConfig.Config.Label("MultiRowNonSelectedError") + "\")").Indent(1) + "\r\n";
 				}
 				else
 				{
-					__Code += ("Msg(\"" + GlobalWorkWithConfig.Config.Label("MultiRowNonUnselectedError") + "\")").Indent(1) + "\r\n";
+					code += ("Msg(\"" + GlobalWorkWithConfig.Config.Label("MultiRowNonUnselectedError") + "\")").Indent(1) + "\r\n";
 				}
-				__Code += "EndIf";
+				code += "EndIf";
 			}
-			return __Code;
+			return code;
 		}
 
 		public override string MultiRowPostCode(bool hasMultiRowActionsWithSelectionRow, bool forceGridLoad, bool needGridState)
@@ -204,41 +204,41 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		public override string LinkString()
 
 		{
-			string __retVal = m_LinkString;
+			string linkString = m_LinkString;
 
-			if (__retVal == string.Empty)
+			if (linkString == string.Empty)
 			{
-				string __Parameters = "";
+				string parameters = "";
 				if (m_Node != null)
 				{
 					// Events and subroutines take no parameter list, so none is built for them.
 					if (m_CallType != "Event" && m_CallType != "Subroutine")
 					{
-						__Parameters = m_Node.CommaList("parameters/parameter", "");
-						string __RecS = "";
+						parameters = m_Node.CommaList("parameters/parameter", "");
+						string rowString = "";
 						if (m_SaveRows == "SDT as First Parameter")
 						{
 							if (m_Node.AttributeValue("selectRows") == "All Rows")
 							{
-								__RecS = "&GridRows";
+								rowString = "&GridRows";
 							}
 							else if (m_Node.AttributeValue("selectRows") == "Selected Rows")
 							{
-								__RecS = "&SelectedRows";
+								rowString = "&SelectedRows";
 							}
 							else
 							{
-								__RecS = "&UnselectedRows";
+								rowString = "&UnselectedRows";
 							}
 							// The " ," separator is added only when both parts are non-empty, e.g.
 							// "&SelectedRows" and "&A" give "&SelectedRows ,&A".
-							__Parameters = __RecS + (__Parameters != string.Empty && __RecS != string.Empty ? " ," : "") + __Parameters;
+							parameters = rowString + (parameters != string.Empty && rowString != string.Empty ? " ," : "") + parameters;
 						}
 					}
 				}
-				__retVal = Global.LinkString(m_CallType, m_GxObject, m_ExternalObject, m_Subroutine, m_Event, __Parameters);
+				linkString = Global.LinkString(m_CallType, m_GxObject, m_ExternalObject, m_Subroutine, m_Event, parameters);
 			}
-			return __retVal;
+			return linkString;
 		}
 
     }
