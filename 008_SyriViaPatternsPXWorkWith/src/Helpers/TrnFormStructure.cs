@@ -131,27 +131,27 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                 {
                     // Members of tabs and columns are assumed to be form levels; any other member
                     // type makes the cast throw.
-                    foreach (object riffraff in ((TrnFormTabs)member).Members)
+                    foreach (object subMember in ((TrnFormTabs)member).Members)
                     {
-                        LevelsFormActions((TrnFormLevel)riffraff, formActions);
+                        LevelsFormActions((TrnFormLevel)subMember, formActions);
                     }
                 }
                 else if (member is TrnFormColumns)
                 {
-                    foreach (object riffraff in ((TrnFormColumns)member).Members)
+                    foreach (object subMember in ((TrnFormColumns)member).Members)
                     {
-                        LevelsFormActions((TrnFormLevel)riffraff, formActions);
+                        LevelsFormActions((TrnFormLevel)subMember, formActions);
                     }
                 }
                 else if (member is TrnFormRow)
                 {
                     // Only actions placed directly in a row are collected; rows hold no nested
                     // levels.
-                    foreach (object riffraff in ((TrnFormRow)member).Members)
+                    foreach (object subMember in ((TrnFormRow)member).Members)
                     {
-                        if (riffraff is TrnFormAction)
+                        if (subMember is TrnFormAction)
                         {
-                            formActions.Add(((TrnFormAction)riffraff).Node);
+                            formActions.Add(((TrnFormAction)subMember).Node);
                         }
                     }
                 }
@@ -274,12 +274,12 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 								}
 								else
 								{
-									string __Atts = "";
-									foreach (string __Attribute in notFound)
+									string attNames = "";
+									foreach (string attName in notFound)
 									{
-										__Atts += (__Atts == string.Empty ? "" : ",") + __Attribute;
+										attNames += (attNames == string.Empty ? "" : ",") + attName;
 									}
-									throw new PatternApplicationException("Transaction Grid Form contains attributes that not match with any of structure subLevels. Possible problems on: " + __Atts);
+									throw new PatternApplicationException("Transaction Grid Form contains attributes that not match with any of structure subLevels. Possible problems on: " + attNames);
 								}
 							}
 						}
@@ -299,12 +299,12 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 						}
 						else
 						{
-							string __Atts = "";
-							foreach (string __Attribute in notFound)
+							string attNames = "";
+							foreach (string attName in notFound)
 							{
-								__Atts += (__Atts == string.Empty ? "" : ",") + __Attribute;
+								attNames += (attNames == string.Empty ? "" : ",") + attName;
 							}
-							throw new PatternApplicationException("Transaction Grid Form contains attributes that not match with any of structure subLevels. Possible problems on: " + __Atts);
+							throw new PatternApplicationException("Transaction Grid Form contains attributes that not match with any of structure subLevels. Possible problems on: " + attNames);
 						}
 					}
 				}
@@ -373,12 +373,12 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 						}
 						else
 						{
-							string __Atts = "";
-							foreach (string __Attribute in notFound)
+							string attNames = "";
+							foreach (string attName in notFound)
 							{
-								__Atts += (__Atts == string.Empty ? "" : ",") + __Attribute;
+								attNames += (attNames == string.Empty ? "" : ",") + attName;
 							}
-							throw new PatternApplicationException("Transaction Grid Form contains attributes that not match with any of structure subLevels. Possible problems on: " + __Atts);
+							throw new PatternApplicationException("Transaction Grid Form contains attributes that not match with any of structure subLevels. Possible problems on: " + attNames);
 						}
 					}
 				}
