@@ -34,9 +34,9 @@ namespace SyriVia.Patterns.PXTools.Helper
     /// </summary>
     public bool Contains(string varName)
     {
-      string varName2 = varName.ToLower();
+      string varNameLower = varName.ToLower();
       foreach (CustomVariable var in a_CustomVariables)
-        if (var.Name.ToLower()==varName2)
+        if (var.Name.ToLower()==varNameLower)
           return true;
       return false;
     }
@@ -46,9 +46,9 @@ namespace SyriVia.Patterns.PXTools.Helper
     /// </summary>
     public string GetOriginalName(string varName)
     {
-      string varName2 = varName.ToLower();
+      string varNameLower = varName.ToLower();
       foreach (CustomVariable var in a_CustomVariables)
-        if (var.Name.ToLower()==varName2)
+        if (var.Name.ToLower()==varNameLower)
           return var.Name;
       return "";
     }
