@@ -100,8 +100,7 @@ namespace SyriVia.Packages.PXTools.InstallerManager
       else
         reorgText = "0";
       
-      int currentReorg = Convert.ToInt32(reorgText);
-      return currentReorg;
+      return Convert.ToInt32(reorgText);
     }
 
 
@@ -360,8 +359,7 @@ namespace SyriVia.Packages.PXTools.InstallerManager
         // Only the files of the top-level directory are checked against the category.
         // Subdirectories recurse through the two-argument overload, so their files are copied
         // unfiltered.
-        bool isTargetCategory = IsTargetFile ( fi.Name, kbCategory, true);
-        if (isTargetCategory)
+        if (IsTargetFile ( fi.Name, kbCategory, true))
         {
           OutputWindow.WriteLine("copying >> " + fi.Name + " >> " + target.FullName);
           // Unlike CopyFile and CopyWildCardFiles, this copy overwrites existing files.
