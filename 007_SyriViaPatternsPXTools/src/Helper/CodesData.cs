@@ -113,14 +113,14 @@ namespace SyriVia.Patterns.PXTools.Helper
 			return false;
 		}
 
-		public string GetCodeData(string codeName)
+		public string GetCodeData(string codeType)
 		{
 			string code = "";
 
 			int indent = 1;
 			foreach (XmlNode node in m_Node.SelectNodes("codes/code"))
 			{
-				if (Global.AttributeValue(node, "type") == codeName)
+				if (Global.AttributeValue(node, "type") == codeType)
 				{
 					if (node.FirstChild != null && node.FirstChild is XmlCDataSection)
 					{
@@ -128,11 +128,11 @@ namespace SyriVia.Patterns.PXTools.Helper
 						string startLine = "";
 						string endLine = "";
 						string endCode = "";
-						if (codeName == "Subroutine" || codeName == "ControlEvent")
+						if (codeType == "Subroutine" || codeType == "ControlEvent")
 						{
 							if(Global.NodeName(node) != string.Empty)
 							{
-								if (codeName == "Subroutine")
+								if (codeType == "Subroutine")
 								{
 									startLine = "Sub '";
 									endLine = "'";
