@@ -3137,11 +3137,11 @@ namespace SyriVia.Patterns.PXTools.Helper
         }
         public static int TabularDataColSpan(XmlNode node, Boolean hasColumnsDependant, int dependantColumns)
         {
-            Boolean fillecol;
-            fillecol = false;
+            Boolean fillsRow;
+            fillsRow = false;
             if (node.Name == "columns" || (node.Name == "label" && (Global.AttributeValue(node, "descriptionData") != string.Empty || Global.AttributeValue(node, "nameData") != string.Empty)) || node.Name == "category" || node.Name == "rectangle")
             {
-                fillecol = true;
+                fillsRow = true;
             }
             int dependantColSpan;
             dependantColSpan = 2;
@@ -3151,12 +3151,12 @@ namespace SyriVia.Patterns.PXTools.Helper
                 // 1 = 4, or all 5 when the node fills its row. Otherwise a node that does not fill
                 // its row takes 1 column and one that does takes 2.
                 dependantColSpan = dependantColumns - 1;
-                if (fillecol)
+                if (fillsRow)
                 {
                     dependantColSpan++;
                 }
             }
-            else if (!fillecol)
+            else if (!fillsRow)
             {
                 dependantColSpan--;
             }
@@ -3945,13 +3945,13 @@ namespace SyriVia.Patterns.PXTools.Helper
             {
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.LoadXml(AttributeValue(node, "PATTERN_ELEMENT_CUSTOM_PROPERTIES"));
-                XmlNode nodes = xmlDocument.SelectSingleNode("Properties");
-                foreach (XmlNode node2 in nodes.ChildNodes)
+                XmlNode propertiesNode = xmlDocument.SelectSingleNode("Properties");
+                foreach (XmlNode property in propertiesNode.ChildNodes)
                 {
-                    XmlNode name = node2.SelectSingleNode("Name");
+                    XmlNode name = property.SelectSingleNode("Name");
                     if (name.InnerText.StartsWith(controlName))
                     {
-                        XmlNode value = node2.SelectSingleNode("Value");
+                        XmlNode value = property.SelectSingleNode("Value");
                         if (platform == Global.Platform.SmartDevice)
                         {
                             // Smart device keeps the full property name. Web strips the control
@@ -4199,9 +4199,9 @@ namespace SyriVia.Patterns.PXTools.Helper
         public static ArrayList GetValidPlatforms(String platform)
         {
             ArrayList returnValue = new ArrayList();
-            foreach (XmlNode mode in GlobalConfigGeneral.Config.GetPlatformPrecedences(platform))
+            foreach (XmlNode platformNode in GlobalConfigGeneral.Config.GetPlatformPrecedences(platform))
             {
-                returnValue.Add(mode.SelectSingleNode("Name").InnerText);
+                returnValue.Add(platformNode.SelectSingleNode("Name").InnerText);
             }
             return returnValue;
         }
