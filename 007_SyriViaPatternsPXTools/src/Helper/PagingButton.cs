@@ -50,18 +50,18 @@ namespace SyriVia.Patterns.PXTools.Helper
 			string name;
 			string caption, image;
 			string disabledImage;
-			foreach (XmlNode nodes in GlobalConfigGeneral.Config.PagingButtons())
+			foreach (XmlNode node in GlobalConfigGeneral.Config.PagingButtons())
 			{
-				name = nodes.Name;
+				name = node.Name;
 				// Only the four scrolling buttons are built here; other configured nodes such as
 				// "Rows" or "Page" are skipped, and order follows the configuration.
 				if (name=="First" || name=="Previous" || name=="Next" || name=="Last")
 				{
 					// A missing Caption, Image or DisabledImage child yields an empty string
 					// rather than null.
-					caption = (nodes.SelectSingleNode("Caption")!=null ? nodes.SelectSingleNode("Caption").InnerText : "");
-					image = (nodes.SelectSingleNode("Image")!=null ? nodes.SelectSingleNode("Image").InnerText : "");
-					disabledImage = (nodes.SelectSingleNode("DisabledImage")!=null ? nodes.SelectSingleNode("DisabledImage").InnerText : "");
+					caption = (node.SelectSingleNode("Caption")!=null ? node.SelectSingleNode("Caption").InnerText : "");
+					image = (node.SelectSingleNode("Image")!=null ? node.SelectSingleNode("Image").InnerText : "");
+					disabledImage = (node.SelectSingleNode("DisabledImage")!=null ? node.SelectSingleNode("DisabledImage").InnerText : "");
 					result.Add(new PagingButton(name, caption, image, disabledImage, pagingProgrammingStyle, gridName, usePagingButtons, includeGridNameInControlVariables));
 				}
 			}
