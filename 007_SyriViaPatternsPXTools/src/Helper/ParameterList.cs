@@ -194,12 +194,12 @@ namespace SyriVia.Patterns.PXTools.Helper
 			string ret = "";
 			foreach (XmlNode Node in m_root.SelectNodes(xPath))
 			{	
-				ParameterType type2 = Global.ParseParameterType(Global.AttributeValue(Node, "type"));
-				if (!(excludeOutParms == true && type2 != ParameterType.In))
+				ParameterType parameterType = Global.ParseParameterType(Global.AttributeValue(Node, "type"));
+				if (!(excludeOutParms == true && parameterType != ParameterType.In))
 				{
 					// Type value 0 is treated like Out; only attribute names (no leading &) are
 					// redirected to the &Out variable.
-					bool isOutParm = (type2 == 0 || type2 == ParameterType.Out)
+					bool isOutParm = (parameterType == 0 || parameterType == ParameterType.Out)
 						&& !Global.NodeName(Node).StartsWith("&");
 
 					string sNodeName = Global.NodeName(Node);
@@ -213,7 +213,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 					{
 						if (Global.AttributeValue(Node, "type") != string.Empty)
 						{
-							sNodeType = type2.ToString().ToLower() + ": " + (isOutParm==true ? VariablePrefix : "");
+							sNodeType = parameterType.ToString().ToLower() + ": " + (isOutParm==true ? VariablePrefix : "");
 						}
 						else	
 							sNodeType = prefix;
@@ -646,20 +646,20 @@ namespace SyriVia.Patterns.PXTools.Helper
 				ParameterType type = Global.ParseParameterType(Global.AttributeValue(Node, "type"));
 				bool isOut = (type == 0 || type == ParameterType.Out);
 
-				string s1 = Global.NodeName(Node);
-				string s2 = Global.NodeName(Node);
+				string bareName = Global.NodeName(Node);
+				string nodeName = Global.NodeName(Node);
 				
-				if (s1.StartsWith("&"))
+				if (bareName.StartsWith("&"))
 				{
-					s1 = s1.Substring(1);
-					s2 = "&" + s1;
+					bareName = bareName.Substring(1);
+					nodeName = "&" + bareName;
 				}
 
 				// An Out parameter is listed only when no & variable of that name is already on
 				// the form.
-				if (isOut && !Global.HasNodeName(formVariables, s2))
+				if (isOut && !Global.HasNodeName(formVariables, nodeName))
 				{
-					a_NonFormOutVariables.Add(s1);					
+					a_NonFormOutVariables.Add(bareName);					
 				}
 			}
 		}
