@@ -73,8 +73,7 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 
 		public string StartCode()
 		{
-			string aux = StartBody();
-			return aux;
+			return StartBody();
 		}
 
 		/// <summary>
@@ -295,8 +294,7 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 
 			// The action name is passed as the name, the event and the tooltip; target and the
 			// resolved theme class are passed to a constructor that does not store them.
-			ActionButton aButton = new ActionButton(sActionName, sActionName, sCaption, sGXObject, Global.AttributeValue(node, "callType"), Global.AttributeValue(node, "target"), sActionName, sCondition, Global.AttributeValue(node, "errorMessage"), Global.AttributeValue(node, "messageType"), sThemeClass, sPreviousCode, bPromptAction, node, model);
-			return aButton;
+			return new ActionButton(sActionName, sActionName, sCaption, sGXObject, Global.AttributeValue(node, "callType"), Global.AttributeValue(node, "target"), sActionName, sCondition, Global.AttributeValue(node, "errorMessage"), Global.AttributeValue(node, "messageType"), sThemeClass, sPreviousCode, bPromptAction, node, model);
 		}
 
 		/// <summary>

@@ -97,8 +97,7 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 			// The action name is the parent prefix joined to the node name, for example "CBAList_"
 			// plus "Edit" gives "CBAList_Edit", and it becomes the combo item value.
 			string nName = parentName + Global.NodeName(node);
-			ComboAction b = new ComboAction(nName, node, model);
-   			return b;
+   			return new ComboAction(nName, node, model);
 		}
 	}
 }
