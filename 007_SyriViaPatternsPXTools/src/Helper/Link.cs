@@ -39,14 +39,14 @@ namespace SyriVia.Patterns.PXTools.Helper
             if (m_linkNode != null)
             {
                 // Get the attributes of the LinkNode
-                string pattern = Global.AttributeValue(m_linkNode, "webpanel");
+                string webPanel = Global.AttributeValue(m_linkNode, "webpanel");
                 string target = Global.AttributeValue(m_linkNode, "target");
                 // Any value other than "true" (ignoring case), including an empty one, means the
                 // link is not automatic.
                 bool isAutoLink = Global.AttributeValue(m_linkNode, "isAutoLink").ToLower() == "true";
 
                 // Create an internal link instance
-                m_objLink = new ObjectLink(pattern, target, isAutoLink, kbModel);
+                m_objLink = new ObjectLink(webPanel, target, isAutoLink, kbModel);
 
                 // Get the paramters of the link and assiing to the internal link instance
                 XmlNodeList linkParms = m_linkNode.SelectNodes("parameters/parameter");
