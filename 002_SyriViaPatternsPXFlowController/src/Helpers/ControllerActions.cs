@@ -62,8 +62,7 @@ namespace SyriVia.Patterns.PXFlowController.Helpers
             }
             string objName = this.m_Action.GxObject != null ? this.m_Action.GxObject.Name : "";
             string externalObj = this.m_Action.ExternalObject != null ? this.m_Action.ExternalObject.Name : "";
-            string res = Global.LinkString(this.m_Action.CallType, objName, externalObj, this.m_Action.Subroutine, "", calledParameters);
-            return res;
+            return Global.LinkString(this.m_Action.CallType, objName, externalObj, this.m_Action.Subroutine, "", calledParameters);
         }
 
         public string Name
@@ -181,9 +180,8 @@ namespace SyriVia.Patterns.PXFlowController.Helpers
                                           Global.Indent("&PXLine = 99999", 1, 8) + "\r\n";
                 }
 
-                string res = controlWindowClose + Global.Indent("Case &ExternalEvent = ControllerExternalEvent.PostCode", 1, 3) + "\r\n" +
-                             Global.Indent("&PXLine = " + this.m_Action.PostCodeLine, 1, 8) + "\r\n\tEndCase\r\nEndIf\r\n";
-                return res;
+                return controlWindowClose + Global.Indent("Case &ExternalEvent = ControllerExternalEvent.PostCode", 1, 3) + "\r\n" +
+                       Global.Indent("&PXLine = " + this.m_Action.PostCodeLine, 1, 8) + "\r\n\tEndCase\r\nEndIf\r\n";
             }
         }
     }
