@@ -342,7 +342,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         private enum ControlType { Attribute, Variable }
         private static string AttVar(Global.Platform platform, ControlType controlType, XmlNode node, XmlNode mainNode, bool inGrid, HtmlControlInfo htmlControlInfo, Artech.Architecture.Common.Objects.KBModel model)
         {
-            string buttons = "";
+            string html = "";
 
             if (platform == Global.Platform.Web)
             {
@@ -352,7 +352,7 @@ namespace SyriVia.Patterns.PXTools.Helper
                 // condition, or the table is left open.
                 if (lp == "Top" && Global.NodeDescriptionTop(node) != string.Empty)
                 {
-                    buttons = buttons + WebForm.BeginTable("", "", 0, 0) + "<TR><TD>" + TextBlock(Global.TextBlockName(node), Global.NodeDescriptionTop(node), Global.LabelClass(mainNode)) + "</TD></TR><TR><TD>";
+                    html = html + WebForm.BeginTable("", "", 0, 0) + "<TR><TD>" + TextBlock(Global.TextBlockName(node), Global.NodeDescriptionTop(node), Global.LabelClass(mainNode)) + "</TD></TR><TR><TD>";
                 }
 
                 string hclass = Global.AttributeClass(node, mainNode, inGrid, htmlControlInfo.ReadOnly, model, platform);
@@ -360,15 +360,15 @@ namespace SyriVia.Patterns.PXTools.Helper
                 htmlControlInfo.AddToDictionary(htmlProperties, platform);
 
                 if (controlType == ControlType.Variable)
-                    buttons = buttons + WebForm.Variable(Global.NodeName(node), hclass, null, htmlProperties);
+                    html = html + WebForm.Variable(Global.NodeName(node), hclass, null, htmlProperties);
                 else
-                    buttons = buttons + WebForm.Attribute(Global.NodeName(node), hclass, null, htmlProperties);
+                    html = html + WebForm.Attribute(Global.NodeName(node), hclass, null, htmlProperties);
 
                 // This must mirror the opening condition exactly so that the wrapping table is
                 // closed.
                 if (lp == "Top" && Global.NodeDescriptionTop(node) != string.Empty)
                 {
-                    buttons = buttons + "</TD></TR>" + WebForm.EndTable();
+                    html = html + "</TD></TR>" + WebForm.EndTable();
                 }
             }
             else
@@ -423,10 +423,10 @@ namespace SyriVia.Patterns.PXTools.Helper
                 // in any letter case, makes the control visible.
                 bool visible = (Global.AttributeValue(node, "visible").ToLower() == "true" || Global.AttributeValue(node, "visible") == string.Empty);
 
-                buttons = SDAttribute(nombreSD, visible, naturalezaSD, caption, hclass, htmlProperties);
+                html = SDAttribute(nombreSD, visible, naturalezaSD, caption, hclass, htmlProperties);
                 #endregion
             }
-            return buttons;
+            return html;
         }
         public static string SDAttribute(string name, bool visible, string labelPosition, string labelCaption, string themeClass, Dictionary<string, object> props)
         {
