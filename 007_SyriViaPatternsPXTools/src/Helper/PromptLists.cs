@@ -320,18 +320,18 @@ namespace SyriVia.Patterns.PXTools.Helper
 						// Grid prompts refer to the "&b" button variable while Tabular prompts
 						// refer to the "img" image, so this prefix must agree with the names
 						// emitted by ToHtml and ToHtmlGrid.
-						string progresName = (m_Type == Type.Grid ? "&b" : "img") + (ctrlName.StartsWith("&") ? ctrlName.Substring(1) : ctrlName) + i.ToString();
+						string imageName = (m_Type == Type.Grid ? "&b" : "img") + (ctrlName.StartsWith("&") ? ctrlName.Substring(1) : ctrlName) + i.ToString();
 
 						ParameterList parms = new ParameterList(conditionalCallNode);
 
-						ret += string.Format("Prompt({0}) on {1} ;", parms.PromptAndParms(objName), progresName) + "\r\n";
+						ret += string.Format("Prompt({0}) on {1} ;", parms.PromptAndParms(objName), imageName) + "\r\n";
 						
 						// For a forced prompt in Tabular mode the rule-bound image is styled
 						// invisible, leaving only the "Forced" image (given a link in StartCode)
 						// in view.
 						if (m_Type == PromptList.Type.Tabular && Global.AttributeValue(promptNode, "callType") == "Rule Forced on Control")
 						{
-							ret += string.Format("{0}.Class = 'InvisibleImage';", progresName) + "\r\n";
+							ret += string.Format("{0}.Class = 'InvisibleImage';", imageName) + "\r\n";
 						}
 						i++;
 					}
@@ -340,7 +340,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 				{
 					string objName = Global.AttributeValue(promptNode, "gxObject");
 					string ctrlName = Global.NodeName(promptNode.ParentNode);
-					string progresName = (m_Type == Type.Grid ? "&b" : "img") + (ctrlName.StartsWith("&") ? ctrlName.Substring(1) : ctrlName);
+					string imageName = (m_Type == Type.Grid ? "&b" : "img") + (ctrlName.StartsWith("&") ? ctrlName.Substring(1) : ctrlName);
 
 					ParameterList parms = new ParameterList(promptNode);
 					ret += string.Format("Prompt({0})", parms.PromptAndParms(objName));
@@ -349,13 +349,13 @@ namespace SyriVia.Patterns.PXTools.Helper
 					// "Prompt(...) ;" rule.
 					if (isForced || Global.AttributeValue(promptNode, "callType") == "Rule on Control" || Global.AttributeValue(promptNode, "callType") == "Rule Forced on Control")
 					{
-						ret += " on " + progresName;
+						ret += " on " + imageName;
 					}
 					ret += " ;\r\n";
 
 					if (m_Type == PromptList.Type.Tabular && Global.AttributeValue(promptNode, "callType") == "Rule Forced on Control")
 					{
-						ret += string.Format("{0}.Class = 'InvisibleImage';", progresName) + "\r\n";
+						ret += string.Format("{0}.Class = 'InvisibleImage';", imageName) + "\r\n";
 					}
 				}
 			}
