@@ -1,5 +1,4 @@
 using Artech.Common.Framework.Commands;
-using Guids = SyriVia.Packages.PXTools.InstallerManager.MenuPackage;
 
 namespace SyriVia.Packages.PXTools.InstallerManager
 {
@@ -9,11 +8,11 @@ namespace SyriVia.Packages.PXTools.InstallerManager
 	/// </summary>
 	public class CommandKeys
 	{
-		private static CommandKey saveReorg = new CommandKey(Guids.guid, "SaveReorg");
-		private static CommandKey generateInstallWithOnlyLastReorg = new CommandKey(Guids.guid, "GenerateInstallWithOnlyLastReorg");
-		private static CommandKey generateInstallWithPendingReorgs = new CommandKey(Guids.guid, "GenerateInstallWithPendingReorgs");
-		private static CommandKey generateAndCommitInstall = new CommandKey(Guids.guid, "GenerateAndCommitInstall");
-		private static CommandKey generateWithOutAnyReorg = new CommandKey(Guids.guid, "GenerateWithOutAnyReorg");
+		private static CommandKey saveReorg = new CommandKey(MenuPackage.guid, "SaveReorg");
+		private static CommandKey generateInstallWithOnlyLastReorg = new CommandKey(MenuPackage.guid, "GenerateInstallWithOnlyLastReorg");
+		private static CommandKey generateInstallWithPendingReorgs = new CommandKey(MenuPackage.guid, "GenerateInstallWithPendingReorgs");
+		private static CommandKey generateAndCommitInstall = new CommandKey(MenuPackage.guid, "GenerateAndCommitInstall");
+		private static CommandKey generateWithOutAnyReorg = new CommandKey(MenuPackage.guid, "GenerateWithOutAnyReorg");
 
 
 		public static CommandKey SaveReorg

@@ -5,7 +5,6 @@ using Artech.Common.Framework.Commands;
 using Artech.Genexus.Common;
 using Artech.Architecture.Common.Services;
 using Artech.Architecture.Common.Objects;
-using Guids = SyriVia.Packages.PXTools.InstallerManager.MenuPackage;
 using SyriVia.Patterns.PXTools.Helper;
 
 namespace SyriVia.Packages.PXTools.InstallerManager
