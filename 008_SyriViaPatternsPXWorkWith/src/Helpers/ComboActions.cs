@@ -188,12 +188,12 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
 		public string PostCodeToHtml()
 		{
-			string lcOut = "";
+			string result = "";
 			foreach (ComboAction action in this)
 			{
-				lcOut += action.PostCodeToHtml();
+				result += action.PostCodeToHtml();
 			}
-			return lcOut;
+			return result;
 		}
 
 		public void AddVar(ObjectVariables vars)
@@ -203,7 +203,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
 		public string ToHtml()
 		{
-			string lcOut = "";
+			string result = "";
 			HtmlControlCombobox combo = new HtmlControlCombobox();
 			// The empty first item is the resting state the list returns to after each action
 			// runs.
@@ -217,19 +217,19 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				string styleClass = Global.ComboActionsClass(m_Node);
 				Dictionary<String, Object> attributes = new Dictionary<String, Object>();
 				combo.AddToDictionary(attributes);
-				lcOut += WebForm.Variable(m_ControlName, styleClass, null, attributes);
+				result += WebForm.Variable(m_ControlName, styleClass, null, attributes);
 			}
-			return lcOut;
+			return result;
 		}
 
 		public string SecurityFunction()
 		{
-			string lcOut = "";
+			string result = "";
 			foreach (ComboAction action in this)
 			{
-				lcOut += action.SecurityFunction();
+				result += action.SecurityFunction();
 			}
-			return lcOut;
+			return result;
 		}
 
 		/// <summary>
@@ -238,7 +238,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		/// </summary>
 		public string Load()
 		{
-			string lcOut = "";
+			string result = "";
 			bool hasCondition = false;
 			foreach (ComboAction action in this)
 			{
@@ -252,27 +252,27 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			// unconditional items keep their place and order.
 			if (hasCondition)
 			{
-				lcOut +=
+				result +=
 					m_ControlName + ".Clear()\r\n" +
 					m_ControlName + ".AddItem(\"\",\"" + m_EmptyItemText + "\")\r\n";
 				foreach (ComboAction action in this)
 				{
-					lcOut += "// Load for " + action.Name + " action.\r\n";
+					result += "// Load for " + action.Name + " action.\r\n";
 					string conditionString = "";
 					string normalResult = m_ControlName + ".AddItem(\"" + action.Name + "\",\"" + action.Caption + "\")\r\n";
 					if ((action.Condition != string.Empty) && (action.HasConditionOnLoad()))
 					{
 						// conditionString is empty, so actions that fail their check are just left
 						// out of the list.
-						lcOut += ActionSecurity.SecurityCheckStatement(action.Condition, action.PreviousCode, normalResult, conditionString);
+						result += ActionSecurity.SecurityCheckStatement(action.Condition, action.PreviousCode, normalResult, conditionString);
 					}
 					else
 					{
-						lcOut += normalResult;
+						result += normalResult;
 					}
 				}
 			}
-			return lcOut;
+			return result;
 		}
 
 		public string Event()
@@ -287,24 +287,24 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		public string Event(bool hasMultiRowActionsWithSelectionRow, bool backLinkEnabled, bool hasRowSelection, bool forceGridLoad, bool needGridState)
 		{	
 			int indentLevel = 1;
-			string lcOut = "\r\nEvent " + m_ControlName + ".Click\r\n";
-			lcOut += "Do Case".Indent(indentLevel) + "\r\n";
+			string result = "\r\nEvent " + m_ControlName + ".Click\r\n";
+			result += "Do Case".Indent(indentLevel) + "\r\n";
 			foreach (ComboAction combosActions in this)
 			{
-				lcOut +=
+				result +=
 					("   Case " + m_ControlName + " = \"" + combosActions.Name + "\"").Indent(indentLevel) + "\r\n" +
 					combosActions.Event(hasMultiRowActionsWithSelectionRow, backLinkEnabled, hasRowSelection, forceGridLoad, needGridState).Indent(indentLevel) + "\r\n";
 			}
-			lcOut += "EndCase".Indent(indentLevel) + "\r\n";
-			lcOut += (m_ControlName + ".SetEmpty()").Indent(indentLevel) + "\r\n";
-			lcOut += "EndEvent";
+			result += "EndCase".Indent(indentLevel) + "\r\n";
+			result += (m_ControlName + ".SetEmpty()").Indent(indentLevel) + "\r\n";
+			result += "EndEvent";
 			// Post-code events are appended after EndEvent, outside the Click event.
 			foreach (ComboAction action in this)
 			{
-				lcOut += action.PostCodeEvent();
+				result += action.PostCodeEvent();
 			}
 
-			return lcOut;
+			return result;
 		}
 
 
@@ -523,12 +523,12 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
 		public string PostCodeToHtml()
 		{
-			string lcOut = "";
+			string result = "";
 			foreach (ComboActions comboActions in this)
 			{
-				lcOut += comboActions.PostCodeToHtml();
+				result += comboActions.PostCodeToHtml();
 			}
-			return lcOut;
+			return result;
 		}
 
 		public void AddVars(ObjectVariables vars)
@@ -541,10 +541,10 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
 		public string ToHtml()
 		{
-			string lcOut = PXTForm.BeginTable("", "", 0, 0, "none", 0);
+			string result = PXTForm.BeginTable("", "", 0, 0, "none", 0);
 			foreach (ComboActions comboActions in this)
 			{
-				lcOut += "<TR><TD>";
+				result += "<TR><TD>";
 				string txtPosition = Global.ComboActionsDescriptionPosition(comboActions.Node);
 				// The label is emitted only when a description exists. "Top" opens a nested table
 				// that is closed after the combo, "Left" puts the label in its own cell, and any
@@ -554,7 +554,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 					switch (txtPosition)
 					{
 						case "Top":
-							lcOut +=
+							result +=
 								"</TD><TD>" +
 								PXTForm.BeginTable("", "", 0, 0, "", 0) +
 								"<TR><TD>" +
@@ -562,27 +562,27 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 								"</TD></TR><TR><TD>";
 							break;
 						case "Left":
-							lcOut +=
+							result +=
 								PXTForm.TextBlock(Global.TextBlockName(comboActions.Node), Global.NodeDescription(comboActions.Node), Global.ComboActionsLabelClass(comboActions.Node)) +
 								"</TD><TD>";
 							break;
 					}
 				}
 
-				lcOut += comboActions.ToHtml();
+				result += comboActions.ToHtml();
 				if (Global.NodeDescription(comboActions.Node) != string.Empty)
 				{
 					switch (txtPosition)
 					{
 						case "Top":
-							lcOut += "</TD></TR>" + WebForm.EndTable();
+							result += "</TD></TR>" + WebForm.EndTable();
 							break;
 					}
 				}
-				lcOut += "</TD></TR>";
+				result += "</TD></TR>";
 			}
-			lcOut += WebForm.EndTable();
-			return lcOut;
+			result += WebForm.EndTable();
+			return result;
 		}
 
 		// Interfaz para soportar los foreach

@@ -29,7 +29,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		/// </summary>
 		public override string MultiRowPreviousCode(bool hasMultiRowActionsWithSelectionRow, bool forceGridLoad, bool needGridState)
 		{
-			string lcOut = "";
+			string code = "";
 
 			if (forceGridLoad)
 			{
@@ -38,25 +38,25 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				if (Global.AttributeValue(m_Node, "conditionRowSelection") != string.Empty ||
 					Global.AttributeValue(m_Node, "previousCodeGridSave") != string.Empty)
 				{
-					lcOut += GlobalWW.SaveGridSubrutine(m_AttributesNode, ContainerName, hasMultiRowActionsWithSelectionRow, forceGridLoad,
+					code += GlobalWW.SaveGridSubrutine(m_AttributesNode, ContainerName, hasMultiRowActionsWithSelectionRow, forceGridLoad,
 						Global.AttributeValue(m_Node, "previousCodeGridSave"), Global.AttributeValue(m_Node, "conditionRowSelection"));
 				}
 				else
 				{
-					lcOut += !needGridState ? "Do 'SaveGridRows'\r\n\r\n" : "Do 'SaveGridState'\r\n\r\n";
+					code += !needGridState ? "Do 'SaveGridRows'\r\n\r\n" : "Do 'SaveGridState'\r\n\r\n";
 				}
 			}
 			else
 			{
 				if (needGridState)
 				{
-					lcOut += "Do 'SaveGridState'\r\n";
+					code += "Do 'SaveGridState'\r\n";
 				}
 				// Per-line execution walks the grid directly, so the rows are not saved into a
 				// collection first.
 				if (m_SaveRows != "Execute on Each Line")
 				{
-					lcOut += "Do 'SaveGridRows'\r\n\r\n";
+					code += "Do 'SaveGridRows'\r\n\r\n";
 				}
 			}
 			// The chosen rows are serialized to XML and stored under 'SelectedRows' for the called
@@ -65,20 +65,20 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			{
 				if (Global.AttributeValue(m_Node, "selectRows") == "All Rows")
 				{
-					lcOut += "&cSelectedRows = &GridRows.ToXML()\r\n";
+					code += "&cSelectedRows = &GridRows.ToXML()\r\n";
 				}
 				else if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
 				{
-					lcOut += "&cSelectedRows = &SelectedRows.ToXML()\r\n";
+					code += "&cSelectedRows = &SelectedRows.ToXML()\r\n";
 				}
 				else
 				{
-					lcOut += "&cSelectedRows = &UnselectedRows.ToXML()\r\n";
+					code += "&cSelectedRows = &UnselectedRows.ToXML()\r\n";
 				}
-				lcOut += "PPEXE_AcSUV02.Call(&Pgmname ,'SelectedRows' ,&cSelectedRows )\r\n\r\n";
+				code += "PPEXE_AcSUV02.Call(&Pgmname ,'SelectedRows' ,&cSelectedRows )\r\n\r\n";
 			}
 
-			return lcOut;
+			return code;
 		}
 
 		/// <summary>
@@ -88,7 +88,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		public override string MultiRowEvent(string callString, bool forceGridLoad)
 		{
 			int indentLevel = 0;
-			string lcOut = "";
+			string code = "";
 			bool selectedError = false;
 			// "All Rows" never gets the empty-selection check, because there is no selection to
 			// miss.
@@ -96,98 +96,98 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			{
 				if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
 				{
-					lcOut += "Do 'Check Selected Rows'\r\n";
+					code += "Do 'Check Selected Rows'\r\n";
 				}
 				else
 				{
-					lcOut += "Do 'Check Unselected Rows'\r\n";
+					code += "Do 'Check Unselected Rows'\r\n";
 				}
 				// &SelectedError is expected to be set by the check subroutine just emitted; the
 				// whole action is then wrapped in this If.
-				lcOut += @"If not &SelectedError" + "\r\n";
+				code += @"If not &SelectedError" + "\r\n";
 				indentLevel += 1;
 
 				selectedError = true;
 			}
 			if (m_SaveRows != "Execute on Each Line")
 			{
-				lcOut += callString.Indent(indentLevel) + "\r\n";
+				code += callString.Indent(indentLevel) + "\r\n";
 			}
 			else
 			{
-				lcOut += Global.AttributeValue(m_Node, "multiRowPreviousCode") + "\r\n";
+				code += Global.AttributeValue(m_Node, "multiRowPreviousCode") + "\r\n";
 
 				// When the grid is force-loaded, rows come from the &GridRows collection;
 				// otherwise the grid's own lines are walked with For Each Line.
 				if (forceGridLoad)
 				{
-					lcOut += "For &GridRow in &GridRows".Indent(indentLevel) + "\r\n";
+					code += "For &GridRow in &GridRows".Indent(indentLevel) + "\r\n";
 					indentLevel++;
 					if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
 					{
-						lcOut += "If &GridRow.Selected = Boolean.True".Indent(indentLevel) + "\r\n";
+						code += "If &GridRow.Selected = Boolean.True".Indent(indentLevel) + "\r\n";
 						indentLevel++;
 					}
 					else if (Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
 					{
-						lcOut += "If &GridRow.Selected = Boolean.False".Indent(indentLevel) + "\r\n";
+						code += "If &GridRow.Selected = Boolean.False".Indent(indentLevel) + "\r\n";
 						indentLevel++;
 					}
 					if (Global.AttributeValue(m_Node, "executeCondition") != string.Empty)
 					{
-						lcOut += ("If " + Global.AttributeValue(m_Node, "executeCondition")).Indent(indentLevel) + "\r\n";
+						code += ("If " + Global.AttributeValue(m_Node, "executeCondition")).Indent(indentLevel) + "\r\n";
 						indentLevel++;
 					}
-					lcOut += callString.Indent(indentLevel) + "\r\n";
+					code += callString.Indent(indentLevel) + "\r\n";
 					if (Global.AttributeValue(m_Node, "executeCondition") != string.Empty)
 					{
 						indentLevel--;
-						lcOut += "EndIf".Indent(indentLevel) + "\r\n";
+						code += "EndIf".Indent(indentLevel) + "\r\n";
 					}
 					// Closes the selection If only when one was opened.
 					if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows" || Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
 					{
 						indentLevel--;
-						lcOut += "EndIf".Indent(indentLevel) + "\r\n";
+						code += "EndIf".Indent(indentLevel) + "\r\n";
 					}
 					indentLevel--;
-					lcOut += "EndFor".Indent(indentLevel) + "\r\n";
+					code += "EndFor".Indent(indentLevel) + "\r\n";
 				}
 				else
 				{
-					lcOut += "For Each Line".Indent(indentLevel) + "\r\n";
+					code += "For Each Line".Indent(indentLevel) + "\r\n";
 					indentLevel++;
 					if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
 					{
-						lcOut += "If &Selected = Boolean.True".Indent(indentLevel) + "\r\n";
+						code += "If &Selected = Boolean.True".Indent(indentLevel) + "\r\n";
 						indentLevel++;
 					}
 					else if (Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
 					{
-						lcOut += "If &Selected = Boolean.False".Indent(indentLevel) + "\r\n";
+						code += "If &Selected = Boolean.False".Indent(indentLevel) + "\r\n";
 						indentLevel++;
 					}
 					if (Global.AttributeValue(m_Node, "executeCondition") != string.Empty)
 					{
-						lcOut += ("If " + Global.AttributeValue(m_Node, "executeCondition")).Indent(indentLevel) + "\r\n";
+						code += ("If " + Global.AttributeValue(m_Node, "executeCondition")).Indent(indentLevel) + "\r\n";
 						indentLevel++;
 					}
-					lcOut += callString.Indent(indentLevel) + "\r\n";
+					code += callString.Indent(indentLevel) + "\r\n";
 					if (Global.AttributeValue(m_Node, "executeCondition") != string.Empty)
 					{
 						indentLevel--;
-						lcOut += "EndIf".Indent(indentLevel) + "\r\n";
+						code += "EndIf".Indent(indentLevel) + "\r\n";
 					}
 					if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows" || Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
 					{
 						indentLevel--;
-						lcOut += "EndIf".Indent(indentLevel) + "\r\n";
+						code += "EndIf".Indent(indentLevel) + "\r\n";
 					}
 					indentLevel--;
-					lcOut += "EndFor".Indent(indentLevel) + "\r\n";
+					code += "EndFor".Indent(indentLevel) + "\r\n";
 				}
 
-				lcOut += Global.AttributeValue(m_Node, "multiRowPostCode") + "\r\n";
+				code += Global.AttributeValue(m_Node, "multiRowPostCode") + "\r\n";
 			}
 			if (forceGridLoad)
 			{
@@ -195,27 +195,27 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				// lives in the saved rows.
 				if (Global.AttributeValue(m_Node, "clearRowSelectionAfterExecution").ToLower() == "true")
 				{
-					lcOut += "Do 'ClearGridRows'\r\n";
+					code += "Do 'ClearGridRows'\r\n";
 				}
 			}
 			if (selectedError)
 			{
-				lcOut += "\r\n";
-				lcOut += "Else\r\n";
+				code += "\r\n";
+				code += "Else\r\n";
 				if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
 				{
 					// Msg is emitted with the label text inside double quotes as it stands, so a
 					// double quote in the label would break the generated string.
-					lcOut += (@"Msg(""" + GlobalWorkWithConfig.Config.Label("MultiRowNonSelectedError") + @""")").Indent(1) + "\r\n";
+					code += (@"Msg(""" + GlobalWorkWithConfig.Config.Label("MultiRowNonSelectedError") + @""")").Indent(1) + "\r\n";
 				}
 				else
 				{
-					lcOut += (@"Msg(""" + GlobalWorkWithConfig.Config.Label("MultiRowNonUnselectedError") + @""")").Indent(1) + "\r\n";
+					code += (@"Msg(""" + GlobalWorkWithConfig.Config.Label("MultiRowNonUnselectedError") + @""")").Indent(1) + "\r\n";
 				}
-				lcOut += "EndIf";
+				code += "EndIf";
 			}
 
-			return lcOut;
+			return code;
 		}
 
 		/// <summary>
@@ -230,42 +230,42 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 		{
 			// An explicit link string set on the action takes precedence; one is built only when
 			// it is empty.
-			string lcOut = m_LinkString;
-			if (lcOut == string.Empty)
+			string linkString = m_LinkString;
+			if (linkString == string.Empty)
 			{
-				string lcParms = "";
+				string parameters = "";
 				// Events and subroutines take no parameter list here.
 				if ((m_Node != null) && (m_CallType != "Event") && (m_CallType != "Subroutine"))
 				{
-					lcParms = Global.CommaList(m_Node, @"parameters/parameter", "");
+					parameters = Global.CommaList(m_Node, @"parameters/parameter", "");
 					{
-						string lcSDTName = "";
+						string rowString = "";
 						if (m_SaveRows == "SDT as First Parameter")
 						{
 							if (Global.AttributeValue(m_Node, "selectRows") == "All Rows")
 							{
-								lcSDTName = "&GridRows";
+								rowString = "&GridRows";
 							}
 							else if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
 							{
-								lcSDTName = "&SelectedRows";
+								rowString = "&SelectedRows";
 							}
 							else
 							{
-								lcSDTName = "&UnselectedRows";
+								rowString = "&UnselectedRows";
 							}
 							// The rows collection becomes the first parameter, followed by a comma
 							// only when other parameters exist. For example "&SelectedRows" plus
 							// "&A, &B" gives "&SelectedRows ,&A, &B".
-							lcParms = lcSDTName + (((lcParms != string.Empty) && (lcSDTName != string.Empty)) ? " ," : "") + lcParms;
+							parameters = rowString + (((parameters != string.Empty) && (rowString != string.Empty)) ? " ," : "") + parameters;
 						}
 					}
 				}
 
-				lcOut = Global.LinkString(m_CallType, m_GxObject, m_ExternalObject, m_Subroutine, m_Event, lcParms, m_Model);
+				linkString = Global.LinkString(m_CallType, m_GxObject, m_ExternalObject, m_Subroutine, m_Event, parameters, m_Model);
 			}
 
-			return lcOut;
+			return linkString;
 		}
 	}
 
