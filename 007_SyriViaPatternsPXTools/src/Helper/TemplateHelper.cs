@@ -103,13 +103,13 @@ namespace SyriVia.Patterns.PXTools.Helper
             if (m_TemplateObject != null)
             {
                 BasicParser parser = new BasicParser(GetObjectEvents());
-                String start = "//[!" + StandardEventToString(standardEvent) + "Code!]";
-                String end = StandardEventToEventString(standardEvent) ;
-                String endeEnd = "EndEvent";
+                String codeMarker = "//[!" + StandardEventToString(standardEvent) + "Code!]";
+                String eventHeader = StandardEventToEventString(standardEvent) ;
+                String eventEnd = "EndEvent";
                 // Checks that the whole event block exists before it cuts by the marker.
-                if (parser.GetBlock(end, endeEnd) != String.Empty)
+                if (parser.GetBlock(eventHeader, eventEnd) != String.Empty)
                 {
-                    return parser.GetBlock(end, start, false);
+                    return parser.GetBlock(eventHeader, codeMarker, false);
                 }
             }
             return "";
@@ -123,12 +123,12 @@ namespace SyriVia.Patterns.PXTools.Helper
             if (m_TemplateObject != null)
             {
                 BasicParser parser = new BasicParser(GetObjectEvents());
-                String start = "//[!" + StandardEventToString(standardEvent) + "Code!]";
-                String end = StandardEventToEventString(standardEvent);
-                String endeEnd = "EndEvent";
-                if (parser.GetBlock(end, endeEnd) != String.Empty)
+                String codeMarker = "//[!" + StandardEventToString(standardEvent) + "Code!]";
+                String eventHeader = StandardEventToEventString(standardEvent);
+                String eventEnd = "EndEvent";
+                if (parser.GetBlock(eventHeader, eventEnd) != String.Empty)
                 {
-                    return parser.GetBlock(start, endeEnd, false);
+                    return parser.GetBlock(codeMarker, eventEnd, false);
                 }
             }
             return "";
