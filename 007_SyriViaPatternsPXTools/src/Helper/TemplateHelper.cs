@@ -355,17 +355,17 @@ namespace SyriVia.Patterns.PXTools.Helper
                     XmlDocument doc = new XmlDocument();
                     doc.LoadXml(twriter.ToString());
 
-                    XmlDocument doc2 = new XmlDocument();
-                    XmlElement varNode = doc2.CreateElement("Variables");
-                    doc2.AppendChild(varNode);
+                    XmlDocument variablesDocument = new XmlDocument();
+                    XmlElement varNode = variablesDocument.CreateElement("Variables");
+                    variablesDocument.AppendChild(varNode);
                     foreach (XmlNode node in doc.ChildNodes[0].ChildNodes)
                     {
                         if (node.Name == "Variable")
                         {
-                            doc2.DocumentElement.AppendChild(doc2.ImportNode(node, true));
+                            variablesDocument.DocumentElement.AppendChild(variablesDocument.ImportNode(node, true));
                         }
                     }
-                    return doc2.DocumentElement.InnerXml;
+                    return variablesDocument.DocumentElement.InnerXml;
                 }
                 else
                 {
@@ -810,9 +810,9 @@ namespace SyriVia.Patterns.PXTools.Helper
                     {
                         // On mobile the type is stored in an XML property list. The declaration is
                         // prepended so the list can be parsed as a document.
-                        String pD = "<?xml version=\"1.0\"?>" + AttributeValue("PATTERN_ELEMENT_CUSTOM_PROPERTIES");
+                        String propertiesXml = "<?xml version=\"1.0\"?>" + AttributeValue("PATTERN_ELEMENT_CUSTOM_PROPERTIES");
                         XmlDocument doc = new XmlDocument();
-                        doc.LoadXml(pD);
+                        doc.LoadXml(propertiesXml);
                         foreach (XmlNode node in doc.SelectNodes("Properties/Property"))
                         {
                             if (node.SelectSingleNode("Name").InnerText == "PXToolsSDTemplateElement_Type") {
