@@ -78,8 +78,8 @@ namespace SyriVia.Patterns.PXTools.Helper
 		{
 			base.AddToDictionary( dictionary , platform );
 			
-			dictionary[ "ControlType" ] = 3;
-			dictionary[ "ControlType" ] = 3;
+			dictionary[ "ControlType" ] = (int)ControlType.CheckBox;
+			dictionary[ "ControlType" ] = (int)ControlType.CheckBox;
 			
 			// Title and check values are always written, even when null.
 			dictionary[ "ControlTitle" ] = m_Title ;

@@ -71,7 +71,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 		{
 			base.AddToDictionary( dictionary , platform );
 			
-			dictionary[ "ControlType" ] = 0;
+			dictionary[ "ControlType" ] = (int)ControlType.ComboBox;
 			
 			// Items are serialized as comma-joined text:value pairs, e.g. "Yes:1,No:2". No items
 			// gives "".

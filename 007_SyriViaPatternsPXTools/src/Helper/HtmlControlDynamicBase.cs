@@ -110,13 +110,13 @@ namespace SyriVia.Patterns.PXTools.Helper
 			// yields 7.
 			if( m_ControlType == ControlType.DynamicComboBox )
 			{
-				dictionary[ "ControlType" ] = 4;
-				dictionary[ "ControlType" ] = 4;
+				dictionary[ "ControlType" ] = (int)ControlType.DynamicComboBox;
+				dictionary[ "ControlType" ] = (int)ControlType.DynamicComboBox;
 			}
 			else
 			{
-				dictionary[ "ControlType" ] = 7;
-				dictionary[ "ControlType" ] = 7;
+				dictionary[ "ControlType" ] = (int)ControlType.DynamicListBox;
+				dictionary[ "ControlType" ] = (int)ControlType.DynamicListBox;
 			}
 			
 			// An empty string skips ControlWhere, leaving any entry already in the dictionary

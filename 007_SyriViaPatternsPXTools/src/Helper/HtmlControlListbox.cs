@@ -56,8 +56,8 @@ namespace SyriVia.Patterns.PXTools.Helper
 		{
 			base.AddToDictionary( dictionary , platform );
 			
-			dictionary[ "ControlType" ] = 6;
-			dictionary[ "ControlType" ] = 6;
+			dictionary[ "ControlType" ] = (int)ControlType.ListBox;
+			dictionary[ "ControlType" ] = (int)ControlType.ListBox;
 			
 			// Items are serialized as comma-joined text:value pairs, e.g. "Yes:1,No:2". No items
 			// gives "".

@@ -64,8 +64,8 @@ namespace SyriVia.Patterns.PXTools.Helper
 		{
 			base.AddToDictionary( dictionary , platform );
 			
-			dictionary[ "ControlType" ] = 1;
-			dictionary[ "ControlType" ] = 1;
+			dictionary[ "ControlType" ] = (int)ControlType.RadioButton;
+			dictionary[ "ControlType" ] = (int)ControlType.RadioButton;
 			
 			// Items are serialized as comma-joined text:value pairs, e.g. "Yes:1,No:2". No items
 			// gives "".
