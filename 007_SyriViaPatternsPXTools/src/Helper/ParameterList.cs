@@ -197,9 +197,9 @@ namespace SyriVia.Patterns.PXTools.Helper
 				ParameterType parameterType = Global.ParseParameterType(Global.AttributeValue(Node, "type"));
 				if (!(excludeOutParms == true && parameterType != ParameterType.In))
 				{
-					// Type value 0 is treated like Out; only attribute names (no leading &) are
+					// InOut is treated like Out; only attribute names (no leading &) are
 					// redirected to the &Out variable.
-					bool isOutParm = (parameterType == 0 || parameterType == ParameterType.Out)
+					bool isOutParm = (parameterType == ParameterType.InOut || parameterType == ParameterType.Out)
 						&& !Global.NodeName(Node).StartsWith("&");
 
 					string sNodeName = Global.NodeName(Node);
@@ -456,8 +456,8 @@ namespace SyriVia.Patterns.PXTools.Helper
 			foreach (XmlNode Node in m_root.SelectNodes(xPath))
 			{					
 				ParameterType type = Global.ParseParameterType(Global.AttributeValue(Node, "type"));
-				// Type value 0 is treated like Out, as in ListAsVariables.
-				bool isOut = (type == 0 || type == ParameterType.Out);
+				// InOut is treated like Out, as in ListAsVariables.
+				bool isOut = (type == ParameterType.InOut || type == ParameterType.Out);
 
 				string LParm = "";
 				if (!isFirst )
@@ -561,7 +561,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 			foreach (XmlNode Node in m_root.SelectNodes(xPath))
 			{	
 				ParameterType type = Global.ParseParameterType(Global.AttributeValue(Node, "type"));
-				bool isOut = (type == 0 || type == ParameterType.Out);
+				bool isOut = (type == ParameterType.InOut || type == ParameterType.Out);
 
 				string nodeID = Global.NodeName(Node) + ".InternalName";
 
@@ -612,12 +612,12 @@ namespace SyriVia.Patterns.PXTools.Helper
 				ParameterType type = Global.ParseParameterType(Global.AttributeValue(Node, "type"));
 				// Out attributes copy into &Out<name>; Out variables have their & removed before
 				// the prefix is added, e.g. &Qty becomes &OutQty.
-				bool isOut = (type == 0 || type == ParameterType.Out) 
+				bool isOut = (type == ParameterType.InOut || type == ParameterType.Out) 
 					&& !Global.NodeName(Node).StartsWith("&");
 
 				if (isOut)
 					rule = rule + string.Format("{1}{0} = {0}" , Global.NodeName(Node), VariablePrefix) + "\r\n";
-				else if ((type == 0 || type == ParameterType.Out) && Global.NodeName(Node).StartsWith("&"))
+				else if ((type == ParameterType.InOut || type == ParameterType.Out) && Global.NodeName(Node).StartsWith("&"))
 					rule = rule + string.Format("{0} = {1}" , VariablePrefix + Global.NodeName(Node).Substring(1),Global.NodeName(Node)) + "\r\n";
 				
 				
@@ -644,7 +644,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 			foreach (XmlNode Node in nodeList)
 			{	
 				ParameterType type = Global.ParseParameterType(Global.AttributeValue(Node, "type"));
-				bool isOut = (type == 0 || type == ParameterType.Out);
+				bool isOut = (type == ParameterType.InOut || type == ParameterType.Out);
 
 				string bareName = Global.NodeName(Node);
 				string nodeName = Global.NodeName(Node);
@@ -713,12 +713,12 @@ namespace SyriVia.Patterns.PXTools.Helper
 			foreach (XmlNode Node in nodeList)
 			{	
 				ParameterType type = Global.ParseParameterType(Global.AttributeValue(Node, "type"));
-				// Start copies values back only for type value 0, not for explicit Out, reversing
+				// Start copies values back only for InOut, not for explicit Out, reversing
 				// the EventEnter assignments.
-				bool isOut = (type == 0) && !Global.NodeName(Node).StartsWith("&");
+				bool isOut = (type == ParameterType.InOut) && !Global.NodeName(Node).StartsWith("&");
 				if (isOut)
 					rule = rule + string.Format("{0} = {1}{0}" , Global.NodeName(Node), VariablePrefix) + "\r\n";
-				else if ((type == 0) && Global.NodeName(Node).StartsWith("&"))
+				else if ((type == ParameterType.InOut) && Global.NodeName(Node).StartsWith("&"))
 					rule = rule + string.Format("{0} = {1}" , Global.NodeName(Node), VariablePrefix + Global.NodeName(Node).Substring(1)) + "\r\n";
 			}
 			return rule;
