@@ -82,7 +82,7 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 		/// </summary>
 		public string ButtonLoad()
 		{
-			string aux = "";
+			string code = "";
 			string sDisable = DisableCode();
 			string sDisableAux = "";
 
@@ -91,24 +91,24 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 			// "Load" places the security test after the condition checks; any other value,
 			// including a missing attribute, places it before.
 			if (Global.AttributeValue(m_Node, "evaluateSecurity") == "Load")
-				aux+= ActionSecurity.SecurityControl(m_Node, sDisableAux, sDisable, "",ActionSecurity.Evaluate.AfterCheckConditions);
+				code+= ActionSecurity.SecurityControl(m_Node, sDisableAux, sDisable, "",ActionSecurity.Evaluate.AfterCheckConditions);
 			else
-				aux+= ActionSecurity.SecurityControl(m_Node, sDisableAux, sDisable, "",ActionSecurity.Evaluate.BeforeCheckConditions);
-			return aux;
+				code+= ActionSecurity.SecurityControl(m_Node, sDisableAux, sDisable, "",ActionSecurity.Evaluate.BeforeCheckConditions);
+			return code;
 		}
 
 		public string EnableCode()
 		{
-			string aux = "";
-			aux += ControlName + ".Visible = Boolean.True\r\n";
-			return aux;
+			string code = "";
+			code += ControlName + ".Visible = Boolean.True\r\n";
+			return code;
 		}
 
 		public string DisableCode()
 		{
-			string aux = "";
-			aux += ControlName + ".Visible = Boolean.False\r\n";
-			return aux;
+			string code = "";
+			code += ControlName + ".Visible = Boolean.False\r\n";
+			return code;
 		}
 
 		/// <summary>
@@ -117,17 +117,17 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 		/// </summary>
 		public string SecurityEvent()
 		{
-			string aux = StartBody();
+			string code = StartBody();
 			
-			string sAux = "";
+			string sDisable = "";
 			int iIndent = 0;
-			sAux += DisableCode().Indent(iIndent);
+			sDisable += DisableCode().Indent(iIndent);
 
 			if (Global.AttributeValue(m_Node, "evaluateSecurity") == "Load")
-				aux+= ActionSecurity.SecurityControl(m_Node, "", sAux, "",ActionSecurity.Evaluate.AfterCheckConditions);
+				code+= ActionSecurity.SecurityControl(m_Node, "", sDisable, "",ActionSecurity.Evaluate.AfterCheckConditions);
 			else
-				aux+= ActionSecurity.SecurityControl(m_Node, "", sAux, "",ActionSecurity.Evaluate.BeforeCheckConditions);
-			return aux;
+				code+= ActionSecurity.SecurityControl(m_Node, "", sDisable, "",ActionSecurity.Evaluate.BeforeCheckConditions);
+			return code;
 		}
 
 		public string ButtonEvent()

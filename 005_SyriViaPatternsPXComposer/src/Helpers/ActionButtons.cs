@@ -49,12 +49,12 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 
 		public string PostCodeToHtml()
 		{
-			string aux = "";
+			string sHtml = "";
 
 			foreach (ActionButton aButton in this)
-				aux += aButton.PostCodeToHtml();
+				sHtml += aButton.PostCodeToHtml();
 
-			return aux;
+			return sHtml;
 		}
 
 		/// <summary>
@@ -63,30 +63,30 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 		/// </summary>
 		public string ToHtml()
 		{
-			string aux = "";
+			string sHtml = "";
 
 			string styleProg = GlobalConfigGeneral.Config.Form("BorderProgrammingStyle");
 			if (styleProg == "PXTools")
 			{
-				aux += PXTForm.BeginTable("", GlobalComposerConfig.Config.Theme("ButtonsTable"), 0, 0, "none", 0);
-				aux += PXTForm.Tag("TR");
+				sHtml += PXTForm.BeginTable("", GlobalComposerConfig.Config.Theme("ButtonsTable"), 0, 0, "none", 0);
+				sHtml += PXTForm.Tag("TR");
 			}
 
 			foreach (ActionButton aButton in this)
 			{
 				if (styleProg == "PXTools")
-					aux += PXTForm.Tag("TD class=\"" + GlobalComposerConfig.Config.Theme("ButtonsCell") + "\"");
-				aux += aButton.ToHtml() + "\r\n";
+					sHtml += PXTForm.Tag("TD class=\"" + GlobalComposerConfig.Config.Theme("ButtonsCell") + "\"");
+				sHtml += aButton.ToHtml() + "\r\n";
 				if (styleProg == "PXTools")
-					aux += PXTForm.Tag("/TD");
+					sHtml += PXTForm.Tag("/TD");
 			}
 
 			if (styleProg == "PXTools")
 			{
-				aux += PXTForm.Tag("/TR");
-				aux += WebForm.EndTable();
+				sHtml += PXTForm.Tag("/TR");
+				sHtml += WebForm.EndTable();
 			}
-			return aux;
+			return sHtml;
 		}
 
 		public IEnumerator GetEnumerator()

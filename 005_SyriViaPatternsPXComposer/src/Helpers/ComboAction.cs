@@ -53,37 +53,37 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 				// or "Both" and a condition exists; in other modes it is left out here.
 				bool evaluateCondition = (m_EvaluateCondition == "Default" || m_EvaluateCondition == "Event" || m_EvaluateCondition == "Both") && m_Condition != string.Empty; ;
 				string nText = "";
-				int ni = 1;
+				int indent = 1;
                 if (m_PreviousCode.Trim().Length != 0)
-                    nText += TextFunctions.Indent(m_PreviousCode, ni) + "\r\n";
+                    nText += TextFunctions.Indent(m_PreviousCode, indent) + "\r\n";
 				if (evaluateCondition)
 				{
-					nText += TextFunctions.Indent("If " + m_Condition, ni) + "\r\n";
-					ni++;
+					nText += TextFunctions.Indent("If " + m_Condition, indent) + "\r\n";
+					indent++;
 				}
 
 				if (m_PostCondition != string.Empty)
-                    nText += TextFunctions.Indent(m_PostCondition, ni) + "\r\n";
+                    nText += TextFunctions.Indent(m_PostCondition, indent) + "\r\n";
 
 				if (txt != string.Empty)
-					nText += TextFunctions.Indent(txt, ni) + "\r\n";
+					nText += TextFunctions.Indent(txt, indent) + "\r\n";
 
 				if (evaluateCondition)
 				{
-					ni--;
+					indent--;
 					// The Else branch is added only when an error message is configured; otherwise
 					// a false condition does nothing.
 					if (Global.AttributeValue(m_Node, "errorMessage") != string.Empty)
 					{
-						nText += TextFunctions.Indent("Else", ni) + "\r\n";
+						nText += TextFunctions.Indent("Else", indent) + "\r\n";
 						// A "Constant" message is quoted as a literal, and any other type is
 						// emitted as an expression.
 						if (Global.AttributeValue(m_Node, "messageType") == "Constant")
-							nText += TextFunctions.Indent(string.Format("msg('{0}')", Global.AttributeValue(m_Node, "errorMessage")), ni + 1) + "\r\n";
+							nText += TextFunctions.Indent(string.Format("msg('{0}')", Global.AttributeValue(m_Node, "errorMessage")), indent + 1) + "\r\n";
 						else
-							nText += TextFunctions.Indent(string.Format("msg({0})", Global.AttributeValue(m_Node, "errorMessage")), ni + 1) + "\r\n";
+							nText += TextFunctions.Indent(string.Format("msg({0})", Global.AttributeValue(m_Node, "errorMessage")), indent + 1) + "\r\n";
 					}
-					nText += TextFunctions.Indent("EndIf", ni) + "\r\n";
+					nText += TextFunctions.Indent("EndIf", indent) + "\r\n";
 				}
 				// All the built text is wrapped in the pre-call security check, so a denied user
 				// skips the previous code as well.
