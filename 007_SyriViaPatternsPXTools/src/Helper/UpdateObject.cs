@@ -139,10 +139,7 @@ namespace SyriVia.Patterns.PXTools.Helper
     {
         private string m_GeneratedMarkerStart = "";
         private string m_GeneratedMarkerEnd = "";
-        /// <summary>
-        /// Zero is CodePosition.First.
-        /// </summary>
-        private UpdateObject.CodePosition m_CodePosition = 0;
+        private UpdateObject.CodePosition m_CodePosition = UpdateObject.CodePosition.First;
 
         public UpdateObjectParameters(string generatedMarkerStart, string generatedMarkerEnd, UpdateObject.CodePosition codePosition)
         {
