@@ -132,9 +132,9 @@ namespace SyriVia.Patterns.PXParameterRequest
             // Clears earlier documentation contents so a reload does not append duplicates.
             Initialize();
             m_ElementName = element.Name;
-            m_Value = (string)element.Attributes.GetPropertyValue<string>("value");
+            m_Value = element.Attributes.GetPropertyValue<string>("value");
             m_IsValueDefault = element.Attributes.IsPropertyDefault("value");
-            m_Language = (string)element.Attributes.GetPropertyValue<string>("language");
+            m_Language = element.Attributes.GetPropertyValue<string>("language");
             m_IsLanguageDefault = element.Attributes.IsPropertyDefault("language");
 
             foreach (PatternInstanceElement childElement in element.Children)

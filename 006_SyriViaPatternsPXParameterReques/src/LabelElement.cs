@@ -305,27 +305,27 @@ namespace SyriVia.Patterns.PXParameterRequest
             // documentation contents are not appended twice.
             Initialize();
             m_ElementName = element.Name;
-            m_Name = (string)element.Attributes.GetPropertyValue<string>("name");
+            m_Name = element.Attributes.GetPropertyValue<string>("name");
             m_IsNameDefault = element.Attributes.IsPropertyDefault("name");
-            m_Description = (string)element.Attributes.GetPropertyValue<string>("description");
+            m_Description = element.Attributes.GetPropertyValue<string>("description");
             m_IsDescriptionDefault = element.Attributes.IsPropertyDefault("description");
-            m_NameData = (string)element.Attributes.GetPropertyValue<string>("nameData");
+            m_NameData = element.Attributes.GetPropertyValue<string>("nameData");
             m_IsNameDataDefault = element.Attributes.IsPropertyDefault("nameData");
-            m_DescriptionData = (string)element.Attributes.GetPropertyValue<string>("descriptionData");
+            m_DescriptionData = element.Attributes.GetPropertyValue<string>("descriptionData");
             m_IsDescriptionDataDefault = element.Attributes.IsPropertyDefault("descriptionData");
-            m_HorizontalAlignment = (string)element.Attributes.GetPropertyValue<string>("horizontalAlignment");
+            m_HorizontalAlignment = element.Attributes.GetPropertyValue<string>("horizontalAlignment");
             m_IsHorizontalAlignmentDefault = element.Attributes.IsPropertyDefault("horizontalAlignment");
-            m_VerticalAlignment = (string)element.Attributes.GetPropertyValue<string>("verticalAlignment");
+            m_VerticalAlignment = element.Attributes.GetPropertyValue<string>("verticalAlignment");
             m_IsVerticalAlignmentDefault = element.Attributes.IsPropertyDefault("verticalAlignment");
-            m_ThemeClass = (string)element.Attributes.GetPropertyValue<string>("themeClass");
+            m_ThemeClass = element.Attributes.GetPropertyValue<string>("themeClass");
             m_IsThemeClassDefault = element.Attributes.IsPropertyDefault("themeClass");
-            m_AttributeCellThemeClass = (string)element.Attributes.GetPropertyValue<string>("attributeCellThemeClass");
+            m_AttributeCellThemeClass = element.Attributes.GetPropertyValue<string>("attributeCellThemeClass");
             m_IsAttributeCellThemeClassDefault = element.Attributes.IsPropertyDefault("attributeCellThemeClass");
-            m_LabelThemeClass = (string)element.Attributes.GetPropertyValue<string>("labelThemeClass");
+            m_LabelThemeClass = element.Attributes.GetPropertyValue<string>("labelThemeClass");
             m_IsLabelThemeClassDefault = element.Attributes.IsPropertyDefault("labelThemeClass");
-            m_LabelCellThemeClass = (string)element.Attributes.GetPropertyValue<string>("labelCellThemeClass");
+            m_LabelCellThemeClass = element.Attributes.GetPropertyValue<string>("labelCellThemeClass");
             m_IsLabelCellThemeClassDefault = element.Attributes.IsPropertyDefault("labelCellThemeClass");
-            m_Extend = (int)element.Attributes.GetPropertyValue<int>("extend");
+            m_Extend = element.Attributes.GetPropertyValue<int>("extend");
             m_IsExtendDefault = element.Attributes.IsPropertyDefault("extend");
 
             // Children with any other name are ignored. If several "link" children exist, the last

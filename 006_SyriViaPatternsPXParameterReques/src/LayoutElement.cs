@@ -366,25 +366,25 @@ namespace SyriVia.Patterns.PXParameterRequest
 			m_ElementName = element.Name;
 			// Each value and its default flag both come from the element. A load followed by a
 			// save therefore writes back only the settings the element reports as non-default.
-			m_Platform = (string)element.Attributes.GetPropertyValue<string>("platform");
+			m_Platform = element.Attributes.GetPropertyValue<string>("platform");
 			m_IsPlatformDefault = element.Attributes.IsPropertyDefault("platform");
-			m_Orientation = (string)element.Attributes.GetPropertyValue<string>("orientation");
+			m_Orientation = element.Attributes.GetPropertyValue<string>("orientation");
 			m_IsOrientationDefault = element.Attributes.IsPropertyDefault("orientation");
-			m_RowColumnsDependant = (string)element.Attributes.GetPropertyValue<string>("rowColumnsDependant");
+			m_RowColumnsDependant = element.Attributes.GetPropertyValue<string>("rowColumnsDependant");
 			m_IsRowColumnsDependantDefault = element.Attributes.IsPropertyDefault("rowColumnsDependant");
-			m_Maximized = (bool)element.Attributes.GetPropertyValue<bool>("maximized");
+			m_Maximized = element.Attributes.GetPropertyValue<bool>("maximized");
 			m_IsMaximizedDefault = element.Attributes.IsPropertyDefault("maximized");
-			m_ThemeClass = (string)element.Attributes.GetPropertyValue<string>("themeClass");
+			m_ThemeClass = element.Attributes.GetPropertyValue<string>("themeClass");
 			m_IsThemeClassDefault = element.Attributes.IsPropertyDefault("themeClass");
-			m_AttributeThemeClass = (string)element.Attributes.GetPropertyValue<string>("attributeThemeClass");
+			m_AttributeThemeClass = element.Attributes.GetPropertyValue<string>("attributeThemeClass");
 			m_IsAttributeThemeClassDefault = element.Attributes.IsPropertyDefault("attributeThemeClass");
-			m_AttributeCellThemeClass = (string)element.Attributes.GetPropertyValue<string>("attributeCellThemeClass");
+			m_AttributeCellThemeClass = element.Attributes.GetPropertyValue<string>("attributeCellThemeClass");
 			m_IsAttributeCellThemeClassDefault = element.Attributes.IsPropertyDefault("attributeCellThemeClass");
-			m_LabelThemeClass = (string)element.Attributes.GetPropertyValue<string>("labelThemeClass");
+			m_LabelThemeClass = element.Attributes.GetPropertyValue<string>("labelThemeClass");
 			m_IsLabelThemeClassDefault = element.Attributes.IsPropertyDefault("labelThemeClass");
-			m_LabelCellThemeClass = (string)element.Attributes.GetPropertyValue<string>("labelCellThemeClass");
+			m_LabelCellThemeClass = element.Attributes.GetPropertyValue<string>("labelCellThemeClass");
 			m_IsLabelCellThemeClassDefault = element.Attributes.IsPropertyDefault("labelCellThemeClass");
-			m_DescriptionPosition = (string)element.Attributes.GetPropertyValue<string>("descriptionPosition");
+			m_DescriptionPosition = element.Attributes.GetPropertyValue<string>("descriptionPosition");
 			m_IsDescriptionPositionDefault = element.Attributes.IsPropertyDefault("descriptionPosition");
 			foreach (PatternInstanceElement childElement in element.Children)
 			{

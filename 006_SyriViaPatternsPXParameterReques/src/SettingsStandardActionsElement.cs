@@ -1233,23 +1233,23 @@ namespace SyriVia.Patterns.PXParameterRequest
 			Initialize();
 			
 			m_ElementName = element.Name;
-			m_Caption = (string)element.Attributes.GetPropertyValue<string>("Caption");
+			m_Caption = element.Attributes.GetPropertyValue<string>("Caption");
 			// Each Is...Default flag mirrors the element. SaveTo then writes back only what was
 			// explicitly set there and leaves the rest at the element's own defaults.
 			m_IsCaptionDefault = element.Attributes.IsPropertyDefault("Caption");
-			m_Tooltip = (string)element.Attributes.GetPropertyValue<string>("Tooltip");
+			m_Tooltip = element.Attributes.GetPropertyValue<string>("Tooltip");
 			m_IsTooltipDefault = element.Attributes.IsPropertyDefault("Tooltip");
-			m_Image = (string)element.Attributes.GetPropertyValue<string>("Image");
+			m_Image = element.Attributes.GetPropertyValue<string>("Image");
 			m_IsImageDefault = element.Attributes.IsPropertyDefault("Image");
-			m_DisabledImage = (string)element.Attributes.GetPropertyValue<string>("DisabledImage");
+			m_DisabledImage = element.Attributes.GetPropertyValue<string>("DisabledImage");
 			m_IsDisabledImageDefault = element.Attributes.IsPropertyDefault("DisabledImage");
 			// DefaultMode and Internal are read as bool, and the other attributes as string.
 			// SaveTo writes them back with the same names.
-			m_DefaultMode = (bool)element.Attributes.GetPropertyValue<bool>("DefaultMode");
+			m_DefaultMode = element.Attributes.GetPropertyValue<bool>("DefaultMode");
 			m_IsDefaultModeDefault = element.Attributes.IsPropertyDefault("DefaultMode");
-			m_ButtonClass = (string)element.Attributes.GetPropertyValue<string>("ButtonClass");
+			m_ButtonClass = element.Attributes.GetPropertyValue<string>("ButtonClass");
 			m_IsButtonClassDefault = element.Attributes.IsPropertyDefault("ButtonClass");
-			m_Internal = (bool)element.Attributes.GetPropertyValue<bool>("Internal");
+			m_Internal = element.Attributes.GetPropertyValue<bool>("Internal");
 			m_IsInternalDefault = element.Attributes.IsPropertyDefault("Internal");
 		}
 		
