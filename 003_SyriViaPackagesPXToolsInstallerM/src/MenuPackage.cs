@@ -37,7 +37,7 @@ namespace SyriVia.Packages.PXTools.InstallerManager
 		private void LoadCategories()
 		{
 			// The category uses the same Guid as the package type.
-			var category = new KBObjectCategoryDescriptor(new Guid("bf596c10-5c29-4e97-9995-209c692ab735"), "SyriViaInstallerManager", Resources.Folder);
+			var category = new KBObjectCategoryDescriptor(guid, "SyriViaInstallerManager", Resources.Folder);
 			base.AddCategory(category.Id, category.Name, category.Icon);
 		}
 
