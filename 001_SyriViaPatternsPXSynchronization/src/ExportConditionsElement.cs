@@ -256,23 +256,23 @@ namespace SyriVia.Patterns.PXSynchronization
 					case "existingRecordsConditions":
 						// The collection serves a double purpose: as a "wrapper" for multiple children of the same type and 
 						// as a grouping mechanism. So we first "unwrap" it and then go through it.
-						foreach (PatternInstanceElement condition3Element in childElement.Children)
+						foreach (PatternInstanceElement existingConditionElement in childElement.Children)
 						{
-							ConditionElement condition3 = new ConditionElement();
-							condition3.LoadFrom(condition3Element);
+							ConditionElement existingCondition = new ConditionElement();
+							existingCondition.LoadFrom(existingConditionElement);
 							// Each condition is loaded before it is added, so it is complete when
 							// the ItemAdded handler assigns its Parent.
-							ExistingRecordsConditions.Add(condition3);
+							ExistingRecordsConditions.Add(existingCondition);
 						}
 						break;
 					case "deletedRecordsConditions":
 						// The collection serves a double purpose: as a "wrapper" for multiple children of the same type and 
 						// as a grouping mechanism. So we first "unwrap" it and then go through it.
-						foreach (PatternInstanceElement condition32Element in childElement.Children)
+						foreach (PatternInstanceElement deletedConditionElement in childElement.Children)
 						{
-							ConditionElement condition32 = new ConditionElement();
-							condition32.LoadFrom(condition32Element);
-							DeletedRecordsConditions.Add(condition32);
+							ConditionElement deletedCondition = new ConditionElement();
+							deletedCondition.LoadFrom(deletedConditionElement);
+							DeletedRecordsConditions.Add(deletedCondition);
 						}
 						break;
 				}
@@ -307,11 +307,11 @@ namespace SyriVia.Patterns.PXSynchronization
 				// of the saved element. The loop then finds it by name for each "condition" child.
 				if (m_ExistingRecordsConditions.Count > 0)
 					element.Children.AddNewElement("existingRecordsConditions");
-				foreach (ConditionElement condition31Item in ExistingRecordsConditions)
+				foreach (ConditionElement existingCondition in ExistingRecordsConditions)
 				{
-					PatternInstanceElement condition31Element = element.Children["existingRecordsConditions"]
-					                                                   .Children.AddNewElement("condition");
-					condition31Item.SaveTo(condition31Element);
+					PatternInstanceElement existingConditionElement = element.Children["existingRecordsConditions"]
+					                                                         .Children.AddNewElement("condition");
+					existingCondition.SaveTo(existingConditionElement);
 				}
 			}
 			if (m_DeletedRecordsConditions != null)
@@ -320,11 +320,11 @@ namespace SyriVia.Patterns.PXSynchronization
 					element.Children.AddNewElement("deletedRecordsConditions");
 				// Deleted-records conditions are saved after existing-records ones. Both use the
 				// node name "condition" under their own wrapper.
-				foreach (ConditionElement condition321Item in DeletedRecordsConditions)
+				foreach (ConditionElement deletedCondition in DeletedRecordsConditions)
 				{
-					PatternInstanceElement condition321Element = element.Children["deletedRecordsConditions"]
-					                                                    .Children.AddNewElement("condition");
-					condition321Item.SaveTo(condition321Element);
+					PatternInstanceElement deletedConditionElement = element.Children["deletedRecordsConditions"]
+					                                                        .Children.AddNewElement("condition");
+					deletedCondition.SaveTo(deletedConditionElement);
 				}
 			}
 			// Taken after the write, from the element that was just saved.
@@ -400,41 +400,41 @@ namespace SyriVia.Patterns.PXSynchronization
 					// Find the specified child or continue to the next element.
 					if (path.Count == 0)
 						return ExistingRecordsConditions;
-					string condition31ChildName;
-					int condition31ChildIndex;
-					PXSynchronizationInstance.ParseChildPath(path[0], out condition31ChildName, out condition31ChildIndex);
+					string existingChildName;
+					int existingChildIndex;
+					PXSynchronizationInstance.ParseChildPath(path[0], out existingChildName, out existingChildIndex);
 					// Only "condition" is accepted under either list. Any other name throws and
 					// reports the combined name, for example "existingRecordsConditions/x".
-					if (condition31ChildName != "condition")
+					if (existingChildName != "condition")
 					{
 						throw new PatternInstanceException(string.Format(
 							"Child '{0}' not found in '{1}'.", 
-							childName + "/" + condition31ChildName,
+							childName + "/" + existingChildName,
 							this.GetType()));
 					}
 					path.RemoveAt(0);
 					// An index out of range, for example 3 in a list of 2, returns null instead of
 					// throwing.
-					if (ExistingRecordsConditions != null && condition31ChildIndex >= 0 && condition31ChildIndex < ExistingRecordsConditions.Count)
-						return this.ExistingRecordsConditions[condition31ChildIndex].GetElement(path);
+					if (ExistingRecordsConditions != null && existingChildIndex >= 0 && existingChildIndex < ExistingRecordsConditions.Count)
+						return this.ExistingRecordsConditions[existingChildIndex].GetElement(path);
 					return null;
 				case "deletedRecordsConditions":
 					// Find the specified child or continue to the next element.
 					if (path.Count == 0)
 						return DeletedRecordsConditions;
-					string condition321ChildName;
-					int condition321ChildIndex;
-					PXSynchronizationInstance.ParseChildPath(path[0], out condition321ChildName, out condition321ChildIndex);
-					if (condition321ChildName != "condition")
+					string deletedChildName;
+					int deletedChildIndex;
+					PXSynchronizationInstance.ParseChildPath(path[0], out deletedChildName, out deletedChildIndex);
+					if (deletedChildName != "condition")
 					{
 						throw new PatternInstanceException(string.Format(
 							"Child '{0}' not found in '{1}'.", 
-							childName + "/" + condition321ChildName,
+							childName + "/" + deletedChildName,
 							this.GetType()));
 					}
 					path.RemoveAt(0);
-					if (DeletedRecordsConditions != null && condition321ChildIndex >= 0 && condition321ChildIndex < DeletedRecordsConditions.Count)
-						return this.DeletedRecordsConditions[condition321ChildIndex].GetElement(path);
+					if (DeletedRecordsConditions != null && deletedChildIndex >= 0 && deletedChildIndex < DeletedRecordsConditions.Count)
+						return this.DeletedRecordsConditions[deletedChildIndex].GetElement(path);
 					return null;
 			}
 				

@@ -120,9 +120,9 @@ namespace SyriVia.Patterns.PXSynchronization
 					}
 					break;
 				case "exportProcedure":
-					ExportProcedureElement grandChild2 = new ExportProcedureElement();
-					grandChild2.LoadFrom(childElement);
-					this.ExportProcedure = grandChild2;
+					ExportProcedureElement exportProcedure = new ExportProcedureElement();
+					exportProcedure.LoadFrom(childElement);
+					this.ExportProcedure = exportProcedure;
 					break;
 				}
 			}
