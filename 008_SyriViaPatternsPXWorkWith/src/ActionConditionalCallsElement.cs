@@ -63,7 +63,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			{
 				// The instance is reached through the parent action or combo action, so it is
 				// available only after this list has been attached to one.
-				return ((IPXWorkWithInstanceElement)this.Parent).Instance;
+				return this.Parent.Instance;
 			}
 		}
 

@@ -428,7 +428,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			}
 			set
 			{
-				m_Image = (Artech.Genexus.Common.Objects.Image)value;
+				m_Image = value;
 				// Assigning null clears the reference as well as the object. Because SaveAttribute
 				// skips null values, the image is then absent from the stored tree.
 				m_ImageReference = (m_Image != null) ? new KBObjectReference(m_Image) : null;
@@ -461,7 +461,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			}
 			set
 			{
-				m_DisabledImage = (Artech.Genexus.Common.Objects.Image)value;
+				m_DisabledImage = value;
 				m_DisabledImageReference = (m_DisabledImage != null) ? new KBObjectReference(m_DisabledImage) : null;
 				m_IsDisabledImageDefault = false;
 			}

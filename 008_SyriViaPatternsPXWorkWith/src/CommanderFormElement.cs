@@ -46,7 +46,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			m_Value = "";
 			m_IsValueDefault = true;
 			m_Documentation = new DocumentationElement();
-			m_Documentation.Parent = (CommanderFormElement)this;
+			m_Documentation.Parent = this;
 			// This name matches the child name that SaveTo writes and GetElement looks up.
 			m_Documentation.ElementName = "documentation";
 			m_Items = new BaseCollection<IPXWorkWithInstanceElement>();

@@ -76,7 +76,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		{
 			get
 			{
-				return ((IPXWorkWithInstanceElement) Parent).Instance;
+				return Parent.Instance;
 			}
 		}
 
@@ -96,7 +96,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		{
 			get
 			{
-				return (IPXWorkWithInstanceElement) Parent;
+				return Parent;
 			}
 		}
 

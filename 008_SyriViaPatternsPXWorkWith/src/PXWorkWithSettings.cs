@@ -148,7 +148,7 @@ namespace SyriVia.Patterns.PXWorkWith
 		/// </summary>
 		PXWorkWithSettings IPXWorkWithSettingsElement.Settings
 		{
-			get { return (PXWorkWithSettings)this; }
+			get { return this; }
 		}
 
 		IPXWorkWithSettingsElement IPXWorkWithSettingsElement.Parent

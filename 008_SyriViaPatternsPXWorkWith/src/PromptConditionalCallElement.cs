@@ -59,7 +59,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			m_IsGxObjectDefault = true;
 			m_Parameters = null;
 			m_Documentation = new DocumentationElement();
-			m_Documentation.Parent = (PromptConditionalCallElement)this;
+			m_Documentation.Parent = this;
 			m_Documentation.ElementName = "documentation";
 		}
 
@@ -187,7 +187,7 @@ namespace SyriVia.Patterns.PXWorkWith
 			set
 			{
 				m_Parameters = value;
-				m_Parameters.Parent = (PromptConditionalCallElement)this;
+				m_Parameters.Parent = this;
 			}
 		}
 

@@ -363,7 +363,7 @@ namespace SyriVia.Patterns.PXWorkWith
                     // An index outside the list yields null rather than an exception.
                     if (AuditAttributes != null && index >= 0 && index < AuditAttributes.Count)
                     {
-                        return ((SettingsAuditAttributeElement)AuditAttributes[index]).GetElement(path);
+                        return AuditAttributes[index].GetElement(path);
                     }
                     else
                     {

@@ -395,7 +395,7 @@ namespace SyriVia.Patterns.PXWorkWith
                     if (Contents != null && index >= 0 && index < Contents.Count)
                     {
                         // The remaining segments are resolved by the content element itself.
-                        return ((SettingsHelpContentElement)Contents[index]).GetElement(path);
+                        return Contents[index].GetElement(path);
                     }
                     else
                     {

@@ -808,7 +808,7 @@ namespace SyriVia.Patterns.PXWorkWith
 					}
 					else if (instanceObject.Object == PXWorkWithObject.LevelController)
 					{
-						levelElement = (LevelElement)wwInstance.GetElement<LevelElement>(instanceObject.Element);
+						levelElement = wwInstance.GetElement<LevelElement>(instanceObject.Element);
 					}
 					else if (instanceObject.Object == PXWorkWithObject.TabTabular)
 					{
@@ -816,14 +816,14 @@ namespace SyriVia.Patterns.PXWorkWith
 						SectionsElement sectionsElement = GlobalWW.SectionParentSections(element);
 						// Tab sections sit under a sections element whose parent is assumed to be
 						// a ViewElement. Its parent gives the level.
-						ViewElement viewElement = (ViewElement)sectionsElement.Parent;
+						ViewElement viewElement = sectionsElement.Parent;
 						levelElement = viewElement.Parent;
 					}
 					else if (instanceObject.Object == PXWorkWithObject.TabGrid)
 					{
 						SectionElement element = wwInstance.GetElement<SectionElement>(instanceObject.Element);
 						SectionsElement sectionsElement = GlobalWW.SectionParentSections(element);
-						ViewElement viewElement = (ViewElement)sectionsElement.Parent;
+						ViewElement viewElement = sectionsElement.Parent;
 						levelElement = viewElement.Parent;
 					}
 					GXCategoriesElement gXCategories = null;
