@@ -158,10 +158,10 @@ namespace SyriVia.Patterns.PXTools.Forms
 		{
 			switch (e.Column)
 			{
-				case 0:
+				case (int)InstanceElementSelectionComparer.Column.Name:
 					this.lstElements.ListViewItemSorter = new InstanceElementSelectionComparer(m_AttributeName);
 					break;
-				case 1:
+				case (int)InstanceElementSelectionComparer.Column.Description:
 					this.lstElements.ListViewItemSorter = new InstanceElementSelectionComparer(m_AttributeDescription);
 					break;
 			}
