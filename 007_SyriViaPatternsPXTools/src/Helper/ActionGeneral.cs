@@ -1382,8 +1382,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 
         public virtual string ToHtml()
         {
-            string localHtml = this.ToForm();
-            return localHtml;
+            return this.ToForm();
         }
         
         /// <summary>

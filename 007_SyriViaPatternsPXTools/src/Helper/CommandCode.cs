@@ -82,9 +82,8 @@ namespace SyriVia.Patterns.PXTools.Helper
                 retval = ReplaceInternalCommand(retval, command, commandReplace);
             }
             
-            string aux = retval;
             // Removes the brackets that were added to commands inside comments.
-            retval = UnMaskComments(aux, command);
+            retval = UnMaskComments(retval, command);
 
             return retval;
         }

@@ -124,8 +124,7 @@ namespace SyriVia.Patterns.PXTools.Helper
             XmlNodeList NodePlatforms = GetNodes("/config/Platforms/Platform");
             foreach (XmlNode nodo in NodePlatforms)
             {
-                string platform = nodo.SelectSingleNode("Name").InnerText;
-                yield return platform;
+                yield return nodo.SelectSingleNode("Name").InnerText;
             }
         }
         public string GetPlatformTheme(string platform)
@@ -250,8 +249,7 @@ namespace SyriVia.Patterns.PXTools.Helper
                     // The stored value is reduced with RemoveStringGuid before being resolved as a
                     // qualified web panel name in the model.
                     string content = XmlFix.RemoveStringGuid(nodeContent.SelectSingleNode("Value").InnerText);
-                    WebPanel panel = WebPanel.Get(model, Global.KBQualifiedName(content));
-                    return panel;
+                    return WebPanel.Get(model, Global.KBQualifiedName(content));
                 }
             }
             return null;

@@ -3380,8 +3380,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 
         public static IEnumerable<Pair<PatternInstance, int>> FindInstances(PatternDefinition patternDefinition, SpecificationType specificationType, IEnumerable<Pair<string, string>> propertyPairValues, KBModel kbModel)
         {
-            var propertyValues = ConvertFindPairToTrio(propertyPairValues);
-            return FindInstances(patternDefinition,specificationType,propertyValues,null,kbModel);
+            return FindInstances(patternDefinition,specificationType,ConvertFindPairToTrio(propertyPairValues),null,kbModel);
         }
 
         private static IEnumerable<Trio<string, string, string>> ConvertFindPairToTrio(IEnumerable<Pair<string, string>> propertyPairValues)
@@ -3833,8 +3832,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         /// <returns></returns>
         public static KBObject GetPromptObject(PatternInstanceElement baseElement)
         {
-            KBObject objectPrompt = (KBObject)baseElement.Attributes["gxObject"];
-            return objectPrompt;
+            return (KBObject)baseElement.Attributes["gxObject"];
         }
 
         public static Boolean CheckColumnsOrderSupport(String customRender)

@@ -654,9 +654,8 @@ namespace SyriVia.Patterns.PXTools.Helper
 			}
 			string finalDiv = "</div>";
 			finalDiv += "</td></tr></table>";
-            string content2 = content;
 
-            return initialDiv + content2 + finalDiv;
+            return initialDiv + content + finalDiv;
 		}
 
 		private static string FunctionDivFix()

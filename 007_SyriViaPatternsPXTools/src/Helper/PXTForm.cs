@@ -299,8 +299,7 @@ namespace SyriVia.Patterns.PXTools.Helper
             }
             // The control name is the rectangle name with the "gxui_Panel" prefix. The body
             // content goes inside the Body container, which EndPanel closes.
-            string s = "<gxgxui.Panel ControlName=\"gxui_Panel" + name + "\" " + sizeExtraInfo + " Title=\"" + caption + " \" Collapsible=\"" + (colapsible ? "True" : "False") + "\" AnimateCollapse=\"True\"><container containerId=\"Body\">";
-            return s;
+            return "<gxgxui.Panel ControlName=\"gxui_Panel" + name + "\" " + sizeExtraInfo + " Title=\"" + caption + " \" Collapsible=\"" + (colapsible ? "True" : "False") + "\" AnimateCollapse=\"True\"><container containerId=\"Body\">";
         }
         public static string EndPanel()
         {

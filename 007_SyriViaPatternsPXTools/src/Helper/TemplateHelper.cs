@@ -329,9 +329,7 @@ namespace SyriVia.Patterns.PXTools.Helper
 
         public String GetObjectRulesToWhereConditions()
         {
-            String rules = this.GetObjectConditions();
-            
-            BasicParser p = new BasicParser(rules);
+            BasicParser p = new BasicParser(this.GetObjectConditions());
             p.RemoveEmptyLines();
             p.RemoveComments();
             p.InsertBeforeOnEachLine("Where ");
@@ -465,8 +463,7 @@ namespace SyriVia.Patterns.PXTools.Helper
         {
             // Builds a Web helper with the "Name" attribute and an empty language to look up the
             // template.
-            TemplateHelper th = new TemplateHelper(templateType, templatesGroup, null, "", model);
-            return th.GetTemplateVariable(varName); 
+            return new TemplateHelper(templateType, templatesGroup, null, "", model).GetTemplateVariable(varName); 
         }
 
         /// <summary>
