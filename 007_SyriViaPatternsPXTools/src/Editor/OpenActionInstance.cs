@@ -23,13 +23,13 @@ namespace SyriVia.Patterns.PXTools.Editor
         {
             status.State = CommandState.Hidden;
 
-            KBObject keyRef = Global.GetActionObject(BaseElement);
+            KBObject actionObject = Global.GetActionObject(BaseElement);
 
-            if (keyRef != null)
+            if (actionObject != null)
             {
                 // An action object whose parent is a real object, not a folder, is opened through
                 // that parent.
-                if (keyRef.Parent != null && !(keyRef.Parent is Folder))
+                if (actionObject.Parent != null && !(actionObject.Parent is Folder))
                 {
                     status.State = CommandState.Enabled;
                 }
@@ -37,9 +37,9 @@ namespace SyriVia.Patterns.PXTools.Editor
                 {
                     // Only a Transaction without such a parent falls back to searching for a
                     // work-with object that points to it.
-                    if (keyRef.Type == Global.GXType.Transaction)
+                    if (actionObject.Type == Global.GXType.Transaction)
                     {
-                        foreach (EntityReference r in keyRef.GetReferencesTo())
+                        foreach (EntityReference r in actionObject.GetReferencesTo())
                         {
                             if (r.From.Type == Global.GXType.PXWorkWith)
                             {
@@ -47,7 +47,7 @@ namespace SyriVia.Patterns.PXTools.Editor
 
                                 // Only a work-with whose parent is this transaction counts; the
                                 // first match wins and ends the search.
-                                if (kbo.Parent == keyRef)
+                                if (kbo.Parent == actionObject)
                                 {
                                     status.State = CommandState.Enabled;
                                     break;
@@ -61,27 +61,27 @@ namespace SyriVia.Patterns.PXTools.Editor
 
         public override void Exec(CommandData cmdData)
         {
-            KBObject keyRef = Global.GetActionObject(BaseElement);
+            KBObject actionObject = Global.GetActionObject(BaseElement);
 
-            if (keyRef != null)
+            if (actionObject != null)
             {
                 // Same branching as Query, so a command enabled there opens the object found by
                 // the same rule.
-                if (keyRef.Parent != null && !(keyRef.Parent is Folder))
+                if (actionObject.Parent != null && !(actionObject.Parent is Folder))
                 {
-                    UIServices.Objects.Open(keyRef.Parent, OpenDocumentOptions.CurrentVersion);
+                    UIServices.Objects.Open(actionObject.Parent, OpenDocumentOptions.CurrentVersion);
                 }
                 else
                 {
-                    if (keyRef.Type == Global.GXType.Transaction)
+                    if (actionObject.Type == Global.GXType.Transaction)
                     {
-                        foreach (EntityReference r in keyRef.GetReferencesTo())
+                        foreach (EntityReference r in actionObject.GetReferencesTo())
                         {
                             if (r.From.Type == Global.GXType.PXWorkWith)
                             {
                                 KBObject kbo = KBObject.Get(BaseElement.Instance.Model, r.From);
 
-                                if (kbo.Parent == keyRef)
+                                if (kbo.Parent == actionObject)
                                 {
                                     UIServices.Objects.Open(kbo, OpenDocumentOptions.CurrentVersion);
                                     break;
