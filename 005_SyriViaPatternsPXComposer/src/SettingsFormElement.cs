@@ -216,13 +216,13 @@ namespace SyriVia.Patterns.PXComposer
 		/// </summary>
 		public SettingsFormElement Clone()
 		{
-			SettingsFormElement aux = new SettingsFormElement();
-			aux.ShowProgramName = ShowProgramName;
-			aux.GenerateCloseActionOnPopup = GenerateCloseActionOnPopup;
-			aux.BorderProgrammingStyle = BorderProgrammingStyle;
-			aux.ComboActionsDescriptionPosition = ComboActionsDescriptionPosition;
-			aux.RectangleControlType = RectangleControlType;
-			return aux;
+			SettingsFormElement clone = new SettingsFormElement();
+			clone.ShowProgramName = ShowProgramName;
+			clone.GenerateCloseActionOnPopup = GenerateCloseActionOnPopup;
+			clone.BorderProgrammingStyle = BorderProgrammingStyle;
+			clone.ComboActionsDescriptionPosition = ComboActionsDescriptionPosition;
+			clone.RectangleControlType = RectangleControlType;
+			return clone;
 		}
 
 		IPXComposerSettingsElement IPXComposerSettingsElement.Clone()

@@ -183,12 +183,12 @@ namespace SyriVia.Patterns.PXComposer
 		#region Clone
 		public SettingsTemplateWebPanelElement Clone()
 		{
-			SettingsTemplateWebPanelElement aux = new SettingsTemplateWebPanelElement();
+			SettingsTemplateWebPanelElement clone = new SettingsTemplateWebPanelElement();
 			// Reading Name may load the object through Settings, so cloning a reference-only
 			// element needs a resolvable parent chain. The copy has no Parent until one is
 			// assigned.
-			aux.Name = Name;
-			return aux;
+			clone.Name = Name;
+			return clone;
 		}
 
 		IPXComposerSettingsElement IPXComposerSettingsElement.Clone()

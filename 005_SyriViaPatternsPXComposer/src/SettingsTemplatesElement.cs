@@ -98,16 +98,16 @@ namespace SyriVia.Patterns.PXComposer
 
 		public SettingsTemplatesGroupElement AddTemplatesGroup()
 		{
-			SettingsTemplatesGroupElement aux = new SettingsTemplatesGroupElement();
-			m_TemplatesGroups.Add(aux);
-			return aux;
+			SettingsTemplatesGroupElement templatesGroupElement = new SettingsTemplatesGroupElement();
+			m_TemplatesGroups.Add(templatesGroupElement);
+			return templatesGroupElement;
 		}
 
 		public SettingsTemplatesGroupElement AddTemplatesGroup(string name)
 		{
-			SettingsTemplatesGroupElement aux = new SettingsTemplatesGroupElement(name);
-			m_TemplatesGroups.Add(aux);
-			return aux;
+			SettingsTemplatesGroupElement templatesGroupElement = new SettingsTemplatesGroupElement(name);
+			m_TemplatesGroups.Add(templatesGroupElement);
+			return templatesGroupElement;
 		}
 
 		/// <summary>
@@ -151,19 +151,19 @@ namespace SyriVia.Patterns.PXComposer
 			// Children with other names are ignored. A second DefaultGroup child replaces the
 			// first. TemplatesGroup children keep their stored order, and that order is the index
 			// used by GetElement.
-			foreach (PatternInstanceElement aux in element.Children)
+			foreach (PatternInstanceElement childElement in element.Children)
 			{
-				switch(aux.Name)
+				switch(childElement.Name)
 				{
 				case "DefaultGroup":
-					SettingsDefaultTemplateGroupElement aux0 = new SettingsDefaultTemplateGroupElement();
-					aux0.LoadFrom(aux);
-					DefaultGroup = aux0;
+					SettingsDefaultTemplateGroupElement defaultGroup = new SettingsDefaultTemplateGroupElement();
+					defaultGroup.LoadFrom(childElement);
+					DefaultGroup = defaultGroup;
 					break;
 				case "TemplatesGroup":
-					SettingsTemplatesGroupElement aux1 = new SettingsTemplatesGroupElement();
-					aux1.LoadFrom(aux);
-					TemplatesGroups.Add(aux1);
+					SettingsTemplatesGroupElement templatesGroup = new SettingsTemplatesGroupElement();
+					templatesGroup.LoadFrom(childElement);
+					TemplatesGroups.Add(templatesGroup);
 					break;
 				}
 			}
@@ -183,17 +183,17 @@ namespace SyriVia.Patterns.PXComposer
 			{
 				// The default group is fetched by name, while each template group is appended as a
 				// new child in collection order.
-				PatternInstanceElement aux = element.Children["DefaultGroup"];
-				m_DefaultGroup.SaveTo(aux);
+				PatternInstanceElement childElement = element.Children["DefaultGroup"];
+				m_DefaultGroup.SaveTo(childElement);
 			}
 
 			if (m_TemplatesGroups != null)
 			{
-				PatternInstanceElement aux1;
-				foreach (SettingsTemplatesGroupElement aux in TemplatesGroups)
+				PatternInstanceElement childElement;
+				foreach (SettingsTemplatesGroupElement templatesGroup in TemplatesGroups)
 				{
-					aux1 = element.Children.AddNewElement("TemplatesGroup");
-					aux.SaveTo(aux1);
+					childElement = element.Children.AddNewElement("TemplatesGroup");
+					templatesGroup.SaveTo(childElement);
 				}
 			}
 			
@@ -217,13 +217,13 @@ namespace SyriVia.Patterns.PXComposer
 		/// </summary>
 		public SettingsTemplatesElement Clone()
 		{
-			SettingsTemplatesElement aux = new SettingsTemplatesElement();
-			aux.DefaultGroup = DefaultGroup.Clone();
-			foreach(SettingsTemplatesGroupElement auxElement in TemplatesGroups)
+			SettingsTemplatesElement clone = new SettingsTemplatesElement();
+			clone.DefaultGroup = DefaultGroup.Clone();
+			foreach(SettingsTemplatesGroupElement templatesGroup in TemplatesGroups)
 			{
-				aux.TemplatesGroups.Add(auxElement.Clone());
+				clone.TemplatesGroups.Add(templatesGroup.Clone());
 			}
-			return aux;
+			return clone;
 		}
 
 		IPXComposerSettingsElement IPXComposerSettingsElement.Clone()

@@ -134,14 +134,14 @@ namespace SyriVia.Patterns.PXComposer
 			m_IsNameDefault = element.Attributes.IsPropertyDefault("Name");
 			// Only a child named ComposerTemplate is read. If there are several, the last one
 			// wins.
-			foreach (PatternInstanceElement aux in element.Children)
+			foreach (PatternInstanceElement childElement in element.Children)
 			{
-				switch(aux.Name)
+				switch(childElement.Name)
 				{
 				case "ComposerTemplate":
-					SettingsTemplateWebPanelElement aux1 = new SettingsTemplateWebPanelElement();
-					aux1.LoadFrom(aux);
-					ComposerTemplate = aux1;
+					SettingsTemplateWebPanelElement composerTemplate = new SettingsTemplateWebPanelElement();
+					composerTemplate.LoadFrom(childElement);
+					ComposerTemplate = composerTemplate;
 					break;
 				}
 			}
@@ -165,8 +165,8 @@ namespace SyriVia.Patterns.PXComposer
 
 			if (m_ComposerTemplate != null)
 			{
-				PatternInstanceElement aux = element.Children.AddNewElement("ComposerTemplate");
-				m_ComposerTemplate.SaveTo(aux);
+				PatternInstanceElement childElement = element.Children.AddNewElement("ComposerTemplate");
+				m_ComposerTemplate.SaveTo(childElement);
 			}
 			
 			InternalPath = element.InternalPath;
@@ -189,10 +189,10 @@ namespace SyriVia.Patterns.PXComposer
 		/// </summary>
 		public SettingsTemplatesGroupElement Clone()
 		{
-			SettingsTemplatesGroupElement aux = new SettingsTemplatesGroupElement();
-			aux.Name = Name;
-			if (ComposerTemplate != null) { aux.ComposerTemplate = ComposerTemplate.Clone(); }
-			return aux;
+			SettingsTemplatesGroupElement clone = new SettingsTemplatesGroupElement();
+			clone.Name = Name;
+			if (ComposerTemplate != null) { clone.ComposerTemplate = ComposerTemplate.Clone(); }
+			return clone;
 		}
 
 		IPXComposerSettingsElement IPXComposerSettingsElement.Clone()
