@@ -151,13 +151,13 @@ namespace SyriVia.Packages.PXTools.Basic
 
 					// The events part is replaced by importing XML instead of assigning a Source
 					// property; the code sits in a CDATA section, so it must never contain "]]>".
-					foreach (KBObjectPart _code in myWebPanel.Parts)
+					foreach (KBObjectPart part in myWebPanel.Parts)
 					{
-						if (_code.Type == Artech.Genexus.Common.PartType.Events)
+						if (part.Type == Artech.Genexus.Common.PartType.Events)
 						{
 							string xml = "<Part type=\"" + Artech.Genexus.Common.PartType.Events + "\"><Source><![CDATA[" + Code + "]]></Source></Part>";
 							XmlReader reader = XmlReader.Create(new StringReader(xml));
-							BLServices.KnowledgeManager.ImportInPart(reader, _code);
+							BLServices.KnowledgeManager.ImportInPart(reader, part);
 						}
 					}
 					
