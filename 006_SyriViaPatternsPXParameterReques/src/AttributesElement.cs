@@ -321,7 +321,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 		/// </summary>
 		public AttributeElement FindAttribute(Artech.Genexus.Common.Objects.Attribute name)
 		{
-			return (AttributeElement)Attributes.Find(
+			return Attributes.Find(
 				delegate(AttributeElement attributeElement)
 				{ return attributeElement.Name == name; });
 		}
@@ -349,7 +349,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 
 		public VariableElement FindVariable(string name)
 		{
-			return (VariableElement)Variables.Find(
+			return Variables.Find(
 				delegate(VariableElement variableElement)
 				{ return variableElement.Name == name; });
 		}
@@ -377,7 +377,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 
 		public VariableReferenceElement FindVariableReference(string name)
 		{
-			return (VariableReferenceElement)VariableReferences.Find(
+			return VariableReferences.Find(
 				delegate(VariableReferenceElement variableReferenceElement)
 				{ return variableReferenceElement.Name == name; });
 		}
@@ -431,7 +431,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 
 		public ActionElement FindAction(string name)
 		{
-			return (ActionElement)Actions.Find(
+			return Actions.Find(
 				delegate(ActionElement actionElement)
 				{ return actionElement.Name == name; });
 		}
@@ -459,7 +459,7 @@ namespace SyriVia.Patterns.PXParameterRequest
 
 		public ActionReferenceElement FindActionReference(string name)
 		{
-			return (ActionReferenceElement)ActionReferences.Find(
+			return ActionReferences.Find(
 				delegate(ActionReferenceElement actionReferenceElement)
 				{ return actionReferenceElement.Name == name; });
 		}

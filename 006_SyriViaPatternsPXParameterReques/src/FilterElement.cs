@@ -196,7 +196,7 @@ namespace SyriVia.Patterns.PXParameterRequest
                         newChild.LoadFrom(childElement);
                         // Adding through Conditions raises ItemAdded, so the parent link is set
                         // here as well.
-                        this.Conditions.Add((FilterConditionElement)newChild);
+                        this.Conditions.Add(newChild);
                         break;
                     }
                     case "documentation":
@@ -205,7 +205,7 @@ namespace SyriVia.Patterns.PXParameterRequest
                         {
                             DocumentationContentElement newChild = new DocumentationContentElement();
                             newChild.LoadFrom(content);
-                            this.Documentation.Add((DocumentationContentElement)newChild);
+                            this.Documentation.Add(newChild);
                         }
                         break;
                     }

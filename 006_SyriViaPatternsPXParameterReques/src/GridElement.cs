@@ -291,14 +291,14 @@ namespace SyriVia.Patterns.PXParameterRequest
                     {
                         AttributeElement newChildElement = new AttributeElement();
                         newChildElement.LoadFrom(childElement);
-                        this.Add((AttributeElement)newChildElement);
+                        this.Add(newChildElement);
                         break;
                     }
                     case "variable":
                     {
                         VariableElement newChildElement = new VariableElement();
                         newChildElement.LoadFrom(childElement);
-                        this.Add((VariableElement)newChildElement);
+                        this.Add(newChildElement);
                         break;
                     }
                     case "documentation":
@@ -307,7 +307,7 @@ namespace SyriVia.Patterns.PXParameterRequest
                         {
                             DocumentationContentElement newChild = new DocumentationContentElement();
                             newChild.LoadFrom(content);
-                            this.Documentation.Add((DocumentationContentElement)newChild);
+                            this.Documentation.Add(newChild);
                         }
                         break;
                     }

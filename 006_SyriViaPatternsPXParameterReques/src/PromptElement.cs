@@ -288,7 +288,7 @@ namespace SyriVia.Patterns.PXParameterRequest
                         {
                             DocumentationContentElement newChild = new DocumentationContentElement();
                             newChild.LoadFrom(content);
-                            this.Documentation.Add((DocumentationContentElement)newChild);
+                            this.Documentation.Add(newChild);
                         }
                         break;
                     }
