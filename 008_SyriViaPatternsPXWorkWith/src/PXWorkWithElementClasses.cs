@@ -358,8 +358,8 @@ namespace SyriVia.Patterns.PXWorkWith
 			}
 			else
 			{
-				string tgt = path[0];
-				throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", tgt, GetType()));
+				string childName = path[0];
+				throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName, GetType()));
 			}
 		}
 		public override string ToString()
@@ -628,8 +628,8 @@ namespace SyriVia.Patterns.PXWorkWith
 			}
 			else
 			{
-				string tgt = path[0];
-				throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", tgt, GetType()));
+				string childName = path[0];
+				throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName, GetType()));
 			}
 		}
 		public override string ToString()
@@ -957,8 +957,8 @@ namespace SyriVia.Patterns.PXWorkWith
 			}
 			else
 			{
-				string tgt = path[0];
-				throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", tgt, GetType()));
+				string childName = path[0];
+				throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName, GetType()));
 			}
 		}
 		public override string ToString()

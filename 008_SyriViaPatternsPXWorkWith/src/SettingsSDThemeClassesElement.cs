@@ -785,9 +785,9 @@ namespace SyriVia.Patterns.PXWorkWith
 				return this;
 			}
 			// Read only so the exception message can name the missing child.
-			string l1 = path[0];
+			string name = path[0];
 			// No Collections Or Elements Properties
-			throw (new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", l1, this.GetType())));
+			throw (new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", name, this.GetType())));
 		}
 		
 		#endregion
