@@ -767,18 +767,18 @@ namespace SyriVia.Patterns.PXComposer
             }
 
             pathElements.RemoveAt(0);
-            object auxElement = GetElement(pathElements);
+            object result = GetElement(pathElements);
             
             // A null result passes through as null, while an element of the wrong type throws. For
             // example, asking for a SettingsContextVariableElement with
             // "/config/Context/ContextVariable[2]" returns the second context variable, or null if
             // fewer exist.
-            if (auxElement != null && !(auxElement is TElement))
+            if (result != null && !(result is TElement))
             {
                 throw new PatternInstanceException(string.Format("Element with path {0} is not of type {1}", path, typeof(TElement).FullName));
             }
 
-            return (TElement)auxElement;
+            return (TElement)result;
         }
 
         private static System.Text.RegularExpressions.Regex ms_Regex = new System.Text.RegularExpressions.Regex(@"(?<name>\w*)(\[(?<index>[0-9]+)\])?");

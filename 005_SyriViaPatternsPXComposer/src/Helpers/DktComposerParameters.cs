@@ -195,7 +195,7 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 		/// </summary>
 		private void ControlInternalName(XmlNode control)
 		{
-			string aux = "";
+			string internalName = "";
 			int position;
 			XmlAttribute xmlAtt;
 			int columnCount = 0;
@@ -212,24 +212,24 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 						// Column position is counted among columns/column under the grandparent
 						// node and is 1-based.
 						position = Global.XmlNodeListPosition(aNode, aNode.ParentNode.ParentNode.SelectNodes("columns/column")) + 1;
-						aux = "Col" + position.ToString() + aux;
+						internalName = "Col" + position.ToString() + internalName;
 						break;
 					case "freeStyle":
 						position = Global.XmlNodeListPosition(aNode, aNode.ParentNode.SelectNodes(aNode.Name)) + 1;
-						aux = "FSG" + position.ToString() + aux;
+						internalName = "FSG" + position.ToString() + internalName;
 						break;
 
 				}
 				aNode = aNode.ParentNode;
 			}
 			position = Global.XmlNodeListPosition(control, control.ParentNode.SelectNodes(control.Name)) + 1;
-			aux = control.Name.Substring(0,1).ToUpper() + control.Name.Substring(1) + aux + position.ToString();
+			internalName = control.Name.Substring(0,1).ToUpper() + control.Name.Substring(1) + internalName + position.ToString();
 			xmlAtt = control.OwnerDocument.CreateAttribute("internalName");
 			control.Attributes.Append(xmlAtt);
 			if (Global.NodeName(control) != string.Empty)
 				xmlAtt.Value = Global.NodeName(control);
 			else
-				xmlAtt.Value = aux;
+				xmlAtt.Value = internalName;
 		}
 
 		private void CreateVars()
