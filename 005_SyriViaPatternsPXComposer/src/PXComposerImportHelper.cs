@@ -22,8 +22,8 @@ namespace SyriVia.Patterns.PXComposer
 		public override bool IsStandaloneInstance(KBModel model, OldInstanceFile instanceFile, out QualifiedName instanceName)
 		{
             instanceName = null;
-            string p1 = "";
-            string p2 = "";
+            string nameSpace = "";
+            string objectName = "";
             // Only files whose name holds ".PXComposer" past the first character are standalone
             // instances; a match at position 0 is treated as no match.
             int iPos = instanceFile.Filename.IndexOf(".PXComposer");
@@ -31,11 +31,11 @@ namespace SyriVia.Patterns.PXComposer
             {
                 // The name is taken from after the last folder separator (\ or /) up to ".PXComposer";
                 // when there is none, LastIndexOfAny gives -1 and Substring(0) keeps the whole prefix.
-                int i2 = instanceFile.Filename.LastIndexOfAny(new char[] { '\\', '/' });
-                p2 = "PXComposer" + instanceFile.Filename.Remove(iPos).Substring(i2 + 1);
+                int separatorIndex = instanceFile.Filename.LastIndexOfAny(new char[] { '\\', '/' });
+                objectName = "PXComposer" + instanceFile.Filename.Remove(iPos).Substring(separatorIndex + 1);
                 // The namespace part is always empty, so every imported instance lands at the root
                 // with a "PXComposer" prefix.
-                instanceName = new QualifiedName(p1, p2);
+                instanceName = new QualifiedName(nameSpace, objectName);
                 return true;
             }
             return false;
