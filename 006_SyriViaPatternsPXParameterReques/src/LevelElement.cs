@@ -957,10 +957,10 @@ namespace SyriVia.Patterns.PXParameterRequest
 				{
 					// Each stored child of "hidden" is loaded as a parameter and appended in
 					// stored order.
-					foreach (PatternInstanceElement patternInstanceElement2 in patternInstanceElement.Children)
+					foreach (PatternInstanceElement parameterChild in patternInstanceElement.Children)
 					{
 						ParameterElement parameterElement = new ParameterElement();
-						parameterElement.LoadFrom(patternInstanceElement2);
+						parameterElement.LoadFrom(parameterChild);
 						this.Hidden.Add(parameterElement);
 					}
 				}
@@ -986,10 +986,10 @@ namespace SyriVia.Patterns.PXParameterRequest
 				{
 					// Each stored child of "confirms" is loaded as a confirm and appended in
 					// stored order.
-					foreach (PatternInstanceElement patternInstanceElement3 in patternInstanceElement.Children)
+					foreach (PatternInstanceElement confirmChild in patternInstanceElement.Children)
 					{
 						ConfirmElement confirmElement = new ConfirmElement();
-						confirmElement.LoadFrom(patternInstanceElement3);
+						confirmElement.LoadFrom(confirmChild);
 						this.Confirms.Add(confirmElement);
 					}
 				}
@@ -1015,10 +1015,10 @@ namespace SyriVia.Patterns.PXParameterRequest
 				{
 					// Each stored child of "documentation" is loaded as a content entry and
 					// appended in stored order.
-					foreach (PatternInstanceElement patternInstanceElement4 in patternInstanceElement.Children)
+					foreach (PatternInstanceElement contentChild in patternInstanceElement.Children)
 					{
 						DocumentationContentElement documentationContentElement = new DocumentationContentElement();
-						documentationContentElement.LoadFrom(patternInstanceElement4);
+						documentationContentElement.LoadFrom(contentChild);
 						this.Documentation.Add(documentationContentElement);
 					}
 				}
@@ -1071,30 +1071,30 @@ namespace SyriVia.Patterns.PXParameterRequest
 			this.SaveAttribute(element, "generateSD", this.m_GenerateSD, this.m_IsGenerateSDDefault);
 			if (this.m_Parameters != null)
 			{
-				PatternInstanceElement patternInstanceElement = element.Children.AddNewElement("parameters");
-				this.m_Parameters.SaveTo(patternInstanceElement);
+				PatternInstanceElement parametersChild = element.Children.AddNewElement("parameters");
+				this.m_Parameters.SaveTo(parametersChild);
 			}
 			if (this.m_Layouts != null)
 			{
 				// Unlike the other children, "layouts" is looked up rather than added. This relies
 				// on the child already being present on the element after Initialize above.
-				PatternInstanceElement patternInstanceElement2 = element.Children["layouts"];
-				this.m_Layouts.SaveTo(patternInstanceElement2);
+				PatternInstanceElement layoutsChild = element.Children["layouts"];
+				this.m_Layouts.SaveTo(layoutsChild);
 			}
 			if (this.m_Conditions != null)
 			{
-				PatternInstanceElement patternInstanceElement3 = element.Children.AddNewElement("conditions");
-				this.m_Conditions.SaveTo(patternInstanceElement3);
+				PatternInstanceElement conditionsChild = element.Children.AddNewElement("conditions");
+				this.m_Conditions.SaveTo(conditionsChild);
 			}
 			if (this.m_Calls != null)
 			{
-				PatternInstanceElement patternInstanceElement4 = element.Children.AddNewElement("calls");
-				this.m_Calls.SaveTo(patternInstanceElement4);
+				PatternInstanceElement callsChild = element.Children.AddNewElement("calls");
+				this.m_Calls.SaveTo(callsChild);
 			}
 			if (this.m_Filter != null)
 			{
-				PatternInstanceElement patternInstanceElement5 = element.Children.AddNewElement("filter");
-				this.m_Filter.SaveTo(patternInstanceElement5);
+				PatternInstanceElement filterChild = element.Children.AddNewElement("filter");
+				this.m_Filter.SaveTo(filterChild);
 			}
 			// The "hidden" container is added only when there is at least one parameter. The loop
 			// below looks it up by name, and with zero items it never runs, so an empty collection
@@ -1107,24 +1107,24 @@ namespace SyriVia.Patterns.PXParameterRequest
 				}
 				foreach (ParameterElement parameterElement in this.Hidden)
 				{
-					PatternInstanceElement patternInstanceElement6 = element.Children["hidden"].Children.AddNewElement("parameter");
-					parameterElement.SaveTo(patternInstanceElement6);
+					PatternInstanceElement parameterChild = element.Children["hidden"].Children.AddNewElement("parameter");
+					parameterElement.SaveTo(parameterChild);
 				}
 			}
 			if (this.m_Order != null)
 			{
-				PatternInstanceElement patternInstanceElement7 = element.Children.AddNewElement("order");
-				this.m_Order.SaveTo(patternInstanceElement7);
+				PatternInstanceElement orderChild = element.Children.AddNewElement("order");
+				this.m_Order.SaveTo(orderChild);
 			}
 			if (this.m_Codes != null)
 			{
-				PatternInstanceElement patternInstanceElement8 = element.Children.AddNewElement("codes");
-				this.m_Codes.SaveTo(patternInstanceElement8);
+				PatternInstanceElement codesChild = element.Children.AddNewElement("codes");
+				this.m_Codes.SaveTo(codesChild);
 			}
 			if (this.m_Actions != null)
 			{
-				PatternInstanceElement patternInstanceElement9 = element.Children.AddNewElement("actions");
-				this.m_Actions.SaveTo(patternInstanceElement9);
+				PatternInstanceElement actionsChild = element.Children.AddNewElement("actions");
+				this.m_Actions.SaveTo(actionsChild);
 			}
 			if (this.m_Confirms != null)
 			{
@@ -1136,24 +1136,24 @@ namespace SyriVia.Patterns.PXParameterRequest
 				}
 				foreach (ConfirmElement confirmElement in this.Confirms)
 				{
-					PatternInstanceElement patternInstanceElement10 = element.Children["confirms"].Children.AddNewElement("confirm");
-					confirmElement.SaveTo(patternInstanceElement10);
+					PatternInstanceElement confirmChild = element.Children["confirms"].Children.AddNewElement("confirm");
+					confirmElement.SaveTo(confirmChild);
 				}
 			}
 			if (this.m_Variables != null)
 			{
-				PatternInstanceElement patternInstanceElement11 = element.Children.AddNewElement("variables");
-				this.m_Variables.SaveTo(patternInstanceElement11);
+				PatternInstanceElement variablesChild = element.Children.AddNewElement("variables");
+				this.m_Variables.SaveTo(variablesChild);
 			}
 			if (this.m_Categories != null)
 			{
-				PatternInstanceElement patternInstanceElement12 = element.Children.AddNewElement("categories");
-				this.m_Categories.SaveTo(patternInstanceElement12);
+				PatternInstanceElement categoriesChild = element.Children.AddNewElement("categories");
+				this.m_Categories.SaveTo(categoriesChild);
 			}
 			if (this.m_Help != null)
 			{
-				PatternInstanceElement patternInstanceElement13 = element.Children.AddNewElement("help");
-				this.m_Help.SaveTo(patternInstanceElement13);
+				PatternInstanceElement helpChild = element.Children.AddNewElement("help");
+				this.m_Help.SaveTo(helpChild);
 			}
 			if (this.m_Documentation != null)
 			{
@@ -1165,8 +1165,8 @@ namespace SyriVia.Patterns.PXParameterRequest
 				}
 				foreach (DocumentationContentElement documentationContentElement in this.Documentation)
 				{
-					PatternInstanceElement patternInstanceElement14 = element.Children["documentation"].Children.AddNewElement("content");
-					documentationContentElement.SaveTo(patternInstanceElement14);
+					PatternInstanceElement contentChild = element.Children["documentation"].Children.AddNewElement("content");
+					documentationContentElement.SaveTo(contentChild);
 				}
 			}
 			// InternalPath is refreshed from the element that was just written.
@@ -1294,19 +1294,19 @@ namespace SyriVia.Patterns.PXParameterRequest
 				return this;
 			}
 
-			string text;
-			int num;
+			string childName;
+			int childIndex;
 			// The first segment is split into a child name and an index. Only the hidden, confirms
 			// and documentation branches use the index.
-			PXParameterRequestInstance.ParseChildPath(path[0], out text, out num);
+			PXParameterRequestInstance.ParseChildPath(path[0], out childName, out childIndex);
 			path.RemoveAt(0);
-			string text2;
-			int num2;
-			string text3;
-			int num3;
-			string text4;
-			int num4;
-			switch (text)
+			string hiddenChildName;
+			int parameterIndex;
+			string confirmsChildName;
+			int confirmIndex;
+			string documentationChildName;
+			int contentIndex;
+			switch (childName)
 			{
 				case "parameters":
 					if (this.Parameters != null)
@@ -1345,16 +1345,16 @@ namespace SyriVia.Patterns.PXParameterRequest
 					{
 						return this.Hidden;
 					}
-					PXParameterRequestInstance.ParseChildPath(path[0], out text2, out num2);
-					if (!(text2 == "parameter"))
+					PXParameterRequestInstance.ParseChildPath(path[0], out hiddenChildName, out parameterIndex);
+					if (!(hiddenChildName == "parameter"))
 					{
-						throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", text + "/" + text2, base.GetType()));
+						throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName + "/" + hiddenChildName, base.GetType()));
 					}
 					path.RemoveAt(0);
 					// An index that is negative or past the end returns null rather than throwing.
-					if (this.Hidden != null && num2 >= 0 && num2 < this.Hidden.Count)
+					if (this.Hidden != null && parameterIndex >= 0 && parameterIndex < this.Hidden.Count)
 					{
-						return this.Hidden[num2].GetElement(path);
+						return this.Hidden[parameterIndex].GetElement(path);
 					}
 					break;
 				case "order":
@@ -1380,15 +1380,15 @@ namespace SyriVia.Patterns.PXParameterRequest
 					{
 						return this.Confirms;
 					}
-					PXParameterRequestInstance.ParseChildPath(path[0], out text3, out num3);
-					if (!(text3 == "confirm"))
+					PXParameterRequestInstance.ParseChildPath(path[0], out confirmsChildName, out confirmIndex);
+					if (!(confirmsChildName == "confirm"))
 					{
-						throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", text + "/" + text3, base.GetType()));
+						throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName + "/" + confirmsChildName, base.GetType()));
 					}
 					path.RemoveAt(0);
-					if (this.Confirms != null && num3 >= 0 && num3 < this.Confirms.Count)
+					if (this.Confirms != null && confirmIndex >= 0 && confirmIndex < this.Confirms.Count)
 					{
-						return this.Confirms[num3].GetElement(path);
+						return this.Confirms[confirmIndex].GetElement(path);
 					}
 					break;
 				case "variables":
@@ -1414,20 +1414,20 @@ namespace SyriVia.Patterns.PXParameterRequest
 					{
 						return this.Documentation;
 					}
-					PXParameterRequestInstance.ParseChildPath(path[0], out text4, out num4);
-					if (!(text4 == "content"))
+					PXParameterRequestInstance.ParseChildPath(path[0], out documentationChildName, out contentIndex);
+					if (!(documentationChildName == "content"))
 					{
-						throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", text + "/" + text4, base.GetType()));
+						throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName + "/" + documentationChildName, base.GetType()));
 					}
 					path.RemoveAt(0);
-					if (this.Documentation != null && num4 >= 0 && num4 < this.Documentation.Count)
+					if (this.Documentation != null && contentIndex >= 0 && contentIndex < this.Documentation.Count)
 					{
-						return this.Documentation[num4].GetElement(path);
+						return this.Documentation[contentIndex].GetElement(path);
 					}
 					break;
 				default:
 					// Any segment name not matched above is an error, not a null result.
-					throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", text, base.GetType()));
+					throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName, base.GetType()));
 			}
 			// Reached when a known child is null or an index is out of range. Callers get null
 			// here, while unknown child names throw instead.
