@@ -125,7 +125,7 @@ namespace SyriVia.Patterns.PXWorkWith.Editor
             else if (element.Type == "Layout" || element.Type == "ViewLayout" || element.Type == "TransactionLayout")
             {
                 // Assumes platform is never null; Contains would throw on a missing value.
-                platform = (string)element.Attributes.GetPropertyValue<string>("platform");
+                platform = element.Attributes.GetPropertyValue<string>("platform");
                 isAndroid = platform.Contains("Android");
                 isBlackberry = platform.Contains("Blackberry");
                 isIPhone = platform.Contains("iOS") || platform.Contains("iPad") || platform.Contains("iPhone");

@@ -55,7 +55,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
         public IEnumerator GetEnumerator()
         {
-            return (IEnumerator)m_List.GetEnumerator();
+            return m_List.GetEnumerator();
         }
 
         #endregion
