@@ -791,8 +791,8 @@ namespace SyriVia.Patterns.PXWorkWith.Adapter
 			}
 			if (Global.AttributeValue(node, attributeName) != string.Empty)
 			{
-				XmlAttribute xmlAttrTmp = null;
-				XmlAttribute xmlAttrTmp2 = null;
+				XmlAttribute typeAttribute = null;
+				XmlAttribute nameAttribute = null;
 				XmlCDataSection xmlCDataSectionTmp = null;
 				// An existing code with the same type and name receives the new text after its
 				// current text. For example, "A" plus attribute text "B" gives "A\r\nB".
@@ -804,26 +804,26 @@ namespace SyriVia.Patterns.PXWorkWith.Adapter
 				}
 				else
 				{
-					xmlAttrTmp = tmpNode.Attributes["type"];
-					xmlAttrTmp2 = tmpNode.Attributes["name"];
+					typeAttribute = tmpNode.Attributes["type"];
+					nameAttribute = tmpNode.Attributes["name"];
 					XmlNode childNode = tmpNode.ChildNodes[0];
 					if (childNode is XmlCDataSection)
 					{
 						xmlCDataSectionTmp = childNode as XmlCDataSection;
 					}
 				}
-				if (xmlAttrTmp == null)
+				if (typeAttribute == null)
 				{
-					xmlAttrTmp = newNode.OwnerDocument.CreateAttribute("type");
-					tmpNode.Attributes.Append(xmlAttrTmp);
+					typeAttribute = newNode.OwnerDocument.CreateAttribute("type");
+					tmpNode.Attributes.Append(typeAttribute);
 				}
-				xmlAttrTmp.Value = codeType;
-				if (xmlAttrTmp2 == null)
+				typeAttribute.Value = codeType;
+				if (nameAttribute == null)
 				{
-					xmlAttrTmp2 = newNode.OwnerDocument.CreateAttribute("name");
-					tmpNode.Attributes.Append(xmlAttrTmp2);
+					nameAttribute = newNode.OwnerDocument.CreateAttribute("name");
+					tmpNode.Attributes.Append(nameAttribute);
 				}
-				xmlAttrTmp2.Value = codeName;
+				nameAttribute.Value = codeName;
 				if (xmlCDataSectionTmp == null)
 				{
 					xmlCDataSectionTmp = newNode.OwnerDocument.CreateCDataSection("");

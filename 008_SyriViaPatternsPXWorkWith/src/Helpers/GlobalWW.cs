@@ -166,14 +166,14 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				SectionElement grid = instance.GetElement<SectionElement>(instanceObject.Element);
 				if (grid.Wcname == "<default>")
 				{
-					SectionsElement sss = SectionParentSections(grid);
+					SectionsElement sections = SectionParentSections(grid);
 					Int32 idxSec = SectionIndex(grid);
 					// A section left at "<default>" is named after its owning level plus its
 					// two-digit, 1-based position. For example, the third section of level
 					// Customer gives "Customer03". From 100 sections on, the suffix has three
 					// digits.
 					string sufix = idxSec.ToString().PadLeft(2).Replace(" ", "0");
-					return sss.Parent.Parent.Name + sufix;
+					return sections.Parent.Parent.Name + sufix;
 				}
 				else
 				{
@@ -186,10 +186,10 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				SectionElement grid = (SectionElement)modes.Parent;
 				if (grid.Wcname == "<default>")
 				{
-					SectionsElement sss = SectionParentSections(grid);
+					SectionsElement sections = SectionParentSections(grid);
 					Int32 idxSec = SectionIndex(grid);
 					string sufix = idxSec.ToString().PadLeft(2).Replace(" ", "0");
-					return sss.Parent.Parent.Name + sufix;
+					return sections.Parent.Parent.Name + sufix;
 				}
 				else
 				{
@@ -594,16 +594,16 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 					{ }
 					else if (Global.AttributeValue(attribute, "gridLoadControl").ToLower() == "true")
 					{
-						string nameN = "";
+						string itemName = "";
 						if (attribute.Name == "attribute")
-							nameN = Global.NodeName(attribute);
+							itemName = Global.NodeName(attribute);
 						else
-							nameN = Global.NodeName(attribute).Substring(1);
+							itemName = Global.NodeName(attribute).Substring(1);
 						// The first term is not indented. Later terms are joined with .AND. and a
 						// line break, and indented one level deeper than the generated If, which
 						// sits at depth 2.
 						cond = cond + (cond == string.Empty ? "" : " .AND. \r\n") +
-							TextFunctions.Indent(string.Format("&GridRow.{0} = {1}", nameN, Global.NodeName(attribute)), (cond == string.Empty ? 0 : index + 1));
+							TextFunctions.Indent(string.Format("&GridRow.{0} = {1}", itemName, Global.NodeName(attribute)), (cond == string.Empty ? 0 : index + 1));
 					}
 				}
 				ret = ret + TextFunctions.Indent("&FoundGridRow = False", 1) + "\r\n";
@@ -740,24 +740,24 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				// kinds are always copied.
 				if (attribute.Name != "attribute" || Global.AttributeValue(attribute, "readOnly").ToLower() == "false")
 				{
-					string nameN = "";
-					string nameD = Global.NodeName(attribute);
+					string itemName = "";
+					string valueName = Global.NodeName(attribute);
 					if (attribute.Name == "attribute")
 					{
-						nameN = Global.NodeName(attribute);
+						itemName = Global.NodeName(attribute);
 						if (trnAsBC)
 						{
 							// In BC mode the grid shows attributes through &<name>Grid variables
 							// (see GenerateGridAttributeInternalName), so the value is read from
 							// that variable.
-							nameD = "&" + nameD + "Grid";
+							valueName = "&" + valueName + "Grid";
 						}
 					}
 					else
 					{
-						nameN = Global.NodeName(attribute).Substring(1);
+						itemName = Global.NodeName(attribute).Substring(1);
 					}
-					ret = ret + TextFunctions.Indent(string.Format("&GridRow.{0} = {1}", nameN, nameD), index) + "\r\n";
+					ret = ret + TextFunctions.Indent(string.Format("&GridRow.{0} = {1}", itemName, valueName), index) + "\r\n";
 					 
 				}
 			}

@@ -606,46 +606,46 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			//first we have to create a list of this action with its ordered index from acfig file 
 			ArrayList listWithIndex = new ArrayList();
 
-			ArrayList auxItem = new ArrayList();
+			ArrayList entry = new ArrayList();
 			// Each entry is a two-item list of action name and order index, which the comparer
 			// reads by position.
-			auxItem.Add("Update");
+			entry.Add("Update");
 			//this is because the configurator doesnt return 0 when the element is not set
 			if (StandardActionToInteger("Update", "OrderPosition") != 0)
 			{
-				auxItem.Add(StandardActionToInteger("Update", "OrderPosition"));
+				entry.Add(StandardActionToInteger("Update", "OrderPosition"));
 			}
 			else
 			{
-				auxItem.Add(1);
+				entry.Add(1);
 			}
-			listWithIndex.Add(auxItem);
+			listWithIndex.Add(entry);
 			
-			auxItem = new ArrayList();
-			auxItem.Add("Delete");
+			entry = new ArrayList();
+			entry.Add("Delete");
 			//this is because the configurator doesnt return 0 when the element is not set
 			if (StandardActionToInteger("Delete", "OrderPosition") != 0)
 			{
-				auxItem.Add(StandardActionToInteger("Delete", "OrderPosition"));
+				entry.Add(StandardActionToInteger("Delete", "OrderPosition"));
 			}
 			else
 			{
-				auxItem.Add(2);
+				entry.Add(2);
 			}
-			listWithIndex.Add(auxItem);
+			listWithIndex.Add(entry);
 
-			auxItem = new ArrayList();
-			auxItem.Add("Display");
+			entry = new ArrayList();
+			entry.Add("Display");
 			//this is because the configurator doesnt return 0 when the element is not set
 			if (StandardActionToInteger("Display", "OrderPosition") != 0)
 			{
-				auxItem.Add(StandardActionToInteger("Display", "OrderPosition"));
+				entry.Add(StandardActionToInteger("Display", "OrderPosition"));
 			}
 			else
 			{
-				auxItem.Add(3);
+				entry.Add(3);
 			}
-			listWithIndex.Add(auxItem);
+			listWithIndex.Add(entry);
 
 			//now we need to sort this ArrayList by the index
 			listWithIndex.Sort(new ModeActionsInGridComparer());
