@@ -623,8 +623,8 @@ namespace SyriVia.Patterns.PXComposer
 
 			if (m_Parameters != null)
 			{
-				Patterns.Objects.PatternInstanceElement childElement1 = element.Children.AddNewElement("parameters");
-				m_Parameters.SaveTo(childElement1);
+				Patterns.Objects.PatternInstanceElement childElement = element.Children.AddNewElement("parameters");
+				m_Parameters.SaveTo(childElement);
 			}
 			if (m_Documentation != null)
 			{
@@ -640,8 +640,8 @@ namespace SyriVia.Patterns.PXComposer
 
 				foreach (DocumentationContentElement documentationContentElement in this.Documentation)
 				{
-					Patterns.Objects.PatternInstanceElement childElement4 = element.Children["documentation"].Children.AddNewElement("content");
-					documentationContentElement.SaveTo(childElement4);
+					Patterns.Objects.PatternInstanceElement childElement = element.Children["documentation"].Children.AddNewElement("content");
+					documentationContentElement.SaveTo(childElement);
 				}
 			}
 
@@ -731,10 +731,10 @@ namespace SyriVia.Patterns.PXComposer
 			else
 			{
 				string childName;
-				int childCount;
+				int childIndex;
 				// Each segment is split into a child name and an index. For "parameters" the index
 				// is not used.
-				PXComposerInstance.ParseChildPath(path[0], out childName, out childCount);
+				PXComposerInstance.ParseChildPath(path[0], out childName, out childIndex);
 				path.RemoveAt(0);
 				switch (childName)
 				{
@@ -753,17 +753,17 @@ namespace SyriVia.Patterns.PXComposer
 						{
 							return this.Documentation;
 						}
-						string childName2;
-						int childCount2;
-						PXComposerInstance.ParseChildPath(path[0], out childName2, out childCount2);
-						if (childName2 != "content")
+						string contentName;
+						int contentIndex;
+						PXComposerInstance.ParseChildPath(path[0], out contentName, out contentIndex);
+						if (contentName != "content")
 						{
-							throw new Patterns.PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName + "/" + childName2, GetType()));
+							throw new Patterns.PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName + "/" + contentName, GetType()));
 						}
 						path.RemoveAt(0);
-						if ((this.Documentation != null) && (childCount2 >= 0) && (childCount2 < this.Documentation.Count))
+						if ((this.Documentation != null) && (contentIndex >= 0) && (contentIndex < this.Documentation.Count))
 						{
-							return this.Documentation[childCount2].GetElement(path);
+							return this.Documentation[contentIndex].GetElement(path);
 						}
 						break;
 					default:
@@ -1061,8 +1061,8 @@ namespace SyriVia.Patterns.PXComposer
 				// the name that LoadFrom and GetElement expect.
 				foreach (ConditionalCallElement ConditionalCallElement in this.ActionConditionalCalls)
 				{
-					Patterns.Objects.PatternInstanceElement childElement2 = element.Children.AddNewElement("actionConditionalCall");
-					ConditionalCallElement.SaveTo(childElement2);
+					Patterns.Objects.PatternInstanceElement childElement = element.Children.AddNewElement("actionConditionalCall");
+					ConditionalCallElement.SaveTo(childElement);
 				}
 			}
 			if (m_Documentation != null)
@@ -1078,8 +1078,8 @@ namespace SyriVia.Patterns.PXComposer
 
 				foreach (DocumentationContentElement documentationContentElement in this.Documentation)
 				{
-					Patterns.Objects.PatternInstanceElement childElement3 = element.Children["documentation"].Children.AddNewElement("content");
-					documentationContentElement.SaveTo(childElement3);
+					Patterns.Objects.PatternInstanceElement childElement = element.Children["documentation"].Children.AddNewElement("content");
+					documentationContentElement.SaveTo(childElement);
 				}
 			}
 
@@ -1148,16 +1148,16 @@ namespace SyriVia.Patterns.PXComposer
 			else
 			{
 				string childName;
-				int childCount;
-				PXComposerInstance.ParseChildPath(path[0], out childName, out childCount);
+				int childIndex;
+				PXComposerInstance.ParseChildPath(path[0], out childName, out childIndex);
 				path.RemoveAt(0);
 				switch (childName)
 				{
 					case "actionConditionalCall":
 						// An index outside the list returns null instead of throwing.
-						if ((this.ActionConditionalCalls != null) && (childCount >= 0) && (childCount < this.ActionConditionalCalls.Count))
+						if ((this.ActionConditionalCalls != null) && (childIndex >= 0) && (childIndex < this.ActionConditionalCalls.Count))
 						{
-							return this.ActionConditionalCalls[childCount].GetElement(path);
+							return this.ActionConditionalCalls[childIndex].GetElement(path);
 						}
 						break;
 					case "documentation":
@@ -1165,17 +1165,17 @@ namespace SyriVia.Patterns.PXComposer
 						{
 							return this.Documentation;
 						}
-						string childName2;
-						int childCount2;
-						PXComposerInstance.ParseChildPath(path[0], out childName2, out childCount2);
-						if (childName2 != "content")
+						string contentName;
+						int contentIndex;
+						PXComposerInstance.ParseChildPath(path[0], out contentName, out contentIndex);
+						if (contentName != "content")
 						{
-							throw new Patterns.PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName + "/" + childName2, GetType()));
+							throw new Patterns.PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", childName + "/" + contentName, GetType()));
 						}
 						path.RemoveAt(0);
-						if ((this.Documentation != null) && (childCount2 >= 0) && (childCount2 < this.Documentation.Count))
+						if ((this.Documentation != null) && (contentIndex >= 0) && (contentIndex < this.Documentation.Count))
 						{
-							return this.Documentation[childCount2].GetElement(path);
+							return this.Documentation[contentIndex].GetElement(path);
 						}
 						break;
 					default:

@@ -484,9 +484,9 @@ namespace SyriVia.Patterns.PXComposer
                     case "documentation":
                         // Every child of the documentation node is loaded as a content entry,
                         // whatever its name.
-                        foreach (PatternInstanceElement element1 in elem.Children) {
+                        foreach (PatternInstanceElement contentElement in elem.Children) {
                             DocumentationContentElement lDocumentationContentElement = new DocumentationContentElement();
-                            lDocumentationContentElement.LoadFrom(element1);
+                            lDocumentationContentElement.LoadFrom(contentElement);
                             this.Documentation.Add(lDocumentationContentElement);
                         }
                         break;
@@ -524,8 +524,8 @@ namespace SyriVia.Patterns.PXComposer
                         element.Children.AddNewElement("documentation");
                 }
                 foreach (DocumentationContentElement item in this.Documentation) {
-                    PatternInstanceElement lChild3 = element.Children["documentation"].Children.AddNewElement("content");
-                    item.SaveTo(lChild3);
+                    PatternInstanceElement lChild = element.Children["documentation"].Children.AddNewElement("content");
+                    item.SaveTo(lChild);
                 }
             }
 

@@ -557,50 +557,50 @@ namespace SyriVia.Patterns.PXComposer
 			
 			// Children are matched by element name and kept in stored order. Names not listed here
 			// are skipped without error.
-			foreach (PatternInstanceElement androidElement in element.Children)
+			foreach (PatternInstanceElement childElement in element.Children)
 			{
-				switch (androidElement.Name)
+				switch (childElement.Name)
 				{
 					case "columns" :
 						ColumnsElement columnsElement = new ColumnsElement() ;
-						columnsElement.LoadFrom(androidElement) ;
+						columnsElement.LoadFrom(childElement) ;
 						// Adding through the collection raises ItemAdded, which sets the child's
 						// Parent to this region.
 						Columns.Add(columnsElement);
 						break;
 					case "component" :
 						ComponentElement componentElement = new ComponentElement() ;
-						componentElement.LoadFrom(androidElement) ;
+						componentElement.LoadFrom(childElement) ;
 						Components.Add(componentElement);
 						break;
 					case "embedded" :
 						EmbeddedElement embeddedElement = new EmbeddedElement() ;
-						embeddedElement.LoadFrom(androidElement) ;
+						embeddedElement.LoadFrom(childElement) ;
 						Embeddeds.Add(embeddedElement);
 						break;
 					case "freeStyle" :
 						FreeStyleElement freeStyleElement = new FreeStyleElement() ;
-						freeStyleElement.LoadFrom(androidElement) ;
+						freeStyleElement.LoadFrom(childElement) ;
 						FreeStyles.Add(freeStyleElement);
 						break;
 					case "rectangle" :
 						RectangleElement rectangleElement = new RectangleElement() ;
-						rectangleElement.LoadFrom(androidElement) ;
+						rectangleElement.LoadFrom(childElement) ;
 						Rectangles.Add(rectangleElement);
 						break;
 					case "regions" :
 						RegionsElement regionsElement = new RegionsElement() ;
-						regionsElement.LoadFrom(androidElement) ;
+						regionsElement.LoadFrom(childElement) ;
 						Regions.Add(regionsElement);
 						break;
 					case "documentation" :
 						// Every child under the documentation node becomes a content entry,
 						// whatever its own name.
-						foreach (PatternInstanceElement element2 in androidElement.Children)
+						foreach (PatternInstanceElement contentElement in childElement.Children)
 						{
-							DocumentationContentElement element3 = new DocumentationContentElement() ;
-							element3.LoadFrom(element2) ;
-							Documentation.Add(element3) ;
+							DocumentationContentElement documentationContentElement = new DocumentationContentElement() ;
+							documentationContentElement.LoadFrom(contentElement) ;
+							Documentation.Add(documentationContentElement) ;
 						}
 						break;
 				}
@@ -723,8 +723,8 @@ namespace SyriVia.Patterns.PXComposer
 				foreach (DocumentationContentElement documentationContentElement in Documentation)
 				{
 					// Every entry is added under the single documentation node created just above.
-					PatternInstanceElement documentationElement4 = element.Children["documentation"].Children.AddNewElement("content");
-					documentationContentElement.SaveTo(documentationElement4);
+					PatternInstanceElement contentElement = element.Children["documentation"].Children.AddNewElement("content");
+					documentationContentElement.SaveTo(contentElement);
 				}
 			}
 			// The path is read after writing, when the target holds the saved content.
