@@ -177,10 +177,10 @@ namespace SyriVia.Patterns.PXComposer
 					}
 					case "documentation":
 					{
-						foreach (Artech.Packages.Patterns.Objects.PatternInstanceElement child2 in child.Children)
+						foreach (Artech.Packages.Patterns.Objects.PatternInstanceElement contentElement in child.Children)
 						{
 							DocumentationContentElement documentationContentElement = new DocumentationContentElement();
-							documentationContentElement.LoadFrom(child2);
+							documentationContentElement.LoadFrom(contentElement);
 							Documentation.Add(documentationContentElement);
 						}
 						break;
@@ -270,18 +270,18 @@ namespace SyriVia.Patterns.PXComposer
 				return this;
 			}
 			string tagName;
-			int restInfo;
-			PXComposerInstance.ParseChildPath(path[0], out tagName, out restInfo);
+			int index;
+			PXComposerInstance.ParseChildPath(path[0], out tagName, out index);
 			path.RemoveAt(0);
-			string tagName2;
-			int restInfo2;
+			string contentName;
+			int contentIndex;
 			switch (tagName)
 			{
 				case "conditionalCall":
 				{
-					if (ConditionalCalls != null && restInfo >= 0 && restInfo < ConditionalCalls.Count)
+					if (ConditionalCalls != null && index >= 0 && index < ConditionalCalls.Count)
 					{
-						return ConditionalCalls[restInfo].GetElement(path);
+						return ConditionalCalls[index].GetElement(path);
 					}
 					return null;
 				}
@@ -293,15 +293,15 @@ namespace SyriVia.Patterns.PXComposer
 					{
 						return Documentation;
 					}
-					PXComposerInstance.ParseChildPath(path[0], out tagName2, out restInfo2);
-					if (tagName2 != "content")
+					PXComposerInstance.ParseChildPath(path[0], out contentName, out contentIndex);
+					if (contentName != "content")
 					{
-						throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", tagName + "/" + tagName2, GetType()));
+						throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", tagName + "/" + contentName, GetType()));
 					}
 					path.RemoveAt(0);
-					if (Documentation != null && restInfo2 >= 0 && restInfo2 < Documentation.Count)
+					if (Documentation != null && contentIndex >= 0 && contentIndex < Documentation.Count)
 					{
-						return Documentation[restInfo2].GetElement(path);
+						return Documentation[contentIndex].GetElement(path);
 					}
 					return null;
 				}

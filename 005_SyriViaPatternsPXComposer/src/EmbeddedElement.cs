@@ -321,8 +321,8 @@ namespace SyriVia.Patterns.PXComposer
 				}
 				foreach (DocumentationContentElement item in Documentation)
 				{
-					var child2 = element.Children["documentation"].Children.AddNewElement("content");
-					item.SaveTo(child2);
+					var contentElement = element.Children["documentation"].Children.AddNewElement("content");
+					item.SaveTo(contentElement);
 				}
 			}
 

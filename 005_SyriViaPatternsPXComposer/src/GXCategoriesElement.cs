@@ -174,10 +174,10 @@ namespace SyriVia.Patterns.PXComposer
 					}
 					case "documentation":
 					{
-						foreach (Artech.Packages.Patterns.Objects.PatternInstanceElement child2 in child.Children)
+						foreach (Artech.Packages.Patterns.Objects.PatternInstanceElement contentElement in child.Children)
 						{
 							DocumentationContentElement documentationContentElement = new DocumentationContentElement();
-							documentationContentElement.LoadFrom(child2);
+							documentationContentElement.LoadFrom(contentElement);
 							Documentation.Add(documentationContentElement);
 						}
 						break;
