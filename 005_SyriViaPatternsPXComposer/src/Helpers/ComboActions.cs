@@ -147,17 +147,17 @@ namespace SyriVia.Patterns.PXComposer.Helpers
 					string previousCode = "";
 					// Captions and names are put inside double quotes without escaping, so a quote
 					// in a caption would break the generated code.
-					string nText1 = m_ControlName + ".AddItem(\"" + cA.Name + "\",\"" + cA.Caption + "\")\r\n";
+					string addItemCode = m_ControlName + ".AddItem(\"" + cA.Name + "\",\"" + cA.Caption + "\")\r\n";
 
 					if (cA.HasConditionOnLoad())
 					{
 					    // Only actions with a load condition are wrapped in a security check; the
 					    // others are always added.
-					    nText += ActionSecurity.SecurityCheckStatement(cA.Condition, cA.PreviousCode, nText1, previousCode);
+					    nText += ActionSecurity.SecurityCheckStatement(cA.Condition, cA.PreviousCode, addItemCode, previousCode);
 					}
 					else
 					{
-						nText += nText1;
+						nText += addItemCode;
 					}
 				}
 			}
