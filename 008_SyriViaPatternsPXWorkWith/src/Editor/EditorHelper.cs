@@ -78,9 +78,9 @@ namespace SyriVia.Patterns.PXWorkWith.Editor
             {
                 // Both suffixes can appear, e.g. "Level (Customer) (Web) (Smart Device)". The
                 // casts assume both flags are always present as booleans.
-                var pod = ((bool)element.Attributes["generateWeb"] ? " (Web)" : "") +
+                var platforms = ((bool)element.Attributes["generateWeb"] ? " (Web)" : "") +
                   ((bool)element.Attributes["generateSD"] ? " (Smart Device)" : "");
-                caption = "Level (" + (string)element.Attributes["name"] + ")" + pod  ;
+                caption = "Level (" + (string)element.Attributes["name"] + ")" + platforms  ;
                 return true;
             }
             else if (element.Type == "Modes")
@@ -95,15 +95,15 @@ namespace SyriVia.Patterns.PXWorkWith.Editor
                 }
                 else
                     modes = m_AllSDModes;
-                List<string> l = new List<string>();
-                var x = PXWorkWithSettings.Get(element.Instance.Model).StandardActions;
+                List<string> enabledModes = new List<string>();
+                var standardActions = PXWorkWithSettings.Get(element.Instance.Model).StandardActions;
 
                 foreach (var name in modes)
                 {
                     // A mode is shown when set to "true", or set to "default" while the model's
                     // standard action setting for that mode defaults to on. Any other value hides
                     // it.
-                    if (element.Attributes.GetPropertyValue<string>(name) == "true" || (element.Attributes.GetPropertyValue<string>(name) == "default" && FindStandardActionDefault(x, name)))
+                    if (element.Attributes.GetPropertyValue<string>(name) == "true" || (element.Attributes.GetPropertyValue<string>(name) == "default" && FindStandardActionDefault(standardActions, name)))
                     {
                         // The add and remove modes are listed only under a selection or section
                         // parent that uses the two-pane dialog.
@@ -111,15 +111,15 @@ namespace SyriVia.Patterns.PXWorkWith.Editor
                         {
                             if ((element.Parent.Name == "selection" || element.Parent.Name == "section") && element.Parent.Attributes.GetPropertyValue<bool>("UseTwoPaneDialog"))
                             {
-                                l.Add(name);
+                                enabledModes.Add(name);
                             }
                         }
                         else
-                            l.Add(name);
+                            enabledModes.Add(name);
                     }
                 }
                 // With nothing enabled the caption is "modes ()".
-                caption = "modes (" + string.Join(", ", l.ToArray()) + ")";
+                caption = "modes (" + string.Join(", ", enabledModes.ToArray()) + ")";
                 return true;
             }
             else if (element.Type == "Layout" || element.Type == "ViewLayout" || element.Type == "TransactionLayout")

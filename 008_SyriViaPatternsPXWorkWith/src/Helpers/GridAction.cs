@@ -234,7 +234,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             string ifNoCode = "";
             string ifNoCodeTooltip = "";
             string ifNoCodeUnlock = "";
-            string dotsIf = "";
+            string quote = "";
 
             if (ControlType == ControlEnumType.Image)
             {
@@ -250,8 +250,8 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                 ifNoCodeTooltip += String.Format("{0}.Tooltiptext = \"" + Global.AttributeValue(m_Node, "errorSecurity") + "\"", ControlName);
                 // With messageType "Variable" the error message is emitted unquoted as an
                 // expression; otherwise it is quoted as a literal.
-                dotsIf = Global.AttributeValue(m_Node, "messageType")=="Variable"?"":"\"";
-                ifNoCodeUnlock += String.Format("{0}.Tooltiptext = " + dotsIf + Global.AttributeValue(m_Node, "errorMessage") + dotsIf, ControlName);
+                quote = Global.AttributeValue(m_Node, "messageType")=="Variable"?"":"\"";
+                ifNoCodeUnlock += String.Format("{0}.Tooltiptext = " + quote + Global.AttributeValue(m_Node, "errorMessage") + quote, ControlName);
             }
 
             
