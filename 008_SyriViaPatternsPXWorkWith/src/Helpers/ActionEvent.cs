@@ -100,60 +100,60 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				bool conditionEvaluated = ( m_EvaluateCondition == "Default" || m_EvaluateCondition == "Event" || m_EvaluateCondition == "Both" ) && m_Condition != String.Empty;
 
 				subroutine +=  "\r\nSub '" + m_EventName + "'\r\n";
-				string str = "";
-				int num = 1;
+				string code = "";
+				int level = 1;
 
                 // Opens the outer If; the matching Else with the no-rows message is added after
-                // everything else, so num must return to its starting level by then.
+                // everything else, so level must be back where it started by then.
                 if (hasRowSelection && m_CheckRowSelected)
                 {
-                    str += TextFunctions.Indent("If &RowSelected", num) + "\r\n";
-                    num++;
+                    code += TextFunctions.Indent("If &RowSelected", level) + "\r\n";
+                    level++;
                 }
 
 				// Previous code and multi-row previous code sit inside the row check but before
 				// the condition, so they run even when the condition fails.
 				if( m_PreviousCode.Trim().Length != 0 )
 				{
-					str += m_PreviousCode.Indent( num ) + "\r\n";
+					code += m_PreviousCode.Indent( level ) + "\r\n";
 				}
 
                 if (multiRowPreviousCode != String.Empty)
 				{
-                    str += multiRowPreviousCode.Indent(num) + "\r\n";
+                    code += multiRowPreviousCode.Indent(level) + "\r\n";
 				}
 
 				if( conditionEvaluated  )
 				{
-					str += ("If " + m_Condition).Indent( num ) + "\r\n";
-					num++;
+					code += ("If " + m_Condition).Indent( level ) + "\r\n";
+					level++;
 				}
 
 				if( m_PostCondition != String.Empty )
 				{
-					str += m_PostCondition.Indent( num ) + "\r\n";
+					code += m_PostCondition.Indent( level ) + "\r\n";
 				}
 
 				// On SmartDevice the body is wrapped in Composite so the confirmation and body run as
-				// one unit; the EndComposite below undoes this num increment.
+				// one unit; the EndComposite below undoes this level increment.
 				if( m_Platform == Global.Platform.SmartDevice )
 				{
-					str += "Composite".Indent( num ) + "\r\n";
-					num++;
+					code += "Composite".Indent( level ) + "\r\n";
+					level++;
 
 					if( Global.AttributeValue( m_Node, "confirm" ) != String.Empty )
-						str += ("Confirm(\"" + Global.AttributeValue( m_Node, "confirm" ) + "\")").Indent( num ) + "\r\n";
+						code += ("Confirm(\"" + Global.AttributeValue( m_Node, "confirm" ) + "\")").Indent( level ) + "\r\n";
 				}
 
 				if( body != String.Empty )
 				{
-					str += MultiRowEvent( body, forceGridLoad ).Indent( num ) + "\r\n";
+					code += MultiRowEvent( body, forceGridLoad ).Indent( level ) + "\r\n";
 				}
 
 				if( m_Platform == Global.Platform.SmartDevice )
 				{
-					num --;
-					str += "EndComposite".Indent( num ) + "\r\n";
+					level --;
+					code += "EndComposite".Indent( level ) + "\r\n";
 				}
 
 				// Closes the condition If; an Else with the message is added only when
@@ -161,37 +161,37 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 				// an expression.
 				if( conditionEvaluated )
 				{
-					num --;
+					level --;
 					if( Global.AttributeValue( m_Node, "errorMessage" ) != String.Empty )
 					{
-						str += "Else".Indent( num ) + "\r\n";
+						code += "Else".Indent( level ) + "\r\n";
 
 						if( Global.AttributeValue( m_Node, "messageType" ) == "Constant" )
-							str += String.Format("msg('{0}')",Global.AttributeValue( m_Node, "errorMessage" )).Indent( num + 1 ) + "\r\n";
+							code += String.Format("msg('{0}')",Global.AttributeValue( m_Node, "errorMessage" )).Indent( level + 1 ) + "\r\n";
 						else
-							str += String.Format("msg({0})",Global.AttributeValue( m_Node, "errorMessage" )).Indent( num + 1 ) + "\r\n";
+							code += String.Format("msg({0})",Global.AttributeValue( m_Node, "errorMessage" )).Indent( level + 1 ) + "\r\n";
 					}
-					str += "EndIf".Indent( num ) + "\r\n";
+					code += "EndIf".Indent( level ) + "\r\n";
 				}
 
-                // Decrements num before writing Else/EndIf, which puts them level with the If
+                // Decrements level before writing Else/EndIf, which puts them level with the If
                 // &RowSelected above.
                 if (hasRowSelection && m_CheckRowSelected)
                 {
-                    num--;
-                    str += TextFunctions.Indent("Else", num) + "\r\n" +
-                        TextFunctions.Indent("Msg(\"" + GlobalWorkWithConfig.Config.Label("NoRowsSelectedError") + "\")", num + 1) + "\r\n" +
-                        TextFunctions.Indent("EndIf", num) + "\r\n";
+                    level--;
+                    code += TextFunctions.Indent("Else", level) + "\r\n" +
+                        TextFunctions.Indent("Msg(\"" + GlobalWorkWithConfig.Config.Label("NoRowsSelectedError") + "\")", level + 1) + "\r\n" +
+                        TextFunctions.Indent("EndIf", level) + "\r\n";
                 }
 
                 if (multiRowPostCode != String.Empty)
                 {
-                    str += multiRowPostCode.Indent(num) + "\r\n";
+                    code += multiRowPostCode.Indent(level) + "\r\n";
                 }
 			
 				// The whole body is passed through the security control, so unauthorized users
 				// skip every step, the grid-saving post code included.
-				subroutine +=  ActionSecurity.SecurityControl(m_Node, str, "", "", ActionSecurity.Evaluate.Call);
+				subroutine +=  ActionSecurity.SecurityControl(m_Node, code, "", "", ActionSecurity.Evaluate.Call);
 
 				subroutine +=  "EndSub" ;
 			}

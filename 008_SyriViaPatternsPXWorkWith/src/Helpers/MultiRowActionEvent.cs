@@ -100,21 +100,21 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
         public override string MultiRowEvent(string callString, bool forceGridLoad)
         {
-            int num = 0;
-            string str = "";
+            int level = 0;
+            string code = "";
 
             // Platforms other than Web use the built-in "For Each Selected Line" loop and
             // ignore saveRows, selectRows and the empty-selection check.
             if (m_Platform != Global.Platform.Web)
             {
-                str = str + Global.AttributeValue(m_Node, "multiRowPreviousCode") + "\r\n";
-                str += "For Each Selected Line\r\n";
-                num++;
-                str = str + callString.Indent(num) + "\r\n";
-                num--;
-                str += "EndFor\r\n";
-                str = str + Global.AttributeValue(m_Node, "multiRowPostCode") + "\r\n";
-                return str;
+                code = code + Global.AttributeValue(m_Node, "multiRowPreviousCode") + "\r\n";
+                code += "For Each Selected Line\r\n";
+                level++;
+                code = code + callString.Indent(level) + "\r\n";
+                level--;
+                code += "EndFor\r\n";
+                code = code + Global.AttributeValue(m_Node, "multiRowPostCode") + "\r\n";
+                return code;
             }
 
             bool mustCheckIfNoWasSelected = false;
@@ -127,15 +127,15 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             {
                 if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
                 {
-                    str += "Do 'Check Selected Rows'\r\n";
+                    code += "Do 'Check Selected Rows'\r\n";
                 }
                 else
                 {
-                    str += "Do 'Check Unselected Rows'\r\n";
+                    code += "Do 'Check Unselected Rows'\r\n";
                 }
 
-                str += "If not &SelectedError\r\n";
-                num++;
+                code += "If not &SelectedError\r\n";
+                level++;
 
                 mustCheckIfNoWasSelected = true;
             }
@@ -144,123 +144,123 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
             // so the body is emitted once.
             if (m_SaveRows != "Execute on Each Line")
             {
-                str += callString.Indent(num) + "\r\n";
+                code += callString.Indent(level) + "\r\n";
             }
             else
             {
-                str = str + Global.AttributeValue(m_Node, "multiRowPreviousCode") + "\r\n";
+                code = code + Global.AttributeValue(m_Node, "multiRowPreviousCode") + "\r\n";
 
                 // A force-loaded grid is iterated through the saved &GridRows collection;
                 // otherwise the grid's own lines are walked with &Selected.
                 if (forceGridLoad)
                 {
-                    str = str + "For &GridRow in &GridRows".Indent(num) + "\r\n";
-                    num++;
+                    code = code + "For &GridRow in &GridRows".Indent(level) + "\r\n";
+                    level++;
                     if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
                     {
-                        str = str + "If &GridRow.Selected = Boolean.True".Indent(num) + "\r\n";
-                        num++;
+                        code = code + "If &GridRow.Selected = Boolean.True".Indent(level) + "\r\n";
+                        level++;
                     }
                     else if (Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
                     {
-                        str = str + "If &GridRow.Selected = Boolean.False".Indent(num) + "\r\n";
-                        num++;
+                        code = code + "If &GridRow.Selected = Boolean.False".Indent(level) + "\r\n";
+                        level++;
                     }
 
                     if (Global.AttributeValue(m_Node, "executeCondition") != String.Empty)
                     {
-                        str = str + ("If " + Global.AttributeValue(m_Node, "executeCondition")).Indent(num) + "\r\n";
-                        num++;
+                        code = code + ("If " + Global.AttributeValue(m_Node, "executeCondition")).Indent(level) + "\r\n";
+                        level++;
                     }
 
-                    str = str + callString.Indent(num) + "\r\n";
+                    code = code + callString.Indent(level) + "\r\n";
 
                     if (Global.AttributeValue(m_Node, "executeCondition") != String.Empty)
                     {
-                        num--;
-                        str = str + "EndIf".Indent(num) + "\r\n";
+                        level--;
+                        code = code + "EndIf".Indent(level) + "\r\n";
                     }
 
                     // Mirrors the If opened above, so an empty or unknown selectRows closes none.
                     if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows" || Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
                     {
-                        num--;
-                        str = str + "EndIf".Indent(num) + "\r\n";
+                        level--;
+                        code = code + "EndIf".Indent(level) + "\r\n";
                     }
 
-                    num--;
-                    str = str + "EndFor".Indent(num) + "\r\n";
+                    level--;
+                    code = code + "EndFor".Indent(level) + "\r\n";
                 }
                 else
                 {
-                    str = str + "For Each Line".Indent(num) + "\r\n";
-                    num++;
+                    code = code + "For Each Line".Indent(level) + "\r\n";
+                    level++;
                     if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
                     {
-                        str = str + "If &Selected = Boolean.True".Indent(num) + "\r\n";
-                        num++;
+                        code = code + "If &Selected = Boolean.True".Indent(level) + "\r\n";
+                        level++;
                     }
                     else if (Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
                     {
-                        str = str + "If &Selected = Boolean.False".Indent(num) + "\r\n";
-                        num++;
+                        code = code + "If &Selected = Boolean.False".Indent(level) + "\r\n";
+                        level++;
 
                     }
 
                     if (Global.AttributeValue(m_Node, "executeCondition") != String.Empty)
                     {
-                        str = str + ("If " + Global.AttributeValue(m_Node, "executeCondition")).Indent(num) + "\r\n";
-                        num++;
+                        code = code + ("If " + Global.AttributeValue(m_Node, "executeCondition")).Indent(level) + "\r\n";
+                        level++;
                     }
 
-                    str = str + callString.Indent(num) + "\r\n";
+                    code = code + callString.Indent(level) + "\r\n";
 
                     if (Global.AttributeValue(m_Node, "executeCondition") != String.Empty)
                     {
-                        num--;
-                        str = str + "EndIf".Indent(num) + "\r\n";
+                        level--;
+                        code = code + "EndIf".Indent(level) + "\r\n";
                     }
 
                     if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows" || Global.AttributeValue(m_Node, "selectRows") == "Unselected Rows")
                     {
-                        num--;
-                        str = str + "EndIf".Indent(num) + "\r\n";
+                        level--;
+                        code = code + "EndIf".Indent(level) + "\r\n";
                     }
 
-                    num--;
-                    str = str + "EndFor".Indent(num) + "\r\n";
+                    level--;
+                    code = code + "EndFor".Indent(level) + "\r\n";
 
                 }
-                str = str + Global.AttributeValue(m_Node, "multiRowPostCode") + "\r\n";
+                code = code + Global.AttributeValue(m_Node, "multiRowPostCode") + "\r\n";
             }
 
             // The selection is cleared only for force-loaded grids, because ClearGridRows works on
             // the saved collection.
             if (forceGridLoad && Global.AttributeValue(m_Node, "clearRowSelectionAfterExecution").ToLower() == "true")
             {
-                str += "Do 'ClearGridRows'\r\n";
+                code += "Do 'ClearGridRows'\r\n";
             }
 
             if (mustCheckIfNoWasSelected)
             {
-                str += "\r\n";
-                str += "Else\r\n";
+                code += "\r\n";
+                code += "Else\r\n";
 
                 if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
                 {
                     // Indented by a fixed 1 because this Else is always at the top level of the
                     // string returned here.
-                    str = str + ("Msg(\"" + GlobalWorkWithConfig.Config.Label("MultiRowNonSelectedError") + "\")").Indent(1) + "\r\n";
+                    code = code + ("Msg(\"" + GlobalWorkWithConfig.Config.Label("MultiRowNonSelectedError") + "\")").Indent(1) + "\r\n";
                 }
                 else
                 {
-                    str = str + ("Msg(\"" + GlobalWorkWithConfig.Config.Label("MultiRowNonUnselectedError") + "\")").Indent(1) + "\r\n";
+                    code = code + ("Msg(\"" + GlobalWorkWithConfig.Config.Label("MultiRowNonUnselectedError") + "\")").Indent(1) + "\r\n";
                 }
 
-                str += "EndIf";
+                code += "EndIf";
             }
 
-            return str;
+            return code;
         }
 
         /// <summary>
@@ -274,9 +274,9 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 
         public override string LinkString()
         {
-            string str = m_LinkString;
+            string linkString = m_LinkString;
 
-            if (str == String.Empty)
+            if (linkString == String.Empty)
             {
                 string parameters = "";
 
@@ -287,32 +287,32 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
                     {
                         parameters = Global.CommaList(m_Node, "parameters/parameter", "");
 
-                        string tableStr = "";
+                        string rowString = "";
                         // The chosen collection goes first, followed by " ," only when other
                         // parameters exist. For example, "&A, &B" becomes "&SelectedRows ,&A, &B".
                         if (m_SaveRows == "SDT as First Parameter")
                         {
                             if (Global.AttributeValue(m_Node, "selectRows") == "All Rows")
                             {
-                                tableStr = "&GridRows";
+                                rowString = "&GridRows";
                             }
                             else if (Global.AttributeValue(m_Node, "selectRows") == "Selected Rows")
                             {
-                                tableStr = "&SelectedRows";
+                                rowString = "&SelectedRows";
                             }
                             else
                             {
-                                tableStr = "&UnselectedRows";
+                                rowString = "&UnselectedRows";
                             }
 
-                            parameters = tableStr + ((parameters != String.Empty && tableStr != String.Empty) ? " ," : "") + parameters;
+                            parameters = rowString + ((parameters != String.Empty && rowString != String.Empty) ? " ," : "") + parameters;
                         }
                     }
                 }
 
-                str = Global.LinkString(m_CallType, m_GxObject, m_ExternalObject, m_Subroutine, m_Event, parameters, m_Model);
+                linkString = Global.LinkString(m_CallType, m_GxObject, m_ExternalObject, m_Subroutine, m_Event, parameters, m_Model);
             }
-            return str;
+            return linkString;
         }
     }
 
