@@ -234,8 +234,7 @@ namespace SyriVia.Patterns.PXWorkWith.Adapter
 					if (Global.IsNumeric(nodeName))
 					{
 						int numericName = int.Parse(nodeName.Trim());
-						Artech.Genexus.Common.Objects.Attribute attTmp = Artech.Genexus.Common.Objects.Attribute.Get(kbModel, numericName);
-						nodeName = ((Entity)attTmp).Name;
+						nodeName = ((Entity)Artech.Genexus.Common.Objects.Attribute.Get(kbModel, numericName)).Name;
 					}
 				}
 				// Variables and filter items are referenced with a leading "&". For example,

@@ -50,9 +50,7 @@ namespace SyriVia.Patterns.PXWorkWith.Helpers
 			foreach (XmlNode actionNode in node.SelectNodes("action"))
 			{
 				string name = m_VariableName + "_" + Global.NodeName(actionNode);
-				ComboAction imag = ComboAction.CreateComboAction(name, actionNode, m_Model);
-
-				this.Add(imag);
+				this.Add(ComboAction.CreateComboAction(name, actionNode, m_Model));
 			}
 
 		}
