@@ -192,8 +192,7 @@ namespace SyriVia.Patterns.PXComposer
 			{
 				return this;
 			}
-			string text = path[0];
-			throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", text, GetType()));
+			throw new PatternInstanceException(string.Format("Child '{0}' not found in '{1}'.", path[0], GetType()));
 		}
 
 		public override string ToString()
