@@ -125,7 +125,7 @@ namespace SyriVia.Patterns.PXWorkWith
             return element;
         }
 
-        #region Inter­nal Mem­bers
+        #region Internal Members
 
         public string InternalPath { get { return m_InternalPath; } internal set { m_InternalPath = value; } }
 
@@ -264,7 +264,7 @@ namespace SyriVia.Patterns.PXWorkWith
 
         #endregion
 
-        #region Rest Mem­bers
+        #region Rest Members
 
         /// <summary>
         /// Copies height and both child blocks, with each block cloned. Parent, ElementName and

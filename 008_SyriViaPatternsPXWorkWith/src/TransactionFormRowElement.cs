@@ -396,7 +396,7 @@ namespace SyriVia.Patterns.PXWorkWith
                 throw new PatternInstanceException(String.Format("An object of an unexpected type {0} was added as child of {1}.", e.Data.GetType(), this.GetType()));
         }
 
-        #region Inter­nal Mem­bers
+        #region Internal Members
 
         public string InternalPath { get { return m_InternalPath; } internal set { m_InternalPath = value; } }
 
@@ -604,7 +604,7 @@ namespace SyriVia.Patterns.PXWorkWith
 
         #endregion
 
-        #region Rest Mem­bers
+        #region Rest Members
 
         /// <summary>
         /// Copies settings, documentation and items, with each child cloned. Parent, ElementName
