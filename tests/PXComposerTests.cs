@@ -127,6 +127,7 @@ namespace PXTools.Tests
 			Assert.Equal("&A = 1", level.SelectSingleNode("codes/code[@type='Start']").InnerText);
 			Assert.Equal("DoIt", level.SelectSingleNode("actions/action[@name='Run'][@callType='Subroutine']/@subroutine").Value);
 			Assert.Equal(WebPanel.GetAll(model).First().Type + "-Start", level.SelectSingleNode("actions/action[@name='Go']/@gxObject").Value);
+			Assert.Equal(WebPanel.GetAll(model).First().Type + "-Home", level.SelectSingleNode("actions/action[@name='Ext']/@externalObject").Value);
 			Assert.Equal(WebPanel.GetAll(model).First().Type + "-Home", level.SelectSingleNode("form/embedded/@gxObject").Value);
 			Assert.Contains("<columns maximized=\"True\" height=\"100%\">", output);
 			Assert.Contains("<variable name=\"Data\" SDT=\"Order\" />", output);

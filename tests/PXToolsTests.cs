@@ -54,6 +54,16 @@ namespace PXTools.Tests
 			Assert.Equal("Self", action.Attributes["target"].Value);
 		}
 
+		/// <summary>A multi-row event run on each line of a force-loaded grid, with no rows chosen, opens no If and so closes none.</summary>
+		[Fact]
+		public void AMultiRowEventOnEachLineWithoutSelectRowsClosesNoIf()
+		{
+			var node = Xml("<action name='Approve' multiRowSelection='True' saveRows='Execute on Each Line' />");
+			var code = ActionEvent.CreateAction(node, null, "Grid", Invoice().Model, Global.Platform.Web).MultiRowEvent("&A = 1", true);
+			Assert.Contains("For &GridRow in &GridRows", code);
+			Assert.DoesNotContain("EndIf", code);
+		}
+
 		/// <summary>An input skipped by the form state (a date-time) takes no place among the saved values.</summary>
 		[Fact]
 		public void FormStateRestoresEachInputFromThePlaceItWasSavedAt()
