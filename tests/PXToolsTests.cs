@@ -54,7 +54,7 @@ namespace PXTools.Tests
 			Assert.Equal("Self", action.Attributes["target"].Value);
 		}
 
-		/// <summary>A multi-row event run on each line of a force-loaded grid, with no rows chosen, opens no If and so closes none.</summary>
+		/// <summary>A multi-row event run on each line of a force-loaded grid, with no selectRows value, opens no If and so closes none.</summary>
 		[Fact]
 		public void AMultiRowEventOnEachLineWithoutSelectRowsClosesNoIf()
 		{
